@@ -1,0 +1,18 @@
+using UnityEngine;
+
+using GameAnalyticsSDK;
+
+namespace Vellatix.Dirt.Analytics
+{
+	/// <summary>
+	/// Exposes whether the GameAnalytics module is registered with the app modules, so events can
+	/// be skipped when it is absent.
+	/// </summary>
+	public class GameAnalyticsEvent : AnalyticsEvent
+	{
+		public bool gameAnalyticsEnabled
+		{
+			get { return AppModules.GetInstance<GameAnalytics>() != null; }
+		}
+	}
+}

@@ -1,0 +1,69 @@
+namespace Vellatix.Dirt.Analytics
+{
+    using Vellatix.Json;
+    using System;
+    using System.Collections.Generic;
+    using UnityEngine;
+
+    public class GowProfileChangeHandler : MonoBehaviour
+    {
+        public AnalyticsPlatformInfo platformInfo;
+        public string[] profileKeys;
+        /// <summary>
+        /// Last values sent for the watched keys. A key absent from the profile is stored as null.
+        /// </summary>
+        private Dictionary<string, object> _profile = new Dictionary<string, object>();
+        private GowAnalyticsPlatform _platform;
+
+        private void OnDisable()
+        {
+            ServerProfile.profileChanged -= new Action(this.OnProfileChanged);
+        }
+
+        private void OnEnable()
+        {
+            ServerProfile.profileChanged += new Action(this.OnProfileChanged);
+        }
+
+        /// <summary>
+        /// Sends the profile only when at least one watched key changed, compared by object.Equals,
+        /// so unchanged profile updates send nothing.
+        /// </summary>
+        private void OnProfileChanged()
+        {
+            bool flag = false;
+            IDictionary<string, object> data = AppModules.GetInstance<ServerProfile>().profileData.data;
+            foreach (string str in this.profileKeys)
+            {
+                object y = ArrayUtils.GetValue<string, object>(data, str, null);
+                object obj3 = ArrayUtils.GetValue<string, object>(this._profile, str, null);
+                if (!object.Equals(y, obj3))
+                {
+                    ArrayUtils.AddOrSet<string, object>(this._profile, str, y);
+                    flag = true;
+                }
+            }
+            if (flag)
+            {
+                this.UpdateProfile();
+            }
+        }
+
+        private void Start()
+        {
+            // The cast throws if the configured platform is not a GowAnalyticsPlatform. A null
+            // result destroys this component, so UpdateProfile never runs without a platform.
+            this._platform = (GowAnalyticsPlatform) AppModules.GetInstance<AnalyticsManager>().GetPlatform(this.platformInfo);
+            if (this._platform == null)
+            {
+                Debug.Log("No Gow analytics platform");
+                UnityEngine.Object.Destroy(this);
+            }
+        }
+
+        public void UpdateProfile()
+        {
+            this._platform.UpdateProfile(this._profile);
+        }
+    }
+}

@@ -1,0 +1,148 @@
+namespace Vellatix.Dirt.Analytics.Hate
+{
+    using GameAnalyticsSDK;
+    using Vellatix.Json;
+    using System;
+    using UnityEngine;
+
+    public class HardAnalytics : MonoBehaviour
+    {
+        public AnalyticsEventInfo[] botEvents;
+        public GameCurrencyInfo fuelCurrency;
+        public GameCurrencyInfo nitroCurrency;
+
+        public static event Action fuelBecomeEmpty;
+
+        public static event Action nitroBecomeEmpty;
+
+        /// <summary>
+        /// Each region with a positive ping becomes one design event keyed by the best region and
+        /// that region, with the ping as value. Zero or negative pings are skipped.
+        /// </summary>
+        private void OnBestRegionChecked()
+        {
+            CloudRegionCode code = AppModules.GetInstance<GameNetworkHelper>().bestRegionCode;
+            NetworkingPeer networkingPeer = PhotonNetwork.networkingPeer;
+            if (networkingPeer == null)
+            {
+                Debug.LogError("No PhotonNetwork.networkingPeer");
+            }
+            else
+            {
+                System.Collections.Generic.List<Region> availableRegions = networkingPeer.AvailableRegions;
+                if (availableRegions == null)
+                {
+                    Debug.LogError("No PhotonNetwork.networkingPeer.regions");
+                }
+                else
+                {
+                    foreach (Region region in availableRegions)
+                    {
+                        if (region.Ping > 0)
+                        {
+                            string eventName = string.Format("UX:Ping:{0}:{1}", code, region.Code);
+                            if (this.gameAnalyticsEnabled)
+                            {
+                                GameAnalytics.NewDesignEvent(eventName, (float) region.Ping);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Only the fuel currency raises fuelBecomeEmpty; other currencies are ignored.
+        /// </summary>
+        private void OnCantReleasePrice(PaymentData paymentData)
+        {
+            if (paymentData.gameResource == this.fuelCurrency)
+            {
+                CommonUtils.SafeInvoke(fuelBecomeEmpty);
+            }
+        }
+
+        private void OnDisable()
+        {
+            ServerProfile.profileChanged -= new Action(this.OnProfileChanged);
+            GamePurchases.cantReleasePrice -= new Action<PaymentData>(this.OnCantReleasePrice);
+            RideReward.finishRide -= new Action<IPlayableInfo>(this.OnFinishRide);
+            GameNetworkHelper.bestRegionChecked -= new Action(this.OnBestRegionChecked);
+            ServerProfile.serverTimeSync -= new Action(this.OnServerTimeSync);
+        }
+
+        private void OnEnable()
+        {
+            ServerProfile.profileChanged += new Action(this.OnProfileChanged);
+            GamePurchases.cantReleasePrice += new Action<PaymentData>(this.OnCantReleasePrice);
+            RideReward.finishRide += new Action<IPlayableInfo>(this.OnFinishRide);
+            GameNetworkHelper.bestRegionChecked += new Action(this.OnBestRegionChecked);
+            ServerProfile.serverTimeSync += new Action(this.OnServerTimeSync);
+        }
+
+        /// <summary>
+        /// Races without bots send nothing. Example: 3 bots and 2nd place gives the name "3 Bots:2
+        /// Place", sent through every bot event.
+        /// </summary>
+        private void OnFinishRide(IPlayableInfo levelInfo)
+        {
+            Ride instance = Ride.instance;
+            int rideResultPosition = instance.localPlayer.stateData.rideResultPosition;
+            int num2 = LinqReplacement.Count<IRidePlayer>(instance.players, new Func<IRidePlayer, bool>(RidePlayerUtils.IsBot));
+            if (num2 > 0)
+            {
+                Hash data = new Hash();
+                string str = string.Format("{0} Bots:{1} Place", num2, rideResultPosition);
+                JsonBaseUtils.Set(data, "customEventName", str);
+                AnalyticsManager manager = AppModules.GetInstance<AnalyticsManager>();
+                ArrayUtils.ForEach<AnalyticsEventInfo>(this.botEvents, delegate (AnalyticsEventInfo i) {
+                    manager.Send(i, data);
+                });
+            }
+        }
+
+        /// <summary>
+        /// Fires on every profile change while nitro is zero, not only when it first reaches zero.
+        /// </summary>
+        private void OnProfileChanged()
+        {
+            if (GameCountersUtils.GetCount(this.nitroCurrency) == 0)
+            {
+                CommonUtils.SafeInvoke(nitroBecomeEmpty);
+            }
+        }
+
+        /// <summary>
+        /// A negative ping, missing country or empty host suppresses the event.
+        /// </summary>
+        private void OnServerTimeSync()
+        {
+            GameServer instance = AppModules.GetInstance<GameServer>();
+            ServerProfile profile = AppModules.GetInstance<ServerProfile>();
+            Profile profile2 = Profile.instance;
+            string host = instance.host;
+            CountryInfo country = profile2.country;
+            int serverPing = profile.serverPing;
+            if (((serverPing >= 0) && (country != null)) && !string.IsNullOrEmpty(host))
+            {
+                string eventName = string.Format("UX:Game server ping:{0}:{1}", host, country.name);
+                if (this.gameAnalyticsEnabled)
+                {
+                    GameAnalytics.NewDesignEvent(eventName, (float) serverPing);
+                }
+            }
+        }
+
+        /// <summary>
+        /// True only when a GameAnalytics instance is registered as an app module; both ping events
+        /// check it.
+        /// </summary>
+        public bool gameAnalyticsEnabled
+        {
+            get
+            {
+                return (AppModules.GetInstance<GameAnalytics>() != null);
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Vellatix.Dirt
+{
+    public class AppCustomText : ScriptableObject
+    {
+        [NotNullField] public string[] appInit;
+    }
+}

@@ -1,0 +1,27 @@
+using Vellatix.Json;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Vellatix.Dirt
+{
+    /// <summary>
+    /// Caches disassembly data and links each entry to the profile's part with the same id.
+    /// </summary>
+    public class BikePartDisassembleDataCache : ServerItemCache<BikePartDisassembleData, BikePartDisassembleData>
+	{
+        #region ServerItemCache<BikePartDisassembleData, BikePartDisassembleData>
+        
+        protected override BikePartDisassembleData CreateInstance(IDictionary<string, object> data)
+        {
+            var rewardData = base.CreateInstance(data);
+
+            var bikeData = AppModules.GetInstance<ProfileBike>().bikeParts.FirstOrDefault(i => i.id == rewardData.id);
+            // Left null when the profile has no part with this id.
+            rewardData.bikePartData = bikeData;
+
+            return rewardData;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,23 @@
+namespace Vellatix.Dirt {
+	/// <summary>
+	/// Reward item given by rarity; colour follows the rarity.
+	/// </summary>
+	public class BikePartRewardInfo : DBItem, IRewardableItem, IUnique {
+		[NotNullField]
+		[DBItemMetaField]
+		public ItemRarityInfo rarityInfo;
+		[NotNullField]
+		[DBItemMetaField]
+		public RewardItemType type;
+		
+		#region IRewardableItem Implementation
+		
+		RewardItemType IRewardableItem.type { get { return type; } }
+		/// <summary>
+		/// rarityInfo must be set or this throws.
+		/// </summary>
+		ItemColorInfo IRewardableItem.itemColorInfo { get { return rarityInfo.itemColorInfo; } }
+
+		#endregion
+	} // class BikePartRewardInfo
+} // namespace Vellatix.Dirt

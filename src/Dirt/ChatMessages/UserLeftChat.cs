@@ -1,0 +1,13 @@
+namespace Vellatix.Dirt.ChatMessages {
+	public class UserLeftChat : BaseUserMessage, IClanChatAction {
+		/// <summary>
+		/// Marks the user offline without showing a message.
+		/// </summary>
+		public override bool invisible { get { return true; } }
+		
+		void IClanChatAction.Action() {
+			ClanChat chat = AppModules.GetInstance<ClanChat>();
+			chat.SetUserOnline(userId, false);
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace Vellatix.Dirt
+{
+	/// <summary>
+	/// Prefab for a GUILocalContext.
+	/// </summary>
+	[DBPrefab(typeof(GUILocalContext))]
+	public class GUILocalContextInfo : DBItem
+	{
+	}
+}

@@ -1,0 +1,24 @@
+namespace Vellatix.Dirt
+{
+	/// <summary>
+	/// Popup for an achievement group passed as the first parameter.
+	/// </summary>
+	public class GUIViewAchievementUnlocked : GUIView
+	{
+		private GameAchievementGroupInfo _groupInfo;
+
+		public GameAchievementGroupInfo groupInfo
+		{
+			get
+			{
+				return _groupInfo;
+			}
+		}
+
+		public override void OnParams(object[] args)
+		{
+			// Expects the first argument to be a group info; another type throws on the cast.
+			_groupInfo = (GameAchievementGroupInfo)args[0];
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Vellatix.Dirt {
+	[Serializable]
+	public class GameCaseBikePartData : GameCaseRewardData {
+		[DBItemMetaField, NotNullField, NotEmptyFiled] public GameCaseBikePartRarityData[] rarities;
+	}
+}

@@ -1,0 +1,7 @@
+using System;
+
+namespace Vellatix.Dirt {
+	[Serializable]
+	public class GameCaseBlueprintData : GameCaseRewardData {
+	}
+}

@@ -1,0 +1,9 @@
+namespace Vellatix.Dirt {
+	/// <summary>
+	/// A case slot identified by its index.
+	/// </summary>
+	public class GameCaseSlotInfo : DBItem {
+		[DBItemMetaField]
+		public int index;
+	}
+}

@@ -1,0 +1,14 @@
+namespace Vellatix.Dirt {
+	/// <summary>
+	/// One row of a leaderboard, parsed from the server or built locally.
+	/// </summary>
+	public class GameLeaderboardPlayer {
+		public string serverId;
+		public string userName;
+		public AvatarInfo userAvatar;
+		public bool isLocalPlayer;
+		public int index;
+		public int points;
+		public PointType pointType;
+	}
+}

@@ -1,0 +1,8 @@
+namespace Vellatix.Dirt
+{
+	[DBPrefab(typeof(GameServer))]
+	public class GameServerInfo:DBItem
+	{
+		
+	}
+}

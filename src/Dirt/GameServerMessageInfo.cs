@@ -1,0 +1,7 @@
+namespace Vellatix.Dirt
+{
+	public class GameServerMessageInfo:DBItem
+	{
+		public string messageName;
+	}
+}

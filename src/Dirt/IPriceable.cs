@@ -1,0 +1,11 @@
+namespace Vellatix.Dirt
+{
+    /// <summary>Сущности с покупкой</summary>
+    public interface IPriceable
+    {
+        /// <summary>
+        /// Single price, unlike IBuyable which lists alternatives.
+        /// </summary>
+        PaymentData price { get; }
+    }
+}

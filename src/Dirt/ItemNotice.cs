@@ -1,0 +1,35 @@
+using Vellatix;
+using UnityEngine;
+
+namespace Vellatix.Dirt
+{
+	/// <summary>
+	/// Counts notices for a single database item; shared by several GameNotice aggregators.
+	/// </summary>
+	public abstract class ItemNotice:MonoBehaviour
+	{
+		public virtual bool updateByTime
+		{
+			get
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Default derives from the count; override when a presence check is cheaper.
+		/// </summary>
+		public virtual bool HasNotices(DBItem item)
+		{
+			return GetNoticesCount(item)>0;
+		}
+
+		public abstract int GetNoticesCount(DBItem item);
+	}
+
+	[DBPrefab(typeof(ItemNotice))]
+	public class ItemNoticeInfo:DBItem
+	{
+		
+	}
+}

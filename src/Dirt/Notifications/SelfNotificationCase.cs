@@ -1,0 +1,17 @@
+using Vellatix.Notifications;
+using UnityEngine;
+
+namespace Vellatix.Dirt.Notifications
+{
+	public class SelfNotificationCase : SelfNotification 
+	{
+		public CaseInfo target;
+
+		public override void CreateNotification() 
+		{
+			var case0 = AppModules.GetInstance<GameCases>().GetCaseEntry(target);
+			// The fraction of a second is dropped, so below one second nothing is scheduled.
+			Create((int) case0.secondsToNextAttempt);
+		}
+	}
+}

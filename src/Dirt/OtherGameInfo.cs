@@ -1,0 +1,9 @@
+namespace Vellatix.Dirt {
+	/// <summary>
+	/// Entry for another game, with a link and an ordering index.
+	/// </summary>
+	public class OtherGameInfo : DBItem {
+		public string link;
+		public int index;
+	}
+}

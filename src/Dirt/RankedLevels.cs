@@ -1,0 +1,56 @@
+using System.Linq;
+
+namespace Vellatix.Dirt {
+	/// <summary>
+	/// Модуль соревнований
+	/// </summary>
+	public class RankedLevels : PlayableModule<RankedLevelInfo, RankedLevelEntry> {
+		public GameServerCommandInfo claimLevelRewardCommand;
+
+		/// <summary>
+		/// The result is cached under the RankedLevels type. Levels whose scene is disabled are
+		/// left out.
+		/// </summary>
+		public static RankedLevelInfo[] levels {
+			get {
+				return CachedQueries.Query<object, RankedLevelInfo[]>(typeof(RankedLevels), t => {
+					return
+						DB.GetItems<RankedLevelInfo>()
+						    .Where(i => i.sceneInfo.enabled)
+							.ToArray();
+				});
+			}
+		}
+
+		protected override void Init() {
+			// Unlike levels, every DB item gets an entry here, including those with a disabled
+			// scene.
+			foreach(var i in DB.GetItems<RankedLevelInfo>())
+				AddItemEntry(new RankedLevelEntry(i));
+		}
+
+		public override void Reload(bool reset, ServerProfileData data) {
+			entries.ForEach(l => l.Reload(data));
+		}
+
+		public void ClaimLevelReward(RankedLevelInfo levelInfo) {
+			var c = GameServer.instance.CreateCommand(claimLevelRewardCommand);
+			// The server identifies the level by its DB item name.
+			c.data.Set("item", levelInfo.name);
+			c.callback = () => {
+				var profileRewards = AppModules.GetInstance<ProfileRewards>();
+
+				// Takes the first reward from the current ride for this level with no slot bought
+				// yet. If there is none, the null is still passed on.
+				var currentRideReward = 
+					profileRewards
+						.currentRideRewards
+						.FirstOrDefault(r =>  r.target == levelInfo && r.rewards.All(s => !s.bought));
+
+				var target = new RewardTarget(currentRideReward, true);
+				profileRewards.ShowRewards(target);
+			};
+			c.start();
+		}
+	}
+}

@@ -1,0 +1,20 @@
+namespace Vellatix.Dirt
+{
+	public class RewardItemEntry : UniqueItemEntry<IRewardableItem>
+	{
+		public RewardItemEntry(IRewardableItem info) : base(info)
+		{
+		}
+
+		/// <summary>
+		/// Activity rewards use their title; any other reward shows the count with thousands
+		/// separators, so 1500 becomes "1,500".
+		/// </summary>
+		public string GetTitle(int count)
+		{
+			var actionRewardInfo = info as RewardActivityInfo;
+
+			return actionRewardInfo != null ? actionRewardInfo.GetTitle() : count.ToString("n0");
+		}
+	}
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+namespace Vellatix.Dirt {
+	/// <summary>
+	/// Проверяет ранг игрока в конце заезда
+	/// и показывает окно для смены ранга,
+	/// если необходимо
+	/// </summary>
+	public class RideActionCheckRank : AppAction {
+		public GUIPopupInfo earnRankPopupInfo;
+		public GUIPopupInfo loseRankPopupInfo;
+		
+		/// <summary>
+		/// Done once either popup has been shown.
+		/// </summary>
+		public override bool executed {
+			get {
+				return earnRankPopupInfo.IsPopupShowed()
+					|| loseRankPopupInfo.IsPopupShowed();
+			}
+		}
+			
+		protected override void OnStartAction() {
+			var reating = Ride.instance.GetComponentInChildren<RideGlobalRankedLevelModule>();
+			var oldRank = reating.myRatingAtStart.GetRank();
+			var newRank = reating.myRatingAtFinish.GetRank();
+
+			// Ranks are compared by index: a higher index at finish earns a rank, a lower one
+			// loses it. Equal indices show no popup.
+			if(oldRank.index < newRank.index) GUIPopups.instance.Show(earnRankPopupInfo, ShowOptions.Force, reating.levelEntry.info);
+			else if(oldRank.index > newRank.index) GUIPopups.instance.Show(loseRankPopupInfo, ShowOptions.Force, reating.levelEntry.info);
+		}
+	}
+}

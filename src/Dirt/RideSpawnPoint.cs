@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace Vellatix.Dirt {
+	public class RideSpawnPoint : MonoBehaviour {
+		/// <summary>
+		/// Moves this object's children to layer 16 and removes the collider so spawn markers never
+		/// take part in collisions.
+		/// </summary>
+		private void Awake() {
+			gameObject.SetChildrenLayer(16, false);
+
+			if (GetComponent<Collider>() != null) {
+				Destroy(GetComponent<Collider>());
+			}
+		}
+	}
+}

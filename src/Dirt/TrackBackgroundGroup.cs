@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace Vellatix.Dirt
+{
+    /// <summary>
+    /// Passes track geometry through from its model.
+    /// </summary>
+    public class TrackBackgroundGroup : MonoBehaviour
+    {
+        public TrackModel model;
+
+        public Vector3 start { get { return model.start; } }
+        public Vector3 deltaStart { get { return model.deltaStart; } }
+        public Vector3 end { get { return model.end; } }
+        public Vector3 deltaEnd { get { return model.deltaEnd; } }
+        public float length { get { return model.length; } }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Vellatix.Dirt
+{
+    public class TrackScene : MonoBehaviour
+    {
+        public RideSceneInfo sceneInfo;
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+namespace Vellatix.Dirt
+{
+	public class WheelDirtEmmiter : WheelDirt
+	{
+		private ParticleEmitter _emmiter;
+		
+		public float worldVelocityEnergy = 0.5f;
+		public float maxEmissionEnergy = 40;
+		public float minEmissionEnergy = 25;
+		
+		protected override void Init ()
+		{
+			_emmiter = GetComponent<ParticleEmitter> ();
+		}
+		
+		protected override void UpdateDirt ()
+		{
+			// Emission keeps going while the dirt level fades, not only while the wheel is
+			// touching ground.
+			_emmiter.emit = dirtEnablePercent > 0;
+			
+			// Harder impacts and a higher dirt level throw particles faster and emit more of them.
+			float energy = this.contactPower * dirtEnablePercent;
+			_emmiter.worldVelocity = contactDirection * energy * worldVelocityEnergy;
+			_emmiter.maxEmission = energy * maxEmissionEnergy;
+			_emmiter.minEmission = energy * minEmissionEnergy;
+		}
+	}
+}

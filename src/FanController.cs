@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class FanController : MonoBehaviour
+{
+    [SerializeField]
+    private ConstantForce _force;
+
+    [SerializeField]
+    private float _forceAmount = 20f;
+
+    Color texColorUnderFan = Color.gray;
+
+    void Start()
+    {
+    }
+
+    void OnTriggerStay(Collider col)
+    {
+        Rigidbody RB = col.gameObject.GetComponent<Rigidbody>();
+
+        if (RB != null)
+        {
+            // Acceleration mode ignores mass, so light and heavy bodies are pushed equally while
+            // inside the trigger.
+            RB.AddRelativeForce(transform.forward * _forceAmount, ForceMode.Acceleration);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Vellatix.Social
+{
+    /// <summary>
+    /// Marker component that SocialMenu.InviteFriends looks up on the same object.
+    /// </summary>
+    public class SocialFirends : SocialComponent
+    {
+    }
+}
