@@ -1,0 +1,4 @@
+// Stands in for the Unity engine: the namespaces src/ uses.
+namespace UnityEngine
+{
+}
