@@ -1,4 +1,0 @@
-// Stands in for the Unity engine: the namespaces src/ uses.
-namespace UnityEngine
-{
-}
