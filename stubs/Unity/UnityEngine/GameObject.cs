@@ -15,14 +15,16 @@ namespace UnityEngine
 		string _tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, false) { }
+		public GameObject(string name) : this(name, false) { RefreshActive(); }
 
 		public GameObject(string name, params Type[] components) : this(name, false)
 		{
+			RefreshActive();
 			foreach (var type in components)
 				AddComponent(type);
 		}
 
+		// Not yet active (RefreshActive brings it alive), or an asset that never is.
 		internal GameObject(string name, bool asset)
 		{
 			this.name = name;

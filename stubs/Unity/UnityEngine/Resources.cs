@@ -222,6 +222,8 @@ namespace UnityEngine
 				return root;
 			}
 			string typeName = (string)json["type"];
+			if (json["prefabs"] != null)
+				return null;
 			if (typeName == null)
 			{
 				Debug.LogError("Resources: " + path + " is not an asset (no \"type\" or \"gameObject\")");
