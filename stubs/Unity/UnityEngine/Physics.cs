@@ -57,9 +57,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
-		public float distance { get; set; }
-		public Collider collider { get; set; }
 	}
 
 	public struct ContactPoint
@@ -75,7 +72,6 @@ namespace UnityEngine
 		public Vector3 impulse { get; set; }
 		public Collider collider { get; set; }
 		public ContactPoint[] contacts { get; set; }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
 	}
@@ -89,6 +85,7 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		public float mass = 1f;
+		public float drag;
 		public float maxAngularVelocity = 7f;
 		public bool isKinematic;
 		public Vector3 centerOfMass;
