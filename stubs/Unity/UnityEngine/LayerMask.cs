@@ -1,4 +1,4 @@
-// Stands in for the Unity engine (UnityEngine.LayerMask, Space).
+// Stands in for the Unity engine (UnityEngine.LayerMask).
 namespace UnityEngine
 {
 	public struct LayerMask
@@ -9,11 +9,5 @@ namespace UnityEngine
 
 		public static implicit operator int(LayerMask mask) { return mask._mask; }
 		public static implicit operator LayerMask(int mask) { return new LayerMask { _mask = mask }; }
-	}
-
-	public enum Space
-	{
-		World = 0,
-		Self = 1
 	}
 }
