@@ -1,7 +1,6 @@
 #region
 
 using Vellatix.Purchase;
-using GameOfWhales;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.Purchasing.Security;
