@@ -1,0 +1,52 @@
+using System;
+using UnityEngine;
+
+namespace Vellatix
+{
+	/// <summary>
+	/// Engine objects: copies, destruction and the engine's rule that a destroyed object counts
+	/// as missing.
+	/// </summary>
+	public static class ObjectUtils
+	{
+		public static T Clone<T>(this T original) where T : UnityEngine.Object
+		{
+			return UnityEngine.Object.Instantiate(original);
+		}
+
+		/// <summary>
+		/// Assigned and, for an engine object, not destroyed.
+		/// </summary>
+		public static bool IsAlive<T>(this T obj) where T : class
+		{
+			UnityEngine.Object engineObject = obj as UnityEngine.Object;
+			return engineObject is not null ? engineObject != null : obj != null;
+		}
+
+		/// <summary>
+		/// Assigned, even if destroyed since.
+		/// </summary>
+		public static bool IsAssigned<T>(this T obj) where T : class
+		{
+			return !ReferenceEquals(obj, null);
+		}
+
+		public static bool IsDestroyed<T>(this T obj) where T : class
+		{
+			return IsAssigned(obj) && !IsAlive(obj);
+		}
+
+		/// <summary>
+		/// The getter's value for a live object, default for a missing one.
+		/// </summary>
+		public static TResult SafeGet<T, TResult>(this T obj, Func<T, TResult> getter) where T : class
+		{
+			return IsAlive(obj) ? getter(obj) : default(TResult);
+		}
+
+		public static void DestroySelf(this UnityEngine.Object obj)
+		{
+			UnityEngine.Object.Destroy(obj);
+		}
+	}
+}
