@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Linq;
 
 namespace Vellatix {
     public class GUIListSelectNext : MonoBehaviour

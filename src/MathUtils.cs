@@ -93,9 +93,11 @@ namespace Vellatix
 			return mask.HasFlag(flag);
 		}
 
-		public static int SetFlag(this int mask, int flag, bool value)
+		public static T SetFlag<T>(this T mask, T flag, bool value) where T : struct, Enum
 		{
-			return value ? mask | flag : mask & ~flag;
+			long bits = Convert.ToInt64(mask);
+			long flagBits = Convert.ToInt64(flag);
+			return (T)Enum.ToObject(typeof(T), value ? bits | flagBits : bits & ~flagBits);
 		}
 		#endregion
 	}

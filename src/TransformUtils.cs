@@ -64,6 +64,14 @@ namespace Vellatix
 			return children;
 		}
 
+		public static void DestroyChildren(this Transform transform)
+		{
+			foreach (Transform child in GetChildren(transform))
+			{
+				UnityEngine.Object.Destroy(child.gameObject);
+			}
+		}
+
 		public static void ForEachChildren(this Transform transform, Action<Transform> action)
 		{
 			foreach (Transform child in GetChildren(transform))

@@ -4,6 +4,7 @@ namespace Vellatix.Binding
     using System.Collections.Generic;
     using UnityEngine;
     using Prototype;
+    using System.Linq;
 
     /// <summary>
     /// Fills a fixed, serialized format string with values taken from the bound properties.

@@ -3,6 +3,7 @@ namespace Vellatix.Binding
     using System.Collections.Generic;
     using UnityEngine;
     using Prototype;
+    using System.Linq;
 
     [AddComponentMenu("Data binding translators/Bool formater")]
     public class DataTranslatorBoolFormater : DataTranslator

@@ -4,6 +4,7 @@ namespace Vellatix.Binding
     using System.Collections.Generic;
     using UnityEngine;
     using Prototype;
+    using System.Linq;
 
     [AddComponentMenu("Data binding translators/DBItem text with args")]
     public class DataTranslatorDBItemTextWithArgs : DataTranslatorDBItemValue

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Vellatix.Social;
 using UnityEngine;
+using Vellatix.Text;
 
 namespace Vellatix.Dirt
 {

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 using Vellatix;
 using Vellatix.Preferences;
+using Vellatix.Text;
 
 namespace Vellatix.Dirt {
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using ExitGames.Client.Photon;
 using Vellatix.Json;
 using UnityEngine;
+using Vellatix.Dirt;
 
 namespace Vellatix.Photon
 {

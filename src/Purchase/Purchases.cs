@@ -5,6 +5,8 @@ using System.Collections.ObjectModel;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 using Object = UnityEngine.Object;
+using Vellatix.Text;
+using System.Linq;
 
 namespace Vellatix.Purchase {
     public abstract partial class Purchases : MonoBehaviour, IDebuggable {

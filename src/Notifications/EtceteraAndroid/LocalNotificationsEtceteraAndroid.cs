@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Vellatix.Json;
 using UnityEngine;
+using Vellatix.Text;
 
 namespace Vellatix.Notifications.EtceteraAndroid
 {
