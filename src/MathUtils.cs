@@ -18,7 +18,7 @@ namespace Vellatix
 			Vector3 n = axis.normalized;
 			Vector3 a = from - n * Vector3.Dot(from, n);
 			Vector3 b = to - n * Vector3.Dot(to, n);
-			return Mathf.Atan2(Vector3.Dot(n, Vector3.Cross(a, b)), Vector3.Dot(a, b)) * Mathf.Rad2Deg;
+			return (float)(Math.Atan2(Vector3.Dot(n, Vector3.Cross(a, b)), Vector3.Dot(a, b)) * 180.0 / Math.PI);
 		}
 
 		public static float GetAngleBetween(Vector3 from, Vector3 to, Vector3 axis)

@@ -14,6 +14,11 @@ namespace Vellatix
 			return UnityEngine.Object.Instantiate(original);
 		}
 
+		public static T Clone<T>(this T original, Vector3 position, Quaternion rotation) where T : UnityEngine.Object
+		{
+			return UnityEngine.Object.Instantiate(original, position, rotation);
+		}
+
 		/// <summary>
 		/// Assigned and, for an engine object, not destroyed.
 		/// </summary>
@@ -39,9 +44,9 @@ namespace Vellatix
 		/// <summary>
 		/// The getter's value for a live object, default for a missing one.
 		/// </summary>
-		public static TResult SafeGet<T, TResult>(this T obj, Func<T, TResult> getter) where T : class
+		public static TResult SafeGet<T, TResult>(this T obj, Func<T, TResult> getter, TResult defaultValue = default(TResult)) where T : class
 		{
-			return IsAlive(obj) ? getter(obj) : default(TResult);
+			return IsAlive(obj) ? getter(obj) : defaultValue;
 		}
 
 		public static void DestroySelf(this UnityEngine.Object obj)

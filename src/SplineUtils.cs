@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -42,7 +43,7 @@ namespace Vellatix
 				{
 					direction = d;
 				}
-				if (d.magnitude >= maxDist || Vector2.Angle(direction, d) >= maxAngle)
+				if (d.magnitude >= maxDist || Angle(direction, d) >= maxAngle)
 				{
 					yield return new SplinePoint { pos = p };
 					last = p;
@@ -50,6 +51,11 @@ namespace Vellatix
 				}
 			}
 			yield return new SplinePoint { pos = new Vector2(end, curve.Evaluate(end)) };
+		}
+
+		private static float Angle(Vector2 a, Vector2 b)
+		{
+			return (float)Math.Abs(Math.Atan2(a.x * b.y - a.y * b.x, a.x * b.x + a.y * b.y) * 180.0 / Math.PI);
 		}
 	}
 }

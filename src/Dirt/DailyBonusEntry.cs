@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections.ObjectModel;
 using UnityEngine;
+using Vellatix.Json;
 
 namespace Vellatix.Dirt
 {

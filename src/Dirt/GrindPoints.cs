@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using Vellatix.Display;
 using Vellatix.Dirt.Ads;
 using UnityEngine;
+using Vellatix.Json;
 
 namespace Vellatix.Dirt {
 	/// <summary>

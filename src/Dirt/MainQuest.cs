@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using Vellatix.Json;
 
 namespace Vellatix.Dirt {
 	/// <summary>

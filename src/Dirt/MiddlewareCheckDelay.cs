@@ -1,5 +1,6 @@
 using Vellatix.Server;
 using UnityEngine;
+using Vellatix.Json;
 
 namespace Vellatix.Dirt
 {

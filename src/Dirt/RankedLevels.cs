@@ -1,4 +1,5 @@
 using System.Linq;
+using Vellatix.Json;
 
 namespace Vellatix.Dirt {
 	/// <summary>

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using Vellatix.Json;
 
 namespace Vellatix.Dirt.Ads
 {

@@ -1,6 +1,7 @@
 using System.Collections;
 using Vellatix.Server;
 using UnityEngine;
+using Vellatix.Json;
 
 namespace Vellatix.Dirt.Server
 {
