@@ -138,8 +138,9 @@ namespace Vellatix
 			return -1;
 		}
 
-		public static int LastIndexOf<T>(this IList<T> list, Func<T, bool> predicate)
+		public static int LastIndexOf<T>(this IEnumerable<T> source, Func<T, bool> predicate)
 		{
+			IList<T> list = source as IList<T> ?? source.ToList();
 			for (int i = list.Count - 1; i >= 0; i--)
 			{
 				if (predicate(list[i]))

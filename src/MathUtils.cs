@@ -71,6 +71,14 @@ namespace Vellatix
 			return new Vector3(v.x, y, v.z);
 		}
 
+		/// <summary>
+		/// Only the y component of the vector.
+		/// </summary>
+		public static Vector3 Y(this Vector3 v)
+		{
+			return new Vector3(0f, v.y, 0f);
+		}
+
 		public static Vector3 Z(this Vector3 v, float z)
 		{
 			return new Vector3(v.x, v.y, z);
@@ -93,11 +101,10 @@ namespace Vellatix
 			return mask.HasFlag(flag);
 		}
 
-		public static T SetFlag<T>(this T mask, T flag, bool value) where T : struct, Enum
+		public static int SetFlag<T>(this int mask, T flag, bool value) where T : struct, Enum
 		{
-			long bits = Convert.ToInt64(mask);
-			long flagBits = Convert.ToInt64(flag);
-			return (T)Enum.ToObject(typeof(T), value ? bits | flagBits : bits & ~flagBits);
+			int bits = Convert.ToInt32(flag);
+			return value ? mask | bits : mask & ~bits;
 		}
 		#endregion
 	}

@@ -17,6 +17,14 @@ namespace Vellatix
 			transform.localScale = Vector3.one;
 		}
 
+		/// <summary>
+		/// Resets the local position, rotation and scale, keeping the parent.
+		/// </summary>
+		public static void ResetPRS(this Transform transform)
+		{
+			ResetPRS(transform, transform.parent);
+		}
+
 		public static void ResetPR(this Transform transform, Transform parent)
 		{
 			transform.SetParent(parent, false);
