@@ -8,6 +8,7 @@ namespace UnityEngine
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 		public RenderTexture targetTexture;
 		public bool forceIntoRenderTexture;
+		public int cullingMask = -1;
 
 		// The first enabled camera tagged MainCamera, else the first enabled camera.
 		public static Camera main
