@@ -1,6 +1,6 @@
 using UnityEngine;
 using Vellatix.Json;
-using Vellatix.DB;
+using static Vellatix.DB;
 using Vellatix.Server;
 
 using MelonyUtils = Vellatix.Dirt.LinqReplacement;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Vellatix.Dirt.Ads;
 using Vellatix.Json;
-using Vellatix.DB;
+using static Vellatix.DB;
 
 using MelonyUtils = Vellatix.Dirt.LinqReplacement;
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Vellatix.DB;
+using static Vellatix.DB;
 
 using MelonyUtils = Vellatix.Dirt.LinqReplacement;
 

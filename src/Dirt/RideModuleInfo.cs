@@ -1,6 +1,6 @@
 namespace Vellatix.Dirt {
 	using UnityEngine;
-	using DB;
+	using static DB;
 
 	[DBPrefab]
 	public class RideModuleInfo : DBItem {

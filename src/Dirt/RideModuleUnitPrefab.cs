@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 namespace Vellatix.Dirt {
-	using DB;
+	using static DB;
 	using UnityEngine;
 
 	public class RideModuleUnitPrefab : MonoBehaviour {

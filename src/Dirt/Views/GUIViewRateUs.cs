@@ -1,4 +1,4 @@
-using Vellatix.DB;
+using static Vellatix.DB;
 using MelonyUtils = Vellatix.Dirt.LinqReplacement;
 
 namespace Vellatix.Dirt.Views
