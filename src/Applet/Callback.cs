@@ -1,0 +1,7 @@
+namespace Vellatix.Applet
+{
+	/// <summary>
+	/// A callback without arguments.
+	/// </summary>
+	public delegate void Callback();
+}
