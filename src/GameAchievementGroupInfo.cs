@@ -1,3 +1,5 @@
+using Vellatix;
+using Vellatix.Dirt;
 using UnityEngine;
 
 [DBText("Title")]

@@ -14,7 +14,7 @@ namespace Vellatix {
 			style.fontStyle = FontStyle.Bold;
 			style.normal.textColor = Color.red;
 			
-			GUI.Label(rect, rb.velocity.ToString(), style);
+			UnityEngine.GUI.Label(rect, rb.velocity.ToString(), style);
 		}
 	}
 }

@@ -51,7 +51,7 @@ namespace Vellatix.Dirt
         /// placed in the parent's range, then shaped by the curve into this stat's range. Example:
         /// parent range 0..100 with a total of 50 gives t = 0.5.
         /// </summary>
-        public static float GetStatValue(StatInfo statInfo, BikeData bikeData)
+        public static float GetStatValue(this StatInfo statInfo, BikeData bikeData)
         {
             var power = statInfo.parent;
             var totalPower = bikeData.parts

@@ -3,14 +3,14 @@ using System.Collections.Generic;
 
 namespace Vellatix.Dirt
 {
-   public class CachedQueries
+   public static class CachedQueries
    {
       /// <summary>
       /// Static cache that never clears, so results stay for the whole run.
       /// </summary>
       private static readonly Dictionary<int, object> _cache = new Dictionary<int, object>();
 
-      public static TValue Query<TKey, TValue>(TKey key, Func<TKey, TValue> query)
+      public static TValue Query<TKey, TValue>(this TKey key, Func<TKey, TValue> query)
       {
          var methodInfo = query.Method;
          // The key is a hash built with XOR, so two different queries can collide and the cast

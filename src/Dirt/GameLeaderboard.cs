@@ -23,6 +23,9 @@ namespace Vellatix.Dirt {
 		
 		public GameLeaderboardData leaderboardData => _leaderboardData;
 		public bool loading => _loading;
+		public virtual bool canUse => true;
+		public bool hasPlayers => _leaderboardData.hasData;
+		public GameLeaderboardPlayer[] players => new List<GameLeaderboardPlayer>(_leaderboardData.players).ToArray();
 		
 		private void Awake() {
 			_leaderboardData = new GameLeaderboardData(this);
@@ -41,6 +44,55 @@ namespace Vellatix.Dirt {
 
 		public void ClearPlayers() {
 			_leaderboardData.Clear();
+			OnClearCache();
+		}
+
+		protected virtual void OnClearCache() {
+		}
+
+		protected Coroutine WaitForLoading() {
+			return this.WaitWhile(l => l._loading);
+		}
+
+		protected static GameLeaderboardPlayer GetMe() {
+			return GameLeaderboardUtils.GetMe();
+		}
+
+		protected static IEnumerable<GameLeaderboardPlayer> GenerateRandom(int count) {
+			return GameLeaderboardUtils.GenerateRandom(count);
+		}
+
+		/// <summary>
+		/// Rows from server profiles, scored by global rating; the one with the local server id is
+		/// marked local.
+		/// </summary>
+		protected IEnumerable<GameLeaderboardPlayer> ConvertProfiles(IEnumerable<GameServerProfileRating> profiles) {
+			var serverId = AppModules.GetInstance<ServerProfile>().serverId;
+			foreach (var profile in profiles) {
+				yield return new GameLeaderboardPlayer {
+					serverId = profile.serverId,
+					identities = new ProfileIdentities(profile.identities),
+					userName = profile.userName,
+					score = profile.rating,
+					userAvatar = profile.userAvatar ?? AvatarInfoUtils.GetAvatarById(profile.serverId),
+					userBackground = ProfileBackgroundInfoUtils.GetBackgroundById(profile.serverId),
+					isLocalPlayer = !string.IsNullOrEmpty(serverId) && profile.serverId == serverId
+				};
+			}
+		}
+
+		/// <summary>
+		/// Orders by descending score and numbers the rows from 0.
+		/// </summary>
+		protected GameLeaderboardPlayer[] SortPlayers(List<GameLeaderboardPlayer> players) {
+			players.Sort((a, b) => b.score - a.score);
+			UpdateIndexes(players);
+			return players.ToArray();
+		}
+
+		protected void UpdateIndexes(List<GameLeaderboardPlayer> players) {
+			for (var i = 0; i < players.Count; i++)
+				players[i].index = i;
 		}
 
 		private IEnumerator C_StartLoadPlayers() {

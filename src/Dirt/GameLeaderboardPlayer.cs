@@ -6,9 +6,12 @@ namespace Vellatix.Dirt {
 		public string serverId;
 		public string userName;
 		public AvatarInfo userAvatar;
+		public ProfileBackgroundInfo userBackground;
+		public ProfileIdentities identities;
 		public bool isLocalPlayer;
 		public int index;
 		public int points;
+		public int score { get { return points; } set { points = value; } }
 		public PointType pointType;
 	}
 }

@@ -155,7 +155,7 @@ namespace Vellatix.Dirt
 			}
 			ProfileRewards rewards = AppModules.GetInstance<ProfileRewards>();
 			// The reward target is built from the finished command's result.
-			var getRewardJob = new AsyncJobWrapper<Server.ServerCommand, RewardTarget>( new Server.ServerCommandJob( command ), rewards.CreateFreeRewardTarget );
+			var getRewardJob = new AsyncJobWrapper<Vellatix.Server.ServerCommand, RewardTarget>( new Vellatix.Server.ServerCommandJob( command ), rewards.CreateFreeRewardTarget );
 
 			openMultipleLastTime = multiple;
 

@@ -1,6 +1,6 @@
 using System;
 
-namespace Vellatix.Dirt
+namespace Vellatix
 {
 	/// <summary>
 	/// Marks a field that must be assigned; only one mark per field is allowed.

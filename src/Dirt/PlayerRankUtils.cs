@@ -62,7 +62,7 @@ namespace Vellatix.Dirt
             }
         }
 
-        public static PlayerRankInfo GetRank(int rating)
+        public static PlayerRankInfo GetRank(this int rating)
         {
             CheckInitialization();
             // Returns the highest rank whose startRating is at or below the rating, or null when
@@ -70,20 +70,20 @@ namespace Vellatix.Dirt
             return _ranks.LastOrDefault(r => r.startRating <= rating);
         }
 
-        public static float GetCurrentRankProgress(int rating)
+        public static float GetCurrentRankProgress(this int rating)
         {
             var rank = GetRank(rating);
             // Throws on a rating below the first rank, because GetRank then returns null.
             return Mathf.InverseLerp(rank.startRating, rank.endRating, rating);
         }
 
-        public static bool HasRank(PlayerRankInfo rank, int rating)
+        public static bool HasRank(this PlayerRankInfo rank, int rating)
         {
             CheckInitialization();
             return rank.startRating <= rating;
         }
 
-        public static bool IsCurrentRank(PlayerRankInfo rank, int rating)
+        public static bool IsCurrentRank(this PlayerRankInfo rank, int rating)
         {
             CheckInitialization();
             if (rank.startRating > rating)
@@ -95,7 +95,7 @@ namespace Vellatix.Dirt
             return true;
         }
 
-        public static float GetRatingProgress(int rating)
+        public static float GetRatingProgress(this int rating)
         {
             var rank = GetRank(rating);
             if (rank == null)
@@ -108,7 +108,7 @@ namespace Vellatix.Dirt
             return Mathf.Clamp01(rankProgress + ratingProgress);
         }
 
-        public static float GetRanksProgress(int rating)
+        public static float GetRanksProgress(this int rating)
         {
             var rank = GetRank(rating);
             if (rank == null)
@@ -116,13 +116,13 @@ namespace Vellatix.Dirt
             return Mathf.InverseLerp(0, sortedRanks.Count - 1, rank.index);
         }
 
-        public static PlayerDivisionInfo GetDivision(int rating)
+        public static PlayerDivisionInfo GetDivision(this int rating)
         {
             CheckInitialization();
             return _divisions.LastOrDefault(r => r.startRating <= rating);
         }
 
-        public static bool IsCurrentDivision(PlayerDivisionInfo info, int rating)
+        public static bool IsCurrentDivision(this PlayerDivisionInfo info, int rating)
         {
             CheckInitialization();
             if (info.startRating > rating)
@@ -133,13 +133,13 @@ namespace Vellatix.Dirt
             return true;
         }
 
-        public static bool HasDivision(PlayerDivisionInfo info, int rating)
+        public static bool HasDivision(this PlayerDivisionInfo info, int rating)
         {
             CheckInitialization();
             return info.startRating <= rating;
         }
 
-        public static float GetDivisionProgress(PlayerDivisionInfo info, int rating)
+        public static float GetDivisionProgress(this PlayerDivisionInfo info, int rating)
         {
             return Mathf.InverseLerp(info.startRating, info.endRating, rating);
         }

@@ -122,12 +122,12 @@ namespace Vellatix.Dirt
          return entry.slots[slot.slotIndex];
       }
 
-      public static int GetDefaultLevel(System.Collections.Generic.IEnumerable<IUpgradableEntry> items)
+      public static int GetDefaultLevel(this System.Collections.Generic.IEnumerable<IUpgradableEntry> items)
       {
          return GetDefaultLevel(items.Select(e => e.info));
       }
 
-      public static int GetDefaultLevel(System.Collections.Generic.IEnumerable<IUpgradable> items)
+      public static int GetDefaultLevel(this System.Collections.Generic.IEnumerable<IUpgradable> items)
       {
          // The level is one past the last free upgrade, e.g. free, free, paid gives 2; with no
          // free upgrade it is 0.

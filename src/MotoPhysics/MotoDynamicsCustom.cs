@@ -178,7 +178,7 @@ namespace Vellatix.MotoPhysics
             style.fontStyle = FontStyle.Bold;
             style.normal.textColor = Color.red;
             // Shows speed in the physics engine's units per second.
-            GUI.Label(new Rect(10, 10, 150, 100), _rigidbody.velocity.magnitude.ToString(), style);
+            UnityEngine.GUI.Label(new Rect(10, 10, 150, 100), _rigidbody.velocity.magnitude.ToString(), style);
         }
     }
 }

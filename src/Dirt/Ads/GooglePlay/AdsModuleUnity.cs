@@ -44,7 +44,7 @@ public class AdsModuleUnity : AdsModule
 
     protected override void PlatformShowAds(AdsTargetInfo target)
     {
-        ShowOptions options = new ShowOptions();
+        UnityEngine.Advertisements.ShowOptions options = new UnityEngine.Advertisements.ShowOptions();
         options.resultCallback = AdCallbackhandler;
 
         var zone = GetZone(target);
