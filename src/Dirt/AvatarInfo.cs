@@ -1,5 +1,4 @@
 using UnityEngine;
-using Vellatix.Dirt.Common;
 
 namespace Vellatix.Dirt
 {
@@ -10,7 +9,7 @@ namespace Vellatix.Dirt
 		[NotNullField, DBItemMetaField]
 		public RewardItemType type = RewardItemType.Common;
 		[NotNullField, DBItemMetaField]
-		public ItemQuality quality = ItemQuality.Common;
+		public ItemQuality quality;
 		public int index;
 
 		PaymentData[] IBuyable.prices{ get { return prices; } }

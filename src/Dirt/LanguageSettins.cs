@@ -10,7 +10,7 @@ namespace Vellatix.Dirt {
 		/// </summary>
 		public LanguageInfo currentLanguage { get { return info.GetItem<LanguageInfo>() ?? GetDefaultLanguage(); } }
 
-		public override void UpdateSetting () {
+		protected override void OnUpdateSetting () {
 			var item = currentLanguage;
 			// A null language is only logged; the assignments below still run with it.
 			if(item == null) Debug.LogError("Current language is null");
