@@ -286,6 +286,11 @@ namespace Vellatix.Dirt
             }
         }
 
+        public int maxRating
+        {
+            get { return AppModules.GetInstance<GlobalRankedLevels>().maxRating; }
+        }
+
         public PlayerRankInfo currentRankInfo
         {
             get
