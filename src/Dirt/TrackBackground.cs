@@ -15,7 +15,7 @@ namespace Vellatix.Dirt
 
         private void Awake()
         {
-            _items.ForEach(i => i.gameObject.ChangeActive(false));
+            Init();
 
             // If the track was built before this woke, the event has already fired, so the
             // background is built now.
@@ -24,6 +24,16 @@ namespace Vellatix.Dirt
             {
                 UpdateBackground(track);
             }
+        }
+
+        protected virtual void Init()
+        {
+            _items.ForEach(i => i.gameObject.ChangeActive(false));
+        }
+
+        public virtual ITrackItem[] GetBackgroundItems()
+        {
+            return _items;
         }
 
         private void OnEnable()

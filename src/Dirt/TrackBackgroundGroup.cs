@@ -5,9 +5,10 @@ namespace Vellatix.Dirt
     /// <summary>
     /// Passes track geometry through from its model.
     /// </summary>
-    public class TrackBackgroundGroup : MonoBehaviour
+    public class TrackBackgroundGroup : MonoBehaviour, ITrackItem
     {
         public TrackModel model;
+        public string itemName { get { return name; } }
 
         public Vector3 start { get { return model.start; } }
         public Vector3 deltaStart { get { return model.deltaStart; } }
