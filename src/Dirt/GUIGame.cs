@@ -35,6 +35,9 @@ namespace Vellatix.Dirt
         GUIPopupInfo _helperPopupInfo;
 
         [SerializeField]
+        GUIPopupInfo _shopProductsPopup;
+
+        [SerializeField]
         PurchasePopup[] _purchasePopups;
         [SerializeField]
         LockerPopup[] _lockerPopups;
@@ -85,6 +88,28 @@ namespace Vellatix.Dirt
             }
 
             return gui.Show(popup, options);
+        }
+
+        public static Coroutine ShowShopProducts(ShopProductGroupInfo info)
+        {
+            return GUIPopups.instance.Show(_instance._shopProductsPopup, ShowOptions.Force, info);
+        }
+
+        /// <summary>
+        /// Scrolls the shop so the group's view comes into focus.
+        /// </summary>
+        public static void SetFocusOnShopProductGroup(ShopProductGroupInfo info, bool immediate = false)
+        {
+            foreach (var view in _instance.GetComponentsInChildren<GUIItemViewShopProductGroupInfo>())
+            {
+                var focus = view.GetComponent<ScrollFocusObject>();
+                if (view.info != info || focus == null)
+                    continue;
+                if (immediate)
+                    focus.ResetFocusImmediate();
+                else
+                    focus.ResetFocus();
+            }
         }
 
         public static void ShowLockers(ILockable target)
@@ -294,7 +319,7 @@ namespace Vellatix.Dirt
             yield return gui.Show(_bikeUpgradeFrameInfo);
         }
 
-        public Coroutine ShowMenu(GUIFrameInfo menuFrame, Action preShow)
+        public Coroutine ShowMenu(GUIFrameInfo menuFrame, Action preShow = null)
         {
             return StartCoroutine(C_ShowMenu(menuFrame, preShow));
         }
