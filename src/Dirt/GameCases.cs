@@ -1,6 +1,7 @@
 namespace Vellatix.Dirt
 {
     using Vellatix.Json;
+    using Vellatix.Server;
     using System;
     using System.Collections;
     using System.Collections.Generic;
@@ -137,7 +138,11 @@ namespace Vellatix.Dirt
         public GameServerCommandInfo buyCaseCommand;
         public GameServerCommandInfo getFreeCaseCommand;
         public GUIFrameInfo casesMenuInfo;
+        public GameServerCommandInfo startUnlockSlotCommand;
+        public GameServerCommandInfo payUnlockSlotCommand;
+        public GameServerCommandInfo claimSlotRewardCommand;
         private Dictionary<CaseInfo, GameCaseEntry> _cases = new Dictionary<CaseInfo, GameCaseEntry>();
+        private Dictionary<GameCaseSlotInfo, GameCaseSlotEntry> _slots = new Dictionary<GameCaseSlotInfo, GameCaseSlotEntry>();
 
         /// <summary>
         /// Waits for the case whose next attempt comes soonest, raises attemptsChanged, then starts
@@ -172,11 +177,16 @@ namespace Vellatix.Dirt
             {
                 this._cases.Add(info, new GameCaseEntry(info));
             }
+            foreach (GameCaseSlotInfo info in DB.GetItems<GameCaseSlotInfo>())
+            {
+                this._slots.Add(info, new GameCaseSlotEntry(info));
+            }
         }
 
         void IProfileLoader.Reload(bool reset, ServerProfileData data)
         {
             ArrayUtils.ForEach<GameCaseEntry>(this._cases.Values, c => c.Reload(data));
+            ArrayUtils.ForEach<GameCaseSlotEntry>(this._slots.Values, c => c.Reload(data));
             // Restarting rather than starting keeps a single waiting loop after each reload, aimed
             // at the new soonest case.
             MonoBehaviourUtils.RestartCoroutine(this, this.C_CheckAttempts);
@@ -186,6 +196,84 @@ namespace Vellatix.Dirt
         {
             // Returns null for a case that is not in the database.
             return ArrayUtils.GetValue<CaseInfo, GameCaseEntry>(this._cases, info, null);
+        }
+
+        public GameCaseSlotEntry GetSlotEntry(GameCaseSlotInfo info)
+        {
+            return ArrayUtils.GetValue<GameCaseSlotInfo, GameCaseSlotEntry>(this._slots, info, null);
+        }
+
+        /// <summary>
+        /// Only one case unlocks on its timer at a time.
+        /// </summary>
+        public bool canStartUnlockSlot
+        {
+            get { return !LinqReplacement.Any<GameCaseSlotEntry>(this._slots.Values, s => s.hasCase && s.unlocking && !s.caseUnlocked); }
+        }
+
+        public bool hasEmptySlot
+        {
+            get { return LinqReplacement.Any<GameCaseSlotEntry>(this._slots.Values, s => !s.hasCase); }
+        }
+
+        public Coroutine StartUnlockSlot(GameCaseSlotInfo info)
+        {
+            return this.SendSlotCommand(this.startUnlockSlotCommand, info, null);
+        }
+
+        /// <summary>
+        /// Opens the case at once for what is left of its unlock price.
+        /// </summary>
+        public Coroutine PayAndUnlockSlot(GameCaseSlotInfo info)
+        {
+            PaymentData price = this.GetSlotEntry(info).unlockPrice;
+            if (!price.IsFreePrice() && !price.CanBuy())
+            {
+                AppModules.GetInstance<GamePurchases>().CantReleasePrice(price, () => this.PayAndUnlockSlot(info));
+                return null;
+            }
+            return this.SendSlotCommand(this.payUnlockSlotCommand, info, null);
+        }
+
+        public Coroutine ClaimCaseSlotReward(GameCaseSlotInfo info)
+        {
+            return this.SendSlotCommand(this.claimSlotRewardCommand, info, command =>
+                AppModules.GetInstance<ProfileRewards>().GotFreeRewards(command.result.GetChildren<IDictionary<string, object>>("rewards")));
+        }
+
+        private Coroutine SendSlotCommand(GameServerCommandInfo commandInfo, GameCaseSlotInfo info, Action<ServerCommand> succeed)
+        {
+            ServerCommand command = GameServer.instance.CreateCommand(commandInfo);
+            command.data.Set("item", info);
+            command.callback = () =>
+            {
+                if (succeed != null && command.GetResultFlag())
+                {
+                    succeed(command);
+                }
+            };
+            return command.start();
+        }
+
+        /// <summary>
+        /// What a case may hold: bike parts grouped by rarity, other items with their count range.
+        /// </summary>
+        public static RewardDescription GetCaseRewardDescription(GameCaseInfo info)
+        {
+            var items = new List<RewardItemDescription>();
+            var bikeParts = new List<BikePartRarityDescription>();
+            foreach (GameCaseRewardData reward in info.rewards)
+            {
+                if (RewardDescriptionUtils.IsRewardOfType<BikePartRewardInfo>(reward.item))
+                {
+                    RewardDescriptionUtils.AddBikePartDescription(bikeParts, reward.item, reward.maxCount);
+                }
+                else
+                {
+                    RewardDescriptionUtils.AddRewardItemDescription(items, reward.item, reward.minCount, reward.maxCount);
+                }
+            }
+            return new RewardDescription { items = items.ToArray(), bikePartRarities = bikeParts.ToArray() };
         }
 
         public void OpenLink(CaseInfo info)
