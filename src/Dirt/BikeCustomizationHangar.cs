@@ -33,8 +33,16 @@ namespace Vellatix.Dirt
             }
         }
 
+        static BikeCustomizationHangar _instance;
+
+        public static BikeCustomizationHangar instance
+        {
+            get { return _instance; }
+        }
+
         void Awake()
         {
+            this.CheckInstance(ref _instance);
             _customization = GetComponent<BikeCustomizationPositions>();
         }
 

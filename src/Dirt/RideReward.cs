@@ -34,6 +34,11 @@ namespace Vellatix.Dirt
 
 		public RewardTarget rideRewardTarget { get; private set; }
 
+		/// <summary>
+		/// The case the ride won, or null.
+		/// </summary>
+		public GameCaseInfo gameCaseInfo { get; private set; }
+
 		private void OnEnable()
 		{
 			Ride.clearState += OnClearState;
@@ -54,6 +59,7 @@ namespace Vellatix.Dirt
 			ratingDelta = 0;
 			gettingRewards = false;
 			rideRewardTarget = null;
+			gameCaseInfo = null;
 			// Stopping coroutines drops any pending request from an earlier ride.
 			StopAllCoroutines();
 		}
@@ -110,6 +116,7 @@ namespace Vellatix.Dirt
 			rewardCurrencies = GetResultRewards(command.result);
 			ratingDelta = command.result.GetInt32("ratingDelta");
 			levelCompleted = command.result.GetBool("completed");
+			gameCaseInfo = command.result.GetDBItem<GameCaseInfo>("case", null);
 
 			var profileRewards = AppModules.GetInstance<ProfileRewards>();
 			var currentRewards = profileRewards.currentRideRewards;
