@@ -17,6 +17,8 @@ namespace Vellatix.Dirt
         {
             get { return itemColorInfo; }
         }
+        ItemQuality IRewardableItem.quality { get { return null; } }
+        ItemLockData[] ILockable.lockItems { get { return ArrayUtils.EmptyArray<ItemLockData>(); } }
         string IUnique.name
         {
             get { return name;  }

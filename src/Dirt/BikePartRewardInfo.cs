@@ -18,6 +18,8 @@ namespace Vellatix.Dirt {
 		/// </summary>
 		ItemColorInfo IRewardableItem.itemColorInfo { get { return rarityInfo.itemColorInfo; } }
 
+		ItemQuality IRewardableItem.quality { get { return null; } }
+		ItemLockData[] ILockable.lockItems { get { return ArrayUtils.EmptyArray<ItemLockData>(); } }
 		#endregion
 	} // class BikePartRewardInfo
 } // namespace Vellatix.Dirt

@@ -12,5 +12,7 @@ namespace Vellatix.Dirt
 
 		[DBItemMetaField]
 		public GameCurrencyInfo convertResource;
+
+		public ItemColorInfo itemColorInfo;
 	}
 }

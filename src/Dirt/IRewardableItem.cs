@@ -7,5 +7,9 @@ namespace Vellatix.Dirt
         /// </summary>
         ItemQuality quality { get; }
         RewardItemType type { get; }
+        /// <summary>
+        /// The colour an item is shown in; by default its quality's.
+        /// </summary>
+        ItemColorInfo itemColorInfo { get { return quality != null ? quality.itemColorInfo : null; } }
     }
 }

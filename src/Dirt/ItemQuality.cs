@@ -7,5 +7,6 @@ namespace Vellatix.Dirt
 		/// Index serves as the numeric rank of the quality level.
 		/// </summary>
 		[DBItemMetaField] public int index;
+		[DBItemMetaField] public ItemColorInfo itemColorInfo;
 	}
 }

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace Vellatix.Dirt
 {
-	public class RegularEventItem : ServerItem, IPlayableInfo, IGameLeaderboardController
+	public class RegularEventItem : ServerItem, IPlayableInfo, IPlayableScoreEntry, ILockable, IPriceable, IGameLeaderboardController
 	{
 		public string draftId;
 		public RegularEventMilestone[] milestones;

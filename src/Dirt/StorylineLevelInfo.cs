@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Vellatix.Dirt
 {
-    public class StorylineLevelInfo : DBItem, IPlayableInfo, IPriceable, ILockable, ICompletable, IRewardableSource, IUnique
+    public class StorylineLevelInfo : DBItem, IPlayableInfo, IPriceable, ILockable, ICompletable, IRewardableSource, ICurrencyRewardableSource, IUnique
     {
         /// <summary>
         /// Auto fields are filled in by the tools; index is the order used to track pack progress.
