@@ -37,6 +37,8 @@ namespace Vellatix.Dirt {
 		ILockable IPlayableBaseEntry.lockSource { get { return info; } }
 		int IPlayableScoreEntry.currentPoints { get { return currentPoints; } }
 		int IPlayableScoreEntry.pointsToComplete { get { return info.pointsToComplete; } }
+		PointType IPlayableScoreEntry.pointType { get { return AppModules.GetInstance<RankedLevels>().pointsType; } }
+		int[] IPlayableScoreEntry.pointsPerPlace { get { return info.pointsPerPlace; } }
 		IRewardableTarget IRewardableTargetEntry.info { get { return info; } }
 
 		public LevelRankEntry[] ranks { get { return _rankEntries; } }
