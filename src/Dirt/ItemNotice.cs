@@ -24,7 +24,23 @@ namespace Vellatix.Dirt
 			return GetNoticesCount(item)>0;
 		}
 
-		public abstract int GetNoticesCount(DBItem item);
+		public virtual int GetNoticesCount(DBItem item)
+		{
+			return GetNoticesCount((object)item);
+		}
+
+		/// <summary>
+		/// For notices on items that are not DB items (their type is GetItemType()).
+		/// </summary>
+		public virtual int GetNoticesCount(object item)
+		{
+			return 0;
+		}
+
+		public virtual System.Type GetItemType()
+		{
+			return typeof(DBItem);
+		}
 	}
 
 	[DBPrefab(typeof(ItemNotice))]
