@@ -51,5 +51,23 @@ namespace Vellatix.Dirt.Analytics
 		}
 
 		protected abstract bool PlatformSendEvent(AnalyticsEventData eventData);
+
+		/// <summary>
+		/// Currency earned (source) or spent (sink); platforms without resource events only log.
+		/// </summary>
+		public virtual void SendSourceEvent(string eventName, GameCurrencyInfo currency, int count, string contextItem)
+		{
+			this.LogFormat(info, "Platform {0} has no resource events: source {1}", info.name, eventName);
+		}
+
+		public virtual void SendSinkEvent(string eventName, GameCurrencyInfo currency, int count, string contextItem)
+		{
+			this.LogFormat(info, "Platform {0} has no resource events: sink {1}", info.name, eventName);
+		}
+
+		public virtual void SendDesignEvent(string eventName, object value)
+		{
+			this.LogFormat(info, "Platform {0} has no design events: {1}", info.name, eventName);
+		}
 	}
 }

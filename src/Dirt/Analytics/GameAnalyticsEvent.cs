@@ -8,7 +8,7 @@ namespace Vellatix.Dirt.Analytics
 	/// Exposes whether the GameAnalytics module is registered with the app modules, so events can
 	/// be skipped when it is absent.
 	/// </summary>
-	public class GameAnalyticsEvent : AnalyticsEvent
+	public abstract class GameAnalyticsEvent : AnalyticsEvent
 	{
 		public bool gameAnalyticsEnabled
 		{
