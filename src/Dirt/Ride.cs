@@ -12,6 +12,8 @@ namespace Vellatix.Dirt
 
 		[SerializeField] private float _waitStartTime = 5f;
 		[SerializeField] private float _respawnTime = 3f;
+
+		public float respawnTime { get { return _respawnTime; } }
 		[SerializeField] private float _waitFinishTime = -1f;
 		[SerializeField] private int _itemsPerCheckpoint = 1;
 		[SerializeField] private RideUnitInfo _unitInfo;
@@ -605,7 +607,7 @@ namespace Vellatix.Dirt
 			// A player who crashes after finishing is not respawned.
 			if (!player.stateData.finished)
 			{
-				StartCoroutine(C_WaitPlayerRespawn(player, crashTime + _respawnTime));
+				StartCoroutine(C_WaitPlayerRespawn(player, crashTime + (player.stateData.respawnCooldown > 0f ? player.stateData.respawnCooldown : _respawnTime)));
 			}
 		}
 

@@ -25,6 +25,11 @@ namespace Vellatix.Dirt
 
         public bool finished { get; set; }
 
+        /// <summary>
+        /// Seconds from crash to respawn for this player; 0 uses the ride's respawn time.
+        /// </summary>
+        public float respawnCooldown { get; set; }
+
         public float rideTime
         {
             get { return _rideTime.value; }
