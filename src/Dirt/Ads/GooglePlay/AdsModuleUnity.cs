@@ -44,7 +44,7 @@ public class AdsModuleUnity : AdsModule
 
     protected override void PlatformShowAds(AdsTargetInfo target)
     {
-        UnityEngine.Advertisements.ShowOptions options = new UnityEngine.Advertisements.ShowOptions();
+        var options = new UnityEngine.Advertisements.ShowOptions();
         options.resultCallback = AdCallbackhandler;
 
         var zone = GetZone(target);
