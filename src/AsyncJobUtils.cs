@@ -27,5 +27,29 @@ namespace Vellatix
          // Waits until the job has both started and finished.
          return new WaitWhile(() => !job.started || !job.done);
       }
+
+      /// <summary>
+      /// Runs a routine without losing frames: a null yield, a nested routine or a wait that is
+      /// already over goes on at once, so work that finishes immediately ends in the same frame.
+      /// </summary>
+      public static System.Collections.IEnumerator C_SmartRoutine(System.Collections.IEnumerator routine)
+      {
+         while (routine.MoveNext())
+         {
+            var current = routine.Current;
+            var nested = current as System.Collections.IEnumerator;
+            if (nested != null && !(current is CustomYieldInstruction))
+            {
+               var inner = C_SmartRoutine(nested);
+               while (inner.MoveNext())
+                  yield return inner.Current;
+               continue;
+            }
+            var instruction = current as CustomYieldInstruction;
+            if (current == null || (instruction != null && !instruction.keepWaiting))
+               continue;
+            yield return current;
+         }
+      }
    }
 }
