@@ -29,8 +29,8 @@ namespace Vellatix
       }
 
       /// <summary>
-      /// Runs a routine without losing frames: a null yield, a nested routine or a wait that is
-      /// already over goes on at once, so work that finishes immediately ends in the same frame.
+      /// Runs a routine without losing frames: a nested routine or a wait that is already over
+      /// goes on at once, so work that finishes immediately ends in the same frame.
       /// </summary>
       public static System.Collections.IEnumerator C_SmartRoutine(System.Collections.IEnumerator routine)
       {
@@ -46,7 +46,7 @@ namespace Vellatix
                continue;
             }
             var instruction = current as CustomYieldInstruction;
-            if (current == null || (instruction != null && !instruction.keepWaiting))
+            if (instruction != null && !instruction.keepWaiting)
                continue;
             yield return current;
          }
