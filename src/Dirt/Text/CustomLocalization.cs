@@ -24,6 +24,11 @@ namespace Vellatix.Dirt.Text
             OnTextReload();
         }
 
+        public CustomLocalizationModule GetModule(CustomLocalizationModuleInfo info)
+        {
+            return _modules.FirstOrDefault(m => m.GetDBItem<CustomLocalizationModuleInfo>() == info);
+        }
+
         private void OnEnable()
         {
             DBText.textLoaded += OnTextReload;
