@@ -24,7 +24,7 @@ namespace Vellatix.Dirt {
 			get { return myPositionAtStart > 0 && myPositionAtFinish > 0 && myPositionAtStart != myPositionAtFinish; }
 		}
 
-		public BaseRideNetwork ride { get { return Ride.instance; } }
+		public BaseRideNetwork ride { get { return (BaseRideNetwork)Ride.instance; } }
 		public RankedLevelEntry levelEntry { get { return ride.levelEntry as RankedLevelEntry; } }
 		/// <summary>
 		/// Only ranked levels count; for any other level, levelEntry is null from the as cast.

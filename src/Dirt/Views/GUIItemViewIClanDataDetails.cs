@@ -11,7 +11,7 @@ namespace Vellatix.Dirt.Views {
         /// </summary>
         public int onlineMemberCount { get {
             var chat = AppModules.GetInstance<ClanChat>();
-            return members.Count( m => chat.IsMemberOnline(m.id) );
+            return LinqReplacement.Count(members, m => chat.IsMemberOnline(m.id) );
         } }
 
         void OnEnable() {
