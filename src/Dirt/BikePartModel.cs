@@ -46,9 +46,18 @@ namespace Vellatix.Dirt
     /// </summary>
     public Material LoadMaterial(int lod)
     {
+      return Resources.Load<Material>(GetMaterialPath(lod));
+    }
+
+    public string GetMaterialPath(int lod)
+    {
       // LINQ ElementAtOrDefault does not throw for an out-of-range lod.
-      string materialPath = materials.ElementAtOrDefault(lod) ?? materials.LastOrDefault();
-      return Resources.Load<Material>(materialPath);
+      return materials.ElementAtOrDefault(lod) ?? materials.LastOrDefault();
+    }
+
+    public BikePartInfo bikePartInfo
+    {
+      get { return partInfo; }
     }
   }
 }

@@ -301,9 +301,9 @@ namespace Vellatix.Dirt {
         /// Lazy: nothing loads until enumerated, and it needs both bike and rider data set by Init.
         /// </summary>
         public IEnumerable<Object> LoadCache() {
-            BikePartInfo[] content = { _bikeData.info };
+            DBItem[] content = { _bikeData.info.sourceInfo };
 
-            foreach (BikePartInfo info in content) {
+            foreach (DBItem info in content) {
                 yield return info;
 
                 foreach (Object model in LoadBikeModels(info, _bikeData.materialLod)) {
@@ -311,11 +311,12 @@ namespace Vellatix.Dirt {
                 }
             }
 
-            foreach (EquipmentEntry entry in _riderData.equipment.equipments) {
-                yield return entry.info;
+            {
+                var riderInfo = _riderData.riderInfo;
+                yield return riderInfo;
 
-                // Equipment materials use the rider's bike part level of detail, not the bike's.
-                foreach (Object model in LoadBikeModels(entry.info.sourceInfo, _riderData.riderInfo.bikePartLod)) {
+                // Rider materials use the rider's bike part level of detail, not the bike's.
+                foreach (Object model in LoadBikeModels(riderInfo, riderInfo.bikePartLod)) {
                     yield return model;
                 }
             }

@@ -9,5 +9,9 @@ namespace Vellatix.Dirt {
   [DBComponent("Ragdoll", typeof(RiderRagdoll))]
   [DBComponent("Customization", typeof(Rider))]
   public class RiderInfo : DBItem {
+    /// <summary>
+    /// Level of detail of the materials of the rider's models.
+    /// </summary>
+    [DBItemMetaField] public int bikePartLod;
   }
 }
