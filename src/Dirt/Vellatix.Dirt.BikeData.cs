@@ -80,6 +80,11 @@ namespace Vellatix.Dirt
 		{
 			get { return _bikePower; }
 		}
+
+		/// <summary>
+		/// Level of detail of the materials of the bike's models.
+		/// </summary>
+		public int materialLod { get; set; }
 		#endregion
 
 		#region INIT
