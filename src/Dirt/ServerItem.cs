@@ -4,7 +4,7 @@ using Vellatix.Json;
 
 namespace Vellatix.Dirt
 {
-	public abstract class ServerItem : IUnique
+	public abstract class ServerItem : IUnique, IServerItem, Vellatix.Json.IJsonDecoding
 	{
 		private string _id;
 		private string _name;
@@ -23,6 +23,15 @@ namespace Vellatix.Dirt
 
 		public virtual void Reload(IDictionary<string, object> jsonObject)
 		{
+		}
+
+		/// <summary>
+		/// A decoded item is new: it gets its id and name, then its data.
+		/// </summary>
+		public void Decode(IDictionary<string, object> jsonObject)
+		{
+			Init(jsonObject);
+			Reload(jsonObject);
 		}
 	}
 
