@@ -5,7 +5,7 @@ namespace Vellatix.Social
     /// <summary>
     /// Marker component that SocialMenu.InviteFriends looks up on the same object.
     /// </summary>
-    public class SocialFirends : SocialComponent
+    public partial class SocialFirends : SocialComponent
     {
     }
 }

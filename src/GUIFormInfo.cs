@@ -1,0 +1,35 @@
+namespace Vellatix
+{
+	/// <summary>
+	/// A form; its prefab holds the form component and the form's views.
+	/// </summary>
+	[DBPrefab(typeof(GUIFormBase))]
+	public class GUIFormInfo : DBItem
+	{
+	}
+
+	/// <summary>
+	/// A full-screen form of GUIFrames; one shows at a time, the ones left wait in the back stack.
+	/// </summary>
+	[DBPrefab(typeof(GUIFrame))]
+	public class GUIFrameInfo : GUIFormInfo
+	{
+	}
+
+	/// <summary>
+	/// A form of GUIPopups, shown over the frames. Without ShowOptions.Force it waits until no other
+	/// popup of its layer is up.
+	/// </summary>
+	[DBPrefab(typeof(GUIPopup))]
+	public class GUIPopupInfo : GUIFormInfo
+	{
+		public GUILayerInfo layer;
+	}
+
+	/// <summary>
+	/// A group of popups that wait for each other.
+	/// </summary>
+	public class GUILayerInfo : DBItem
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Vellatix.Social
+{
+	public partial class SocialFirends
+	{
+		public virtual void InviteFriends()
+		{
+		}
+	}
+}
