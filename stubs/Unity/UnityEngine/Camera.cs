@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public int cullingMask = -1;
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);

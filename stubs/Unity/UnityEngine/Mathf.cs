@@ -5,7 +5,6 @@ namespace UnityEngine
 {
 	public struct Mathf
 	{
-		public static float Exp(float p) { return (float)System.Math.Exp(p); }
 		public const float PI = (float)Math.PI;
 		public const float Infinity = float.PositiveInfinity;
 		public const float Deg2Rad = PI / 180f;
