@@ -184,7 +184,9 @@ namespace UnityEngine
 
 		static bool IsSerializableClass(Type type)
 		{
-			if (type.IsAbstract || type.IsInterface || typeof(Delegate).IsAssignableFrom(type) || typeof(YieldInstruction).IsAssignableFrom(type))
+			// As in Unity 2017: no BCL types (Dictionary...), no generic classes but List<T>.
+			if (type.IsAbstract || type.IsInterface || type.IsGenericType || type == typeof(object) || (type.Namespace ?? "").StartsWith("System", StringComparison.Ordinal)
+				|| typeof(Delegate).IsAssignableFrom(type) || typeof(YieldInstruction).IsAssignableFrom(type))
 				return false;
 			return (type.Attributes & TypeAttributes.Serializable) != 0 || IsEngineType(type);
 		}
@@ -234,11 +236,43 @@ namespace UnityEngine
 			return false;
 		}
 
-		// By full name, then by simple name, across the loaded assemblies.
+		static bool _loadedAll;
+
+		// By full name, then by simple name, across the loaded assemblies (at the first miss, the program's folder's too).
 		internal static Type FindType(string name)
 		{
 			if (_types.TryGetValue(name, out var found))
 				return found;
+			found = FindLoadedType(name);
+			if (found == null && !_loadedAll)
+			{
+				_loadedAll = true;
+				var loaded = new HashSet<string>();
+				foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
+					loaded.Add(a.GetName().Name);
+				foreach (var file in System.IO.Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
+				{
+					if (loaded.Contains(System.IO.Path.GetFileNameWithoutExtension(file)))
+						continue;
+					try
+					{
+						Assembly.LoadFrom(file);
+					}
+					catch (Exception)
+					{
+						// Not a .NET assembly.
+					}
+				}
+				found = FindLoadedType(name);
+			}
+			if (found != null || _loadedAll)
+				_types[name] = found;
+			return found;
+		}
+
+		static Type FindLoadedType(string name)
+		{
+			Type found = null;
 			var assemblies = AppDomain.CurrentDomain.GetAssemblies();
 			foreach (var a in assemblies)
 			{
@@ -264,8 +298,6 @@ namespace UnityEngine
 							found = found ?? t;
 				}
 			}
-			if (found != null)
-				_types[name] = found;
 			return found;
 		}
 	}

@@ -42,7 +42,7 @@ namespace UnityEngine
 
 		internal static double lastFrameRealtime { get { return _lastFrameRealtime; } }
 
-		static Engine() { Reset(); }
+		static Engine() { _lastFrameRealtime = Time.realNow; }
 
 		// Registry
 
