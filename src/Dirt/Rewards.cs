@@ -50,6 +50,8 @@ namespace Vellatix.Dirt
             get { return itemColorInfo; }
         }
 
+        ItemQuality IRewardableItem.quality { get { return null; } }
+        ItemLockData[] ILockable.lockItems { get { return ArrayUtils.EmptyArray<ItemLockData>(); } }
         string IUnique.name {
             get { return base.name; }
         }
@@ -67,15 +69,16 @@ namespace Vellatix.Dirt
         public int probability;
     }
 
+    public enum RewardItemType
+    {
+        Blueprint,
+        BikePart,
+        Currency,
+        Common,
+    }
+
     public class Rewards : MonoBehaviour
     {
-        public enum RewardItemType
-        {
-            Blueprint,
-            BikePart,
-            Currency,
-        }
-
         public static Rewards instance { get; private set; }
 
         [NotNullField]
