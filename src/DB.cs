@@ -18,21 +18,19 @@ namespace Vellatix
 		private static Dictionary<string, DBItem> _byName;
 		private static readonly Dictionary<Type, Array> _byType = new Dictionary<Type, Array>();
 
-		private static DBItem[] items
+		private static void EnsureLoaded()
 		{
-			get
+			// Items destroyed by the engine (its caches reset) compare equal to null and are read again.
+			if (_items == null || (_items.Length > 0 && _items[0] == null))
 			{
-				if (_items == null)
-				{
-					Load();
-				}
-				return _items;
+				Load();
 			}
 		}
 
 		private static void Load()
 		{
 			_items = Resources.LoadAll<DBItem>(folder);
+			_byType.Clear();
 			_byName = new Dictionary<string, DBItem>();
 			foreach (var item in _items)
 			{
@@ -46,7 +44,8 @@ namespace Vellatix
 
 		public static DBItem[] GetItems()
 		{
-			return items;
+			EnsureLoaded();
+			return _items;
 		}
 
 		/// <summary>
@@ -54,11 +53,12 @@ namespace Vellatix
 		/// </summary>
 		public static T[] GetItems<T>() where T : DBItem
 		{
+			EnsureLoaded();
 			Array cached;
 			if (!_byType.TryGetValue(typeof(T), out cached))
 			{
 				var list = new List<T>();
-				foreach (var item in items)
+				foreach (var item in _items)
 				{
 					var typed = item as T;
 					if (typed != null)
@@ -95,10 +95,7 @@ namespace Vellatix
 			{
 				return null;
 			}
-			if (_items == null)
-			{
-				Load();
-			}
+			EnsureLoaded();
 			DBItem item;
 			return _byName.TryGetValue(name, out item) ? item : null;
 		}
