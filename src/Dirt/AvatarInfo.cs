@@ -7,7 +7,7 @@ namespace Vellatix.Dirt
 	public class AvatarInfo:DBItem, IBuyable,IRewardableItem,IUnique, ILockable
 	{
 		[NotNullField, DBItemMetaField]
-		public RewardItemType type = RewardItemType.Common;
+		public RewardItemType type;
 		[NotNullField, DBItemMetaField]
 		public ItemQuality quality;
 		public int index;

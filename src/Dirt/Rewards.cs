@@ -69,16 +69,15 @@ namespace Vellatix.Dirt
         public int probability;
     }
 
-    public enum RewardItemType
-    {
-        Blueprint,
-        BikePart,
-        Currency,
-        Common,
-    }
-
     public class Rewards : MonoBehaviour
     {
+        public enum RewardItemType
+        {
+            Blueprint,
+            BikePart,
+            Currency,
+        }
+
         public static Rewards instance { get; private set; }
 
         [NotNullField]
