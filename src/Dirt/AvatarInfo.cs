@@ -1,4 +1,5 @@
 using UnityEngine;
+using Vellatix.Dirt.Common;
 
 namespace Vellatix.Dirt
 {
