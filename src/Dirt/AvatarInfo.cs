@@ -8,9 +8,9 @@ namespace Vellatix.Dirt
 	public class AvatarInfo:DBItem, IBuyable,IRewardableItem,IUnique, ILockable
 	{
 		[NotNullField, DBItemMetaField]
-		public RewardItemType type = RewardItemType.Common;
+		public RewardItemType type;
 		[NotNullField, DBItemMetaField]
-		public ItemQuality quality = ItemQuality.Common;
+		public ItemQuality quality;
 		public int index;
 
 		PaymentData[] IBuyable.prices{ get { return prices; } }
