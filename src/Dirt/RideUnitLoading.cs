@@ -1,7 +1,7 @@
 namespace Vellatix.Dirt
 {
 	using UnityEngine;
-	using Binding;
+	using Vellatix.Binding;
 
     /// <summary>
     /// Renders one rider and bike into its slot's texture on the loading screen.
