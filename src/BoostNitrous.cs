@@ -1,6 +1,5 @@
 using Vellatix;
 using Vellatix.Dirt;
-using System.Linq;
 using UnityEngine;
 
 /// <summary>
