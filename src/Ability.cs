@@ -1,5 +1,6 @@
 using Vellatix;
 using Vellatix.Dirt;
+using Vellatix.Json;
 using System;
 using System.Collections;
 using UnityEngine;
