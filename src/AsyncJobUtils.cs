@@ -19,7 +19,7 @@ namespace Vellatix
          }
       }
 
-      public static CustomYieldInstruction AsYieldInstruction<T>(this AsyncJob<T> job, bool start)
+      public static CustomYieldInstruction AsYieldInstruction<T>(this AsyncJob<T> job, bool start = true)
       {
          // Returns null when the job fails to start or is already started; a null yield waits only
          // one frame.

@@ -70,7 +70,7 @@ namespace Vellatix.Dirt
         /// On a first call with create set, the render starts but null is still returned; wait for
         /// the updated event and ask again.
         /// </summary>
-        public static Texture2D GetIcon(BikePartData partData, bool create)
+        public static Texture2D GetIcon(BikePartData partData, bool create = true)
         {
             var request = _requests.GetValue(GetIconKey(partData), null);
             if (request == null)

@@ -19,7 +19,7 @@ namespace Vellatix.Dirt
         public readonly int materialIndex;
         private bool _done;
 
-        public IntiBikePartMaterialJob(MonoBehaviour context, BikePartModel model, BikePartStyleInfo styleInfo,int materialIndex, bool immediate)
+        public IntiBikePartMaterialJob(MonoBehaviour context, BikePartModel model, BikePartStyleInfo styleInfo,int materialIndex, bool immediate = false)
         {
             this.context = context;
             this.model = model;

@@ -70,7 +70,7 @@ namespace Vellatix.Dirt {
         /// <summary>
         /// The new object is placed at the animator's transform; it is not parented to it.
         /// </summary>
-        public static T CreatePart<T>(Animator animator, Transform target) where T : RiderIKPart {
+        public static T CreatePart<T>(Animator animator, Transform target = null) where T : RiderIKPart {
             GameObject gameObject = new GameObject(typeof(T).Name);
             gameObject.transform.ResetPRS(animator.transform);
 

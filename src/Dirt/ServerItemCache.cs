@@ -65,7 +65,7 @@ namespace Vellatix.Dirt
         /// <summary>
         /// Returns default while an item is loading; callers should call again after dataChanged.
         /// </summary>
-        public T GetData(string id, bool load)
+        public T GetData(string id, bool load = true)
         {
             if (string.IsNullOrEmpty(id))
             {

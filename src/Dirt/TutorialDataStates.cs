@@ -19,7 +19,7 @@ namespace Vellatix.Dirt
 		{
 			// True only when exactly one grind point is unlocked, not when there are none or
 			// several.
-			get { return DB.GetItems<GrindPointInfo>().Count(l => l.unlocked) == 1; }
+			get { return DB.GetItems<GrindPointInfo>().Count(l => l.IsUnlocked()) == 1; }
 		}
 
 		public bool termsOfUseAccepted { get { return AppModules.GetInstance<App>().termsOfUseInfo.boolean; } }
