@@ -12,6 +12,8 @@ namespace Vellatix.Dirt
 		public BikeInfo bike;
 		[NotNullField, DBItemMetaField]
 		public BikePartTypeInfo type;
+		[DBItemMetaField]
+		public BikePartType partType;
 		[Header("Import"), NotNullField, DBItemMetaField]
 		public PaymentData price;
 		[Header("Auto"), DBItemMetaField]
