@@ -51,7 +51,7 @@ namespace UnityEngine
 			return delta > 180f ? delta - 360f : delta;
 		}
 		public static float LerpAngle(float a, float b, float t) { return a + DeltaAngle(a, b) * Clamp01(t); }
-		static float MoveTowards(float current, float target, float maxDelta)
+		public static float MoveTowards(float current, float target, float maxDelta)
 		{
 			return Math.Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
 		}

@@ -147,6 +147,9 @@ namespace UnityEngine
 
 		public bool enabled = true;
 		public int lightmapIndex = -1;
+		public bool receiveShadows = true;
+		public bool castShadows = true;
+		public bool useLightProbes;
 		public Vector4 lightmapScaleOffset = new Vector4(1f, 1f, 0f, 0f);
 
 		public Material sharedMaterial
@@ -194,6 +197,8 @@ namespace UnityEngine
 	public class SkinnedMeshRenderer : Renderer
 	{
 		public Mesh sharedMesh;
+		public Transform[] bones = new Transform[0];
+		public Transform rootBone;
 	}
 
 	public class Light : Behaviour
