@@ -1,6 +1,7 @@
-using System.Linq;
 using Vellatix.Server;
 using UnityEngine;
+using Vellatix;
+using Vellatix.Dirt;
 
 public class GameAchievementGroup : SyncComponent, IDebuggable
 {
