@@ -2,9 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using Object = UnityEngine.Object;
-using Vellatix;
-using Vellatix.Dirt;
-using Vellatix.Json;
 
 /// <summary>
 /// Limited-use rider ability. count mirrors a currency counter locally, and use runs a real-time

@@ -1,8 +1,6 @@
 using System;
 using Vellatix.Json;
 using UnityEngine;
-using Vellatix;
-using Vellatix.Dirt;
 
 /// <summary>
 /// Relays completion and progress of achievement groups as static events, and claims rewards from

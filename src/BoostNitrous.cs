@@ -1,6 +1,5 @@
+using System.Linq;
 using UnityEngine;
-using Vellatix;
-using Vellatix.Dirt;
 
 /// <summary>
 /// Nitro boost. The cooldown grows with player level along a curve, and the boost is usable only

@@ -1,7 +1,6 @@
+using System.Linq;
 using Vellatix.Server;
 using UnityEngine;
-using Vellatix;
-using Vellatix.Dirt;
 
 public class GameAchievementGroup : SyncComponent, IDebuggable
 {

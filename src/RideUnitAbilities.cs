@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Vellatix;
-using Vellatix.Dirt;
 
 /// <summary>
 /// Holds one instance of every ability prefab for a ride unit and decides whether a use costs a
