@@ -246,6 +246,11 @@ namespace Vellatix
 			return source.OrderBy(i => i).ToArray();
 		}
 
+		public static T[] ToArraySorted<T>(this IEnumerable<T> source, Func<T, IComparable> keySelector)
+		{
+			return source.OrderBy(keySelector).ToArray();
+		}
+
 		public static T[] ToArraySorted<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector)
 		{
 			return source.OrderBy(keySelector).ToArray();

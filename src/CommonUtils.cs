@@ -51,6 +51,14 @@ namespace Vellatix
 			return string.Format(format, args);
 		}
 
+		/// <summary>
+		/// Whether the text is missing, blank or shorter than the given length.
+		/// </summary>
+		public static bool IsNullOrWhiteSpace(this string text, int minLength)
+		{
+			return string.IsNullOrWhiteSpace(text) || text.Length < minLength;
+		}
+
 		public static int MergeHashcode(object a, object b)
 		{
 			return HashCode.Combine(a, b);

@@ -11,15 +11,24 @@ namespace Vellatix
 		/// <summary>
 		/// Copies the prefab and lets init set the copy up before its Awake runs.
 		/// </summary>
-		public static T Instantiate<T>(T prefab, Action<T> init) where T : Component
+		public static T Instantiate<T>(this T prefab, Action<T> init) where T : Component
 		{
-			GameObject source = prefab.gameObject;
-			bool active = source.activeSelf;
-			source.SetActive(false);
+			return Instantiate(prefab, c => c.gameObject, init);
+		}
+
+		public static GameObject Instantiate(this GameObject prefab, Action<GameObject> init)
+		{
+			return Instantiate(prefab, g => g, init);
+		}
+
+		private static T Instantiate<T>(T prefab, Func<T, GameObject> gameObjectOf, Action<T> init) where T : UnityEngine.Object
+		{
+			bool active = gameObjectOf(prefab).activeSelf;
+			gameObjectOf(prefab).SetActive(false);
 			T instance = UnityEngine.Object.Instantiate(prefab);
-			source.SetActive(active);
+			gameObjectOf(prefab).SetActive(active);
 			init.SafeInvoke(instance);
-			instance.gameObject.SetActive(active);
+			gameObjectOf(instance).SetActive(active);
 			return instance;
 		}
 
