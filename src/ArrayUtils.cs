@@ -53,6 +53,15 @@ namespace Vellatix
 			}
 		}
 
+		/// <summary>
+		/// Refills the list with the items and returns it.
+		/// </summary>
+		public static List<T> UpdateList<T>(this IEnumerable<T> source, List<T> list)
+		{
+			list.SetItems(source);
+			return list;
+		}
+
 		public static T RandomItem<T>(this IEnumerable<T> source)
 		{
 			IList<T> list = source as IList<T> ?? source.ToList();
