@@ -109,7 +109,7 @@ namespace Vellatix.Dirt
 
         public IEnumerable<BikePartEntry> currentParts
         {
-            get { return _currentBikeData.parts.Select(p => GetPartEntry(p)); }
+            get { return _currentBikeData.partInfos.Select(p => GetPartEntry(p)); }
         }
 
         public BikePartEntry GetPartEntry(BikePartInfo part)

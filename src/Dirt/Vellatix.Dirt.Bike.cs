@@ -179,7 +179,7 @@ namespace Vellatix.Dirt
 		{
 			// Parts and upgrade are applied before the model list is refreshed, so the destroy
 			// loops inside them see models from the previous build.
-			_data.parts.ForEach(CombinePart);
+			_data.partInfos.ForEach(CombinePart);
 			CompineUpgrade(_data.upgradeInfo);
 
 			_models.Clear();

@@ -30,6 +30,7 @@ namespace Vellatix.Dirt
 		private readonly List<AttributeValueData> _attributes = new List<AttributeValueData>();
 
 		private readonly List<BikePartInfo> _parts = new List<BikePartInfo>();
+		private readonly List<BikePartData> _partDatas = new List<BikePartData>();
 		/// <summary>
 		/// Kept parallel to _parts by index; a missing entry counts as mask 0.
 		/// </summary>
@@ -61,9 +62,27 @@ namespace Vellatix.Dirt
 			get { return _partsUpgrade.AsReadOnly(); }
 		}
 
-		public ReadOnlyCollection<BikePartInfo> parts
+		public ReadOnlyCollection<BikePartInfo> partInfos
 		{
 			get { return _parts.AsReadOnly(); }
+		}
+
+		/// <summary>
+		/// The owned part instances fitted to this bike (the parts menu), one per part kind.
+		/// </summary>
+		public List<BikePartData> parts
+		{
+			get { return _partDatas; }
+		}
+
+		public List<StatData> stats
+		{
+			get { return new List<StatData>(BikeUtils.CalculateBikeStats(this)); }
+		}
+
+		public List<PerkData> perks
+		{
+			get { return new List<PerkData>(BikeUtils.CalculateBikePerks(this)); }
 		}
 
 		IEnumerable<AttributeValueData> IAttributable.attributes
@@ -151,6 +170,28 @@ namespace Vellatix.Dirt
 		#endregion
 
 		#region PARTS
+		public BikePartData GetPart(BikePartType type)
+		{
+			return _partDatas.FirstOrDefault(p => p.partInfo.partType == type);
+		}
+
+		/// <summary>
+		/// Fits an owned part in place of the one of the same kind, or adds it.
+		/// </summary>
+		public void SetPart(BikePartData part)
+		{
+			var index = _partDatas.FindIndex(p => p.partInfo.partType == part.partInfo.partType);
+			if (index >= 0 && _partDatas[index] == part)
+				return;
+			if (index >= 0)
+				_partDatas[index] = part;
+			else
+				_partDatas.Add(part);
+
+			if (dataChanged != null)
+				dataChanged(this);
+		}
+
 		public BikePartInfo GetPart(BikePartTypeInfo type)
 		{
 			return _parts.FirstOrDefault(p => p.type == type);
