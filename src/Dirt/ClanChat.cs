@@ -66,7 +66,7 @@ namespace Vellatix.Dirt {
         }
 
         public void LoadChatHistory() {
-            StartCoroutine(C_LoadChatHistory);
+            StartCoroutine(C_LoadChatHistory());
         }
 
         public void SendChatMessage(string text) {
@@ -116,7 +116,7 @@ namespace Vellatix.Dirt {
             StopAllCoroutines();
 
             if (clans.hasCurrentClan) {
-                StartCoroutine(C_LoadChatHistory);
+                StartCoroutine(C_LoadChatHistory());
             } else {
                 // With no clan there is no history, so loading counts as finished at once.
                 _historyLoaded = true;
