@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using UnityEngine;
 
 namespace Vellatix
@@ -16,7 +17,7 @@ namespace Vellatix
 
 		private static DBItem[] _items;
 		private static Dictionary<string, DBItem> _byName;
-		private static readonly Dictionary<Type, Array> _byType = new Dictionary<Type, Array>();
+		private static readonly Dictionary<Type, object> _byType = new Dictionary<Type, object>();
 
 		private static void EnsureLoaded()
 		{
@@ -49,12 +50,12 @@ namespace Vellatix
 		}
 
 		/// <summary>
-		/// Items of type T and its subclasses, in load order; the array is cached per type.
+		/// Items of type T and its subclasses, in load order; the collection is cached per type.
 		/// </summary>
-		public static T[] GetItems<T>() where T : DBItem
+		public static ReadOnlyCollection<T> GetItems<T>() where T : DBItem
 		{
 			EnsureLoaded();
-			Array cached;
+			object cached;
 			if (!_byType.TryGetValue(typeof(T), out cached))
 			{
 				var list = new List<T>();
@@ -66,10 +67,10 @@ namespace Vellatix
 						list.Add(typed);
 					}
 				}
-				cached = list.ToArray();
+				cached = list.AsReadOnly();
 				_byType.Add(typeof(T), cached);
 			}
-			return (T[]) cached;
+			return (ReadOnlyCollection<T>) cached;
 		}
 
 		/// <summary>
@@ -78,7 +79,7 @@ namespace Vellatix
 		public static T GetItem<T>() where T : DBItem
 		{
 			var typed = GetItems<T>();
-			return typed.Length > 0 ? typed[0] : null;
+			return typed.Count > 0 ? typed[0] : null;
 		}
 
 		/// <summary>

@@ -55,6 +55,11 @@ namespace Vellatix
 			return Load<T>(item, DBPrefabAttribute.prefabKey);
 		}
 
+		public static GameObject LoadPrefab(this DBItem item)
+		{
+			return LoadPrefab<GameObject>(item);
+		}
+
 		/// <summary>
 		/// A copy of the item's prefab under parent; null (with an error) when the item has none.
 		/// </summary>
@@ -70,9 +75,23 @@ namespace Vellatix
 		}
 
 		/// <summary>
+		/// A copy of the item's prefab (or its asset under key) under parent; null (with an error) when there is none.
+		/// </summary>
+		public static GameObject InstantiatePrefab(this DBItem item, Transform parent, string key = DBPrefabAttribute.prefabKey)
+		{
+			var prefab = Load<GameObject>(item, key);
+			if (prefab == null)
+			{
+				Debug.LogErrorFormat("No {0} in {1}", key, item);
+				return null;
+			}
+			return Object.Instantiate(prefab, parent);
+		}
+
+		/// <summary>
 		/// A load request of the item's asset under the key (see DBLoader).
 		/// </summary>
-		public static AssetLoadRequest<T> LoadRequest<T>(this DBItem item, string key, bool immediate) where T : Object
+		public static AssetLoadRequest<T> LoadRequest<T>(this DBItem item, string key, bool immediate = false) where T : Object
 		{
 			return DBLoader.instance.LoadRequest<T>(GetResourcePath(item, key), immediate);
 		}

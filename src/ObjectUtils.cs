@@ -53,5 +53,10 @@ namespace Vellatix
 		{
 			UnityEngine.Object.Destroy(obj);
 		}
+
+		public static void Destroy(this UnityEngine.Object obj)
+		{
+			UnityEngine.Object.Destroy(obj);
+		}
 	}
 }

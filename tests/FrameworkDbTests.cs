@@ -38,7 +38,7 @@ public class FrameworkDbTests
 		WriteResources();
 
 		Assert.Equal(4, DB.GetItems().Length);
-		Assert.Equal(2, DB.GetItems<AppSettingInfo>().Length);
+		Assert.Equal(2, DB.GetItems<AppSettingInfo>().Count);
 		var sfx = DB.GetItem<AppSettingInfo>("Sfx");
 		Assert.NotNull(sfx);
 		Assert.Null(DB.GetItem<LanguageInfo>("Sfx"));

@@ -29,6 +29,12 @@ public class UIScrollView : MonoBehaviour
 		MoveRelative(new Vector3(canMoveHorizontally ? delta : 0f, canMoveVertically ? delta : 0f));
 	}
 
+	// Nothing is drawn, so the content never needs moving back inside the panel.
+	public bool RestrictWithinBounds(bool instant)
+	{
+		return false;
+	}
+
 	public void ResetPosition()
 	{
 		Remember();

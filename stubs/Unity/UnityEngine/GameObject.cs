@@ -124,13 +124,13 @@ namespace UnityEngine
 		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); Collect(this, typeof(T), results, true, includeInactive, false); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { var list = new List<Component>(); Collect(this, type, list, true, includeInactive, false); return list.ToArray(); }
 
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
+		public T GetComponentInParent<T>(bool includeInactive = false) { return (T)(object)GetComponentInParent(typeof(T), includeInactive); }
 
-		public Component GetComponentInParent(Type type)
+		public Component GetComponentInParent(Type type, bool includeInactive = false)
 		{
 			for (var t = _transform; t != null; t = t._parent)
 			{
-				if (!t.gameObject.activeChain)
+				if (!includeInactive && !t.gameObject.activeChain)
 					continue;
 				var c = t.gameObject.GetComponent(type);
 				if (c != null)

@@ -106,6 +106,7 @@ namespace UnityEngine
 		public void AddTorque(Vector3 torque) { }
 		public void AddTorque(Vector3 torque, ForceMode mode) { }
 		public void AddRelativeTorque(Vector3 torque, ForceMode mode) { }
+		public void AddRelativeTorque(float x, float y, float z, ForceMode mode) { }
 		public void AddForceAtPosition(Vector3 force, Vector3 position) { }
 		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) { }
 
