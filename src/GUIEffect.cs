@@ -74,7 +74,8 @@ namespace Vellatix
 				yield return null;
 
 				float now = Time.realtimeSinceStartup;
-				Apply(Mathf.MoveTowards(_progress, target, (now - time) / duration));
+				float step = (now - time) / duration;
+				Apply(Mathf.Abs(target - _progress) <= step ? target : _progress + Mathf.Sign(target - _progress) * step);
 				time = now;
 			}
 			_play = null;

@@ -1,3 +1,5 @@
+using System;
+
 namespace Vellatix
 {
 	/// <summary>
@@ -14,6 +16,14 @@ namespace Vellatix
 	[DBPrefab(typeof(GUIFrame))]
 	public class GUIFrameInfo : GUIFormInfo
 	{
+		/// <summary>
+		/// The frames module's beforeShow.
+		/// </summary>
+		public static event Action<GUIFrameInfo> beforeShow
+		{
+			add { GUIModule<GUIFrameInfo>.beforeShow += value; }
+			remove { GUIModule<GUIFrameInfo>.beforeShow -= value; }
+		}
 	}
 
 	/// <summary>

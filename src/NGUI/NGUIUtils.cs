@@ -25,9 +25,6 @@ namespace Vellatix.NGUI
 			panel.clipOffset = offset;
 		}
 
-		/// <summary>
-		/// With useBorders the content is then kept inside the panel.
-		/// </summary>
 		public static void SetPanelFocus(UIScrollView scrollView, bool immediate, Vector3 focus, bool useBorders, bool usePivot)
 		{
 			if (scrollView == null)
@@ -36,10 +33,6 @@ namespace Vellatix.NGUI
 			}
 
 			SetPanelFocus(scrollView.GetComponent<UIPanel>(), immediate, focus, useBorders);
-			if (useBorders)
-			{
-				scrollView.RestrictWithinBounds(true);
-			}
 		}
 	}
 }
