@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -61,9 +62,14 @@ namespace Vellatix
 		/// <summary>
 		/// Runs after every module's Awake, so each module is set up before it is initialized.
 		/// </summary>
-		private void Start()
+		private IEnumerator Start()
 		{
 			Initialize(false);
+			while (initProgress < 1f)
+			{
+				yield return null;
+			}
+			Debug.Log("App modules ready");
 		}
 
 		public void Initialize(bool immediate)

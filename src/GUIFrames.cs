@@ -115,6 +115,7 @@ namespace Vellatix
 
 		Coroutine Open(Entry entry, ShowOptions options, bool restored)
 		{
+			Debug.Log("Show frame " + entry.info.name);
 			var form = CreateInstance<GUIFrame>(entry.info);
 			if (restored)
 			{

@@ -71,6 +71,7 @@ namespace Vellatix
 
 		Coroutine Open(ShowData data)
 		{
+			Debug.Log("Show popup " + data.item.name);
 			var form = CreateInstance<GUIPopup>(data.item);
 			form.SetViewsParams(data.args);
 			return ShowInstance(form, data.options);

@@ -73,6 +73,7 @@ namespace Vellatix
 			{
 				yield return StartCoroutine(preShow);
 			}
+			Debug.Log("Scene shown: " + sceneInfo.name);
 			CommonUtils.SafeInvoke(SceneShow);
 			if (preReady != null)
 			{

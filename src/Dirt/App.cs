@@ -55,6 +55,7 @@ namespace Vellatix.Dirt
 				return;
 			}
 			buildInfo = FindBuild(platformInfo);
+			Debug.Log("Current build: " + buildInfo, buildInfo);
 			RefreshAppState();
 			StartCoroutine(C_StartGame());
 		}
@@ -87,6 +88,7 @@ namespace Vellatix.Dirt
 			_gameStarted = true;
 			// Settings are reloaded before gameStart so listeners see current values.
 			CommonUtils.SafeInvoke(reloadSettings);
+			Debug.Log("Game start");
 			CommonUtils.SafeInvoke(gameStart);
 		}
 		
@@ -163,6 +165,7 @@ namespace Vellatix.Dirt
 			if (_state != newState)
 			{
 				_state = newState;
+				Debug.Log("App state: " + _state);
 				CommonUtils.SafeInvoke(appStateChanged, _state);
 			}
 		}

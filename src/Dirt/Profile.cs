@@ -323,6 +323,7 @@ namespace Vellatix.Dirt
             {
                 loader.Reload( reset, data );
             }
+            Debug.Log("Profile loaded into " + _loaders.Count + " loaders: " + Vellatix.Text.PrintUtils.PrintAll(_loaders, l => l.name));
         }
     }
 }

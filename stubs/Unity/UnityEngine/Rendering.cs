@@ -76,6 +76,9 @@ namespace UnityEngine
 	{
 		public readonly TextureFormat format;
 
+		// For a texture asset loaded from Resources.
+		Texture2D() { }
+
 		public Texture2D(int width, int height, TextureFormat format, bool mipChain)
 		{
 			this.width = width;
