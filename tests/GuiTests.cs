@@ -5,6 +5,9 @@ using Vellatix;
 using Vellatix.Dirt;
 using Xunit;
 
+// The engine stand-in is one static world, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// Counts the messages a MessageDelegate sends it.
 /// </summary>
@@ -22,9 +25,14 @@ public class TestCounter : MonoBehaviour
 /// The GUI framework through the game's own views and actions: frames and popups from their info
 /// items' prefabs, the back stack, binding from a view to a widget, action trees.
 /// </summary>
-[Collection("Engine")]
-public class GuiTests
+public class GuiTests : IDisposable
 {
+	// Leaves a clean engine for the tests that follow.
+	public void Dispose()
+	{
+		EngineHost.Reset();
+	}
+
 	static string Events(string field)
 	{
 		return "{\"name\": \"Events\", \"components\": [{\"type\": \"Vellatix.Dirt.GUIVIewFrameEvents\", \"fields\": {\"" + field
