@@ -1,0 +1,153 @@
+// Stands in for the game's own server (not the game's code): TCP on 127.0.0.1, one JSON object a
+// line each way. Requests {guid, command, data} get {guid, result}. One profile per player id is
+// kept in memory, seeded from profile.json beside the program. It applies no game rules. It keeps
+// the commands it received with their data, for tests.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace GameServerStandIn
+{
+	public class Server
+	{
+		readonly ConcurrentDictionary<string,JObject> _profiles=new ConcurrentDictionary<string,JObject>();
+		readonly ConcurrentDictionary<TcpClient,bool> _clients=new ConcurrentDictionary<TcpClient,bool>();
+		readonly List<(string command,JObject data)> _received=new List<(string,JObject)>();
+		readonly JObject _seed;
+		TcpListener _listener;
+
+		public int port { get; private set; }
+
+		// Each received command's name, as it comes (null: not logged).
+		public Action<string> log;
+
+		public Server()
+		{
+			_seed=JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory,"profile.json")));
+		}
+
+		// Listens on 127.0.0.1 at that port (0: any free port, see port).
+		public void Start(int port)
+		{
+			_listener=new TcpListener(IPAddress.Loopback,port);
+			_listener.Start();
+			this.port=((IPEndPoint)_listener.LocalEndpoint).Port;
+			TcpListener listener=_listener;
+			new Thread(()=>Accept(listener)){IsBackground=true}.Start();
+		}
+
+		// Stops listening and closes every connection.
+		public void Stop()
+		{
+			_listener?.Stop();
+			foreach(TcpClient client in _clients.Keys)
+			{
+				client.Close();
+			}
+		}
+
+		// The commands received so far, in order, with their data.
+		public (string command,JObject data)[] Received()
+		{
+			lock(_received)
+			{
+				return _received.ToArray();
+			}
+		}
+
+		// The data of each received command of that name, in order.
+		public JObject[] Received(string command)
+		{
+			return Received().Where(c=>c.command==command).Select(c=>c.data).ToArray();
+		}
+
+		void Accept(TcpListener listener)
+		{
+			try
+			{
+				while(true)
+				{
+					TcpClient client=listener.AcceptTcpClient();
+					_clients[client]=true;
+					Task.Run(()=>Serve(client));
+				}
+			}
+			catch(SocketException)
+			{
+			}
+			catch(ObjectDisposedException)
+			{
+			}
+		}
+
+		void Serve(TcpClient client)
+		{
+			using(client)
+			using(var reader=new StreamReader(client.GetStream()))
+			using(var writer=new StreamWriter(client.GetStream()){AutoFlush=true,NewLine="\n"})
+			{
+				string playerId=null;
+				try
+				{
+					string line;
+					while((line=reader.ReadLine())!=null)
+					{
+						if(line.Trim().Length==0)
+						{
+							continue;
+						}
+						var request=JObject.Parse(line);
+						string command=(string)request["command"];
+						var data=request["data"] as JObject??new JObject();
+						log?.Invoke("< "+command);
+						lock(_received)
+						{
+							_received.Add((command,(JObject)data.DeepClone()));
+						}
+						var result=Answer(command,data,ref playerId);
+						writer.WriteLine(new JObject{{"guid",request["guid"]},{"result",result}}.ToString(Formatting.None));
+					}
+				}
+				catch(IOException)
+				{
+				}
+				catch(ObjectDisposedException)
+				{
+				}
+			}
+			_clients.TryRemove(client,out _);
+		}
+
+		JObject Answer(string command,JObject data,ref string playerId)
+		{
+			var result=new JObject{{"result",true}};
+			switch(command)
+			{
+				case "login":
+					playerId=(string)(data["ids"] as JArray)?.First??"player";
+					result["id"]=playerId;
+					result["version"]=data["majorVersion"]??1;
+					result["serverDateTime"]=Now();
+					result["profileData"]=_profiles.GetOrAdd(playerId,id=>(JObject)_seed.DeepClone());
+					break;
+				case "getServerTime":
+					result["serverDateTime"]=Now();
+					break;
+			}
+			return result;
+		}
+
+		static string Now()
+		{
+			return DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss.fff'Z'");
+		}
+	}
+}

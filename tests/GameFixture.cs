@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+using Xunit.Sdk;
+
+// The engine is static: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// The game as the start program joins it: the Resources copied to the output, a fresh persistentDataPath,
+// the stand-in server on a free loopback port, the start prefab, frames with time moving on.
+public sealed class GameFixture : IDisposable
+{
+	// Seconds of game time a frame moves on by.
+	public const float step = 1f / 30;
+
+	public Server server;
+	// Warnings, errors and exceptions logged since the last Boot, "Type: message".
+	public readonly List<string> problems = new List<string>();
+
+	private readonly List<string> _dataPaths = new List<string>();
+
+	public GameFixture()
+	{
+		Application.logMessageReceived += OnLog;
+	}
+
+	// A clean engine, a new server and data folder, the start prefab instantiated (no frame run yet).
+	public void Boot()
+	{
+		EngineHost.Reset();
+		server?.Stop();
+		server = new Server();
+		server.Start(0);
+		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
+		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.port.ToString());
+		var data = Path.Combine(Path.GetTempPath(), "dirt-tests-" + Guid.NewGuid().ToString("N"));
+		_dataPaths.Add(data);
+		EngineHost.SetResourcesFolder(Path.Combine(AppContext.BaseDirectory, "Resources"));
+		EngineHost.SetPersistentDataPath(data);
+		problems.Clear();
+		Assert.NotNull(EngineHost.Instantiate("Start"));
+	}
+
+	// Runs frames until cond holds; fails naming what was awaited (and the last problems logged) once
+	// maxSeconds of game time have passed. Frames also give the server's thread a moment.
+	public void RunUntil(Func<bool> cond, float maxSeconds = 30, string what = "the condition")
+	{
+		for (float t = 0; !cond(); t += step)
+		{
+			if (t > maxSeconds)
+			{
+				throw new XunitException("Not " + what + " after " + maxSeconds + " s of game time." +
+					(problems.Count > 0 ? " Logged:\n" + string.Join("\n", problems.GetRange(Math.Max(0, problems.Count - 10), Math.Min(10, problems.Count))) : ""));
+			}
+			EngineHost.Frame(step);
+			Thread.Sleep(1);
+		}
+	}
+
+	// Runs frames for that much game time.
+	public void Run(float seconds)
+	{
+		for (float t = 0; t < seconds; t += step)
+		{
+			EngineHost.Frame(step);
+			Thread.Sleep(1);
+		}
+	}
+
+	private void OnLog(string condition, string stackTrace, LogType type)
+	{
+		if (type != LogType.Log)
+		{
+			problems.Add(type + ": " + condition + (type == LogType.Exception ? "\n" + stackTrace : ""));
+		}
+	}
+
+	public void Dispose()
+	{
+		Application.logMessageReceived -= OnLog;
+		EngineHost.Reset();
+		server?.Stop();
+		foreach (var path in _dataPaths)
+		{
+			try { Directory.Delete(path, true); } catch (IOException) { }
+		}
+	}
+}
+
+[CollectionDefinition("Game")]
+public class GameCollection : ICollectionFixture<GameFixture>
+{
+}
