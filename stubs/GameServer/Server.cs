@@ -29,6 +29,12 @@ namespace GameServerStandIn
 		// Each received command's name, as it comes (null: not logged).
 		public Action<string> log;
 
+		// Set by tests before login: the profile a new player starts with (item@field keys).
+		public JObject seed{get{return _seed;}}
+
+		// Set by tests: keys added to the result of every command of that name.
+		public readonly ConcurrentDictionary<string,JObject> answers=new ConcurrentDictionary<string,JObject>();
+
 		public Server()
 		{
 			_seed=JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory,"profile.json")));
@@ -141,6 +147,10 @@ namespace GameServerStandIn
 				case "getServerTime":
 					result["serverDateTime"]=Now();
 					break;
+			}
+			if(answers.TryGetValue(command,out JObject answer))
+			{
+				result.Merge(answer);
 			}
 			return result;
 		}
