@@ -1,5 +1,6 @@
 // Stands in for the Game of Whales SDK (GameOfWhales, SpecialOffer, Gow): calls are written to the
-// console; there are no special offers and no pushes. Gow.Init initialises the store stand-in.
+// console; there are no special offers (unless a test sets testOffers) and no pushes. Gow.Init
+// initialises the store stand-in.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,6 +9,9 @@ using UnityEngine.Purchasing;
 public class GameOfWhales : MonoBehaviour
 {
 	private static GameOfWhales _instance;
+
+	// Set only by tests: the special offer on a product id.
+	public static readonly Dictionary<string, SpecialOffer> testOffers = new Dictionary<string, SpecialOffer>();
 
 	public static GameOfWhales Instance
 	{
@@ -37,7 +41,8 @@ public class GameOfWhales : MonoBehaviour
 
 	public SpecialOffer GetSpecialOffer(string productId)
 	{
-		return null;
+		SpecialOffer offer;
+		return testOffers.TryGetValue(productId, out offer) ? offer : null;
 	}
 
 	public void InAppPurchased(string sku, float price, string currency, string transactionID, string receipt)
