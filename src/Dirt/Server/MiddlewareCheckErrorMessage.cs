@@ -23,7 +23,7 @@ namespace Vellatix.Dirt.Server
 			{
 				// A server-reported error replaces the client code; 256 when the error has no
 				// code.
-				if(command.result.ContainsKey("error"))
+				if(command.result!=null && command.result.ContainsKey("error"))
 				{
 					int errorCode=command.result.GetInt32("errorCode",UnknownServerErrorCode);
 					Debug.Log("Server error code: "+errorCode);
