@@ -5,7 +5,6 @@ using Vellatix;
 using Vellatix.Dirt;
 using Xunit;
 
-
 /// <summary>
 /// Counts the messages a MessageDelegate sends it.
 /// </summary>
