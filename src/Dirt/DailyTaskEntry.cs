@@ -60,8 +60,8 @@ namespace Vellatix.Dirt
         }
 
         /// <summary>
-        /// Order: unfinished tasks by ascending progress, then completed-and-claimed ones, then
-        /// claimable ones last; ties fall back to name order.
+        /// Order: completed-and-claimed tasks first, then unfinished ones by ascending progress,
+        /// then claimable ones last; ties fall back to name order.
         /// </summary>
         public int CompareTo(DailyTaskEntry other)
         {

@@ -29,6 +29,10 @@ namespace GameServerStandIn
 		// Each received command's name, as it comes (null: not logged).
 		public Action<string> log;
 
+		// Keys a test merges into the answer to a command of that name (e.g. the profileData changes
+		// the real server's rules would make).
+		public readonly ConcurrentDictionary<string,JObject> answers=new ConcurrentDictionary<string,JObject>();
+
 		public Server()
 		{
 			_seed=JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory,"profile.json")));
@@ -51,6 +55,20 @@ namespace GameServerStandIn
 			foreach(TcpClient client in _clients.Keys)
 			{
 				client.Close();
+			}
+		}
+
+		// Pushes a message {action, data} to every connected client, as the server does for room events.
+		public void Push(string action,JObject data)
+		{
+			string line=new JObject{{"action",action},{"data",data}}.ToString(Formatting.None)+"\n";
+			foreach(TcpClient client in _clients.Keys)
+			{
+				lock(client)
+				{
+					var bytes=System.Text.Encoding.UTF8.GetBytes(line);
+					client.GetStream().Write(bytes,0,bytes.Length);
+				}
 			}
 		}
 
@@ -113,7 +131,10 @@ namespace GameServerStandIn
 							_received.Add((command,(JObject)data.DeepClone()));
 						}
 						var result=Answer(command,data,ref playerId);
-						writer.WriteLine(new JObject{{"guid",request["guid"]},{"result",result}}.ToString(Formatting.None));
+						lock(client)
+						{
+							writer.WriteLine(new JObject{{"guid",request["guid"]},{"result",result}}.ToString(Formatting.None));
+						}
 					}
 				}
 				catch(IOException)
@@ -141,6 +162,10 @@ namespace GameServerStandIn
 				case "getServerTime":
 					result["serverDateTime"]=Now();
 					break;
+			}
+			if(answers.TryGetValue(command,out JObject keys))
+			{
+				result.Merge(keys.DeepClone());
 			}
 			return result;
 		}

@@ -1,0 +1,323 @@
+using System;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Vellatix;
+using Vellatix.Dirt;
+using Vellatix.Dirt.Views;
+using Vellatix.Social;
+using Xunit;
+
+/// <summary>
+/// J26-J32, J40, J55: daily tasks, quests, clans, clan chat and quests, leaderboards, social
+/// platforms and the online counter, on the booted game against the stand-in server.
+/// </summary>
+[Collection("Game")]
+public class SocialJobsTests
+{
+	readonly GameFixture _game;
+
+	public SocialJobsTests(GameFixture game)
+	{
+		_game = game;
+	}
+
+	// Boots with these answers set (keys merged into the answer to a command) and logs in.
+	void Login(params (string command, JObject answer)[] answers)
+	{
+		_game.Boot();
+		foreach (var (command, answer) in answers)
+		{
+			_game.server.answers[command] = answer;
+		}
+		_game.RunUntil(() => AppModules.GetInstance<ServerProfile>() != null && AppModules.GetInstance<ServerProfile>().isLoggedIn, 60, "logged in");
+	}
+
+	static JObject Profile(params (string key, JToken value)[] keys)
+	{
+		var profile = new JObject();
+		foreach (var (key, value) in keys)
+		{
+			profile[key] = value;
+		}
+		return new JObject { ["profileData"] = profile };
+	}
+
+	// Shows that frame with these args and returns its view of type T.
+	T ShowFrame<T>(string frame, params object[] args) where T : Component
+	{
+		var frames = GUIFrames.instance;
+		_game.RunUntil(() => !frames.InProcess(), 10, "frames idle");
+		frames.Show(DB.GetItem<GUIFrameInfo>(frame), ShowOptions.None, args);
+		_game.RunUntil(() => !frames.InProcess() && frames.GetCurrentFrameInfo().name == frame, 10, frame + " shown");
+		return frames.GetCurrentFrame().GetComponentInChildren<T>();
+	}
+
+	JObject Sent(string command)
+	{
+		_game.RunUntil(() => _game.server.Received(command).Length > 0, 10, command + " sent");
+		return Assert.Single(_game.server.Received(command));
+	}
+
+	static string Ago(double seconds)
+	{
+		return DateTime.UtcNow.AddSeconds(-seconds).ToString("o");
+	}
+
+	static readonly JObject CoinsReward = JObject.Parse("{\"rewardItems\": [{\"rewardItemType\": \"Currency\", \"item\": \"coins\", \"count\": 100}]}");
+
+	bool RewardsPopupShown()
+	{
+		return GUIPopups.instance.IsShowed(DB.GetItem<GUIPopupInfo>("RewardsPopup"));
+	}
+
+	[Fact]
+	public void J26_ClaimDailyTask_SendsItemAndMarksRewarded()
+	{
+		Login(("login", Profile(("dailyTasksTime", Ago(60)), ("rides_today@count", 3))));
+		var tasks = AppModules.GetInstance<DailyTasks>();
+		var info = DB.GetItem<DailyTaskInfo>("daily_task_1");
+		var entry = tasks.GetTaskEntry(info);
+		Assert.True(entry.hasReward);
+		Assert.Same(info, Assert.Single(ShowFrame<GUIViewDailyTasks>("Quests").tasks));
+
+		DailyTaskInfo claimed = null;
+		Action<DailyTaskInfo> onClaimed = i => claimed = i;
+		DailyTasks.taskRewardClaimed += onClaimed;
+		_game.server.answers["claimDailyTask"] = Profile(("daily_task_1@rewarded", true));
+		try
+		{
+			tasks.ClaimReward(info);
+			_game.RunUntil(() => entry.rewarded, 10, "the task rewarded");
+		}
+		finally
+		{
+			DailyTasks.taskRewardClaimed -= onClaimed;
+		}
+		Assert.Equal("daily_task_1", (string)Sent("claimDailyTask")["item"]);
+		Assert.Same(info, claimed);
+		Assert.False(entry.hasReward);
+	}
+
+	[Fact]
+	public void J27_ClaimMainQuest_SendsItemNameAdvancesAndShowsReward()
+	{
+		Login(("login", Profile(("currentMainQuestIndex", 0))));
+		var view = ShowFrame<GUIViewMainQuest>("Quests");
+		Assert.True(view.hasQuest);
+		Assert.Equal("main_quest_1", view.currentQuestInfo.name);
+
+		var answer = Profile(("currentMainQuestIndex", 1));
+		answer["reward"] = CoinsReward;
+		_game.server.answers["claimMainQuest"] = answer;
+		view.module.ClaimMainQuestReward(view.currentQuestInfo);
+		_game.RunUntil(() => view.allQuestCompleted && RewardsPopupShown(), 10, "the quest done and its reward shown");
+		Assert.Equal("main_quest_1", (string)Sent("claimMainQuest")["item"]);
+		Assert.False(view.hasQuest);
+	}
+
+	[Fact]
+	public void J28_ProfileQuests_LoadFromProfileAndClaimSendsQuestId()
+	{
+		var quest = new JObject { ["id"] = "q1", ["questType"] = "quest_distance", ["totalSteps"] = 5, ["currentSteps"] = 5, ["startedAt"] = Ago(60), ["reward"] = "main_quest_case" };
+		Login(("login", Profile(("quests", new JArray(quest)), ("tutorialQuestIndex", 1))));
+		var view = ShowFrame<GUIViewQuests>("Quests");
+		var data = Assert.Single(view.profileQuests);
+		// A quest new to the client gets its data on the first load.
+		Assert.Equal("quest_distance", data.questType.name);
+		Assert.Equal(5, data.totalSteps);
+		Assert.False(view.waitForNextQuest);
+		Assert.True(((ICompletable)DB.GetItem<QuestGroupInfo>("quest_group_tutorial")).GetEntry().completed);
+
+		var answer = Profile(("quests", new JArray()));
+		answer["reward"] = CoinsReward;
+		_game.server.answers["claimQuestReward"] = answer;
+		view.profileQuestsModule.ClaimReward(data);
+		_game.RunUntil(() => view.profileQuests.Count == 0 && RewardsPopupShown(), 10, "the quest claimed");
+		Assert.Equal("q1", (string)Sent("claimQuestReward")["questId"]);
+	}
+
+	static JObject Clan(string id, string name, params JProperty[] more)
+	{
+		var clan = new JObject { ["_id"] = id, ["clanName"] = name, ["clanLogo"] = "clan_logo_1", ["clanCountry"] = "DE", ["memberCount"] = 1, ["maxMemberCount"] = 30 };
+		foreach (var p in more)
+		{
+			clan.Add(p);
+		}
+		return clan;
+	}
+
+	[Fact]
+	public void J29_Clans_CreateSearchLeaveJoinKickAndView()
+	{
+		Login();
+		var clans = ShowFrame<GUIViewClans>("Clans");
+		var create = clans.GetComponentInChildren<GUIViewCreateClan>();
+		var search = clans.GetComponentInChildren<GUIViewClanSearcher>();
+		Assert.False(clans.hasClan);
+
+		create.ResetClanData();
+		create.clanName = "Mud";
+		Assert.False(create.clanDataCorrect);
+		create.clanName = "Mud Riders";
+		Assert.True(create.clanDataCorrect);
+		_game.server.answers["createClan"] = new JObject { ["clanData"] = Clan("c1", "Mud Riders") };
+		create.CreateClan();
+		_game.RunUntil(() => clans.hasClan, 10, "the clan created");
+		var created = Sent("createClan");
+		Assert.Equal(new[] { "Mud Riders", "clan_logo_1", "US", "0" }, new[] { "clanName", "clanLogo", "clanCountry", "ratingRestriction" }.Select(k => (string)created[k]));
+		Assert.Equal("Mud Riders", clans.currentClanData.name);
+
+		_game.server.answers["findClan"] = new JObject { ["clans"] = new JArray(Clan("c2", "Dust Devils")) };
+		search.clanName = "Dust";
+		search.FindClans();
+		_game.RunUntil(() => search.hasSearchResult, 10, "the search result");
+		Assert.Equal("Dust", (string)Sent("findClan")["clanName"]);
+		var found = Assert.Single(search.searchResult);
+		Assert.Equal("c2", found.id);
+
+		clans.LeaveClan();
+		_game.RunUntil(() => !clans.hasClan, 10, "the clan left");
+
+		var member = new JObject { ["_id"] = "m2", ["userName"] = "Ann", ["role"] = (int)ClanMemberRoleCode.Owner };
+		_game.server.answers["joinClan"] = new JObject { ["clanData"] = Clan("c2", "Dust Devils", new JProperty("members", new JArray(member))) };
+		clans.module.JoinClan(found);
+		_game.RunUntil(() => clans.hasClan, 10, "the clan joined");
+		Assert.Equal("c2", (string)Sent("joinClan")["clanId"]);
+		Assert.Equal("Dust Devils", clans.currentClanData.name);
+
+		clans.module.KickClanMember("m2");
+		Assert.Equal("m2", (string)Sent("kickClanMember")["memberId"]);
+
+		var details = Clan("c2", "Dust Devils", new JProperty("members", new JArray(member)));
+		_game.server.answers["loadClanData"] = new JObject { ["items"] = new JArray(details) };
+		var profile = ShowFrame<GUIViewClanProfile>("ClanProfile", "c2");
+		_game.RunUntil(() => profile.hasClanData, 10, "the clan profile");
+		Assert.Equal(new[] { "c2" }, Sent("loadClanData")["ids"].Values<string>());
+		Assert.True(profile.isCurrent);
+		Assert.Equal(ClanMemberRoleCode.Owner, ((ClanMember)Assert.Single(profile.clanData.members)).role);
+	}
+
+	[Fact]
+	public void J30_ClanChat_HistoryPushedMessagesAndSend()
+	{
+		var clan = Clan("c1", "Mud Riders", new JProperty("onlineMembers", new JArray("m2")));
+		var history = new JArray(
+			new JObject { ["messageType"] = ClanChat.UserMessageCode, ["userId"] = "m2", ["clanId"] = "c1", ["createdAt"] = Ago(120), ["text"] = "hi" },
+			new JObject { ["messageType"] = ClanChat.UserJoinedChatCode, ["userId"] = "m3", ["clanId"] = "c1", ["createdAt"] = Ago(110) });
+		Login(("login", new JObject { ["clanData"] = clan }), ("loadChatHistory", new JObject { ["chatHistory"] = history }));
+		var chat = AppModules.GetInstance<ClanChat>();
+		_game.RunUntil(() => chat.historyLoaded && chat.messages.Count == 1, 10, "the chat history");
+		Assert.True(chat.IsMemberOnline("m2"));
+		Assert.Equal("hi", ((Vellatix.Dirt.ChatMessages.ChatUserMessage)chat.messages[0]).text);
+
+		_game.server.Push("serverChatMessage", new JObject { ["messageType"] = ClanChat.UserMessageCode, ["userId"] = "m2", ["clanId"] = "c1", ["createdAt"] = Ago(1), ["text"] = "ride?" });
+		_game.RunUntil(() => chat.messages.Count == 2, 10, "the pushed message");
+		Assert.Equal("ride?", ((Vellatix.Dirt.ChatMessages.ChatUserMessage)chat.messages[1]).text);
+
+		_game.server.Push("serverChatMessage", new JObject { ["messageType"] = ClanChat.UserJoinedChatCode, ["userId"] = "m4", ["clanId"] = "c1", ["createdAt"] = Ago(0) });
+		_game.RunUntil(() => chat.IsMemberOnline("m4"), 10, "the member online");
+		Assert.Equal(2, chat.messages.Count);
+
+		_game.server.answers["reloadClan"] = new JObject { ["clanData"] = clan };
+		_game.server.Push("serverChatMessage", new JObject { ["messageType"] = ClanChat.UserJoinedClanCode, ["userId"] = "m5", ["clanId"] = "c1", ["createdAt"] = Ago(0), ["clanChanged"] = true });
+		Sent("reloadClan");
+		Assert.Equal(3, chat.messages.Count);
+
+		var view = ShowFrame<GUIViewClanChat>("Clans");
+		view.messageText = "go";
+		view.SendChatMessage();
+		Assert.Equal("go", (string)Sent("sendChatMessage")["text"]);
+		Assert.Equal(string.Empty, view.messageText);
+	}
+
+	[Fact]
+	public void J31_ClanQuests_FromClanDataAndClaimReward()
+	{
+		var quest = new JObject { ["id"] = "q1", ["createdAt"] = Ago(600), ["startedAt"] = Ago(600), ["finishedAt"] = Ago(-3600), ["questType"] = "quest_distance", ["totalSteps"] = 10, ["currentSteps"] = 4, ["reward"] = "main_quest_case" };
+		var reward = new JObject { ["id"] = "r1", ["createdAt"] = Ago(900), ["questType"] = "quest_distance", ["totalSteps"] = 10, ["reward"] = "main_quest_case" };
+		Login(("login", new JObject { ["clanData"] = Clan("c1", "Mud Riders", new JProperty("quests", new JArray(quest)), new JProperty("questRewards", new JArray(reward))) }));
+		var view = ShowFrame<GUIViewClanQuests>("Clans");
+		Assert.True(view.hasQuest);
+		Assert.Equal(10, view.currentQuest.totalSteps);
+		Assert.Equal(4, view.currentQuest.currentSteps);
+		Assert.Equal("r1", view.currentQuestReward.id);
+
+		_game.server.answers["claimClanQuestReward"] = new JObject { ["clanData"] = Clan("c1", "Mud Riders", new JProperty("quests", new JArray(quest))), ["reward"] = CoinsReward };
+		view.module.ClaimReward(view.currentQuestReward);
+		_game.RunUntil(() => !view.hasQuestReward && RewardsPopupShown(), 10, "the reward claimed");
+		Assert.Equal("r1", (string)Sent("claimClanQuestReward")["rewardId"]);
+		Assert.True(view.hasQuest);
+	}
+
+	[Fact]
+	public void J32_Leaderboards_TopLoadsSortedPlayersFriendsNeedSignIn()
+	{
+		Login();
+		var me = AppModules.GetInstance<ServerProfile>().serverId;
+		_game.server.answers["getTopPlayers"] = new JObject { ["players"] = new JArray(
+			new JObject { ["_id"] = "p2", ["ids"] = new JArray("p2"), ["userName"] = "Ann", ["globalRating"] = 500 },
+			new JObject { ["_id"] = me, ["ids"] = new JArray(me), ["userName"] = "Player", ["globalRating"] = 700 }) };
+		var frame = ShowFrame<GUIViewLeaderboards>("Leaderboards");
+		var views = frame.GetComponentsInChildren<GUIViewLeaderboardInfo>();
+		var top = Assert.Single(views, v => v.name == "Top");
+		_game.RunUntil(() => top.hasPlayers, 10, "the top players");
+		Assert.Single(_game.server.Received("getTopPlayers"));
+		Assert.Equal(new[] { "Player", "Ann" }, top.players.Select(p => p.userName));
+		Assert.Equal(new[] { 0, 1 }, top.players.Select(p => p.index));
+		Assert.True(top.players[0].isLocalPlayer);
+		Assert.False(top.players[1].isLocalPlayer);
+
+		// Nobody is signed in to the friends' platform: the board is not usable and loads nothing.
+		var friends = Assert.Single(views, v => v.name == "Friends");
+		Assert.False(friends.canUse);
+		Assert.Empty(friends.players);
+		Assert.Empty(_game.server.Received("getFriendsPlayers"));
+	}
+
+	[Fact]
+	public void J40_Social_NotSignedIn_LoginGivesNoRewardLikeDoes()
+	{
+		Login();
+		var social = GameSocial.instance;
+		_game.RunUntil(() => social.isInited && social.friendsInited, 10, "the socials inited");
+		Assert.Equal(2, social.initedSocials.Count());
+		Assert.Empty(social.loggedSocials);
+		Assert.Empty(social.allFriends);
+		var facebook = DB.GetItem<GameSocialPlatformInfo>("facebook");
+		Assert.Equal(new[] { "facebook_login", "facebook_like" }, facebook.GetSocialMenuElements().Select(e => e.name));
+
+		var popups = GUIPopups.instance;
+		popups.Show(DB.GetItem<GUIPopupInfo>("SocialsPopup"));
+		_game.RunUntil(() => !popups.InProcess(), 10, "the socials popup");
+		Assert.Equal(2, popups.GetComponent(DB.GetItem<GUIPopupInfo>("SocialsPopup")).GetComponent<GUIViewSocials>().platforms.Length);
+
+		var loading = DB.GetItem<GUIPopupInfo>("SocialLoadingPopup");
+		var loadingShown = false;
+		Action<GUIPopupInfo> onShow = i => loadingShown |= i == loading;
+		GUIPopups.beforeShow += onShow;
+		try
+		{
+			SocialMenu.InvokeMenuElement(DB.GetItem<SocialMenuElementInfo>("facebook_login"));
+			_game.RunUntil(() => loadingShown && popups.IsHided(loading), 10, "the login over");
+		}
+		finally
+		{
+			GUIPopups.beforeShow -= onShow;
+		}
+		Assert.False(SocialPlatforms.GetSocial(facebook).isLoggedIn);
+		Assert.Empty(_game.server.Received("getActionRewards"));
+
+		SocialMenu.InvokeMenuElement(DB.GetItem<SocialMenuElementInfo>("facebook_like"));
+		Assert.Equal("social_like_reward", (string)Sent("getActionRewards")["item"]);
+		_game.RunUntil(() => popups.IsHided(loading), 10, "the like over");
+	}
+
+	[Fact]
+	public void J55_OnlinePlayers_MainMenuPollsTheCount()
+	{
+		Login(("getOnlineUsers", new JObject { ["onlineUsersCount"] = 42 }));
+		var activity = UnityEngine.Object.FindObjectOfType<GameServerActivity>();
+		_game.RunUntil(() => activity.onlineUsersCount == 42, 10, "the count polled");
+		Assert.NotEmpty(_game.server.Received("getOnlineUsers"));
+	}
+}
