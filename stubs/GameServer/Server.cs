@@ -32,7 +32,8 @@ namespace GameServerStandIn
 		// Set by tests before login: the profile a new player starts with (item@field keys).
 		public JObject seed{get{return _seed;}}
 
-		// Set by tests: keys added to the result of every command of that name.
+		// Keys a test merges into the answer to a command of that name (e.g. the profileData changes
+		// the real server's rules would make).
 		public readonly ConcurrentDictionary<string,JObject> answers=new ConcurrentDictionary<string,JObject>();
 
 		public Server()
@@ -57,6 +58,20 @@ namespace GameServerStandIn
 			foreach(TcpClient client in _clients.Keys)
 			{
 				client.Close();
+			}
+		}
+
+		// Pushes a message {action, data} to every connected client, as the server does for room events.
+		public void Push(string action,JObject data)
+		{
+			string line=new JObject{{"action",action},{"data",data}}.ToString(Formatting.None)+"\n";
+			foreach(TcpClient client in _clients.Keys)
+			{
+				lock(client)
+				{
+					var bytes=System.Text.Encoding.UTF8.GetBytes(line);
+					client.GetStream().Write(bytes,0,bytes.Length);
+				}
 			}
 		}
 
@@ -119,7 +134,10 @@ namespace GameServerStandIn
 							_received.Add((command,(JObject)data.DeepClone()));
 						}
 						var result=Answer(command,data,ref playerId);
-						writer.WriteLine(new JObject{{"guid",request["guid"]},{"result",result}}.ToString(Formatting.None));
+						lock(client)
+						{
+							writer.WriteLine(new JObject{{"guid",request["guid"]},{"result",result}}.ToString(Formatting.None));
+						}
 					}
 				}
 				catch(IOException)
@@ -148,9 +166,9 @@ namespace GameServerStandIn
 					result["serverDateTime"]=Now();
 					break;
 			}
-			if(answers.TryGetValue(command,out JObject answer))
+			if(answers.TryGetValue(command,out JObject keys))
 			{
-				result.Merge(answer);
+				result.Merge(keys.DeepClone());
 			}
 			return result;
 		}
