@@ -276,13 +276,13 @@ namespace Vellatix.Dirt
         }
 
         /// <summary>
-        /// Always 0 for now, so currentRankInfo is always the rank for 0.
+        /// The global rating, kept by GlobalRankedLevels.
         /// </summary>
         public int rating
         {
             get
             {
-                return 0;
+                return AppModules.GetInstance<GlobalRankedLevels>().globalRating;
             }
         }
 
