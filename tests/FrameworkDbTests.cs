@@ -27,6 +27,7 @@ public class FrameworkDbTests
 		write("DBResources/Language/Prefab", "{\"gameObject\": {\"components\": [{\"type\": \"Vellatix.Dirt.LanguageSetting\", \"fields\": {\"defaultLanguage\": \"English\"}}]}}");
 		write("DBResources/English/Text", "{\"type\": \"Vellatix.LanguageTexts\", \"fields\": {\"texts\": [{\"key\": \"Sfx.Title\", \"text\": \"Sound\"}]}}");
 		write("Start", "{\"gameObject\": {\"name\": \"App\", \"components\": [{\"type\": \"Vellatix.AppModules\"}], \"children\": [{\"name\": \"Settings\", \"components\": [{\"type\": \"Vellatix.Dirt.AppSettings\"}]}]}}");
+		EngineHost.Reset();
 		EngineHost.SetResourcesFolder(Path.Combine(root, "Resources"));
 		EngineHost.SetPersistentDataPath(Path.Combine(root, "Data"));
 		return root;

@@ -1,9 +1,13 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using GameServerStandIn;
 using UnityEngine;
+using Vellatix;
 using Xunit;
 using Xunit.Sdk;
 
@@ -32,6 +36,7 @@ public sealed class GameFixture : IDisposable
 	public void Boot()
 	{
 		EngineHost.Reset();
+		ForgetDestroyed();
 		server?.Stop();
 		server = new Server();
 		server.Start(0);
@@ -45,6 +50,15 @@ public sealed class GameFixture : IDisposable
 		Assert.NotNull(EngineHost.Instantiate("Start"));
 	}
 
+	// Boot, then frames until the player is logged in and the hangar's start frame is shown.
+	public void BootToMenu(float maxSeconds = 60)
+	{
+		Boot();
+		RunUntil(() => AppModules.GetInstance<Vellatix.Dirt.ServerProfile>()?.isLoggedIn == true && GUIFrames.instance != null
+			&& GUIFrames.instance.GetCurrentFrameInfo() == UnityEngine.Object.FindObjectOfType<GUIStartFrame>()?.frameInfo
+			&& !GUIFrames.instance.InProcess(), maxSeconds, "at the main menu");
+	}
+
 	// Runs frames until cond holds; fails naming what was awaited (and the last problems logged) once
 	// maxSeconds of game time have passed. Frames also give the server's thread a moment.
 	public void RunUntil(Func<bool> cond, float maxSeconds = 30, string what = "the condition")
@@ -53,7 +67,7 @@ public sealed class GameFixture : IDisposable
 		{
 			if (t > maxSeconds)
 			{
-				throw new XunitException("Not " + what + " after " + maxSeconds + " s of game time." +
+				throw new XunitException("Waited " + maxSeconds + " s of game time for " + what + "." +
 					(problems.Count > 0 ? " Logged:\n" + string.Join("\n", problems.GetRange(Math.Max(0, problems.Count - 10), Math.Min(10, problems.Count))) : ""));
 			}
 			EngineHost.Frame(step);
@@ -69,6 +83,38 @@ public sealed class GameFixture : IDisposable
 			EngineHost.Frame(step);
 			Thread.Sleep(1);
 		}
+	}
+
+	// The game keeps DB items and objects in static caches and events for the app's life. A boot in the same
+	// process drops what points at the last boot's (destroyed) objects, as a new start of the app would.
+	private static void ForgetDestroyed()
+	{
+		foreach (var type in new[] { typeof(Vellatix.Dirt.App), typeof(GameObject) }.SelectMany(t => t.Assembly.GetTypes()))
+		{
+			if (type.ContainsGenericParameters)
+				continue;
+			foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (field.IsLiteral)
+					continue;
+				var value = field.GetValue(null);
+				if (value is Delegate d)
+					field.SetValue(null, Delegate.Combine(d.GetInvocationList().Where(h => !Dead(h.Target)).ToArray()));
+				else if (!field.IsInitOnly && (value is UnityEngine.Object || value is Array) && Dead(value))
+					field.SetValue(null, null);
+				else if (value is IEnumerable e && !(value is Array) && !(value is string) && e.Cast<object>().Any(Dead))
+					value.GetType().GetMethod("Clear", Type.EmptyTypes).Invoke(value, null);
+			}
+		}
+	}
+
+	private static bool Dead(object o)
+	{
+		if (o is DictionaryEntry entry)
+			return Dead(entry.Key) || Dead(entry.Value);
+		if (o is Array a)
+			return a.Cast<object>().Any(Dead);
+		return o is UnityEngine.Object u && u == null;
 	}
 
 	private void OnLog(string condition, string stackTrace, LogType type)
