@@ -1,0 +1,30 @@
+using Newtonsoft.Json.Linq;
+using Vellatix;
+using Vellatix.Dirt;
+using Xunit;
+
+[Collection("Game")]
+public class J02CounterSyncTests
+{
+	private readonly GameFixture _game;
+
+	public J02CounterSyncTests(GameFixture game)
+	{
+		_game = game;
+	}
+
+	// J2: a local counter that matters (rides_today) is pushed at once with its item and progress.
+	[Fact]
+	public void J2_LocalCounterChangeIsPushed()
+	{
+		_game.BootToMenu();
+		var rides = DB.GetItem<GameCounterInfo>("rides_today").GetCounter<LocalGameCounter>();
+
+		rides.AddCount(2);
+
+		_game.RunUntil(() => _game.server.Received("syncCounters").Length > 0, 5, "syncCounters sent");
+		var change = (JObject)Assert.Single((JArray)_game.server.Received("syncCounters")[0]["changes"]);
+		Assert.Equal("rides_today", (string)change["item"]);
+		Assert.Equal(2, (int)change["progress"]);
+	}
+}
