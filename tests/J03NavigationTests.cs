@@ -13,28 +13,28 @@ public class J03NavigationTests
 		_game = game;
 	}
 
-	// J3: a hangar menu opens its frame and turns the camera to its point; a popup opens over it; the frame's back
-	// button closes the popup first, then the frame, back to the start frame.
+	// J3: a hangar menu opens its frame and turns the camera to its point; a popup opens over it; back (the device's
+	// back key) closes the popup first, then the frame, back to the start frame.
 	[Fact]
 	public void J3_MenuFramePopupAndBack()
 	{
 		_game.BootToMenu();
 		var frames = GUIFrames.instance;
 		var start = frames.GetCurrentFrameInfo();
-		var market = DB.GetItem<GUIFrameInfo>("Market");
+		var cases = DB.GetItem<GUIFrameInfo>("Cases");
 		var gems = DB.GetItem<GUIPopupInfo>("PurchaseGemsPopup");
 
-		AppModules.GetInstance<GUIGame>().ShowMenu(market);
-		_game.RunUntil(() => frames.GetCurrentFrameInfo() == market && !frames.InProcess(), 5, "the Market frame shown");
-		Assert.Same(market, ((HangarMenuPoint)HangarMenu.instance.camera.currentPoint).frameInfo);
+		AppModules.GetInstance<GUIGame>().ShowMenu(cases);
+		_game.RunUntil(() => frames.GetCurrentFrameInfo() == cases && !frames.InProcess(), 5, "the Cases frame shown");
+		Assert.Same(cases, ((HangarMenuPoint)HangarMenu.instance.camera.currentPoint).frameInfo);
 
 		GUIGame.ShowPurchases(DB.GetItem<GameCurrencyInfo>("gems"));
 		_game.RunUntil(() => GUIPopups.instance.IsShowed(gems), 5, "the gems purchase popup shown");
 
-		var back = frames.GetCurrentFrame().GetComponentInChildren<GUIBackFrameButton>();
+		var back = Object.FindObjectOfType<GUIBackFrameButton>();
 		back.Back();
 		_game.RunUntil(() => GUIPopups.instance.IsHided(gems), 5, "the popup closed");
-		Assert.Same(market, frames.GetCurrentFrameInfo());
+		Assert.Same(cases, frames.GetCurrentFrameInfo());
 
 		back.Back();
 		_game.RunUntil(() => frames.GetCurrentFrameInfo() == start && !frames.InProcess(), 5, "back at the start frame");
