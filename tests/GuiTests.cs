@@ -5,8 +5,6 @@ using Vellatix;
 using Vellatix.Dirt;
 using Xunit;
 
-// The engine stand-in is one static world, so tests run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
 /// Counts the messages a MessageDelegate sends it.

@@ -29,6 +29,9 @@ namespace GameServerStandIn
 		// Each received command's name, as it comes (null: not logged).
 		public Action<string> log;
 
+		// Fields a test adds to the answer of a command, by command name.
+		public readonly ConcurrentDictionary<string,JObject> answers=new ConcurrentDictionary<string,JObject>();
+
 		public Server()
 		{
 			_seed=JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory,"profile.json")));
@@ -51,6 +54,20 @@ namespace GameServerStandIn
 			foreach(TcpClient client in _clients.Keys)
 			{
 				client.Close();
+			}
+		}
+
+		// Pushes a message {action, data} to every connected client, as the server does for room events.
+		public void Push(string action,JObject data)
+		{
+			string line=new JObject{{"action",action},{"data",data}}.ToString(Formatting.None)+"\n";
+			foreach(TcpClient client in _clients.Keys)
+			{
+				lock(client)
+				{
+					var bytes=System.Text.Encoding.UTF8.GetBytes(line);
+					client.GetStream().Write(bytes,0,bytes.Length);
+				}
 			}
 		}
 
@@ -113,7 +130,14 @@ namespace GameServerStandIn
 							_received.Add((command,(JObject)data.DeepClone()));
 						}
 						var result=Answer(command,data,ref playerId);
-						writer.WriteLine(new JObject{{"guid",request["guid"]},{"result",result}}.ToString(Formatting.None));
+						if(answers.TryGetValue(command,out JObject extra))
+						{
+							result.Merge(extra);
+						}
+						lock(client)
+						{
+							writer.WriteLine(new JObject{{"guid",request["guid"]},{"result",result}}.ToString(Formatting.None));
+						}
 					}
 				}
 				catch(IOException)
