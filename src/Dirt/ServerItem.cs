@@ -80,10 +80,9 @@ namespace Vellatix.Dirt
 				}
 				else
 				{
-					// Init runs only for new items; existing ones get Reload, which does nothing
-					// in the base class.
+					// A new item is decoded whole (Init, then Reload); existing ones get Reload.
 					item = new T();
-					item.Init(jsonObject);
+					item.Decode(jsonObject);
 
 					itemList.Add(item);
 				}
