@@ -80,7 +80,7 @@ namespace Vellatix.Dirt
 				}
 				else
 				{
-					// A new item is decoded whole (Init, then Reload); existing ones get Reload.
+					// A new item gets its id and name, then its data.
 					item = new T();
 					item.Decode(jsonObject);
 
