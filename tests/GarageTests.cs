@@ -1,0 +1,233 @@
+using Newtonsoft.Json.Linq;
+using Vellatix;
+using Vellatix.Dirt;
+using UnityEngine;
+using Xunit;
+
+// J10-J16, J49, J50: the garage (bikes, upgrades, parts, suits), the profile card, level-up, rewards,
+// notices and locks, through the booted game and the stand-in server. The server applies no rules, so
+// a test puts into its answer the profile changes the real server would make.
+[Collection("Game")]
+public class GarageTests
+{
+	readonly GameFixture _game;
+
+	public GarageTests(GameFixture game)
+	{
+		_game = game;
+	}
+
+	// Boots and logs in; loginProfile adds keys to the profile the server holds.
+	void Login(string loginProfile = null)
+	{
+		_game.Boot();
+		_taken.Clear();
+		if (loginProfile != null)
+		{
+			foreach (var key in JObject.Parse(loginProfile).Properties())
+			{
+				_game.server.seed[key.Name] = key.Value;
+			}
+		}
+		_game.RunUntil(() => AppModules.GetInstance<ServerProfile>()?.isLoggedIn == true, 60, "logged in");
+		_game.Run(0.5f);
+	}
+
+	void Answer(string command, string json)
+	{
+		_game.server.answers[command] = JObject.Parse(json);
+	}
+
+	readonly System.Collections.Generic.Dictionary<string, int> _taken = new System.Collections.Generic.Dictionary<string, int>();
+
+	// The data of the next command of that name the server receives (in order), once it has come.
+	JObject Sent(string command)
+	{
+		_taken.TryGetValue(command, out int n);
+		_game.RunUntil(() => _game.server.Received(command).Length > n, 10, command + " received");
+		_taken[command] = n + 1;
+		return _game.server.Received(command)[n];
+	}
+
+	// Frames until no command is running (the game runs one foreground command at a time).
+	void Idle()
+	{
+		_game.RunUntil(() => !GameServer.instance.executedCommands.Any(), 10, "no command running");
+	}
+
+	[Fact]
+	public void J10_BuySelectAndPaintBike_SendsUpgradeItemAndUpdatesProfileBike()
+	{
+		Login();
+		var pos = BikeCustomizationPositions.instance;
+		var bikes = AppModules.GetInstance<ProfileBikes>();
+		var bike1 = DB.GetItem<BikeInfo>("bike_1");
+		var bike2 = DB.GetItem<BikeInfo>("bike_2");
+		Assert.Same(bike1, bikes.bike);
+
+		// An unowned bike is only previewed; bought, it becomes the current bike.
+		pos.SetBike(bike2);
+		Assert.Same(bike1, bikes.bike);
+		Answer("upgradeItem", "{profileData:{'bike_2@isUpgraded':true}}");
+		pos.BuyCurrentBike();
+		Assert.Equal("bike_2", (string)Sent("upgradeItem")["item"]);
+		_game.RunUntil(() => bikes.bike == bike2, 10, "bike_2 current");
+
+		// Paint: a bought style is kept as the bike's style.
+		pos.SetBike(bike1);
+		Assert.Same(bike1, bikes.bike);
+		var style2 = DB.GetItem<BikeStyleInfo>("bike_1_style_2");
+		pos.SetBikeStyle(style2);
+		Assert.NotSame(style2, bikes.GetBikeStyle(bike1));
+		Answer("upgradeItem", "{profileData:{'bike_1@stylesMask':3}}");
+		pos.BuyCurrentStyle();
+		_game.RunUntil(() => bikes.GetBikeStyle(bike1) == style2, 10, "style 2 kept");
+		Assert.Equal("bike_1_style_2", (string)Sent("upgradeItem")["item"]);
+	}
+
+	[Fact]
+	public void J11_InstallMaterialThenUpgradePart_SendsCommandsAndUpdatesSlotAndPart()
+	{
+		Login("{'spark_plug@count':3}");
+		var inventory = AppModules.GetInstance<ProfileInventory>();
+		var bikes = AppModules.GetInstance<ProfileBikes>();
+		var plug = DB.GetItem<InventoryItemInfo>("spark_plug");
+		var part = DB.GetItem<BikePartInfo>("bike_1_engine_2");
+		Assert.Equal(3, inventory.inventory.First(e => e.info == plug).count);
+		var slot = bikes.GetBikePartEntry(part).slots[0];
+		Assert.True(slot.canInstall);
+		Assert.False(part.CanUpgrade());
+
+		int slotEvents = 0;
+		ProfileInventory.someSlotUpgrdaded += () => slotEvents++;
+		Answer("installMaterials", "{profileData:{'bike_1@engine@currentMask':1,'spark_plug@count':1}}");
+		inventory.InstallMaterial(slot);
+		var sent = Sent("installMaterials");
+		Assert.Equal("bike_1_engine_2", (string)sent["item"]);
+		Assert.Equal(0, (int)sent["slotIndex"]);
+		_game.RunUntil(() => slotEvents == 1, 10, "slot installed");
+		Assert.True(slot.installed);
+		Assert.Equal(1, inventory.GetInventoryItemEntry(plug).count);
+
+		// Every slot installed: the part can be upgraded.
+		Assert.True(part.CanUpgrade());
+		Answer("upgradeItem", "{profileData:{'bike_1@engine@currentLevel':2}}");
+		part.UpgradeItem();
+		Assert.Equal("bike_1_engine_2", (string)Sent("upgradeItem")["item"]);
+		_game.RunUntil(() => part.IsUpgraded(), 10, "part upgraded");
+		Assert.Same(part, bikes.GetBikeEntry(part.bike).partTypes.First(t => t.info == part.type).currentPartEntry.info);
+	}
+
+	const string Parts = "{bikeParts:[" +
+		"{id:'p1',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power',value:10}],perks:[{perk:'grip',value:5}]}," +
+		"{id:'p2',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power',value:12}],perks:[]}]," +
+		"currentBikeData:{frame:'p1'}}";
+
+	[Fact]
+	public void J12_BikePartsEquipUpgradeDisassemble_SendPartIdsAndReloadParts()
+	{
+		Login(Parts);
+		var bike = AppModules.GetInstance<ProfileBike>();
+		var frame = DB.GetItem<BikePartType>("frame");
+		// Owned parts are decoded on the first load, best first; the saved choice is equipped.
+		Assert.Equal(new[] { "p2", "p1" }, bike.bikeParts.Select(p => p.id).ToArray());
+		Assert.Equal("p1", bike.currentBikeData.GetPart(frame).id);
+		Assert.Equal(10, bike.currentBikeStats.First().value);
+		Assert.Equal(5, bike.currentBikePerks.First().value);
+
+		// Equip as the part menu does: only the changed part is sent.
+		var p1 = bike.bikeParts[1];
+		var p2 = bike.bikeParts[0];
+		bike.currentBikeData.SetPart(p2);
+		bike.UpdateCurrentBikeData();
+		bike.SaveCurrentBike();
+		Assert.Equal(new[] { "p2" }, Sent("equipBikePart")["partIds"].ToObject<string[]>());
+		Idle();
+		Assert.Equal(12, bike.currentBikeStats.First().value);
+
+		// An upgrade that brings a new part marks it new.
+		Answer("upgradeBikePart", "{profileData:{bikeParts:[" +
+			"{id:'p1',part:'frame_common',division:'division_1',rarity:'rarity_common',level:2,stats:[{stat:'power',value:11}]}," +
+			"{id:'p2',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power',value:12}]}," +
+			"{id:'p3',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power',value:1}]}]}}");
+		bike.UpgradePart(p1);
+		Assert.Equal("p1", (string)Sent("upgradeBikePart")["partId"]);
+		_game.RunUntil(() => bike.bikeParts.Count == 3, 10, "parts reloaded");
+		Assert.Equal(2, p1.level);
+		Assert.True(bike.IsNew(bike.bikeParts.First(p => p.id == "p3")));
+		Assert.False(bike.IsNew(p1));
+		Idle();
+
+		// Disassembling reports the removal and shows the reward.
+		bool removed = false;
+		ProfileBike.partsRemoved += () => removed = true;
+		Answer("disassembleBikePart", "{reward:{rewardItems:[{rewardItemType:'inventory',item:'spark_plug',count:2}]},profileData:{'spark_plug@count':2,bikeParts:[" +
+			"{id:'p1',part:'frame_common',division:'division_1',rarity:'rarity_common',level:2,stats:[{stat:'power',value:11}]}," +
+			"{id:'p2',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power',value:12}]}]}}");
+		bike.DisassemblePart(bike.bikeParts.First(p => p.id == "p3"));
+		Assert.Equal("p3", (string)Sent("disassembleBikePart")["partId"]);
+		_game.RunUntil(() => removed, 10, "part removed");
+		Assert.Equal(2, bike.bikeParts.Count);
+		Assert.Equal(2, AppModules.GetInstance<ProfileInventory>().GetInventoryItemEntry(DB.GetItem<InventoryItemInfo>("spark_plug")).count);
+	}
+
+	[Fact]
+	public void J13_BuyAndStyleRiderSuit_SendsUpgradeItemAndEquipsSuit()
+	{
+		Login();
+		var pos = RiderCustomizationPositions.instance;
+		var riders = AppModules.GetInstance<ProfileRiders>();
+		var suit1 = DB.GetItem<RiderSuitInfo>("rider_suit_1");
+		var suit2 = DB.GetItem<RiderSuitInfo>("rider_suit_2");
+		Assert.Same(suit1, riders.riderSuit);
+
+		// An unowned suit is previewed on the rider; bought, it is equipped.
+		pos.SetSuit(suit2);
+		Assert.Same(suit2, pos.riderData.info);
+		Assert.Same(suit1, riders.riderSuit);
+		Answer("upgradeItem", "{profileData:{'rider_suit_2@isUpgraded':true,'rider_suit_2@stylesMask':1}}");
+		pos.BuySuit();
+		Assert.Equal("rider_suit_2", (string)Sent("upgradeItem")["item"]);
+		_game.RunUntil(() => riders.riderSuit == suit2, 10, "suit 2 equipped");
+
+		// A bought style is kept as the suit's style.
+		var style2 = DB.GetItem<RiderSuitStyleInfo>("rider_suit_2_style_2");
+		pos.SetStyle(style2);
+		Assert.NotSame(style2, riders.GetSuitStyle(suit2));
+		Answer("upgradeItem", "{profileData:{'rider_suit_2@stylesMask':3}}");
+		pos.BuyStyle();
+		Assert.Equal("rider_suit_2_style_2", (string)Sent("upgradeItem")["item"]);
+		_game.RunUntil(() => riders.GetSuitStyle(suit2) == style2, 10, "style 2 kept");
+	}
+
+	[Fact]
+	public void J14_ProfileCard_SendsNameAndOnlyBoughtChangedItems()
+	{
+		Login("{'background_2@isBought':true}");
+		var profile = Profile.instance;
+
+		// The name typed on the profile frame is sent without the line break that ends it.
+		var frame = DB.GetItem<GUIFrameInfo>("Profile");
+		GUIFrames.instance.Show(frame);
+		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo() == frame, 10, "profile frame");
+		var stats = Object.FindObjectOfType<GUIViewProfileStats>();
+		stats.GetComponentInChildren<UILabel>().text = "Rider\n";
+		Answer("changeUserName", "{profileData:{userName:'Rider'}}");
+		stats.G_ApplyUserName();
+		Assert.Equal("Rider", (string)Sent("changeUserName")["userName"]);
+		_game.RunUntil(() => profile.userName == "Rider", 10, "name changed");
+
+		// Of the card's changes, only the bought one is saved: an unbought avatar is a preview.
+		var card = ProfileCustomization.instance;
+		var background2 = DB.GetItem<ProfileBackgroundInfo>("background_2");
+		card.InitPlayerData();
+		card.avatarInfo = DB.GetItem<AvatarInfo>("avatar_2");
+		card.backgroundInfo = background2;
+		Answer("changeUserBackground", "{profileData:{userBackground:'background_2'}}");
+		card.SaveData();
+		Assert.Equal("background_2", (string)Sent("changeUserBackground")["item"]);
+		_game.RunUntil(() => profile.profileBackgroundInfo == background2, 10, "background changed");
+		Assert.Empty(_game.server.Received("changeUserAvatar"));
+		Assert.NotSame(card.avatarInfo, profile.userAvatarInfo);
+	}
+}
