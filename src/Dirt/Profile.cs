@@ -276,13 +276,13 @@ namespace Vellatix.Dirt
         }
 
         /// <summary>
-        /// Always 0 for now, so currentRankInfo is always the rank for 0.
+        /// The global rating, kept by GlobalRankedLevels.
         /// </summary>
         public int rating
         {
             get
             {
-                return 0;
+                return AppModules.GetInstance<GlobalRankedLevels>().globalRating;
             }
         }
 
@@ -323,6 +323,7 @@ namespace Vellatix.Dirt
             {
                 loader.Reload( reset, data );
             }
+            Debug.Log("Profile loaded into " + _loaders.Count + " loaders: " + Vellatix.Text.PrintUtils.PrintAll(_loaders, l => l.name));
         }
     }
 }
