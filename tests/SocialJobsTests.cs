@@ -21,7 +21,7 @@ public class SocialJobsTests
 		_game = game;
 	}
 
-	// Boots with these answers set (keys merged into the answer to a command) and logs in.
+	// Boots with these answers set (keys merged into the answer to a command) to the main menu.
 	void Login(params (string command, JObject answer)[] answers)
 	{
 		_game.Boot();
@@ -29,7 +29,8 @@ public class SocialJobsTests
 		{
 			_game.server.answers[command] = answer;
 		}
-		_game.RunUntil(() => AppModules.GetInstance<ServerProfile>() != null && AppModules.GetInstance<ServerProfile>().isLoggedIn, 60, "logged in");
+		_game.RunUntil(() => AppModules.GetInstance<ServerProfile>()?.isLoggedIn == true && GUIFrames.instance != null
+			&& GUIFrames.instance.GetCurrentFrameInfo()?.name == "MainMenu" && !GUIFrames.instance.InProcess(), 60, "at the main menu");
 	}
 
 	static JObject Profile(params (string key, JToken value)[] keys)

@@ -100,6 +100,11 @@ namespace Vellatix.Dirt
 			command.data.Set("item", levelEntry.info.name);
 			command.data.Set("position", rideResultPosition);
 			command.data.Set("time", rideResultTime);
+			// Quest progress of the ride: each steps handler under its result key.
+			foreach (var handler in FindObjectsOfType<RideQuestStepsHandler>())
+			{
+				command.data.Set(handler.resultKey, handler.GetSteps());
+			}
 			// Waits for the server reply before reading the results.
 			yield return command.start.Invoke();
 
