@@ -25,7 +25,7 @@ public class ModesTests
 	void Login(JObject profile)
 	{
 		_game.Boot();
-		_game.server.answers["login"] = new JObject { { "profileData", profile } };
+		_game.server.seed.Merge(profile);
 		_game.RunUntil(() => AppModules.GetInstance<ServerProfile>().isLoggedIn, 60, "logged in");
 		Idle();
 	}
