@@ -189,13 +189,17 @@ public class SocialJobsTests
 		clans.module.KickClanMember("m2");
 		Assert.Equal("m2", (string)Sent("kickClanMember")["memberId"]);
 
-		var details = Clan("c2", "Dust Devils", new JProperty("members", new JArray(member)));
+		var me = new JObject { ["_id"] = AppModules.GetInstance<ServerProfile>().serverId, ["userName"] = "Player" };
+		var details = Clan("c2", "Dust Devils", new JProperty("members", new JArray(member, me)));
 		_game.server.answers["loadClanData"] = new JObject { ["items"] = new JArray(details) };
 		var profile = ShowFrame<GUIViewClanProfile>("ClanProfile", "c2");
 		_game.RunUntil(() => profile.hasClanData, 10, "the clan profile");
 		Assert.Equal(new[] { "c2" }, Sent("loadClanData")["ids"].Values<string>());
 		Assert.True(profile.isCurrent);
-		Assert.Equal(ClanMemberRoleCode.Owner, ((ClanMember)Assert.Single(profile.clanData.members)).role);
+		var members = profile.clanData.members;
+		Assert.Equal(ClanMemberRoleCode.Owner, ((ClanMember)members[0]).role);
+		// The local player among the members is the profile's own data.
+		Assert.Same(LocalPlayerData.instance, members[1].userData);
 	}
 
 	[Fact]
@@ -205,11 +209,18 @@ public class SocialJobsTests
 		var history = new JArray(
 			new JObject { ["messageType"] = ClanChat.UserMessageCode, ["userId"] = "m2", ["clanId"] = "c1", ["createdAt"] = Ago(120), ["text"] = "hi" },
 			new JObject { ["messageType"] = ClanChat.UserJoinedChatCode, ["userId"] = "m3", ["clanId"] = "c1", ["createdAt"] = Ago(110) });
-		Login(("login", new JObject { ["clanData"] = clan }), ("loadChatHistory", new JObject { ["chatHistory"] = history }));
+		var author = new JObject { ["_id"] = "m2", ["userName"] = "Ann" };
+		Login(("login", new JObject { ["clanData"] = clan }), ("loadChatHistory", new JObject { ["chatHistory"] = history }), ("loadUsersData", new JObject { ["items"] = new JArray(author) }));
 		var chat = AppModules.GetInstance<ClanChat>();
 		_game.RunUntil(() => chat.historyLoaded && chat.messages.Count == 1, 10, "the chat history");
 		Assert.True(chat.IsMemberOnline("m2"));
 		Assert.Equal("hi", ((Vellatix.Dirt.ChatMessages.ChatUserMessage)chat.messages[0]).text);
+		// A message's author comes from the user cache, loaded by id.
+		var users = AppModules.GetInstance<UserDataCache>();
+		Assert.Null(users.GetData("m2"));
+		_game.RunUntil(() => users.GetData("m2", false) != null, 10, "the author loaded");
+		Assert.Equal("Ann", users.GetData("m2").name);
+		Assert.Equal(new[] { "m2" }, Sent("loadUsersData")["ids"].Values<string>());
 
 		_game.server.Push("serverChatMessage", new JObject { ["messageType"] = ClanChat.UserMessageCode, ["userId"] = "m2", ["clanId"] = "c1", ["createdAt"] = Ago(1), ["text"] = "ride?" });
 		_game.RunUntil(() => chat.messages.Count == 2, 10, "the pushed message");
@@ -311,6 +322,12 @@ public class SocialJobsTests
 		SocialMenu.InvokeMenuElement(DB.GetItem<SocialMenuElementInfo>("facebook_like"));
 		Assert.Equal("social_like_reward", (string)Sent("getActionRewards")["item"]);
 		_game.RunUntil(() => popups.IsHided(loading), 10, "the like over");
+
+		// Achievements: with nobody signed in the platform's progress is never loaded, and showing them does nothing.
+		var problems = _game.problems.Count;
+		SocialMenu.InvokeMenuElement(DB.GetItem<SocialMenuElementInfo>("google_play_games_achievements"));
+		Assert.False(SocialPlatforms.GetSocialComponent<SocialAchievementable>(DB.GetItem<GameSocialPlatformInfo>("google_play_games")).isInitialized);
+		Assert.Equal(problems, _game.problems.Count);
 	}
 
 	[Fact]
