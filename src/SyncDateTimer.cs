@@ -24,7 +24,7 @@ namespace Vellatix
 		/// <summary>
 		/// now in seconds from DateTime's zero.
 		/// </summary>
-		public float timer
+		public double timer
 		{
 			get { return (float) (now.Ticks / (double) TimeSpan.TicksPerSecond); }
 		}

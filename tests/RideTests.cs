@@ -40,7 +40,12 @@ public class RideTests
 		_game.problems.Clear();
 		UnityEngine.Object.FindObjectOfType<GUIItemViewPlayableInfo>().Play();
 		_game.RunUntil(() => _game.server.Received("storylineStartRide").Length > 0, 10, "storylineStartRide");
-		_game.Run(3);
+		var track = DB.GetItem<RideSceneInfo>("motocross").GenerateLevel(20);
+		_game.server.Push("startRide", new JObject { { "roomId", "room_1" }, { "track", track }, { "users", new JArray() }, { "bots", new JArray() } });
+		_game.Run(10);
+		var r = (BaseRideNetwork)Ride.instance;
+		Console.WriteLine("DBG ride " + (r != null) + " players " + r?.players.Count + " local " + r?.localPlayer + " ready " + r?.localPlayer?.stateData.ready + " timer " + r?.timer + " popup " + GUIGame.IsPopupShowed(DB.GetItem<GUIPopupInfo>("RideLoadingPopup")) + " scene " + Scenes.instance.currentScene + " " + Scenes.instance.state);
+		_game.RunUntil(() => Ride.instance != null && Ride.instance.isRideStarted, 30, "the ride started");
 		foreach (var p in _game.problems) Console.WriteLine(p);
 		
 	}
