@@ -81,6 +81,16 @@ public class PhotonHandler : MonoBehaviour
 		}
 	}
 
+	// The connection ends with the handler object, as when the application quits: answers still due are dropped.
+	private void OnDestroy()
+	{
+		if (_instance == this)
+		{
+			_answers.Clear();
+			PhotonNetwork.Drop();
+		}
+	}
+
 	private void Update()
 	{
 		for (int n = _answers.Count; n > 0; n--)

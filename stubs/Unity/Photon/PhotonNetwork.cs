@@ -134,6 +134,13 @@ public static class PhotonNetwork
 		});
 	}
 
+	// Back to a new peer, out of any room (see PhotonHandler.OnDestroy).
+	internal static void Drop()
+	{
+		room = null;
+		connectionStateDetailed = ClientState.PeerCreated;
+	}
+
 	// No rooms are listed: the only rooms are the ones this machine enters.
 	public static RoomInfo[] GetRoomList()
 	{
