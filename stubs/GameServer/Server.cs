@@ -29,7 +29,11 @@ namespace GameServerStandIn
 		// Each received command's name, as it comes (null: not logged).
 		public Action<string> log;
 
-		// Fields a test adds to the answer of a command, by command name.
+		// Set by tests before login: the profile a new player starts with (item@field keys).
+		public JObject seed{get{return _seed;}}
+
+		// Keys a test merges into the answer to a command of that name (e.g. the profileData changes
+		// the real server's rules would make).
 		public readonly ConcurrentDictionary<string,JObject> answers=new ConcurrentDictionary<string,JObject>();
 
 		public Server()
@@ -130,10 +134,6 @@ namespace GameServerStandIn
 							_received.Add((command,(JObject)data.DeepClone()));
 						}
 						var result=Answer(command,data,ref playerId);
-						if(answers.TryGetValue(command,out JObject extra))
-						{
-							result.Merge(extra);
-						}
 						lock(client)
 						{
 							writer.WriteLine(new JObject{{"guid",request["guid"]},{"result",result}}.ToString(Formatting.None));
@@ -165,6 +165,10 @@ namespace GameServerStandIn
 				case "getServerTime":
 					result["serverDateTime"]=Now();
 					break;
+			}
+			if(answers.TryGetValue(command,out JObject keys))
+			{
+				result.Merge(keys.DeepClone());
 			}
 			return result;
 		}
