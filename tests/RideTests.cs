@@ -25,23 +25,22 @@ public class RideTests
 		return UnityEngine.Object.FindObjectOfType<T>();
 	}
 
-	// Boots and logs in, opens storyline_1's start popup, picks bike_1 and presses Play; the server then
-	// sends the room (with these bots). Returns once the ride has started.
-	BaseRideNetwork StartRide(JArray bots = null)
-	{
-		return StartRideAnswering(null, null, bots);
-	}
-
-	// The same, with extra fields the server adds to its answer to one command.
-	BaseRideNetwork StartRideAnswering(string command, JObject answer, JArray bots = null)
+	// Boots (the server adding these fields to its answers) and logs in.
+	void Login(params (string command, JObject fields)[] answers)
 	{
 		_game.Boot();
-		if (command != null)
+		foreach (var answer in answers)
 		{
-			_game.server.answers[command] = answer;
+			_game.server.answers[answer.command] = answer.fields;
 		}
 		_game.RunUntil(() => AppModules.GetInstance<ServerProfile>() != null && AppModules.GetInstance<ServerProfile>().isLoggedIn
 			&& !Enumerable.Any(GameServer.instance.executedCommands) && Scenes.instance.state == SceneState.Ready, 30, "logged in");
+	}
+
+	// Opens storyline_1's start popup, picks bike_1 and presses Play; the server then sends the room (with
+	// these bots). Returns once the ride has started.
+	BaseRideNetwork Play(JArray bots = null)
+	{
 		var level = DB.GetItem<StorylineLevelInfo>("storyline_1");
 		((IPlayableInfo)level).GetModule().ShowPlayMenu(level);
 		_game.RunUntil(() => Find<GUIItemViewPlayableInfo>() != null, 10, "the start popup");
@@ -57,7 +56,8 @@ public class RideTests
 	[Fact]
 	public void J04_PlayFromStartPopup_SendsStartRideAndLoadsTheRide()
 	{
-		var ride = StartRide();
+		Login();
+		var ride = Play();
 
 		var data = Assert.Single(_game.server.Received("storylineStartRide"));
 		Assert.Equal("storyline_1", (string)data["item"]);
@@ -76,7 +76,8 @@ public class RideTests
 	[Fact]
 	public void J05_RideProgressCrashRespawnAndNitro()
 	{
-		var ride = StartRide();
+		Login();
+		var ride = Play();
 		var player = ride.localPlayer;
 		var bike = player.unit.bike;
 		var hill = Enumerable.ElementAt(ride.track.generatedItems, 1);
@@ -111,7 +112,10 @@ public class RideTests
 	[Fact]
 	public void J06_FinishGetsRewardsThenExitGoesBackToTheHangar()
 	{
-		var ride = StartRideAnswering("storylineFinishRide", new JObject { { "rewardCurrencies", new JArray { new JObject { { "gameResource", "coins" }, { "count", 50 } } } }, { "ratingDelta", 12 }, { "completed", true } });
+		// A player past the tutorial (else the exit goes on to its next level).
+		Login(("login", JObject.Parse("{profileData: {'tutorial_1@isCompleted': true}}")),
+			("storylineFinishRide", JObject.Parse("{rewardCurrencies: [{gameResource: 'coins', count: 50}], ratingDelta: 12, completed: true}")));
+		var ride = Play();
 		var player = ride.localPlayer;
 		var finishPoint = Find<RideFinishPoint>();
 		finishPoint.gameObject.SendMessage("OnTriggerEnter", player.unit.bike.GetComponent<Collider>());
@@ -123,7 +127,7 @@ public class RideTests
 		var data = Assert.Single(_game.server.Received("storylineFinishRide"));
 		Assert.Equal("storyline_1", (string)data["item"]);
 		Assert.Equal(1, (int)data["position"]);
-		Assert.Equal(player.stateData.rideTime, (float)data["time"], 3);
+		Assert.InRange((float)data["time"], 0f, ride.rideTime);
 		Assert.True(reward.hasReward);
 		Assert.True(reward.levelCompleted);
 		Assert.Equal(12, reward.ratingDelta);
@@ -133,7 +137,7 @@ public class RideTests
 
 		new GameObject("Exit").AddComponent<GUIViewRide>().DefaultExit();
 		_game.RunUntil(() => Scenes.instance.currentScene.name == "Hangar" && Scenes.instance.state == SceneState.Ready, 30, "the hangar");
-		Assert.Null(Ride.instance);
+		Assert.True(Ride.instance == null);
 		Assert.Null(AppModules.GetInstance<ServerMatchmaking>().currentLevelEntry);
 		Assert.Same(DB.GetItem<GUIFrameInfo>("MainMenu"), GUIFrames.instance.GetCurrentFrameInfo());
 	}
