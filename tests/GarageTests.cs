@@ -119,8 +119,8 @@ public class GarageTests
 	}
 
 	const string Parts = "{bikeParts:[" +
-		"{id:'p1',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power',value:10}],perks:[{perk:'grip',value:5}]}," +
-		"{id:'p2',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power',value:12}],perks:[]}]," +
+		"{id:'p1',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power_stat',value:10}],perks:[{perk:'grip',value:5}]}," +
+		"{id:'p2',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power_stat',value:12}],perks:[]}]," +
 		"currentBikeData:{frame:'p1'}}";
 
 	[Fact]
@@ -147,9 +147,9 @@ public class GarageTests
 
 		// An upgrade that brings a new part marks it new.
 		Answer("upgradeBikePart", "{profileData:{bikeParts:[" +
-			"{id:'p1',part:'frame_common',division:'division_1',rarity:'rarity_common',level:2,stats:[{stat:'power',value:11}]}," +
-			"{id:'p2',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power',value:12}]}," +
-			"{id:'p3',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power',value:1}]}]}}");
+			"{id:'p1',part:'frame_common',division:'division_1',rarity:'rarity_common',level:2,stats:[{stat:'power_stat',value:11}]}," +
+			"{id:'p2',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power_stat',value:12}]}," +
+			"{id:'p3',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power_stat',value:1}]}]}}");
 		bike.UpgradePart(p1);
 		Assert.Equal("p1", (string)Sent("upgradeBikePart")["partId"]);
 		_game.RunUntil(() => bike.bikeParts.Count == 3, 10, "parts reloaded");
@@ -162,8 +162,8 @@ public class GarageTests
 		bool removed = false;
 		ProfileBike.partsRemoved += () => removed = true;
 		Answer("disassembleBikePart", "{reward:{rewardItems:[{rewardItemType:'inventory',item:'spark_plug',count:2}]},profileData:{'spark_plug@count':2,bikeParts:[" +
-			"{id:'p1',part:'frame_common',division:'division_1',rarity:'rarity_common',level:2,stats:[{stat:'power',value:11}]}," +
-			"{id:'p2',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power',value:12}]}]}}");
+			"{id:'p1',part:'frame_common',division:'division_1',rarity:'rarity_common',level:2,stats:[{stat:'power_stat',value:11}]}," +
+			"{id:'p2',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power_stat',value:12}]}]}}");
 		bike.DisassemblePart(bike.bikeParts.First(p => p.id == "p3"));
 		Assert.Equal("p3", (string)Sent("disassembleBikePart")["partId"]);
 		_game.RunUntil(() => removed, 10, "part removed");
