@@ -22,6 +22,8 @@ public class GarageTests
 	{
 		_game.Boot();
 		_taken.Clear();
+		// The market was refreshed at login (else every profile reload starts a market refresh).
+		_game.server.seed["market_1@startedAt"] = System.DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss.fff'Z'");
 		if (loginProfile != null)
 		{
 			foreach (var key in JObject.Parse(loginProfile).Properties())
@@ -229,5 +231,23 @@ public class GarageTests
 		_game.RunUntil(() => profile.profileBackgroundInfo == background2, 10, "background changed");
 		Assert.Empty(_game.server.Received("changeUserAvatar"));
 		Assert.NotSame(card.avatarInfo, profile.userAvatarInfo);
+	}
+
+	[Fact]
+	public void J15_LevelUp_ClaimsLevelThenShowsLevelUpAndRewards()
+	{
+		Login("{'exp@count':150}");
+		var level = DB.GetItem<CounterLevelInfo>("level");
+		Assert.Equal(1, level.GetCount());
+		Assert.True(GameCountersUtils.GetCounter<GameResourceLevel>(level).hasLevelUp);
+		int earned = 0;
+		Vellatix.Dirt.Actions.ActionClaimLevelUp.earnLevel += l => earned = l;
+
+		Answer("levelUp", "{profileData:{'level@count':2}}");
+		AppModules.GetInstance<AppActions>().StartAction(DB.GetItem<AppActionInfo>("LevelUpAction"));
+		Assert.Equal("level", (string)Sent("levelUp")["item"]);
+		bool levelUpShown = false;
+		_game.RunUntil(() => (levelUpShown |= GUIPopups.instance.IsShowed(DB.GetItem<GUIPopupInfo>("LevelUpPopup"))) && earned == 2, 10, "level-up popup, level 2 earned");
+		_game.RunUntil(() => AppModules.GetInstance<ProfileRewards>().rewardsPopupShowed, 10, "level rewards shown");
 	}
 }
