@@ -250,4 +250,35 @@ public class GarageTests
 		_game.RunUntil(() => (levelUpShown |= GUIPopups.instance.IsShowed(DB.GetItem<GUIPopupInfo>("LevelUpPopup"))) && earned == 2, 10, "level-up popup, level 2 earned");
 		_game.RunUntil(() => AppModules.GetInstance<ProfileRewards>().rewardsPopupShowed, 10, "level rewards shown");
 	}
+
+	[Fact]
+	public void J16_ServerGiftsAndActionReward_ShowThenClaimAndSendItem()
+	{
+		Login();
+		var rewards = AppModules.GetInstance<ProfileRewards>();
+		var message = DB.GetItem<GUIPopupInfo>("ServerMessagePopup");
+		var coins = DB.GetItem<GameCounterInfo>("coins");
+
+		// A server gift: its message, then its rewards, then the claim.
+		Answer("loadServerRewards", "{rewards:[{id:'g1',type:'gift',text:'Welcome back',rewards:[{item:'coins',count:50}]}]}");
+		Answer("claimServerReward", "{profileData:{'coins@count':1050}}");
+		AppModules.GetInstance<AppActions>().StartAction(DB.GetItem<AppActionInfo>("ServerRewardsAction"));
+		Assert.Equal(Profile.instance.languageSettingInfo.text, (string)Sent("loadServerRewards")["language"]);
+		_game.RunUntil(() => GUIPopups.instance.IsShowed(message), 10, "gift message");
+		Assert.Equal("Welcome back", rewards.currentServerRewards[0].text);
+		GUIPopups.instance.Hide(message);
+		_game.RunUntil(() => rewards.rewardsPopupShowed, 10, "gift rewards");
+		Assert.Empty(_game.server.Received("claimServerReward"));
+		GUIPopups.instance.Hide(DB.GetItem<GUIPopupInfo>("FreeRewardsPopup"));
+		Assert.Equal("g1", (string)Sent("claimServerReward")["rewardId"]);
+		_game.RunUntil(() => rewards.currentServerRewards.Count == 0 && coins.GetCount() == 1050, 10, "gift claimed");
+
+		// An action reward (e.g. for sharing) is asked for by its item.
+		ActionRewardInfo updated = null;
+		ProfileRewards.actionRewardUpdated += r => updated = r;
+		var share = DB.GetItem<ActionRewardInfo>("share_reward");
+		rewards.GetActionReward(share);
+		Assert.Equal("share_reward", (string)Sent("getActionRewards")["item"]);
+		_game.RunUntil(() => updated == share, 10, "action reward updated");
+	}
 }
