@@ -281,4 +281,26 @@ public class GarageTests
 		Assert.Equal("share_reward", (string)Sent("getActionRewards")["item"]);
 		_game.RunUntil(() => updated == share, 10, "action reward updated");
 	}
+
+	[Fact]
+	public void J49_Notices_CountUpgradablePartsAndNewParts()
+	{
+		Login();
+		var notices = AppModules.GetInstance<GameNotices>();
+		var upgrades = notices.GetGameNotice(DB.GetItem<GameNoticeInfo>("bike_parts_upgrades"));
+		var isNew = notices.GetItemNotice(DB.GetItem<ItemNoticeInfo>("new_bike_part"));
+		var bike = AppModules.GetInstance<ProfileBike>();
+		Assert.Equal(0, upgrades.GetNoticesCount());
+		Assert.Equal(0, isNew.GetNoticesCount(bike.bikeParts[0]));
+
+		// Disassembling brings materials for the engine's slot and, here, a new part: both get a badge.
+		Answer("disassembleBikePart", "{profileData:{'spark_plug@count':2,bikeParts:[" +
+			"{id:'frame_start',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power',value:5}]}," +
+			"{id:'p9',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power',value:7}]}]}}");
+		bike.DisassemblePart(bike.bikeParts[0]);
+		_game.RunUntil(() => bike.bikeParts.Count == 2, 10, "parts reloaded");
+		Assert.Equal(1, upgrades.GetNoticesCount());
+		Assert.Equal(1, isNew.GetNoticesCount(bike.bikeParts.First(p => p.id == "p9")));
+		Assert.Equal(0, isNew.GetNoticesCount(bike.bikeParts.First(p => p.id == "frame_start")));
+	}
 }
