@@ -303,4 +303,33 @@ public class GarageTests
 		Assert.Equal(1, isNew.GetNoticesCount(bike.bikeParts.First(p => p.id == "p9")));
 		Assert.Equal(0, isNew.GetNoticesCount(bike.bikeParts.First(p => p.id == "frame_start")));
 	}
+
+	[Fact]
+	public void J50_LevelUnlocksMenu_QueuedAndAnnounced()
+	{
+		Login("{'exp@count':150}");
+		var lockers = AppModules.GetInstance<ProfileLockers>();
+		var queue = AppModules.GetInstance<UnlocksQueue>();
+		var menu = DB.GetItem<GUIFrameMenuElementInfo>("market_menu");
+		Assert.True(lockers.IsItemLocked(menu));
+		Assert.False(queue.hasUnlocks);
+
+		// Reaching level 2 unlocks the menu; its announcement waits in the queue.
+		Answer("levelUp", "{profileData:{'level@count':2}}");
+		AppModules.GetInstance<AppActions>().StartAction(DB.GetItem<AppActionInfo>("LevelUpAction"));
+		_game.RunUntil(() => queue.hasUnlocks, 10, "unlock queued");
+		Assert.True(lockers.IsItemUnlocked(menu));
+		Assert.Same(menu, queue.GetCurrentUnlock().item);
+
+		// The unlocks action shows it once the level-up popups are gone, and takes it off the queue.
+		var popup = DB.GetItem<GUIPopupInfo>("MenuUnlockPopup");
+		AppModules.GetInstance<AppActions>().StartAction(DB.GetItem<AppActionInfo>("UnlocksAction"));
+		_game.RunUntil(() =>
+		{
+			GUIPopups.instance.Hide(DB.GetItem<GUIPopupInfo>("LevelUpPopup"));
+			GUIPopups.instance.Hide(DB.GetItem<GUIPopupInfo>("FreeRewardsPopup"));
+			return GUIPopups.instance.IsShowed(popup);
+		}, 10, "unlock popup");
+		_game.RunUntil(() => !queue.hasUnlocks, 2, "queue empty");
+	}
 }
