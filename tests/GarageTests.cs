@@ -22,6 +22,8 @@ public class GarageTests
 	{
 		_game.Boot();
 		_taken.Clear();
+		// The market was refreshed at login (else every profile reload starts a market refresh).
+		_game.server.seed["market_1@startedAt"] = System.DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss.fff'Z'");
 		if (loginProfile != null)
 		{
 			foreach (var key in JObject.Parse(loginProfile).Properties())
@@ -229,5 +231,105 @@ public class GarageTests
 		_game.RunUntil(() => profile.profileBackgroundInfo == background2, 10, "background changed");
 		Assert.Empty(_game.server.Received("changeUserAvatar"));
 		Assert.NotSame(card.avatarInfo, profile.userAvatarInfo);
+	}
+
+	[Fact]
+	public void J15_LevelUp_ClaimsLevelThenShowsLevelUpAndRewards()
+	{
+		Login("{'exp@count':150}");
+		var level = DB.GetItem<CounterLevelInfo>("level");
+		Assert.Equal(1, level.GetCount());
+		Assert.True(GameCountersUtils.GetCounter<GameResourceLevel>(level).hasLevelUp);
+		int earned = 0;
+		Vellatix.Dirt.Actions.ActionClaimLevelUp.earnLevel += l => earned = l;
+
+		Answer("levelUp", "{profileData:{'level@count':2}}");
+		AppModules.GetInstance<AppActions>().StartAction(DB.GetItem<AppActionInfo>("LevelUpAction"));
+		Assert.Equal("level", (string)Sent("levelUp")["item"]);
+		bool levelUpShown = false;
+		_game.RunUntil(() => (levelUpShown |= GUIPopups.instance.IsShowed(DB.GetItem<GUIPopupInfo>("LevelUpPopup"))) && earned == 2, 10, "level-up popup, level 2 earned");
+		_game.RunUntil(() => AppModules.GetInstance<ProfileRewards>().rewardsPopupShowed, 10, "level rewards shown");
+	}
+
+	[Fact]
+	public void J16_ServerGiftsAndActionReward_ShowThenClaimAndSendItem()
+	{
+		Login();
+		var rewards = AppModules.GetInstance<ProfileRewards>();
+		var message = DB.GetItem<GUIPopupInfo>("ServerMessagePopup");
+		var coins = DB.GetItem<GameCounterInfo>("coins");
+
+		// A server gift: its message, then its rewards, then the claim.
+		Answer("loadServerRewards", "{rewards:[{id:'g1',type:'gift',text:'Welcome back',rewards:[{item:'coins',count:50}]}]}");
+		Answer("claimServerReward", "{profileData:{'coins@count':1050}}");
+		AppModules.GetInstance<AppActions>().StartAction(DB.GetItem<AppActionInfo>("ServerRewardsAction"));
+		Assert.Equal(Profile.instance.languageSettingInfo.text, (string)Sent("loadServerRewards")["language"]);
+		_game.RunUntil(() => GUIPopups.instance.IsShowed(message), 10, "gift message");
+		Assert.Equal("Welcome back", rewards.currentServerRewards[0].text);
+		GUIPopups.instance.Hide(message);
+		_game.RunUntil(() => rewards.rewardsPopupShowed, 10, "gift rewards");
+		Assert.Empty(_game.server.Received("claimServerReward"));
+		GUIPopups.instance.Hide(DB.GetItem<GUIPopupInfo>("FreeRewardsPopup"));
+		Assert.Equal("g1", (string)Sent("claimServerReward")["rewardId"]);
+		_game.RunUntil(() => rewards.currentServerRewards.Count == 0 && coins.GetCount() == 1050, 10, "gift claimed");
+
+		// An action reward (e.g. for sharing) is asked for by its item.
+		ActionRewardInfo updated = null;
+		ProfileRewards.actionRewardUpdated += r => updated = r;
+		var share = DB.GetItem<ActionRewardInfo>("share_reward");
+		rewards.GetActionReward(share);
+		Assert.Equal("share_reward", (string)Sent("getActionRewards")["item"]);
+		_game.RunUntil(() => updated == share, 10, "action reward updated");
+	}
+
+	[Fact]
+	public void J49_Notices_CountUpgradablePartsAndNewParts()
+	{
+		Login();
+		var notices = AppModules.GetInstance<GameNotices>();
+		var upgrades = notices.GetGameNotice(DB.GetItem<GameNoticeInfo>("bike_parts_upgrades"));
+		var isNew = notices.GetItemNotice(DB.GetItem<ItemNoticeInfo>("new_bike_part"));
+		var bike = AppModules.GetInstance<ProfileBike>();
+		Assert.Equal(0, upgrades.GetNoticesCount());
+		Assert.Equal(0, isNew.GetNoticesCount(bike.bikeParts[0]));
+
+		// Disassembling brings materials for the engine's slot and, here, a new part: both get a badge.
+		Answer("disassembleBikePart", "{profileData:{'spark_plug@count':2,bikeParts:[" +
+			"{id:'frame_start',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power',value:5}]}," +
+			"{id:'p9',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power',value:7}]}]}}");
+		bike.DisassemblePart(bike.bikeParts[0]);
+		_game.RunUntil(() => bike.bikeParts.Count == 2, 10, "parts reloaded");
+		Assert.Equal(1, upgrades.GetNoticesCount());
+		Assert.Equal(1, isNew.GetNoticesCount(bike.bikeParts.First(p => p.id == "p9")));
+		Assert.Equal(0, isNew.GetNoticesCount(bike.bikeParts.First(p => p.id == "frame_start")));
+	}
+
+	[Fact]
+	public void J50_LevelUnlocksMenu_QueuedAndAnnounced()
+	{
+		Login("{'exp@count':150}");
+		var lockers = AppModules.GetInstance<ProfileLockers>();
+		var queue = AppModules.GetInstance<UnlocksQueue>();
+		var menu = DB.GetItem<GUIFrameMenuElementInfo>("market_menu");
+		Assert.True(lockers.IsItemLocked(menu));
+		Assert.False(queue.hasUnlocks);
+
+		// Reaching level 2 unlocks the menu; its announcement waits in the queue.
+		Answer("levelUp", "{profileData:{'level@count':2}}");
+		AppModules.GetInstance<AppActions>().StartAction(DB.GetItem<AppActionInfo>("LevelUpAction"));
+		_game.RunUntil(() => queue.hasUnlocks, 10, "unlock queued");
+		Assert.True(lockers.IsItemUnlocked(menu));
+		Assert.Same(menu, queue.GetCurrentUnlock().item);
+
+		// The unlocks action shows it once the level-up popups are gone, and takes it off the queue.
+		var popup = DB.GetItem<GUIPopupInfo>("MenuUnlockPopup");
+		AppModules.GetInstance<AppActions>().StartAction(DB.GetItem<AppActionInfo>("UnlocksAction"));
+		_game.RunUntil(() =>
+		{
+			GUIPopups.instance.Hide(DB.GetItem<GUIPopupInfo>("LevelUpPopup"));
+			GUIPopups.instance.Hide(DB.GetItem<GUIPopupInfo>("FreeRewardsPopup"));
+			return GUIPopups.instance.IsShowed(popup);
+		}, 10, "unlock popup");
+		_game.RunUntil(() => !queue.hasUnlocks, 2, "queue empty");
 	}
 }
