@@ -112,9 +112,10 @@ public class ShopJobsTests : IDisposable
 	}
 
 	[Fact]
-	public void J18_BuyCase_SendsBuyCaseAndShowsItsRewards()
+	public void J18_Cases_BuyCaseShowsItsRewardsAndASlotCaseUnlocksForWhatIsLeftOfItsPrice()
 	{
-		Boot();
+		// Half of the slot case's hour-long unlock is done.
+		Boot("{'case_slot_1@case': 'game_case_1', 'case_slot_1@unlocking': true, 'case_slot_1@unlockStartedAt': '" + Ago(1800) + "'}");
 		AppModules.GetInstance<GameCases>().OpenLink(DB.GetItem<CaseInfo>("case_1"));
 		var view = Frame<GUIItemViewCaseInfo>("Cases");
 		Assert.True(view.canUseAttempt);
@@ -127,6 +128,14 @@ public class ShopJobsTests : IDisposable
 		var reward = Reward(Popup<GUIItemViewRewardTarget>("FreeRewardsPopup"));
 		Assert.Equal("gems", reward.rewardData.item.name);
 		Assert.Equal(2, reward.rewardData.count);
+		Idle();
+
+		var cases = AppModules.GetInstance<GameCases>();
+		var slot = DB.GetItem<GameCaseSlotInfo>("case_slot_1");
+		Assert.Equal(15, cases.GetSlotEntry(slot).unlockPrice.count);
+		Assert.False(cases.canStartUnlockSlot);
+		cases.PayAndUnlockSlot(slot);
+		Assert.Equal("case_slot_1", (string)Sent("payUnlockSlot")["item"]);
 	}
 
 	[Fact]
@@ -164,11 +173,22 @@ public class ShopJobsTests : IDisposable
 	}
 
 	[Fact]
-	public void J20_GamePurchase_ConvertsMissingGemsThenBuys()
+	public void J20_GameCurrency_BuysAnItemThenConvertsMissingGemsForAPack()
 	{
-		Boot("{'gems@count': 4, 'coins@count': 1000}");
+		Boot("{'gems@count': 14, 'coins@count': 1000}");
+		var purchases = AppModules.GetInstance<GamePurchases>();
+		var avatar = DB.GetItem<AvatarInfo>("avatar_2");
+		Assert.False(avatar.IsBought());
+		Answer("buyItem", "{'profileData': {'avatar_2@isBought': true, 'gems@count': 4}}");
+		purchases.BuyBuyableItem(avatar, DB.GetItem<GameCurrencyInfo>("gems"));
+		var bought = Sent("buyItem");
+		Assert.Equal("avatar_2", (string)bought["item"]);
+		Assert.Equal("gems", (string)bought["currency"]);
+		_game.RunUntil(() => avatar.IsBought() && !purchases.itemBuying, 5, "avatar bought");
+		Idle();
+
 		var pack = DB.GetItem<GamePurchaseGameRewardInfo>("coins_pack_for_gems");
-		Assert.Null(AppModules.GetInstance<GamePurchases>().BuyGamePurchase(pack));
+		Assert.Null(purchases.BuyGamePurchase(pack));
 		Assert.Empty(_game.server.Received("buyGamePurchase"));
 
 		// 6 gems are missing; a gem is worth 100 coins.
@@ -258,20 +278,29 @@ public class ShopJobsTests : IDisposable
 	}
 
 	[Fact]
-	public void J24_RefillFuel_GrowsOverTimeAndRefillsForGems()
+	public void J24_Refills_FuelGrowsAndRefillsNitroIsOfferedBeforeARide()
 	{
-		// 3 left 21 min ago: one more every 10 min.
-		Boot("{'gems@count': 50, 'fuel@count': 3, 'fuel@updatedAt': '" + Ago(1260) + "'}");
+		// 3 fuel left 21 min ago: one more every 10 min.
+		Boot("{'gems@count': 50, 'fuel@count': 3, 'fuel@updatedAt': '" + Ago(1260) + "', 'nitro@count': 0, 'nitro@updatedAt': '" + Ago(0) + "'}");
 		Assert.Equal(5, Count("fuel"));
 
 		GUIPopups.instance.Show(DB.GetItem<GUIPopupInfo>("RefillFuelPopup"));
-		var refill = Popup<GUIViewRefillFuel>("RefillFuelPopup");
-		Assert.Equal("refill_fuel", refill.priceInfo.name);
-
+		var fuel = Popup<GUIViewRefillFuel>("RefillFuelPopup");
 		Answer("refill", "{'profileData': {'fuel@count': 10, 'fuel@updatedAt': '" + Ago(0) + "', 'gems@count': 45}}");
-		refill.Refill();
+		fuel.Refill();
 		Assert.Equal("refill_fuel", (string)Sent("refill")["item"]);
 		_game.RunUntil(() => Count("fuel") == 10, 5, "fuel refilled");
+		Idle();
+
+		// Without nitro the ride waits for the nitro offer.
+		var level = DB.GetItem<StorylineLevelInfo>("storyline_1");
+		AppModules.GetInstance<Vellatix.Dirt.Ads.AdsBeforeRideStaretd>().BeforePlay(level);
+		Assert.Same(level, Popup<GUIItemViewCheckNitroBeforePlay>("RefillNitroPopup").info);
+		Answer("refill", "{'profileData': {'nitro@count': 3, 'nitro@updatedAt': '" + Ago(0) + "', 'gems@count': 42}}");
+		Popup<GUIViewRefillNitro>("RefillNitroPopup").Refill();
+		_game.RunUntil(() => _game.server.Received("refill").Length == 2, 5, "second refill sent");
+		Assert.Equal("refill_nitro", (string)_game.server.Received("refill")[1]["item"]);
+		_game.RunUntil(() => Count("nitro") == 3, 5, "nitro refilled");
 	}
 
 	[Fact]
