@@ -81,6 +81,16 @@ public class PhotonHandler : MonoBehaviour
 		}
 	}
 
+	// The handler goes when the app does (quit, or an engine reset), and the session with it.
+	private void OnDestroy()
+	{
+		if (_instance == this)
+		{
+			_answers.Clear();
+			PhotonNetwork.EndSession();
+		}
+	}
+
 	private void Update()
 	{
 		for (int n = _answers.Count; n > 0; n--)

@@ -209,6 +209,13 @@ public static class PhotonNetwork
 		return false;
 	}
 
+	internal static void EndSession()
+	{
+		connectionStateDetailed = ClientState.PeerCreated;
+		room = null;
+		SendMonoMessageTargets = null;
+	}
+
 	public static void RPC(PhotonView view, string methodName, PhotonTargets target, bool encrypt, params object[] parameters)
 	{
 		if (!inRoom)
