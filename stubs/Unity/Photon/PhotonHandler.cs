@@ -87,7 +87,7 @@ public class PhotonHandler : MonoBehaviour
 		if (_instance == this)
 		{
 			_answers.Clear();
-			PhotonNetwork.Drop();
+			PhotonNetwork.EndSession();
 		}
 	}
 

@@ -134,12 +134,6 @@ public static class PhotonNetwork
 		});
 	}
 
-	// Back to a new peer, out of any room (see PhotonHandler.OnDestroy).
-	internal static void Drop()
-	{
-		room = null;
-		connectionStateDetailed = ClientState.PeerCreated;
-	}
 
 	// No rooms are listed: the only rooms are the ones this machine enters.
 	public static RoomInfo[] GetRoomList()
@@ -214,6 +208,13 @@ public static class PhotonNetwork
 	{
 		Debug.LogWarning("Photon: no connection to close for " + kickPlayer);
 		return false;
+	}
+
+	internal static void EndSession()
+	{
+		connectionStateDetailed = ClientState.PeerCreated;
+		room = null;
+		SendMonoMessageTargets = null;
 	}
 
 	public static void RPC(PhotonView view, string methodName, PhotonTargets target, bool encrypt, params object[] parameters)
