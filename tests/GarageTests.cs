@@ -332,4 +332,21 @@ public class GarageTests
 		}, 10, "unlock popup");
 		_game.RunUntil(() => !queue.hasUnlocks, 2, "queue empty");
 	}
+
+	[Fact]
+	public void J14_NameSentTwiceAtOnce_SecondRefusedWithErrorAndLaterCommandsStillRun()
+	{
+		Login();
+		var serverProfile = AppModules.GetInstance<ServerProfile>();
+		var error = DB.GetItem<GUIPopupInfo>("ServerErrorPopup");
+		// One foreground command at a time: the second is refused before it is sent.
+		serverProfile.ChangeUserName("One");
+		serverProfile.ChangeUserName("Two");
+		_game.RunUntil(() => GUIPopups.instance.IsShowed(error), 10, "error popup");
+		GUIPopups.instance.Hide(error);
+		Idle();
+		serverProfile.ChangeUserName("Three");
+		Assert.Equal("One", (string)Sent("changeUserName")["userName"]);
+		Assert.Equal("Three", (string)Sent("changeUserName")["userName"]);
+	}
 }
