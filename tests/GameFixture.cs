@@ -32,18 +32,22 @@ public sealed class GameFixture : IDisposable
 		Application.logMessageReceived += OnLog;
 	}
 
-	// A clean engine, a new server and data folder, the start prefab instantiated (no frame run yet).
-	public void Boot()
+	// A clean engine, a new server and data folder (keepData: the last boot's, as when the program starts
+	// again on the same device), the start prefab instantiated (no frame run yet).
+	public void Boot(bool keepData = false)
 	{
 		EngineHost.Reset();
 		ForgetDestroyed();
+		// Nor does it keep the settings read before (Registry's cache): they are read from PlayerPrefs again.
+		((IDictionary)typeof(Vellatix.Private.Registry).GetField("_entries", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
 		server?.Stop();
 		server = new Server();
 		server.Start(0);
 		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
 		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.port.ToString());
-		var data = Path.Combine(Path.GetTempPath(), "dirt-tests-" + Guid.NewGuid().ToString("N"));
-		_dataPaths.Add(data);
+		if (!keepData)
+			_dataPaths.Add(Path.Combine(Path.GetTempPath(), "dirt-tests-" + Guid.NewGuid().ToString("N")));
+		var data = _dataPaths[_dataPaths.Count - 1];
 		EngineHost.SetResourcesFolder(Path.Combine(AppContext.BaseDirectory, "Resources"));
 		EngineHost.SetPersistentDataPath(data);
 		problems.Clear();
@@ -51,9 +55,9 @@ public sealed class GameFixture : IDisposable
 	}
 
 	// Boot, then frames until the player is logged in and the hangar's start frame is shown.
-	public void BootToMenu(float maxSeconds = 60)
+	public void BootToMenu(float maxSeconds = 60, bool keepData = false)
 	{
-		Boot();
+		Boot(keepData);
 		RunUntil(() => AppModules.GetInstance<Vellatix.Dirt.ServerProfile>()?.isLoggedIn == true && GUIFrames.instance != null
 			&& GUIFrames.instance.GetCurrentFrameInfo() == UnityEngine.Object.FindObjectOfType<GUIStartFrame>()?.frameInfo
 			&& !GUIFrames.instance.InProcess(), maxSeconds, "at the main menu");

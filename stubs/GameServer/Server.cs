@@ -21,6 +21,7 @@ namespace GameServerStandIn
 		readonly ConcurrentDictionary<string,JObject> _profiles=new ConcurrentDictionary<string,JObject>();
 		readonly ConcurrentDictionary<TcpClient,bool> _clients=new ConcurrentDictionary<TcpClient,bool>();
 		readonly List<(string command,JObject data)> _received=new List<(string,JObject)>();
+		readonly List<(string command,Action send)> _held=new List<(string,Action)>();
 		readonly JObject _seed;
 		TcpListener _listener;
 
@@ -35,6 +36,9 @@ namespace GameServerStandIn
 		// Keys a test merges into the answer to a command of that name (e.g. the profileData changes
 		// the real server's rules would make).
 		public readonly ConcurrentDictionary<string,JObject> answers=new ConcurrentDictionary<string,JObject>();
+
+		// Names of commands whose answers a test holds back until Release (or for good: the client times out).
+		public readonly HashSet<string> hold=new HashSet<string>();
 
 		public Server()
 		{
@@ -72,6 +76,22 @@ namespace GameServerStandIn
 					var bytes=System.Text.Encoding.UTF8.GetBytes(line);
 					client.GetStream().Write(bytes,0,bytes.Length);
 				}
+			}
+		}
+
+		// Sends the held answers to that command and holds it no more.
+		public void Release(string command)
+		{
+			(string command,Action send)[] due;
+			lock(_held)
+			{
+				hold.Remove(command);
+				due=_held.Where(h=>h.command==command).ToArray();
+				_held.RemoveAll(h=>h.command==command);
+			}
+			foreach(var h in due)
+			{
+				h.send();
 			}
 		}
 
@@ -133,11 +153,17 @@ namespace GameServerStandIn
 						{
 							_received.Add((command,(JObject)data.DeepClone()));
 						}
-						var result=Answer(command,data,ref playerId);
-						lock(client)
+						string answer=new JObject{{"guid",request["guid"]},{"result",Answer(command,data,ref playerId)}}.ToString(Formatting.None);
+						Action send=()=>{lock(client){writer.WriteLine(answer);}};
+						lock(_held)
 						{
-							writer.WriteLine(new JObject{{"guid",request["guid"]},{"result",result}}.ToString(Formatting.None));
+							if(hold.Contains(command))
+							{
+								_held.Add((command,send));
+								continue;
+							}
 						}
+						send();
 					}
 				}
 				catch(IOException)
