@@ -32,8 +32,9 @@ public sealed class GameFixture : IDisposable
 		Application.logMessageReceived += OnLog;
 	}
 
-	// A clean engine, a new server and data folder, the start prefab instantiated (no frame run yet).
-	public void Boot()
+	// A clean engine, a new server and data folder (or the given one, as a restart of the program on the same device),
+	// the start prefab instantiated (no frame run yet).
+	public void Boot(string dataPath = null)
 	{
 		EngineHost.Reset();
 		ForgetDestroyed();
@@ -42,7 +43,7 @@ public sealed class GameFixture : IDisposable
 		server.Start(0);
 		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
 		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.port.ToString());
-		var data = Path.Combine(Path.GetTempPath(), "dirt-tests-" + Guid.NewGuid().ToString("N"));
+		var data = dataPath ?? Path.Combine(Path.GetTempPath(), "dirt-tests-" + Guid.NewGuid().ToString("N"));
 		_dataPaths.Add(data);
 		EngineHost.SetResourcesFolder(Path.Combine(AppContext.BaseDirectory, "Resources"));
 		EngineHost.SetPersistentDataPath(data);
@@ -106,6 +107,8 @@ public sealed class GameFixture : IDisposable
 					value.GetType().GetMethod("Clear", Type.EmptyTypes).Invoke(value, null);
 			}
 		}
+		// The settings cache: a new start reads them again from PlayerPrefs.
+		((IDictionary)typeof(Vellatix.Private.Registry).GetField("_entries", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
 	}
 
 	private static bool Dead(object o)

@@ -1,7 +1,7 @@
 // Stands in for the Heyzap SDK (HeyzapAds, HZIncentivizedAd, HZInterstitialAd, HZBannerAd): no ad
 // is ever available unless a test sets HeyzapAds.testAdsAvailable. Fetching and showing report to
 // the display listener at once ("available"/"fetch_failed", "show" ... "hide" or "failed", banner
-// "loaded" then "show", or "error").
+// "loaded" then "show", or "error"); HZBannerAd.shown tells whether a banner is on screen.
 using UnityEngine;
 
 namespace Heyzap
@@ -13,9 +13,11 @@ namespace Heyzap
 		// Set only by tests: ads and banners are then available, and a shown ad is watched to the end.
 		public static bool testAdsAvailable;
 
+		// Like the SDK, starting fetches an interstitial by itself.
 		public static void Start(string publisherId, int options)
 		{
 			Debug.Log("Heyzap: started " + publisherId);
+			HZInterstitialAd.Fetch();
 		}
 
 		public static void SetGdprConsent(bool consent)
@@ -129,6 +131,9 @@ namespace Heyzap
 		private static AdDisplayListener _listener;
 		private static bool _loaded;
 
+		// Whether a banner is on screen.
+		public static bool shown { get; private set; }
+
 		public static void SetDisplayListener(AdDisplayListener listener)
 		{
 			_listener = listener;
@@ -148,12 +153,14 @@ namespace Heyzap
 			}
 			else
 			{
+				shown = true;
 				Report("show");
 			}
 		}
 
 		public static void Hide()
 		{
+			shown = false;
 		}
 
 		private static void Report(string state)

@@ -1,0 +1,401 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Heyzap;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Vellatix;
+using Vellatix.Dirt;
+using Vellatix.Dirt.Ads;
+using Vellatix.Dirt.Views;
+using Xunit;
+
+/// <summary>
+/// J41-J48, J51, J52: notifications, ads, analytics, settings, terms of use, rate us, links, profile
+/// transfer, data binding and custom localization, on the booted game against the stand-in server.
+/// </summary>
+[Collection("Game")]
+public class J41_52_MiscJobsTests
+{
+	readonly GameFixture _game;
+
+	public J41_52_MiscJobsTests(GameFixture game)
+	{
+		_game = game;
+	}
+
+	// Boots (on that data folder, if given: a restart on the same device) with these keys merged into the
+	// login answer, to the main menu.
+	void Login(JObject login = null, string dataPath = null)
+	{
+		_game.Boot(dataPath);
+		if (login != null)
+		{
+			_game.server.answers["login"] = login;
+		}
+		_game.RunUntil(() => AppModules.GetInstance<ServerProfile>()?.isLoggedIn == true && GUIFrames.instance != null
+			&& GUIFrames.instance.GetCurrentFrameInfo()?.name == "MainMenu" && !GUIFrames.instance.InProcess(), 60, "at the main menu");
+	}
+
+	static JObject Profile(params (string key, JToken value)[] keys)
+	{
+		var profile = new JObject();
+		foreach (var (key, value) in keys)
+		{
+			profile[key] = value;
+		}
+		return new JObject { ["profileData"] = profile };
+	}
+
+	static string FromNow(double seconds)
+	{
+		return DateTime.UtcNow.AddSeconds(seconds).ToString("o");
+	}
+
+	GameObject ShowFrame(string frame)
+	{
+		var frames = GUIFrames.instance;
+		_game.RunUntil(() => !frames.InProcess(), 10, "frames idle");
+		frames.Show(DB.GetItem<GUIFrameInfo>(frame));
+		_game.RunUntil(() => !frames.InProcess() && frames.GetCurrentFrameInfo().name == frame, 10, frame + " shown");
+		return frames.GetCurrentFrame().gameObject;
+	}
+
+	GameObject WaitPopup(string popup)
+	{
+		var info = DB.GetItem<GUIPopupInfo>(popup);
+		_game.RunUntil(() => GUIPopups.instance.GetState(info) == GUIModuleState.Ready, 10, popup + " shown");
+		return GUIPopups.instance.GetComponent(info).gameObject;
+	}
+
+	JObject Sent(string command)
+	{
+		_game.RunUntil(() => _game.server.Received(command).Length > 0, 10, command + " sent");
+		return Assert.Single(_game.server.Received(command));
+	}
+
+	static T Item<T>(string name) where T : DBItem
+	{
+		return DB.GetItem<T>(name);
+	}
+
+	// The messages logged while it is alive (the stand-ins log the calls that leave the game).
+	sealed class Logs : IDisposable
+	{
+		public readonly List<string> lines = new List<string>();
+
+		public Logs()
+		{
+			Application.logMessageReceived += OnLog;
+		}
+
+		void OnLog(string condition, string stackTrace, LogType type)
+		{
+			lines.Add(condition);
+		}
+
+		public void Dispose()
+		{
+			Application.logMessageReceived -= OnLog;
+		}
+	}
+
+	[Fact]
+	public void J41_LocalNotifications_ScheduledOnPauseClearedOnResume()
+	{
+		Login(Profile(("fuel@count", 7), ("fuel@updatedAt", FromNow(0))));
+		var scheduled = Prime31.EtceteraAndroid.scheduledNotifications;
+		scheduled.Clear();
+
+		EngineHost.Pause(true);
+		var inactive = Assert.Single(scheduled, n => n.title == "We miss you");
+		Assert.Equal(3 * 86400, inactive.secondsFromNow);
+		// Three fuel units missing at 600 s each.
+		var fuel = Assert.Single(scheduled, n => n.title == "Fuel is full");
+		Assert.InRange(fuel.secondsFromNow, 1700, 1800);
+		Assert.Equal(2, scheduled.Count);
+
+		EngineHost.Pause(false);
+		Assert.Empty(scheduled);
+
+		// Turned off in the settings: nothing is scheduled.
+		Item<SettingInfo>("notifications").boolean = false;
+		EngineHost.Pause(true);
+		Assert.Empty(scheduled);
+		EngineHost.Pause(false);
+	}
+
+	[Fact]
+	public void J42_RewardedAd_ClaimsTheTargetOnlyAfterTheAdWasWatched()
+	{
+		Login();
+		var target = Item<AdsTargetInfo>("fuel_ads");
+		GUIPopups.instance.Show(DB.GetItem<GUIPopupInfo>("AdsTargetPopup"), ShowOptions.None, target);
+		var view = WaitPopup("AdsTargetPopup").GetComponent<GUIItemViewAdsTargetInfo>();
+		var ads = AppModules.GetInstance<GameAds>();
+
+		// No ad from the network: nothing is claimed.
+		Assert.True(view.attemptReady);
+		Assert.False(view.canUse);
+		view.ShowAds();
+		_game.Run(0.5f);
+		Assert.Empty(_game.server.Received("claimAdsReward"));
+
+		HeyzapAds.testAdsAvailable = true;
+		try
+		{
+			HZIncentivizedAd.Fetch();
+			Assert.True(view.canUse);
+			_game.server.answers["claimAdsReward"] = Profile(("fuel_ads_attempts@count", 2), ("fuel_ads_attempts@lastUsage", FromNow(0)), ("fuel_ads_attempts@refreshTime", FromNow(0)));
+			view.ShowAds();
+			_game.RunUntil(() => ads.rewardedAdsCount == 1, 10, "the rewarded ad counted");
+		}
+		finally
+		{
+			HeyzapAds.testAdsAvailable = false;
+		}
+		Assert.Equal("fuel_ads", (string)Sent("claimAdsReward")["item"]);
+		Assert.Equal(2, view.targetEntry.attempts);
+		// The usage cooldown runs now.
+		Assert.False(view.attemptReady);
+	}
+
+	[Fact]
+	public void J42_InterstitialOnResumeThenBannerOnTheMainMenuOnly()
+	{
+		bool interstitial = false;
+		Action onShowed = () => interstitial = true;
+		HeyzapAds.testAdsAvailable = true;
+		GameAds.contextAdsShowed += onShowed;
+		try
+		{
+			// Level 2 unlocks the ads.
+			Login(Profile(("exp@count", 150)));
+			Assert.False(HZBannerAd.shown);
+
+			// Back after more than the focus cooldown.
+			EngineHost.Pause(true);
+			_game.Run(31);
+			EngineHost.Pause(false);
+			_game.RunUntil(() => interstitial, 10, "the interstitial");
+
+			// That check enabled the ads; the banner follows the frames.
+			ShowFrame("Quests");
+			_game.Run(0.5f);
+			Assert.False(HZBannerAd.shown);
+			ShowFrame("MainMenu");
+			_game.RunUntil(() => HZBannerAd.shown, 5, "the main menu's banner");
+			ShowFrame("Quests");
+			_game.RunUntil(() => !HZBannerAd.shown, 5, "the banner hidden off the main menu");
+		}
+		finally
+		{
+			GameAds.contextAdsShowed -= onShowed;
+			HeyzapAds.testAdsAvailable = false;
+		}
+	}
+
+	[Fact]
+	public void J43_Analytics_LoginEventAndServerEventsReachThePlatforms()
+	{
+		using (var logs = new Logs())
+		{
+			var login = Profile();
+			login["analyticEvents"] = JArray.Parse("[{'eventType': 'ResourceSink', 'platform': 'game_analytics', 'currency': 'coins', 'count': 10, 'eventName': 'buy', 'contextItem': 'bike_2'},"
+				+ "{'eventType': 'Design', 'platform': 'game_analytics', 'eventName': 'menu:open', 'value': 2}]");
+			login["analyticResourceEvents"] = new JArray("buy");
+			Login(login);
+
+			// The login command's emitter sends its event to Kochava; the server's events go to GameAnalytics.
+			Assert.Contains("Kochava: event login", logs.lines);
+			Assert.Contains("GameAnalytics: resource Sink 10 coins buy bike_2", logs.lines);
+			Assert.Contains("GameAnalytics: design menu:open = 2", logs.lines);
+			Assert.Equal(new[] { "buy" }, GameAnalyticsSDK.GameAnalytics.SettingsGA.ResourceItemTypes);
+		}
+	}
+
+	[Fact]
+	public void J44_SettingsChosenInTheMenuAreKeptAcrossARestart()
+	{
+		Login();
+		var data = Application.persistentDataPath;
+		var light = new GameObject("Sun").AddComponent<Light>();
+		light.shadows = LightShadows.None;
+		var menu = ShowFrame("SettingsMenu");
+		Func<string, GUIViewSettingInfo> setting = name => menu.transform.Find(name).GetComponent<GUIViewSettingInfo>();
+
+		setting("Music").G_ChangeBool();
+		Assert.True(Music.mute);
+		setting("Shadows").G_ChangeBool();
+		Assert.Equal(LightShadows.Soft, light.shadows);
+		var languages = menu.transform.Find("Language").GetComponent<GUIViewLocalizationSettings>().languages;
+		setting("Language").itemValue = Assert.Single(languages, l => l.name == "Russian");
+		Assert.Equal("Музыка", setting("Music").title);
+		var autoTorque = Item<RideInputModeInfo>("AutoTorque");
+		Assert.Contains(autoTorque, menu.transform.Find("RideInput").GetComponent<GUIViewInputSettings>().rideInputs);
+		setting("RideInput").itemValue = autoTorque;
+
+		EngineHost.Quit();
+		Login(null, data);
+		Assert.False(Item<AppSettingInfo>("music").boolean);
+		Assert.True(Music.mute);
+		Assert.True(Item<AppSettingInfo>("sfx").boolean);
+		Assert.True(Item<AppSettingInfo>("shadows").boolean);
+		Assert.Equal("Russian", DBText.currentLanguage.name);
+		Assert.Same(Item<RideInputModeInfo>("AutoTorque"), Item<AppSettingInfo>("ride_input").item);
+	}
+
+	[Fact]
+	public void J44_RideInputFallsBackToTheBuildDefaultAndClearPrefsResetsAll()
+	{
+		Login();
+		var rideInput = Item<AppSettingInfo>("ride_input");
+		var buttons = Item<RideInputModeInfo>("Buttons");
+		var actions = AppModules.GetInstance<AppActions>();
+		Assert.Same(buttons, rideInput.item);
+		// Not a ride input of this build.
+		rideInput.item = Item<DBItem>("coins");
+		Assert.Same(buttons, rideInput.item);
+		rideInput.item = Item<RideInputModeInfo>("AutoTorque");
+		actions.StartAction(Item<AppActionInfo>("ResetRideInputAction"));
+		_game.RunUntil(() => rideInput.item == buttons, 5, "the ride input reset");
+
+		var music = Item<AppSettingInfo>("music");
+		music.boolean = false;
+		Assert.True(Music.mute);
+		actions.StartAction(Item<AppActionInfo>("ClearPrefsAction"));
+		_game.RunUntil(() => music.boolean, 5, "the settings cleared");
+		Assert.False(Music.mute);
+		Assert.False(music.writed);
+	}
+
+	[Fact]
+	public void J45_TermsOfUse_ListedReadAndAccepted()
+	{
+		Login();
+		var accepted = App.instance.termsOfUseInfo;
+		Assert.False(accepted.boolean);
+		GUIPopups.instance.Show(DB.GetItem<GUIPopupInfo>("TermsOfUsePopup"));
+		var popup = WaitPopup("TermsOfUsePopup");
+		var view = popup.GetComponent<GUIViewTermsOfUse>();
+		Assert.Equal("TermsOfUse", Assert.Single(view.commonTermsOfUse).name);
+		Assert.Empty(view.otherTermsOfUse);
+
+		var terms = Assert.Single(popup.GetComponentsInChildren<GUIItemViewTermsOfUseInfo>());
+		Assert.Equal("Terms of use", terms.title);
+		using (var logs = new Logs())
+		{
+			terms.Read();
+			Assert.Contains("Application.OpenURL: https://example.com/terms", logs.lines);
+		}
+		view.AcceptTerms();
+		Assert.True(accepted.boolean);
+	}
+
+	[Fact]
+	public void J46_RateUs_OpensTheStorePageAndIsRememberedOnTheDevice()
+	{
+		Login();
+		var data = Application.persistentDataPath;
+		var menu = ShowFrame("SettingsMenu");
+		var rate = menu.GetComponentInChildren<GUIViewRateUs>();
+		Assert.False(rate.rateUs.completed);
+		rate.MarkAsAked();
+		Assert.InRange(rate.rateUs.askedAt, DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow);
+		using (var logs = new Logs())
+		{
+			menu.GetComponentInChildren<GUIViewCurrentPlatform>().RateUs();
+			Assert.Contains("Application.OpenURL: https://example.com/rate", logs.lines);
+		}
+		rate.MarkAsCompleted();
+
+		Login(null, data);
+		Assert.True(AppModules.GetInstance<RateUs>().completed);
+	}
+
+	[Fact]
+	public void J47_OtherGamesSupportAndErrorReport_OpenTheirLinks()
+	{
+		Login();
+		var menu = ShowFrame("SettingsMenu");
+		Assert.Equal(new[] { "other_game_2", "other_game_1" }, Enumerable.Select(menu.GetComponentInChildren<GUIViewOtherGames>().games, g => g.name));
+		var games = menu.GetComponentsInChildren<GUIItemViewOtherGameInfo>();
+		Assert.Equal(2, games.Length);
+		using (var logs = new Logs())
+		{
+			games.Single(g => g.info.name == "other_game_2").OpenLink();
+			menu.GetComponentInChildren<GUIViewContactWithUs>().ContactWithUs();
+			menu.GetComponentInChildren<GUIViewCurrentPlatform>().GoToAppUpdate();
+			// NGUI sends OnClick to a clicked button's object.
+			menu.transform.Find("Privacy").gameObject.SendMessage("OnClick");
+			Assert.Equal(new[] { "https://example.com/games/enduro", "https://example.com/support", "https://example.com/update", "https://example.com/privacy" },
+				Enumerable.Select(Enumerable.Where(logs.lines, l => l.StartsWith("Application.OpenURL: ")), l => l.Substring(21)));
+		}
+
+		// A failed command shows the error popup, which reports it by mail.
+		_game.server.answers["getToken"] = new JObject { ["result"] = false, ["error"] = "expired", ["errorCode"] = 42 };
+		AppModules.GetInstance<ProfileSync>().GetToken();
+		var report = WaitPopup("ServerErrorPopup").GetComponent<GUIItemViewServerCommand>();
+		Assert.Equal(42, report.errorCode);
+		using (var logs = new Logs())
+		{
+			report.ReportErrorCode();
+			Assert.Contains(logs.lines, l => l.StartsWith("Application.OpenURL: mailto:support@example.com?subject=Error%2042&body=Command%3A%20getToken"));
+		}
+	}
+
+	[Fact]
+	public void J48_ProfileTransfer_GetsThisDevicesTokenAndSyncsWithAnother()
+	{
+		Login();
+		var view = ShowFrame("SettingsMenu").GetComponentInChildren<GUIViewProfileSync>();
+		Assert.False(view.hasMyToken);
+		_game.server.answers["getToken"] = new JObject { ["token"] = "ABC123", ["finishedAt"] = FromNow(3600) };
+		view.RefreshToken();
+		_game.RunUntil(() => view.myToken == "ABC123", 10, "the token");
+		Assert.True(view.hasMyToken);
+		Assert.InRange(view.myTokenTimeLeft, 3000, 3600);
+		// A token that has not run out is not asked for again.
+		view.RefreshToken();
+		_game.Run(0.5f);
+		Assert.Single(_game.server.Received("getToken"));
+
+		bool synced = false;
+		Action onSynced = () => synced = true;
+		ProfileSync.profileWasSynced += onSynced;
+		try
+		{
+			view.otherToken = "XYZ789";
+			_game.server.answers["syncWithToken"] = Profile(("coins@count", 5));
+			view.SyncWithOtherProfile();
+			_game.RunUntil(() => synced, 10, "the profiles synced");
+		}
+		finally
+		{
+			ProfileSync.profileWasSynced -= onSynced;
+		}
+		Assert.Equal("XYZ789", (string)Sent("syncWithToken")["token"]);
+		Assert.Equal(5, Item<GameCounterInfo>("coins").GetCount());
+	}
+
+	[Fact]
+	public void J51_Binding_ASettingReachesItsLabelThroughATranslator()
+	{
+		Login();
+		var menu = ShowFrame("SettingsMenu");
+		var label = menu.transform.Find("MusicLabel").GetComponent<UILabel>();
+		Assert.Equal("Music: True", label.text);
+		menu.transform.Find("Music").GetComponent<GUIViewSettingInfo>().G_ChangeBool();
+		Assert.Equal("Music: False", label.text);
+	}
+
+	[Fact]
+	public void J52_CustomLocalization_BuildsLevelTitlesInTheCurrentLanguage()
+	{
+		Login();
+		var level = Item<StorylineLevelInfo>("storyline_1");
+		Assert.Equal("Motocross: level 1", level.GetTitle());
+		Item<AppSettingInfo>("language").item = Item<LanguageInfo>("Russian");
+		Assert.Equal("Мотокросс: уровень 1", level.GetTitle());
+	}
+}
