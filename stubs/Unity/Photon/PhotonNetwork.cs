@@ -134,6 +134,7 @@ public static class PhotonNetwork
 		});
 	}
 
+
 	// No rooms are listed: the only rooms are the ones this machine enters.
 	public static RoomInfo[] GetRoomList()
 	{
@@ -207,6 +208,13 @@ public static class PhotonNetwork
 	{
 		Debug.LogWarning("Photon: no connection to close for " + kickPlayer);
 		return false;
+	}
+
+	internal static void EndSession()
+	{
+		connectionStateDetailed = ClientState.PeerCreated;
+		room = null;
+		SendMonoMessageTargets = null;
 	}
 
 	public static void RPC(PhotonView view, string methodName, PhotonTargets target, bool encrypt, params object[] parameters)
