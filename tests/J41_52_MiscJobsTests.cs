@@ -170,7 +170,7 @@ public class J41_52_MiscJobsTests
 		try
 		{
 			// Level 2 unlocks the ads.
-			Login(Profile(("exp@count", 150)));
+			Login(Profile(("exp@count", 150), ("level@count", 2)));
 			Assert.False(HZBannerAd.shown);
 
 			// Back after more than the focus cooldown.
