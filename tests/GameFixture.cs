@@ -110,6 +110,8 @@ public sealed class GameFixture : IDisposable
 					value.GetType().GetMethod("Clear", Type.EmptyTypes).Invoke(value, null);
 			}
 		}
+		// The settings cache: a new start reads them again from PlayerPrefs.
+		((IDictionary)typeof(Vellatix.Private.Registry).GetField("_entries", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
 	}
 
 	private static bool Dead(object o)
