@@ -209,7 +209,7 @@ public class GarageTests
 		var profile = Profile.instance;
 
 		// The name typed on the profile frame is sent without the line break that ends it.
-		var frame = DB.GetItem<GUIFrameInfo>("Profile");
+		var frame = DB.GetItem<GUIFrameInfo>("ProfileFrame");
 		GUIFrames.instance.Show(frame);
 		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo() == frame, 10, "profile frame");
 		var stats = Object.FindObjectOfType<GUIViewProfileStats>();
