@@ -39,7 +39,7 @@ public class RideTests
 
 	// Opens storyline_1's start popup, picks bike_1 and presses Play; the server then sends the room (with
 	// these bots). Returns once the ride has started.
-	BaseRideNetwork Play(JArray bots = null)
+	BaseRideNetwork Play(JArray bots = null, JArray users = null, string masterId = "")
 	{
 		var level = DB.GetItem<StorylineLevelInfo>("storyline_1");
 		((IPlayableInfo)level).GetModule().ShowPlayMenu(level);
@@ -48,7 +48,7 @@ public class RideTests
 		Find<GUIItemViewPlayableInfo>().Play();
 		_game.RunUntil(() => _game.server.Received("storylineStartRide").Length > 0, 10, "storylineStartRide");
 		var track = DB.GetItem<RideSceneInfo>("motocross").GenerateLevel(20);
-		_game.server.Push("startRide", new JObject { { "roomId", "room_1" }, { "masterId", "" }, { "track", track }, { "users", new JArray() }, { "bots", bots ?? new JArray() } });
+		_game.server.Push("startRide", new JObject { { "roomId", "room_1" }, { "masterId", masterId }, { "track", track }, { "users", users ?? new JArray() }, { "bots", bots ?? new JArray() } });
 		_game.RunUntil(() => Ride.instance != null && Ride.instance.isRideStarted && Ride.instance.timeBeforeStart <= 0, 200, "the ride started");
 		return (BaseRideNetwork)Ride.instance;
 	}
@@ -140,5 +140,208 @@ public class RideTests
 		Assert.True(Ride.instance == null);
 		Assert.Null(AppModules.GetInstance<ServerMatchmaking>().currentLevelEntry);
 		Assert.Same(DB.GetItem<GUIFrameInfo>("MainMenu"), GUIFrames.instance.GetCurrentFrameInfo());
+	}
+
+	// A rider the server lists in the room: id, name, bike_2 and the rider suit.
+	static JObject Rider(string id)
+	{
+		return JObject.Parse("{id: '" + id + "', name: 'Rider " + id + "', level: 1, bikeData: {info: 'bike_2', upgrade: 'bike_2_upgrade_1', style: 'bike_2_style_1', parts: [], upgrades: []},"
+			+ " riderData: {info: 'rider_suit_1', style: 'rider_suit_1_style_1', upgrade: 'rider_suit_1_upgrade_1'}}");
+	}
+
+	// Receives the ride's network events of these names (they are keyed by the handler's name).
+	class NetworkEvents
+	{
+		public NetworkEventData trick, smile;
+
+		public void OnPlayTrickEvent(NetworkEventData e)
+		{
+			trick = e;
+		}
+
+		public void OnUseSmileEvent(NetworkEventData e)
+		{
+			smile = e;
+		}
+	}
+
+	[Fact]
+	public void J07_RideJoinsItsPhotonRoomAndReportsAnotherRider()
+	{
+		Login();
+		var me = AppModules.GetInstance<ServerProfile>().serverId;
+		var ride = Play(new JArray(), new JArray { Rider(me), Rider("other_1") }, me);
+
+		// The room of the server's id, of the level's room type, closed by its master once the race is set up.
+		Assert.True(PhotonNetwork.inRoom);
+		Assert.Equal("room_1", PhotonNetwork.room.name);
+		Assert.Equal(1, (int)PhotonNetwork.room.customProperties["RID"]);
+		Assert.False(PhotonNetwork.room.open);
+		Assert.Same(DB.GetItem<RideRoomInfo>("storyline_room"), BaseRideRoom.instance.info);
+		Assert.True(ride.wasConnected);
+		Assert.True(ride.isMaster);
+		// The other rider never joined: not connected, so ready, and driven here.
+		var other = ride.FindPlayer("other_1");
+		Assert.Equal(2, ride.players.Count);
+		Assert.False(other.connected);
+		Assert.True(other.stateData.ready);
+		Assert.True(other.isLocal);
+
+		var reports = Ride.GetModule<RideReportsModule>();
+		reports.SetComment(other, "too fast");
+		reports.ReportPlayer(other);
+		_game.RunUntil(() => reports.PlayerReported(other), 10, "the report");
+		var data = Assert.Single(_game.server.Received("reportPlayer"));
+		Assert.Equal("too fast", (string)data["comment"]);
+		Assert.Equal("other_1", (string)data["playerId"]);
+		Assert.Equal("OtherPlayer", (string)data["playerType"]);
+		Assert.False((bool)data["playerFinished"]);
+		Assert.True((bool)data["wasConnected"]);
+		Assert.True((bool)data["connected"]);
+	}
+
+	[Fact]
+	public void J08_BotDrivenByItsAiCrashesWhenStuckAndFinishesAhead()
+	{
+		Login();
+		var botData = Rider("bot_1");
+		botData["difficult"] = 0.8;
+		var ride = Play(new JArray { botData });
+		var bot = ride.FindPlayer("bot_1");
+		Assert.Equal(RidePlayerType.Bot, bot.playerType);
+		Assert.Equal(1, bot.stateData.wayIndex);
+		Assert.Equal("bike_2", bot.unit.bike.data.info.name);
+		Assert.Equal(0.8f, ride.GetBotDifficult(bot));
+		Assert.True(bot.unit.GetComponent<RideBotAI>().enabled);
+		Assert.False(ride.localPlayer.unit.GetComponent<RideBotAI>().enabled);
+
+		// Nothing moves the bike here: a bot without progress for 3 s is crashed, then respawned.
+		IRidePlayer crashed = null;
+		Action<IRidePlayer> onDie = p => crashed = p;
+		Ride.playerDie += onDie;
+		_game.RunUntil(() => crashed == bot, 10, "the stuck bot's crash");
+		Ride.playerDie -= onDie;
+		_game.RunUntil(() => !bot.stateData.dead, 100, "the bot's respawn");
+
+		var finishPoint = Find<RideFinishPoint>().gameObject;
+		finishPoint.SendMessage("OnTriggerEnter", bot.unit.bike.GetComponent<Collider>());
+		_game.RunUntil(() => bot.stateData.finished, 5, "the bot's finish");
+		Assert.False(ride.isRideFinished);
+		finishPoint.SendMessage("OnTriggerEnter", ride.localPlayer.unit.bike.GetComponent<Collider>());
+		_game.RunUntil(() => ride.isRideFinished, 5, "the finish");
+		Assert.Equal(1, bot.stateData.rideResultPosition);
+		Assert.Equal(2, ride.localPlayer.stateData.rideResultPosition);
+		Assert.False(ride.isLocalPlayerWin);
+	}
+
+	[Fact]
+	public void J09_GhostRecordedFromTheBikeSurvivesItsCodingAndPlaysBack()
+	{
+		// Nothing in the game implements IRideGhost or loads a ghost, so RideGhosts never gets one; the
+		// recording, its coding and the playback are run on the ride's own bike.
+		Login();
+		var bike = Play().localPlayer.unit.bike;
+		var writer = new GhostWriter();
+		bike.transform.position = new Vector3(0, 1, 10);
+		writer.Put(0, bike);
+		bike.transform.position = new Vector3(0, 3, 20);
+		bike.GetComponent<Rigidbody>().velocity = new Vector3(0, 1, 10);
+		writer.Put(1, bike);
+		writer.Put(2, bike);
+		writer.Cut(1.5f);
+		var hash = new Vellatix.Json.Hash();
+		new Ghost { ghostVersion = 1, framesPerSecond = 30, rideTime = 1, frames = Enumerable.ToArray(writer.frames) }.Encode(hash);
+		var ghost = new Ghost();
+		ghost.Decode(Vellatix.Json.Hash.FromString(hash.ToString()));
+		Assert.Equal(2, ghost.frames.Length);
+		Assert.Equal(1f, ghost.frames[1].time);
+		Assert.Equal(new Vector3(0, 3, 20), ghost.frames[1].bikePosition);
+		Assert.Equal(10f, ghost.frames[1].bikeVelocity.z);
+
+		var reader = new GhostReader(ghost);
+		bike.transform.position = new Vector3(0, 1, 10);
+		Assert.True(reader.Get(0.5f, bike));
+		Assert.InRange(bike.transform.position.z, 10.01f, 15f);
+		Assert.False(reader.Get(1.5f, bike));
+	}
+
+	[Fact]
+	public void J53_FlipsAndTricksInTheAirAreCountedAndSent()
+	{
+		Login(("login", JObject.Parse("{profileData: {'trick_1@madeTimes': 3}}")));
+		var trick = DB.GetItem<TrickInfo>("trick_1");
+		Assert.Equal(3, AppModules.GetInstance<ProfileTricks>().GetEntry(trick).madeTimes);
+		var ride = Play();
+		var unit = ride.localPlayer.unit;
+		var flips = 0;
+		TrickInfo done = null;
+		Action onFlip = () => flips++;
+		Action<TrickInfo> onTrick = t => done = t;
+		RideStuntManager.flipCompleted += onFlip;
+		RideStuntManager.trickCompleted += onTrick;
+		var events = new NetworkEvents();
+		NetworkService.AddEventReceiver(events.OnPlayTrickEvent);
+		try
+		{
+			// The wheels touch nothing here, so the bike is in the air: a full turn about its right axis is a flip.
+			for (int i = 1; i <= 18; i++)
+			{
+				unit.bike.transform.rotation = Quaternion.AngleAxis(-20 * i, Vector3.right);
+				_game.Run(GameFixture.step);
+			}
+			Assert.Equal(1, flips);
+
+			unit.GetComponent<TrickPlayer>().Play(trick);
+			_game.RunUntil(() => done != null, 5, "the trick");
+			Assert.Same(trick, done);
+			Assert.Equal("trick_1", events.trick.data["item"]);
+			Assert.Equal(ride.localPlayer.GetPlayerRideId(), events.trick.senderId);
+
+			// A wheel touching the ground during a trick is a crash.
+			done = null;
+			unit.GetComponent<TrickPlayer>().Play(trick);
+			_game.Run(0.1f);
+			unit.bike.rearWheel.gameObject.SendMessage("OnCollisionEnter", new Collision());
+			_game.Run(0.1f);
+			Assert.True(ride.localPlayer.stateData.dead);
+			Assert.False(unit.GetComponent<TrickPlayer>().playing);
+			Assert.Null(done);
+		}
+		finally
+		{
+			RideStuntManager.flipCompleted -= onFlip;
+			RideStuntManager.trickCompleted -= onTrick;
+			NetworkService.RemoveEventReceiver(events.OnPlayTrickEvent);
+		}
+	}
+
+	[Fact]
+	public void J54_SmileButtonShowsTheSmileOnTheRiderUntilItClears()
+	{
+		Login();
+		var ride = Play();
+		var smile = DB.GetItem<SmileInfo>("smile_1");
+		var events = new NetworkEvents();
+		NetworkService.AddEventReceiver(events.OnUseSmileEvent);
+		var button = new GameObject("Smile").AddComponent<GUIItemViewRideSmileInfo>();
+		button.item = smile;
+		button.Use();
+		NetworkService.RemoveEventReceiver(events.OnUseSmileEvent);
+
+		var view = new GameObject("Smiles").AddComponent<Vellatix.Dirt.Views.GUIItemViewRidePlayerSmiles>();
+		view.item = ride.localPlayer;
+		Assert.Same(smile, view.lastUsedSmile);
+		Assert.Equal(new[] { smile }, view.smiles);
+		Assert.Equal("smile_1", events.smile.data["item"]);
+		_game.Run(5.5f);
+		Assert.False(view.hasUsedSmile);
+
+		// Fifteen smiles a ride: the sixteenth is refused.
+		for (int i = 1; i < 16; i++)
+		{
+			button.Use();
+		}
+		Assert.False(view.hasSmilesToUse);
+		Assert.Equal(15, view.unitSmiles.currenUsages);
 	}
 }

@@ -54,6 +54,8 @@ public class GhostReader
             }
             ++_current;
         }
+        // The scan stops at the last frame without testing it, so a time inside the last pair counts too.
+        isEndReached = _frames[_current].time > time;
         var prevState = _frames[_current - 1];
         var nextState = _frames[_current];
         // InverseLerp clamps to 0..1, so times past the last frame hold the final frame. Frames at

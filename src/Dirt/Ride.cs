@@ -130,7 +130,7 @@ namespace Vellatix.Dirt
 		public float rideTime { get { return (float) (timer - rideStartedTime - _waitStartTime); } }
 
 		public RideUnitInfo unitInfo { get { return _unitInfo; } }
-        public bool isLocalPlayerWin { get { return finishedPlayers.FirstOrDefault() == localPlayer; } }
+        public bool isLocalPlayerWin { get { return _playersByPosition.FirstOrDefault(p => p.stateData.finished) == localPlayer; } }
 		public TrackStart trackStart { get { return _trackStart; } }
 
         public virtual bool canRestart { get { return false; } }
