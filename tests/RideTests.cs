@@ -99,14 +99,14 @@ public class RideTests
 		Assert.NotNull(player.unit.rider);
 
 		var abilities = player.unit.GetComponent<RideUnitAbilities>();
-		var nitro = DB.GetItem<AbilityInfo>("nitro");
+		var nitro = DB.GetItem<AbilityInfo>("nitro_boost");
 		Assert.Equal(2, abilities.GetAbility(nitro).count);
 		Assert.True(abilities.CanUse(nitro));
 		abilities.Use(nitro);
 		Assert.False(abilities.CanUse(nitro));
 		Assert.Equal(1, abilities.GetAbility(nitro).count);
 		_game.RunUntil(() => _game.server.Received("useAbility").Length > 0, 10, "useAbility");
-		Assert.Equal("nitro", (string)_game.server.Received("useAbility")[0]["item"]);
+		Assert.Equal("nitro_boost", (string)_game.server.Received("useAbility")[0]["item"]);
 	}
 
 	[Fact]
