@@ -112,6 +112,9 @@ public sealed class GameFixture : IDisposable
 	{
 		if (o is DictionaryEntry entry)
 			return Dead(entry.Key) || Dead(entry.Value);
+		// A generic dictionary enumerates KeyValuePairs (e.g. CachedQueries' arrays of items).
+		if (o != null && o.GetType().IsGenericType && o.GetType().GetGenericTypeDefinition() == typeof(KeyValuePair<,>))
+			return Dead(o.GetType().GetProperty("Key").GetValue(o)) || Dead(o.GetType().GetProperty("Value").GetValue(o));
 		if (o is Array a)
 			return a.Cast<object>().Any(Dead);
 		return o is UnityEngine.Object u && u == null;

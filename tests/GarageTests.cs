@@ -295,8 +295,8 @@ public class GarageTests
 
 		// Disassembling brings materials for the engine's slot and, here, a new part: both get a badge.
 		Answer("disassembleBikePart", "{profileData:{'spark_plug@count':2,bikeParts:[" +
-			"{id:'frame_start',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power',value:5}]}," +
-			"{id:'p9',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power',value:7}]}]}}");
+			"{id:'frame_start',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power_stat',value:5}]}," +
+			"{id:'p9',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power_stat',value:7}]}]}}");
 		bike.DisassemblePart(bike.bikeParts[0]);
 		_game.RunUntil(() => bike.bikeParts.Count == 2, 10, "parts reloaded");
 		Assert.Equal(1, upgrades.GetNoticesCount());
