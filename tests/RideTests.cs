@@ -110,11 +110,13 @@ public class RideTests
 	}
 
 	[Fact]
-	public void J06_FinishGetsRewardsThenExitGoesBackToTheHangar()
+	public void J06_FinishGetsRewardsAndSlotsThenExitGoesBackToTheHangar()
 	{
-		// A player past the tutorial (else the exit goes on to its next level).
-		Login(("login", JObject.Parse("{profileData: {'tutorial_1@isCompleted': true}}")),
-			("storylineFinishRide", JObject.Parse("{rewardCurrencies: [{gameResource: 'coins', count: 50}], ratingDelta: 12, completed: true}")));
+		// A player past the tutorial (else the exit goes on to its next level), with reward slots for the level.
+		const string rewards = "currentRewards: [{id: 'r1', target: 'storyline_1', rewards: [{item: 'coins', count: 100, bought: BOUGHT}, {item: 'gems', count: 2}]}]";
+		Login(("login", JObject.Parse("{profileData: {'tutorial_1@isCompleted': true, " + rewards.Replace("BOUGHT", "false") + "}}")),
+			("storylineFinishRide", JObject.Parse("{rewardCurrencies: [{gameResource: 'coins', count: 50}], ratingDelta: 12, completed: true}")),
+			("buyRewardSlot", JObject.Parse("{profileData: {" + rewards.Replace("BOUGHT", "true") + "}}")));
 		var ride = Play();
 		var player = ride.localPlayer;
 		var finishPoint = Find<RideFinishPoint>();
@@ -134,6 +136,19 @@ public class RideTests
 		var coins = Assert.Single(reward.rewardCurrencies);
 		Assert.Equal("coins", coins.gameResource.name);
 		Assert.Equal(50, coins.count);
+
+		// The level's reward slots: one bought through its view.
+		var target = reward.rideRewardTarget;
+		Assert.Equal("r1", ((RideRewardData)target.source).id);
+		var slotView = new GameObject("Slot").AddComponent<GUIItemViewRewardTargetSlot>();
+		slotView.item = target.slots[0];
+		slotView.G_Buy();
+		_game.RunUntil(() => target.slots[0].bought, 10, "the bought slot");
+		var buy = Assert.Single(_game.server.Received("buyRewardSlot"));
+		Assert.Equal("r1", (string)buy["rewardId"]);
+		Assert.Equal(0, (int)buy["slotId"]);
+		Assert.Equal("storyline_1", (string)buy["item"]);
+		Assert.True(target.canContinue);
 
 		new GameObject("Exit").AddComponent<GUIViewRide>().DefaultExit();
 		_game.RunUntil(() => Scenes.instance.currentScene.name == "Hangar" && Scenes.instance.state == SceneState.Ready, 30, "the hangar");
