@@ -74,6 +74,7 @@ public sealed class GameFixture : IDisposable
 				throw new XunitException("Waited " + maxSeconds + " s of game time for " + what + "." +
 					(problems.Count > 0 ? " Logged:\n" + string.Join("\n", problems.GetRange(Math.Max(0, problems.Count - 10), Math.Min(10, problems.Count))) : ""));
 			}
+			AwaitAnswers();
 			EngineHost.Frame(step);
 			Thread.Sleep(1);
 		}
@@ -84,9 +85,25 @@ public sealed class GameFixture : IDisposable
 	{
 		for (float t = 0; t < seconds; t += step)
 		{
+			AwaitAnswers();
 			EngineHost.Frame(step);
 			Thread.Sleep(1);
 		}
+	}
+
+	static readonly FieldInfo _sentCommands = typeof(Vellatix.Dirt.GameServerTcp).GetField("_sentCommands", BindingFlags.Instance | BindingFlags.NonPublic);
+
+	// Frames run far faster than real time, so a round trip on loopback (longer while code is first compiled)
+	// could take the game seconds and time its commands out: a frame waits (two seconds at most) for the
+	// answers the server still owes the client, as on a device, where it takes the round trip in real time.
+	void AwaitAnswers()
+	{
+		var tcp = Vellatix.Dirt.GameServer.instance as Vellatix.Dirt.GameServerTcp;
+		if (tcp == null || server == null)
+			return;
+		var owed = ((IDictionary)_sentCommands.GetValue(tcp)).Keys.Cast<string>().ToArray();
+		for (var until = DateTime.UtcNow.AddSeconds(2); DateTime.UtcNow < until && !owed.All(server.Settled);)
+			Thread.Sleep(1);
 	}
 
 	// The game keeps DB items and objects in static caches and events for the app's life. A boot in the same

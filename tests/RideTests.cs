@@ -141,9 +141,11 @@ public class RideTests
 		var target = reward.rideRewardTarget;
 		Assert.Equal("r1", ((RideRewardData)target.source).id);
 		var slotView = new GameObject("Slot").AddComponent<GUIItemViewRewardTargetSlot>();
-		slotView.item = target.slots[0];
+		// Slots are shuffled: the first reward's slot is the one the server's answer marks bought.
+		var slot = target.slots.First(s => s.slotId == 0);
+		slotView.item = slot;
 		slotView.G_Buy();
-		_game.RunUntil(() => target.slots[0].bought, 10, "the bought slot");
+		_game.RunUntil(() => slot.bought, 10, "the bought slot");
 		var buy = Assert.Single(_game.server.Received("buyRewardSlot"));
 		Assert.Equal("r1", (string)buy["rewardId"]);
 		Assert.Equal(0, (int)buy["slotId"]);

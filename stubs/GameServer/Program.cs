@@ -7,14 +7,14 @@ namespace GameServerStandIn
 {
 	public static class Program
 	{
-		public const int DefaultPort=7777;
+		public const int DefaultPort = 7777;
 
 		public static void Main(string[] args)
 		{
-			int port=args.Length>0?int.Parse(args[0]):int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"),out int p)?p:DefaultPort;
-			var server=new Server{log=Console.WriteLine};
+			int port = args.Length > 0 ? int.Parse(args[0]) : int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_PORT"), out int p) ? p : DefaultPort;
+			var server = new Server { log = Console.WriteLine };
 			server.Start(port);
-			Console.WriteLine("Stand-in game server on 127.0.0.1:"+server.port);
+			Console.WriteLine("Stand-in game server on 127.0.0.1:" + server.port);
 			Thread.Sleep(Timeout.Infinite);
 		}
 	}

@@ -18,10 +18,10 @@ namespace GameServerStandIn
 {
 	public class Server
 	{
-		readonly ConcurrentDictionary<string,JObject> _profiles=new ConcurrentDictionary<string,JObject>();
-		readonly ConcurrentDictionary<TcpClient,bool> _clients=new ConcurrentDictionary<TcpClient,bool>();
-		readonly List<(string command,JObject data)> _received=new List<(string,JObject)>();
-		readonly List<(string command,Action send)> _held=new List<(string,Action)>();
+		readonly ConcurrentDictionary<string, JObject> _profiles = new ConcurrentDictionary<string, JObject>();
+		readonly ConcurrentDictionary<TcpClient, bool> _clients = new ConcurrentDictionary<TcpClient, bool>();
+		readonly List<(string command, JObject data)> _received = new List<(string, JObject)>();
+		readonly List<(string command, Action send)> _held = new List<(string, Action)>();
 		readonly JObject _seed;
 		TcpListener _listener;
 
@@ -31,50 +31,53 @@ namespace GameServerStandIn
 		public Action<string> log;
 
 		// Set by tests before login: the profile a new player starts with (item@field keys).
-		public JObject seed{get{return _seed;}}
+		public JObject seed { get { return _seed; } }
 
 		// Keys a test merges into the answer to a command of that name (e.g. the profileData changes
 		// the real server's rules would make).
-		public readonly ConcurrentDictionary<string,JObject> answers=new ConcurrentDictionary<string,JObject>();
+		public readonly ConcurrentDictionary<string, JObject> answers = new ConcurrentDictionary<string, JObject>();
+
+		// Guids of the commands answered or held back: the rest of what a client sent, it is still owed.
+		readonly ConcurrentDictionary<string, bool> _settled = new ConcurrentDictionary<string, bool>();
 
 		// Names of commands whose answers a test holds back until Release (or for good: the client times out).
-		public readonly HashSet<string> hold=new HashSet<string>();
+		public readonly HashSet<string> hold = new HashSet<string>();
 
 		public Server()
 		{
-			_seed=JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory,"profile.json")));
+			_seed = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "profile.json")));
 		}
 
 		// Listens on 127.0.0.1 at that port (0: any free port, see port).
 		public void Start(int port)
 		{
-			_listener=new TcpListener(IPAddress.Loopback,port);
+			_listener = new TcpListener(IPAddress.Loopback, port);
 			_listener.Start();
-			this.port=((IPEndPoint)_listener.LocalEndpoint).Port;
-			TcpListener listener=_listener;
-			new Thread(()=>Accept(listener)){IsBackground=true}.Start();
+			this.port = ((IPEndPoint)_listener.LocalEndpoint).Port;
+			TcpListener listener = _listener;
+			new Thread(() => Accept(listener)) { IsBackground = true }.Start();
 		}
 
 		// Stops listening and closes every connection.
 		public void Stop()
 		{
 			_listener?.Stop();
-			foreach(TcpClient client in _clients.Keys)
+			foreach (TcpClient client in _clients.Keys)
 			{
 				client.Close();
 			}
 		}
 
 		// Pushes a message {action, data} to every connected client, as the server does for room events.
-		public void Push(string action,JObject data)
+		public void Push(string action, JObject data)
 		{
-			string line=new JObject{{"action",action},{"data",data}}.ToString(Formatting.None)+"\n";
-			foreach(TcpClient client in _clients.Keys)
+			string line = new JObject { { "action", action }, { "data", data } }.ToString(Formatting.None) + "\n";
+			foreach (TcpClient client in _clients.Keys)
 			{
-				lock(client)
+				lock (client)
 				{
-					var bytes=System.Text.Encoding.UTF8.GetBytes(line);
-					client.GetStream().Write(bytes,0,bytes.Length);
+					var bytes = System.Text.Encoding.UTF8.GetBytes(line);
+					client.GetStream().Write(bytes, 0, bytes.Length);
 				}
 			}
 		}
@@ -82,23 +85,29 @@ namespace GameServerStandIn
 		// Sends the held answers to that command and holds it no more.
 		public void Release(string command)
 		{
-			(string command,Action send)[] due;
-			lock(_held)
+			(string command, Action send)[] due;
+			lock (_held)
 			{
 				hold.Remove(command);
-				due=_held.Where(h=>h.command==command).ToArray();
-				_held.RemoveAll(h=>h.command==command);
+				due = _held.Where(h => h.command == command).ToArray();
+				_held.RemoveAll(h => h.command == command);
 			}
-			foreach(var h in due)
+			foreach (var h in due)
 			{
 				h.send();
 			}
 		}
 
-		// The commands received so far, in order, with their data.
-		public (string command,JObject data)[] Received()
+		// Whether the command of that guid has been answered or held back.
+		public bool Settled(string guid)
 		{
-			lock(_received)
+			return _settled.ContainsKey(guid);
+		}
+
+		// The commands received so far, in order, with their data.
+		public (string command, JObject data)[] Received()
+		{
+			lock (_received)
 			{
 				return _received.ToArray();
 			}
@@ -107,92 +116,94 @@ namespace GameServerStandIn
 		// The data of each received command of that name, in order.
 		public JObject[] Received(string command)
 		{
-			return Received().Where(c=>c.command==command).Select(c=>c.data).ToArray();
+			return Received().Where(c => c.command == command).Select(c => c.data).ToArray();
 		}
 
 		void Accept(TcpListener listener)
 		{
 			try
 			{
-				while(true)
+				while (true)
 				{
-					TcpClient client=listener.AcceptTcpClient();
-					_clients[client]=true;
-					Task.Run(()=>Serve(client));
+					TcpClient client = listener.AcceptTcpClient();
+					_clients[client] = true;
+					Task.Run(() => Serve(client));
 				}
 			}
-			catch(SocketException)
+			catch (SocketException)
 			{
 			}
-			catch(ObjectDisposedException)
+			catch (ObjectDisposedException)
 			{
 			}
 		}
 
 		void Serve(TcpClient client)
 		{
-			using(client)
-			using(var reader=new StreamReader(client.GetStream()))
-			using(var writer=new StreamWriter(client.GetStream()){AutoFlush=true,NewLine="\n"})
+			using (client)
+			using (var reader = new StreamReader(client.GetStream()))
+			using (var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\n" })
 			{
-				string playerId=null;
+				string playerId = null;
 				try
 				{
 					string line;
-					while((line=reader.ReadLine())!=null)
+					while ((line = reader.ReadLine()) != null)
 					{
-						if(line.Trim().Length==0)
+						if (line.Trim().Length == 0)
 						{
 							continue;
 						}
-						var request=JObject.Parse(line);
-						string command=(string)request["command"];
-						var data=request["data"] as JObject??new JObject();
-						log?.Invoke("< "+command);
-						lock(_received)
+						var request = JObject.Parse(line);
+						string command = (string)request["command"];
+						var data = request["data"] as JObject ?? new JObject();
+						log?.Invoke("< " + command);
+						lock (_received)
 						{
-							_received.Add((command,(JObject)data.DeepClone()));
+							_received.Add((command, (JObject)data.DeepClone()));
 						}
-						string answer=new JObject{{"guid",request["guid"]},{"result",Answer(command,data,ref playerId)}}.ToString(Formatting.None);
-						Action send=()=>{lock(client){writer.WriteLine(answer);}};
-						lock(_held)
+						string answer = new JObject { { "guid", request["guid"] }, { "result", Answer(command, data, ref playerId) } }.ToString(Formatting.None);
+						Action send = () => { lock (client) { writer.WriteLine(answer); } };
+						lock (_held)
 						{
-							if(hold.Contains(command))
+							if (hold.Contains(command))
 							{
-								_held.Add((command,send));
+								_held.Add((command, send));
+								_settled[(string)request["guid"] ?? ""] = true;
 								continue;
 							}
 						}
 						send();
+						_settled[(string)request["guid"] ?? ""] = true;
 					}
 				}
-				catch(IOException)
+				catch (IOException)
 				{
 				}
-				catch(ObjectDisposedException)
+				catch (ObjectDisposedException)
 				{
 				}
 			}
-			_clients.TryRemove(client,out _);
+			_clients.TryRemove(client, out _);
 		}
 
-		JObject Answer(string command,JObject data,ref string playerId)
+		JObject Answer(string command, JObject data, ref string playerId)
 		{
-			var result=new JObject{{"result",true}};
-			switch(command)
+			var result = new JObject { { "result", true } };
+			switch (command)
 			{
 				case "login":
-					playerId=(string)(data["ids"] as JArray)?.First??"player";
-					result["id"]=playerId;
-					result["version"]=data["majorVersion"]??1;
-					result["serverDateTime"]=Now();
-					result["profileData"]=_profiles.GetOrAdd(playerId,id=>(JObject)_seed.DeepClone());
+					playerId = (string)(data["ids"] as JArray)?.First ?? "player";
+					result["id"] = playerId;
+					result["version"] = data["majorVersion"] ?? 1;
+					result["serverDateTime"] = Now();
+					result["profileData"] = _profiles.GetOrAdd(playerId, id => (JObject)_seed.DeepClone());
 					break;
 				case "getServerTime":
-					result["serverDateTime"]=Now();
+					result["serverDateTime"] = Now();
 					break;
 			}
-			if(answers.TryGetValue(command,out JObject keys))
+			if (answers.TryGetValue(command, out JObject keys))
 			{
 				result.Merge(keys.DeepClone());
 			}

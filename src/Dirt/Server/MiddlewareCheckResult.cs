@@ -6,7 +6,7 @@ namespace Vellatix.Dirt.Server
 	/// <summary>
 	/// Fails a command marked checkResult whose result flag is not true.
 	/// </summary>
-	public class MiddlewareCheckResult:ServerMiddleware
+	public class MiddlewareCheckResult : ServerMiddleware
 	{
 		protected override bool PostProcessImmediate(ServerCommand command)
 		{

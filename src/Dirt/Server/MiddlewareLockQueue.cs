@@ -9,30 +9,30 @@ namespace Vellatix.Dirt.Server
 	/// Runs commands whose info has lockQueue one at a time, in the order they started: each
 	/// waits until the one before it has finished.
 	/// </summary>
-	public class MiddlewareLockQueue:ServerMiddleware
+	public class MiddlewareLockQueue : ServerMiddleware
 	{
-		readonly List<ServerCommand> _queue=new List<ServerCommand>();
+		readonly List<ServerCommand> _queue = new List<ServerCommand>();
 
 		static bool IsLocked(ServerCommand command)
 		{
-			GameServerCommandInfo info=command.GetServerCommandInfo();
-			return info!=null && info.lockQueue;
+			GameServerCommandInfo info = command.GetServerCommandInfo();
+			return info != null && info.lockQueue;
 		}
 
-		public override void PreProcess(ServerCommand command,Action<bool> callback)
+		public override void PreProcess(ServerCommand command, Action<bool> callback)
 		{
-			if(!IsLocked(command))
+			if (!IsLocked(command))
 			{
 				callback(true);
 				return;
 			}
 			_queue.Add(command);
-			StartCoroutine(C_WaitTurn(command,callback));
+			StartCoroutine(C_WaitTurn(command, callback));
 		}
 
-		IEnumerator C_WaitTurn(ServerCommand command,Action<bool> callback)
+		IEnumerator C_WaitTurn(ServerCommand command, Action<bool> callback)
 		{
-			while(_queue[0]!=command)
+			while (_queue[0] != command)
 			{
 				yield return 0;
 			}

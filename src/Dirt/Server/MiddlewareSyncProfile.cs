@@ -7,7 +7,7 @@ namespace Vellatix.Dirt.Server
 	/// Merges the profile changes a result carries under "profileData" (item@field keys) into
 	/// the logged-in profile, then reloads the profile unless the command has customReload.
 	/// </summary>
-	public class MiddlewareSyncProfile:ServerMiddleware
+	public class MiddlewareSyncProfile : ServerMiddleware
 	{
 		public override bool skipOnTimeout
 		{
@@ -19,15 +19,15 @@ namespace Vellatix.Dirt.Server
 
 		protected override bool PostProcessImmediate(ServerCommand command)
 		{
-			ServerProfile serverProfile=AppModules.GetInstance<ServerProfile>();
+			ServerProfile serverProfile = AppModules.GetInstance<ServerProfile>();
 			// The login result carries the whole profile; login itself loads it.
-			if(command.result==null || !command.result.ContainsKey("profileData") || !serverProfile.isLoggedIn)
+			if (command.result == null || !command.result.ContainsKey("profileData") || !serverProfile.isLoggedIn)
 			{
 				return true;
 			}
 			serverProfile.SyncChanges(command.result.GetChildOrCreate("profileData"));
-			GameServerCommandInfo info=command.GetServerCommandInfo();
-			if(info==null || !info.customReload)
+			GameServerCommandInfo info = command.GetServerCommandInfo();
+			if (info == null || !info.customReload)
 			{
 				serverProfile.ReloadProfile();
 			}
