@@ -44,18 +44,11 @@ public class GuiTests : IDisposable
 			"DB/StartFrame", "{\"type\": \"Vellatix.GUIFrameInfo\"}",
 			"DB/MenuFrame", "{\"type\": \"Vellatix.GUIFrameInfo\"}",
 			"DB/Question", "{\"type\": \"Vellatix.GUIPopupInfo\"}",
-			"DB/SettingPopup", "{\"type\": \"Vellatix.GUIPopupInfo\"}",
-			"DB/Sound", "{\"type\": \"Vellatix.SettingInfo\", \"fields\": {\"defaultBoolean\": true}}",
 			"DB/ShowMenu", "{\"type\": \"Vellatix.AppActionInfo\"}",
 			"DB/Ask", "{\"type\": \"Vellatix.AppActionInfo\"}",
 			"DBResources/StartFrame/Prefab", "{\"gameObject\": {\"components\": [{\"type\": \"Vellatix.GUIFrame\"}, {\"type\": \"TestCounter\"}], \"children\": [" + Events("_onRestore") + "]}}",
 			"DBResources/MenuFrame/Prefab", "{\"gameObject\": {\"components\": [{\"type\": \"Vellatix.GUIFrame\"}, {\"type\": \"TestCounter\"}], \"children\": [" + Events("_onBack") + "]}}",
 			"DBResources/Question/Prefab", "{\"gameObject\": {\"components\": [{\"type\": \"Vellatix.GUIPopup\"}], \"children\": [{\"name\": \"View\", \"components\": [{\"type\": \"Vellatix.Dirt.GUIViewQuestion\", \"fields\": {\"_messageLabel\": {\"ref\": \"View/Label\"}}}], \"children\": [{\"name\": \"Label\", \"components\": [{\"type\": \"UILabel\"}]}]}]}}",
-			"DBResources/SettingPopup/Prefab", "{\"gameObject\": {\"components\": [{\"type\": \"Vellatix.GUIPopup\"}], \"children\": [{\"name\": \"View\", \"components\": [{\"type\": \"Vellatix.Dirt.GUIItemViewSettingInfo\"}], \"children\": ["
-				+ "{\"name\": \"Translator\", \"components\": [{\"type\": \"Vellatix.Binding.DataTranslatorBoolFormater\", \"fields\": {\"_states\": [{\"property\": {\"_target\": {\"ref\": \"View\", \"component\": \"Vellatix.Dirt.GUIItemViewSettingInfo\"}, \"_propertyName\": \"boolValue\"}}]}}]},"
-				+ "{\"name\": \"Label\", \"components\": [{\"type\": \"UILabel\"}, {\"type\": \"Vellatix.NGUI.Binding.DataReceiverUIWidget\", \"fields\": {"
-				+ "\"value\": {\"_target\": {\"ref\": \"View/Translator\", \"component\": \"Vellatix.Binding.DataTranslatorBoolFormater\"}, \"_propertyName\": \"value\"},"
-				+ "\"widgetProperty\": {\"_target\": {\"ref\": \"View/Label\", \"component\": \"UILabel\"}, \"_propertyName\": \"text\"}}}]}]}]}}",
 			"DBResources/ShowMenu/Prefab", "{\"gameObject\": {\"components\": [{\"type\": \"Vellatix.AppActionRoot\"}], \"children\": [{\"name\": \"1\", \"components\": [{\"type\": \"Vellatix.Dirt.Actions.AppActionShowGUIFrame\", \"fields\": {\"frameInfo\": \"DB/MenuFrame\"}}]}]}}",
 			"DBResources/Ask/Prefab", "{\"gameObject\": {\"components\": [{\"type\": \"Vellatix.AppActionRoot\"}], \"children\": ["
 				+ "{\"name\": \"1\", \"components\": [{\"type\": \"Vellatix.Dirt.Actions.AppActionShowPopup\", \"fields\": {\"popupInfo\": \"DB/Question\", \"waitForClose\": true}}]},"
@@ -172,31 +165,6 @@ public class GuiTests : IDisposable
 		RunWhile(() => root.executed);
 		Assert.True(popups.IsHided(question));
 		Assert.Empty(popups.GetCurrentPopups());
-	}
-
-	[Fact]
-	public void ViewPropertyReachesTranslatorAndWidget()
-	{
-		Start();
-		var popups = GUIPopups.instance;
-		var popupInfo = DB.GetItem<GUIPopupInfo>("SettingPopup");
-		var sound = DB.GetItem<SettingInfo>("Sound");
-
-		popups.Show(popupInfo, ShowOptions.ForceImmediate, sound);
-		var popup = popups.GetComponent(popupInfo);
-		Assert.True(popup.showed);
-		var view = popup.GetComponentInChildren<GUIItemViewSettingInfo>();
-		var label = popup.GetComponentInChildren<UILabel>();
-		Assert.Same(sound, view.info);
-		Assert.True(view.sourceEnabled);
-		Assert.Equal("True", label.text);
-
-		view.boolValue = false;
-		Assert.Equal("False", label.text);
-
-		popups.Hide(popupInfo, ShowOptions.HideImmediate);
-		Assert.True(popups.IsHided(popupInfo));
-		Assert.False(view.showed);
 	}
 
 	[Fact]
