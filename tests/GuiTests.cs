@@ -20,7 +20,7 @@ public class TestCounter : MonoBehaviour
 
 /// <summary>
 /// The GUI framework through the game's own views and actions: frames and popups from their info
-/// items' prefabs, the back stack, binding from a view to a widget, action trees.
+/// items' prefabs, the back stack, action trees, lists.
 /// </summary>
 public class GuiTests : IDisposable
 {
