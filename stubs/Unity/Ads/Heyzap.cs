@@ -2,6 +2,7 @@
 // is ever available unless a test sets HeyzapAds.testAdsAvailable. Fetching and showing report to
 // the display listener at once ("available"/"fetch_failed", "show" ... "hide" or "failed", banner
 // "loaded" then "show", or "error"); HZBannerAd.shown tells whether a banner is on screen.
+using System;
 using UnityEngine;
 
 namespace Heyzap
@@ -9,6 +10,16 @@ namespace Heyzap
 	public static class HeyzapAds
 	{
 		public const int FLAG_NO_OPTIONS = 0;
+
+		// Logs each state of an ad of that kind and hands it to the ad's display listener.
+		internal static void Report(string kind, Action<string, string> listener, string[] states)
+		{
+			foreach (var state in states)
+			{
+				Debug.Log("Heyzap " + kind + ": " + state);
+				listener(state, string.Empty);
+			}
+		}
 
 		// Set only by tests: ads and banners are then available, and a shown ad is watched to the end.
 		public static bool testAdsAvailable;
@@ -69,14 +80,7 @@ namespace Heyzap
 
 		private static void Report(params string[] states)
 		{
-			foreach (var state in states)
-			{
-				Debug.Log("Heyzap incentivized: " + state);
-				if (_listener != null)
-				{
-					_listener(state, string.Empty);
-				}
-			}
+			HeyzapAds.Report("incentivized", (state, tag) => _listener?.Invoke(state, tag), states);
 		}
 	}
 
@@ -108,14 +112,7 @@ namespace Heyzap
 
 		private static void Report(params string[] states)
 		{
-			foreach (var state in states)
-			{
-				Debug.Log("Heyzap interstitial: " + state);
-				if (_listener != null)
-				{
-					_listener(state, string.Empty);
-				}
-			}
+			HeyzapAds.Report("interstitial", (state, tag) => _listener?.Invoke(state, tag), states);
 		}
 	}
 
