@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using GameServerStandIn;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Vellatix;
 using Xunit;
@@ -78,6 +79,17 @@ public sealed class GameFixture : IDisposable
 			EngineHost.Frame(step);
 			Thread.Sleep(1);
 		}
+	}
+
+	// An answer that carries these profile changes (item@field keys), as the real server's rules would make them.
+	public static JObject Profile(params (string key, JToken value)[] keys)
+	{
+		var profile = new JObject();
+		foreach (var (key, value) in keys)
+		{
+			profile[key] = value;
+		}
+		return new JObject { ["profileData"] = profile };
 	}
 
 	// Runs frames for that much game time.

@@ -9,6 +9,7 @@ using Vellatix.Dirt;
 using Vellatix.Dirt.Ads;
 using Vellatix.Dirt.Views;
 using Xunit;
+using static GameFixture;
 
 /// <summary>
 /// J41-J48, J51, J52: notifications, ads, analytics, settings, terms of use, rate us, links, profile
@@ -35,16 +36,6 @@ public class J41_52_MiscJobsTests
 		}
 		_game.RunUntil(() => AppModules.GetInstance<ServerProfile>()?.isLoggedIn == true && GUIFrames.instance != null
 			&& GUIFrames.instance.GetCurrentFrameInfo()?.name == "MainMenu" && !GUIFrames.instance.InProcess(), 60, "at the main menu");
-	}
-
-	static JObject Profile(params (string key, JToken value)[] keys)
-	{
-		var profile = new JObject();
-		foreach (var (key, value) in keys)
-		{
-			profile[key] = value;
-		}
-		return new JObject { ["profileData"] = profile };
 	}
 
 	static string FromNow(double seconds)

@@ -6,6 +6,7 @@ using Vellatix.Dirt;
 using Vellatix.Dirt.Views;
 using Vellatix.Social;
 using Xunit;
+using static GameFixture;
 
 /// <summary>
 /// J26-J32, J40, J55: daily tasks, quests, clans, clan chat and quests, leaderboards, social
@@ -31,16 +32,6 @@ public class SocialJobsTests
 		}
 		_game.RunUntil(() => AppModules.GetInstance<ServerProfile>()?.isLoggedIn == true && GUIFrames.instance != null
 			&& GUIFrames.instance.GetCurrentFrameInfo()?.name == "MainMenu" && !GUIFrames.instance.InProcess(), 60, "at the main menu");
-	}
-
-	static JObject Profile(params (string key, JToken value)[] keys)
-	{
-		var profile = new JObject();
-		foreach (var (key, value) in keys)
-		{
-			profile[key] = value;
-		}
-		return new JObject { ["profileData"] = profile };
 	}
 
 	// Shows that frame with these args and returns its view of type T.
