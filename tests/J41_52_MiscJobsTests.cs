@@ -26,8 +26,8 @@ public class J41_52_MiscJobsTests
 	}
 
 	// Boots (keepData: on the last boot's data, a restart on the same device) with these keys merged into the
-	// login answer, to the main menu.
-	void Login(JObject login = null, bool keepData = false)
+	// login answer, to the main menu, where the terms of use asked at the start are accepted unless told not to.
+	void Login(JObject login = null, bool keepData = false, bool acceptTerms = true)
 	{
 		_game.Boot(keepData);
 		if (login != null)
@@ -36,6 +36,10 @@ public class J41_52_MiscJobsTests
 		}
 		_game.RunUntil(() => AppModules.GetInstance<ServerProfile>()?.isLoggedIn == true && GUIFrames.instance != null
 			&& GUIFrames.instance.GetCurrentFrameInfo()?.name == "MainMenu" && !GUIFrames.instance.InProcess(), 60, "at the main menu");
+		if (acceptTerms && !App.instance.termsOfUseInfo.boolean)
+		{
+			WaitPopup("TermsOfUsePopup").GetComponent<GUIViewTermsOfUse>().AcceptTerms();
+		}
 	}
 
 	static string FromNow(double seconds)
@@ -160,8 +164,8 @@ public class J41_52_MiscJobsTests
 		GameAds.contextAdsShowed += onShowed;
 		try
 		{
-			// Level 2 unlocks the ads.
-			Login(Profile(("exp@count", 150), ("level@count", 2)));
+			// Level 2 unlocks the ads; today's daily bonus is taken (its popup would hide the banner).
+			Login(Profile(("exp@count", 150), ("level@count", 2), ("daily_bonus@lastUse", FromNow(0))));
 			Assert.False(HZBannerAd.shown);
 
 			// Back after more than the focus cooldown.
@@ -262,10 +266,10 @@ public class J41_52_MiscJobsTests
 	[Fact]
 	public void J45_TermsOfUse_ListedReadAndAccepted()
 	{
-		Login();
+		// Asked at the start of the game.
+		Login(acceptTerms: false);
 		var accepted = App.instance.termsOfUseInfo;
 		Assert.False(accepted.boolean);
-		GUIPopups.instance.Show(DB.GetItem<GUIPopupInfo>("TermsOfUsePopup"));
 		var popup = WaitPopup("TermsOfUsePopup");
 		var view = popup.GetComponent<GUIViewTermsOfUse>();
 		Assert.Equal("TermsOfUse", Assert.Single(view.commonTermsOfUse).name);
@@ -280,6 +284,13 @@ public class J41_52_MiscJobsTests
 		}
 		view.AcceptTerms();
 		Assert.True(accepted.boolean);
+		_game.RunUntil(() => GUIPopups.instance.IsHided(DB.GetItem<GUIPopupInfo>("TermsOfUsePopup")), 5, "the terms closed");
+
+		// Not asked again on the same device.
+		EngineHost.Quit();
+		Login(null, keepData: true, acceptTerms: false);
+		_game.Run(0.5f);
+		Assert.True(GUIPopups.instance.IsHided(DB.GetItem<GUIPopupInfo>("TermsOfUsePopup")));
 	}
 
 	[Fact]

@@ -269,13 +269,26 @@ namespace Vellatix.Dirt
         void OnEnable()
         {
             ServerProfile.profileChanged += OnProfileChanged;
+            App.gameStart += OnGameStart;
         }
 
         void OnDisable()
         {
             ServerProfile.profileChanged -= OnProfileChanged;
+            App.gameStart -= OnGameStart;
         }
         #endregion
+
+        /// <summary>
+        /// The terms of use are asked at the start of the game until they are accepted.
+        /// </summary>
+        void OnGameStart()
+        {
+            if (!App.instance.termsOfUseInfo.boolean)
+            {
+                GUIPopups.instance.Show(_termsOfUseInfo, ShowOptions.Force);
+            }
+        }
 
         #region Server Profile
         [ContextMenu("Refresh views")]

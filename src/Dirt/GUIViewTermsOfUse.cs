@@ -35,6 +35,7 @@ namespace Vellatix.Dirt
 			// Marks the terms as accepted and lets the app move on to its next state.
 			App.instance.termsOfUseInfo.boolean = true;
 			App.instance.RefreshAppState ();
+			GetOwner<GUIFormBase> ().Close ();
 		}
 
 		/// <summary>
