@@ -47,11 +47,21 @@ public class J41_52_MiscJobsTests
 		return DateTime.UtcNow.AddSeconds(seconds).ToString("o");
 	}
 
+	// Back to the main menu, then (for another frame) its entry there.
 	GameObject ShowFrame(string frame)
 	{
 		var frames = GUIFrames.instance;
 		_game.RunUntil(() => !frames.InProcess(), 10, "frames idle");
-		frames.Show(DB.GetItem<GUIFrameInfo>(frame));
+		if (frames.GetCurrentFrameInfo().name != "MainMenu")
+		{
+			UnityEngine.Object.FindObjectOfType<GUIBackFrameButton>().Back();
+			_game.RunUntil(() => !frames.InProcess() && frames.GetCurrentFrameInfo().name == "MainMenu", 10, "back at the main menu");
+		}
+		if (frame != "MainMenu")
+		{
+			var entries = frames.GetCurrentFrame().transform.Find("MenuList").GetComponentsInChildren<GUIItemViewFrameMenuElement>();
+			Enumerable.Single(entries, e => e.frameInfo.name == frame).GetComponent<GUIItemViewLockable>().G_Use();
+		}
 		_game.RunUntil(() => !frames.InProcess() && frames.GetCurrentFrameInfo().name == frame, 10, frame + " shown");
 		return frames.GetCurrentFrame().gameObject;
 	}

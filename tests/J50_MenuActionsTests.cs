@@ -1,0 +1,101 @@
+using Enumerable = System.Linq.Enumerable;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Vellatix;
+using Vellatix.Dirt;
+using Vellatix.Server;
+using Xunit;
+
+/// <summary>
+/// J50 and the action trees the hangar starts (level-up, server gifts, unlocks, daily bonus, bundles): after login and
+/// after a ride, with no direct call.
+/// </summary>
+[Collection("Game")]
+public class J50_MenuActionsTests
+{
+	readonly GameFixture _game;
+
+	public J50_MenuActionsTests(GameFixture game)
+	{
+		_game = game;
+	}
+
+	static T Find<T>() where T : Object
+	{
+		return Object.FindObjectOfType<T>();
+	}
+
+	GameObject WaitPopup(string popup)
+	{
+		var info = DB.GetItem<GUIPopupInfo>(popup);
+		_game.RunUntil(() => GUIPopups.instance.GetState(info) == GUIModuleState.Ready, 10, popup + " shown");
+		return GUIPopups.instance.GetComponent(info).gameObject;
+	}
+
+	void WaitFrame(string frame)
+	{
+		_game.RunUntil(() => !GUIFrames.instance.InProcess() && GUIFrames.instance.GetCurrentFrameInfo().name == frame, 10, frame + " shown");
+	}
+
+	GUIItemViewLockable MarketEntry()
+	{
+		var entries = GUIFrames.instance.GetCurrentFrame().transform.Find("MenuList").GetComponentsInChildren<GUIItemViewFrameMenuElement>();
+		return Enumerable.Single(entries, e => e.frameInfo.name == "Market").GetComponent<GUIItemViewLockable>();
+	}
+
+	// J50 with the trees: at login (once the terms are accepted) the server gifts are asked for and the daily bonus
+	// shown; the market's entry shows its level lock instead of the market; a ride that raises the level ends back in
+	// the hangar, where the trees run again and announce the market, whose announcement leads there.
+	[Fact]
+	public void J50_LockedMenuShowsItsLockAndIsAnnouncedByTheTreesAfterTheRide()
+	{
+		// A player past the tutorial (else the ride's exit goes on to its next level).
+		_game.Boot();
+		_game.server.answers["login"] = JObject.Parse("{profileData: {'tutorial_1@isCompleted': true}}");
+		_game.RunUntil(() => AppModules.GetInstance<ServerProfile>()?.isLoggedIn == true && GUIFrames.instance != null
+			&& GUIFrames.instance.GetCurrentFrameInfo()?.name == "MainMenu" && !GUIFrames.instance.InProcess(), 60, "at the main menu");
+		_game.server.answers["storylineFinishRide"] = JObject.Parse("{profileData: {'level@count': 2, 'exp@count': 150}}");
+		Assert.Empty(_game.server.Received("loadServerRewards"));
+		WaitPopup("TermsOfUsePopup").GetComponent<GUIViewTermsOfUse>().AcceptTerms();
+		_game.RunUntil(() => _game.server.Received("loadServerRewards").Length == 1, 10, "the server gifts asked for");
+		WaitPopup("DailyBonusPopup");
+		Find<GUIBackFrameButton>().Back();
+		_game.RunUntil(() => GUIPopups.instance.IsHided(DB.GetItem<GUIPopupInfo>("DailyBonusPopup")), 5, "the daily bonus closed");
+
+		var market = MarketEntry();
+		Assert.True(market.locked);
+		market.G_Use();
+		var lockView = WaitPopup("CommonLockItemsPopup").GetComponentInChildren<GUIItemViewItemLockData>();
+		Assert.Equal("level", lockView.target.name);
+		Assert.Equal(1, lockView.currentCount);
+		Assert.Equal(2, lockView.targetCount);
+		Assert.False(lockView.done);
+		_game.Run(0.5f);
+		Assert.Equal("MainMenu", GUIFrames.instance.GetCurrentFrameInfo().name);
+		Find<GUIBackFrameButton>().Back();
+		_game.RunUntil(() => GUIPopups.instance.IsHided(DB.GetItem<GUIPopupInfo>("CommonLockItemsPopup")), 5, "the lock closed");
+
+		// A ride: storyline_1 from its start popup, to the finish, and out.
+		var level = DB.GetItem<StorylineLevelInfo>("storyline_1");
+		((IPlayableInfo)level).GetModule().ShowPlayMenu(level);
+		_game.RunUntil(() => Find<GUIItemViewPlayableInfo>() != null, 10, "the start popup");
+		Find<GUIItemViewChooseCurrentLevelBike>().selectedBike = DB.GetItem<BikeInfo>("bike_1");
+		Find<GUIItemViewPlayableInfo>().Play();
+		_game.RunUntil(() => _game.server.Received("storylineStartRide").Length > 0, 10, "storylineStartRide");
+		var track = DB.GetItem<RideSceneInfo>("motocross").GenerateLevel(20);
+		_game.server.Push("startRide", new JObject { { "roomId", "room_1" }, { "masterId", "" }, { "track", track }, { "users", new JArray() }, { "bots", new JArray() } });
+		_game.RunUntil(() => Ride.instance != null && Ride.instance.isRideStarted && Ride.instance.timeBeforeStart <= 0, 200, "the ride started");
+		var ride = (BaseRideNetwork)Ride.instance;
+		Find<RideFinishPoint>().gameObject.SendMessage("OnTriggerEnter", ride.localPlayer.unit.bike.GetComponent<Collider>());
+		_game.RunUntil(() => Ride.GetModule<RideReward>() != null && Ride.GetModule<RideReward>().rewardLoaded, 10, "the rewards");
+		Assert.False(market.locked);
+		new GameObject("Exit").AddComponent<GUIViewRide>().DefaultExit();
+		_game.RunUntil(() => Scenes.instance.currentScene.name == "Hangar" && Scenes.instance.state == SceneState.Ready, 30, "the hangar");
+
+		_game.RunUntil(() => _game.server.Received("loadServerRewards").Length == 2, 10, "the server gifts asked for again");
+		var unlock = WaitPopup("MenuUnlockPopup").GetComponentInChildren<GUIItemViewFrameMenuElement>();
+		Assert.Equal("market_menu", unlock.elementInfo.name);
+		unlock.Show();
+		WaitFrame("Market");
+	}
+}
