@@ -209,6 +209,9 @@ public class J41_52_MiscJobsTests
 			login["analyticEvents"] = JArray.Parse("[{'eventType': 'ResourceSink', 'platform': 'game_analytics', 'currency': 'coins', 'count': 10, 'eventName': 'buy', 'contextItem': 'bike_2'},"
 				+ "{'eventType': 'Design', 'platform': 'game_analytics', 'eventName': 'menu:open', 'value': 2}]");
 			login["analyticResourceEvents"] = new JArray("buy");
+			// Level 2 opens the market.
+			login["profileData"]["level@count"] = 2;
+			login["profileData"]["exp@count"] = 150;
 			Login(login);
 
 			// The login command's emitter sends its event to Kochava; the server's events go to GameAnalytics.
@@ -216,6 +219,15 @@ public class J41_52_MiscJobsTests
 			Assert.Contains("GameAnalytics: resource Sink 10 coins buy bike_2", logs.lines);
 			Assert.Contains("GameAnalytics: design menu:open = 2", logs.lines);
 			Assert.Equal(new[] { "buy" }, GameAnalyticsSDK.GameAnalytics.SettingsGA.ResourceItemTypes);
+
+			// The market opened from its menu entry, and a slot bought there (its 500 coins taken off).
+			var slot = ShowFrame("Market").GetComponentInChildren<GUIItemViewMarketSlotInfo>();
+			// On this platform GameAnalytics logs the calls it would make.
+			Assert.Contains(logs.lines, l => l.EndsWith("addDesignEvent(UX:Market)"));
+			Assert.Contains("Facebook: app event UX:Market ", logs.lines);
+			_game.server.answers["buyMarketSlot"] = Profile(("market_1_slot_1@bought", true), ("coins@count", 500));
+			slot.BuySlot();
+			_game.RunUntil(() => logs.lines.Exists(l => l.EndsWith("addResourceEvent(Sink,coins,500,shop,market_1_slot_1)")), 10, "the purchase's event");
 		}
 	}
 
