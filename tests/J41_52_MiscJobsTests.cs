@@ -124,7 +124,11 @@ public class J41_52_MiscJobsTests
 		Assert.Empty(scheduled);
 
 		// Turned off in the settings: nothing is scheduled.
-		Item<SettingInfo>("notifications").boolean = false;
+		var notifications = ShowFrame("SettingsMenu").transform.Find("Notifications");
+		var label = notifications.Find("Label").GetComponent<UILabel>();
+		Assert.Equal("On", label.text);
+		notifications.Find("Toggle").GetComponent<GUIItemViewSettingInfo>().G_ChangeBool();
+		Assert.Equal("Off", label.text);
 		EngineHost.Pause(true);
 		Assert.Empty(scheduled);
 		EngineHost.Pause(false);
@@ -145,6 +149,10 @@ public class J41_52_MiscJobsTests
 		view.ShowAds();
 		_game.Run(0.5f);
 		Assert.Empty(_game.server.Received("claimAdsReward"));
+		// Any module with an ad for the target serves it: Unity Ads' zone for it.
+		UnityEngine.Advertisements.Advertisement.testAdReady = true;
+		Assert.True(view.canUse);
+		UnityEngine.Advertisements.Advertisement.testAdReady = false;
 
 		HeyzapAds.testAdsAvailable = true;
 		try
@@ -239,6 +247,11 @@ public class J41_52_MiscJobsTests
 		light.shadows = LightShadows.None;
 		var menu = ShowFrame("SettingsMenu");
 		Func<string, GUIViewSettingInfo> setting = name => menu.transform.Find(name).GetComponent<GUIViewSettingInfo>();
+		var quality = menu.transform.Find("Quality");
+		Assert.Equal("High", quality.Find("Label").GetComponent<UILabel>().text);
+		quality.Find("Slider").GetComponent<UIProgressBar>().value = 0;
+		quality.GetComponent<GUIViewQualitySettingInfo>().G_SliderChanged();
+		Assert.Equal("Low", quality.Find("Label").GetComponent<UILabel>().text);
 
 		setting("Music").G_ChangeBool();
 		Assert.True(Music.mute);
@@ -247,6 +260,8 @@ public class J41_52_MiscJobsTests
 		var languages = menu.transform.Find("Language").GetComponent<GUIViewLocalizationSettings>().languages;
 		setting("Language").itemValue = Assert.Single(languages, l => l.name == "Russian");
 		Assert.Equal("Музыка", setting("Music").title);
+		var modes = menu.transform.Find("RideInputs").GetComponentsInChildren<GUIItemViewInputModeInfo>();
+		Assert.Equal(new[] { false, true }, Enumerable.Select(modes, m => m.autoTorque));
 		var autoTorque = Item<RideInputModeInfo>("AutoTorque");
 		Assert.Contains(autoTorque, menu.transform.Find("RideInput").GetComponent<GUIViewInputSettings>().rideInputs);
 		setting("RideInput").itemValue = autoTorque;
@@ -259,6 +274,21 @@ public class J41_52_MiscJobsTests
 		Assert.True(Item<AppSettingInfo>("shadows").boolean);
 		Assert.Equal("Russian", DBText.currentLanguage.name);
 		Assert.Same(Item<RideInputModeInfo>("AutoTorque"), Item<AppSettingInfo>("ride_input").item);
+		Assert.Equal("low", Item<AppSettingInfo>("quality").GetItem<QualityInfo>().key);
+	}
+
+	[Fact]
+	public void J44_QualityTestTurnsShadowsOffBelowItsFrameRate()
+	{
+		Login();
+		var shadows = Item<AppSettingInfo>("shadows");
+		shadows.boolean = true;
+		// The game runs at 30 frames a second here, under the test's 40.
+		ShowFrame("SettingsMenu").transform.Find("QualityTest").gameObject.SendMessage("OnClick");
+		_game.Run(4);
+		Assert.True(shadows.boolean);
+		_game.RunUntil(() => !shadows.boolean, 3, "shadows off");
+		Assert.True(Item<SettingInfo>("quality_tested").boolean);
 	}
 
 	[Fact]

@@ -66,7 +66,7 @@ public class J50_MenuActionsTests
 		Assert.True(market.locked);
 		market.G_Use();
 		var lockView = WaitPopup("CommonLockItemsPopup").GetComponentInChildren<GUIItemViewItemLockData>();
-		Assert.Equal("level", lockView.target.name);
+		Assert.Equal("Level 2", lockView.title);
 		Assert.Equal(1, lockView.currentCount);
 		Assert.Equal(2, lockView.targetCount);
 		Assert.False(lockView.done);
