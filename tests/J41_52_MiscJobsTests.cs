@@ -407,6 +407,8 @@ public class J41_52_MiscJobsTests
 		_game.RunUntil(() => view.myToken == "ABC123", 10, "the token");
 		Assert.True(view.hasMyToken);
 		Assert.InRange(view.myTokenTimeLeft, 3000, 3600);
+		var timeLeft = view.transform.parent.Find("ProfileSyncTimeLeft").GetComponent<UILabel>();
+		_game.RunUntil(() => timeLeft.text == "59 min", 2, "the token's time left");
 		// A token that has not run out is not asked for again.
 		view.RefreshToken();
 		_game.Run(0.5f);
@@ -447,7 +449,11 @@ public class J41_52_MiscJobsTests
 		Login();
 		var level = Item<StorylineLevelInfo>("storyline_1");
 		Assert.Equal("Motocross: level 1", level.GetTitle());
+		Assert.Equal("Motocross: ranked", Item<RankedLevelInfo>("ranked_1").GetTitle());
+		Assert.Equal("Motocross: level 1", Item<GrindPointInfo>("grind_point_1").GetTitle());
+		Assert.Equal("Rookie: stage 1, level 1", Item<BikePointLevelInfo>("bike_point_1").GetTitle());
 		Item<AppSettingInfo>("language").item = Item<LanguageInfo>("Russian");
 		Assert.Equal("Мотокросс: уровень 1", level.GetTitle());
+		Assert.Equal("Мотокросс: рейтинг", Item<RankedLevelInfo>("ranked_1").GetTitle());
 	}
 }
