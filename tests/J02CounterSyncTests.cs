@@ -27,4 +27,20 @@ public class J02CounterSyncTests
 		Assert.Equal("rides_today", (string)change["item"]);
 		Assert.Equal(2, (int)change["progress"]);
 	}
+
+	// J2: the counters the game keeps by itself: the time played counts on from the profile's, the session's from the
+	// start.
+	[Fact]
+	public void J2_TimeCountersCountByThemselves()
+	{
+		_game.Boot();
+		_game.server.answers["login"] = GameFixture.Profile(("game_time@count", 100));
+		_game.RunUntil(() => AppModules.GetInstance<ServerProfile>()?.isLoggedIn == true, 30, "logged in");
+		var gameTime = DB.GetItem<GameCounterInfo>("game_time");
+		Assert.InRange(gameTime.GetCount(), 100, 101);
+		var session = DB.GetItem<GameCounterInfo>("session_time").GetCount();
+		System.Threading.Thread.Sleep(1100);
+		Assert.InRange(gameTime.GetCount(), 101, 103);
+		Assert.InRange(DB.GetItem<GameCounterInfo>("session_time").GetCount(), session + 1, session + 2);
+	}
 }

@@ -187,10 +187,15 @@ public class J41_52_MiscJobsTests
 			Assert.False(HZBannerAd.shown);
 
 			// Back after more than the focus cooldown.
-			EngineHost.Pause(true);
-			_game.Run(31);
-			EngineHost.Pause(false);
-			_game.RunUntil(() => interstitial, 10, "the interstitial");
+			using (var logs = new Logs())
+			{
+				EngineHost.Pause(true);
+				_game.Run(31);
+				EngineHost.Pause(false);
+				_game.RunUntil(() => interstitial, 10, "the interstitial");
+				// GameAnalytics learns that this player sees ads.
+				Assert.Contains("GameAnalytics: custom dimension 01 = ads", logs.lines);
+			}
 
 			// That check enabled the ads; the banner follows the frames.
 			ShowFrame("Quests");
@@ -265,6 +270,12 @@ public class J41_52_MiscJobsTests
 		var autoTorque = Item<RideInputModeInfo>("AutoTorque");
 		Assert.Contains(autoTorque, menu.transform.Find("RideInput").GetComponent<GUIViewInputSettings>().rideInputs);
 		setting("RideInput").itemValue = autoTorque;
+		// Leaving the screen reports the language chosen.
+		using (var logs = new Logs())
+		{
+			ShowFrame("MainMenu");
+			Assert.Contains(logs.lines, l => l.EndsWith("addDesignEvent(UX:Language:Russian)"));
+		}
 
 		EngineHost.Quit();
 		Login(null, keepData: true);

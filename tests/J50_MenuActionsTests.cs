@@ -72,7 +72,7 @@ public class J50_MenuActionsTests
 		Assert.False(lockView.done);
 		_game.Run(0.5f);
 		Assert.Equal("MainMenu", GUIFrames.instance.GetCurrentFrameInfo().name);
-		Find<GUIBackFrameButton>().Back();
+		Find<GUIButtonClosePopup>().Close();
 		_game.RunUntil(() => GUIPopups.instance.IsHided(DB.GetItem<GUIPopupInfo>("CommonLockItemsPopup")), 5, "the lock closed");
 
 		// A ride: storyline_1 from its start popup, to the finish, and out.
