@@ -27,8 +27,7 @@ namespace Vellatix
 	}
 
 	/// <summary>
-	/// A form of GUIPopups, shown over the frames. Without ShowOptions.Force it waits until no other
-	/// popup of its layer is up.
+	/// A form of GUIPopups, shown over the frames.
 	/// </summary>
 	[DBPrefab(typeof(GUIPopup))]
 	public class GUIPopupInfo : GUIFormInfo
@@ -37,7 +36,7 @@ namespace Vellatix
 	}
 
 	/// <summary>
-	/// A group of popups that wait for each other.
+	/// A group of popups (GUIGame.IsLayerShowed tells whether one of them is up).
 	/// </summary>
 	public class GUILayerInfo : DBItem
 	{

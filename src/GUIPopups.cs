@@ -6,9 +6,9 @@ using UnityEngine;
 namespace Vellatix
 {
 	/// <summary>
-	/// Shows popups over the frames, one form per popup. Without Force a popup waits (counting as
-	/// showing) until no other popup of its layer is up; showing a shown popup passes it the new
-	/// args.
+	/// Shows popups over the frames, one form per popup, each over the ones already up (a popup opened
+	/// from another's button shows over it). Showing a shown popup passes it the new args; one still
+	/// hiding is opened again once it is gone.
 	/// </summary>
 	public class GUIPopups : GUIModule<GUIPopupInfo>
 	{
@@ -43,7 +43,7 @@ namespace Vellatix
 				return null;
 			}
 
-			if (form == null && !IsLayerBusy(info))
+			if (form == null)
 			{
 				return Open(data);
 			}
@@ -55,7 +55,7 @@ namespace Vellatix
 		IEnumerator C_OpenLater(ShowData data)
 		{
 			var info = data.item;
-			while (GetComponent(info) != null || IsLayerBusy(info))
+			while (GetComponent(info) != null)
 			{
 				yield return null;
 			}
@@ -75,18 +75,6 @@ namespace Vellatix
 			var form = CreateInstance<GUIPopup>(data.item);
 			form.SetViewsParams(data.args);
 			return ShowInstance(form, data.options);
-		}
-
-		bool IsLayerBusy(GUIPopupInfo info)
-		{
-			foreach (var form in forms)
-			{
-				if (form.info != info && form.info.layer == info.layer && form.state != GUIModuleState.None)
-				{
-					return true;
-				}
-			}
-			return false;
 		}
 
 		protected override Coroutine StartHide(ShowData data)
