@@ -1,4 +1,5 @@
 using System;
+using Heyzap;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -9,9 +10,10 @@ using Vellatix.Purchase;
 using Xunit;
 
 /// <summary>
-/// The shop jobs (J17-J25) through the booted game against the stand-in server: market, cases,
-/// store purchases, game-currency purchases, shop groups, bundles, special offers, refills and
-/// the daily bonus.
+/// The shop jobs (J17-J25) from the main menu, through the views of the screens they open, against the
+/// stand-in server: market, cases, store purchases, game-currency purchases, shop groups, bundles, special
+/// offers, refills and the daily bonus. The server applies no rules: where a purchase's profile changes
+/// matter, the test answers them as the real server would.
 /// </summary>
 [Collection("Game")]
 public class ShopJobsTests : IDisposable
@@ -26,6 +28,7 @@ public class ShopJobsTests : IDisposable
 	public void Dispose()
 	{
 		UnityPurchasing.testPurchasesPay = false;
+		HeyzapAds.testAdsAvailable = false;
 		GameOfWhales.testOffers.Clear();
 	}
 
@@ -34,19 +37,22 @@ public class ShopJobsTests : IDisposable
 		return DateTime.UtcNow.AddSeconds(-seconds).ToString("yyyy-MM-dd'T'HH:mm:ss.fff'Z'");
 	}
 
-	void Boot(string seed = "{}")
+	// Boots with these keys in the player's profile (the market refreshed now unless they say otherwise), to the
+	// main menu.
+	void Menu(string seed = "{}")
 	{
 		_game.Boot();
+		_game.server.seed["market_1@startedAt"] = Ago(0);
 		_game.server.seed.Merge(JObject.Parse(seed));
-		_game.RunUntil(() => _game.server.Received("login").Length > 0 && AppModules.GetInstance<ServerProfile>().isLoggedIn, 60, "logged in");
-		_game.Run(0.5f);
+		_game.RunUntil(() => AppModules.GetInstance<ServerProfile>()?.isLoggedIn == true && GUIFrames.instance != null
+			&& GUIFrames.instance.GetCurrentFrameInfo()?.name == "MainMenu" && !GUIFrames.instance.InProcess(), 60, "at the main menu");
 		Idle();
 	}
 
 	// A sync command is refused while another runs (the loading screen keeps the player out).
 	void Idle()
 	{
-		_game.RunUntil(() => !GameServer.instance.executedCommands.GetEnumerator().MoveNext(), 10, "no command running");
+		_game.RunUntil(() => !GameServer.instance.executedCommands.Any(), 10, "no command running");
 	}
 
 	void Answer(string command, string result)
@@ -54,29 +60,39 @@ public class ShopJobsTests : IDisposable
 		_game.server.answers[command] = JObject.Parse(result);
 	}
 
-	JObject Sent(string command, float maxSeconds = 10)
+	JObject Sent(string command, int count = 1)
 	{
-		_game.RunUntil(() => _game.server.Received(command).Length > 0, maxSeconds, command + " sent");
-		return _game.server.Received(command).Last();
+		_game.RunUntil(() => _game.server.Received(command).Length >= count, 10, command + " sent");
+		return _game.server.Received(command)[count - 1];
 	}
 
-	T Frame<T>(string frame) where T : Component
+	// The hangar's menu opens the frame (as the main menu's entry does).
+	GameObject Frame(string frame)
 	{
 		var info = DB.GetItem<GUIFrameInfo>(frame);
-		_game.RunUntil(() => GUIFrames.instance.IsShowed(info), 10, frame + " shown");
-		return GUIFrames.instance.GetComponent(info).GetComponentInChildren<T>();
+		AppModules.GetInstance<GUIGame>().ShowMenu(info);
+		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo() == info && !GUIFrames.instance.InProcess(), 10, frame + " shown");
+		_game.Run(0.2f);
+		return GUIFrames.instance.GetCurrentFrame().gameObject;
 	}
 
-	T Popup<T>(string popup) where T : Component
+	GameObject Popup(string popup)
 	{
 		var info = DB.GetItem<GUIPopupInfo>(popup);
-		_game.RunUntil(() => GUIPopups.instance.IsShowed(info), 10, popup + " shown");
-		return GUIPopups.instance.GetComponent(info).GetComponentInChildren<T>();
+		_game.RunUntil(() => GUIPopups.instance.GetState(info) == GUIModuleState.Ready, 10, popup + " shown");
+		_game.Run(0.2f);
+		return GUIPopups.instance.GetComponent(info).gameObject;
 	}
 
-	static RewardTargetSlot Reward(GUIItemViewRewardTarget view)
+	bool Showed(string popup)
 	{
-		return Assert.Single(view.slots);
+		return GUIPopups.instance.GetState(DB.GetItem<GUIPopupInfo>(popup)) != GUIModuleState.None;
+	}
+
+	// The view of that type on the screen object's child of that name.
+	static T View<T>(GameObject screen, string child) where T : Component
+	{
+		return screen.GetComponentsInChildren<T>().First(v => v.name == child);
 	}
 
 	static int Count(string counter)
@@ -84,249 +100,362 @@ public class ShopJobsTests : IDisposable
 		return DB.GetItem<GameCounterInfo>(counter).GetCount();
 	}
 
-	[Fact]
-	public void J17_Market_BuySlotRefreshAndTimedRefresh()
+	// The main menu's counter of that currency, whose tap offers more of it.
+	GUIItemViewGameResourceInfo Currency(string currency)
 	{
-		// The market's hour runs out 20 s after login.
-		Boot("{'market_1@startedAt': '" + Ago(3580) + "', 'market_1_slot_1@currentSlotIndex': 0}");
-		AppModules.GetInstance<GameMarket>().OpenLink(DB.GetItem<MarketInfo>("market_1"));
-		var frame = Frame<GUIFrame>("Market");
-		GUIItemViewMarketSlotInfo slot = null;
-		_game.RunUntil(() => (slot = frame.GetComponentInChildren<GUIItemViewMarketSlotInfo>()) != null, 5, "slots listed");
-		Assert.Equal("market_1_slot_1", slot.slotInfo.name);
-		Assert.Equal(500, slot.currentSlotData.count);
-		Assert.False(slot.bought);
+		return LinqReplacement.First(GUIFrames.instance.GetCurrentFrame().GetComponentsInChildren<GUIItemViewGameResourceInfo>(), c => c.counterInfo.name == currency);
+	}
 
-		Answer("buyMarketSlot", "{'profileData': {'market_1_slot_1@bought': true}}");
-		slot.BuySlot();
-		Assert.Equal("market_1_slot_1", (string)Sent("buyMarketSlot")["item"]);
-		_game.RunUntil(() => slot.bought, 5, "slot bought");
-		Assert.Empty(_game.server.Received("refreshMarketSlotsFree"));
+	// The result of the store purchase that act starts.
+	PurchaseResult Purchase(Action act)
+	{
+		PurchaseResult last = null;
+		Action<PurchaseResult> finished = r => last = r;
+		Purchases.purchaseFinished += finished;
+		try
+		{
+			act();
+			_game.RunUntil(() => last != null, 5, "purchase finished");
+		}
+		finally
+		{
+			Purchases.purchaseFinished -= finished;
+		}
+		return last;
+	}
 
-		// The timer's end refreshes the slots for free.
-		Assert.Equal("market_1", (string)Sent("refreshMarketSlotsFree", 30)["item"]);
-		Idle();
-
-		frame.GetComponentInChildren<GUIItemViewMarketInfo>().RefreshSlots();
-		Assert.Equal("market_1", (string)Sent("refreshMarketSlots")["item"]);
+	// The reward the rewards popup shows.
+	CustomRewardData Reward()
+	{
+		return Assert.Single(Popup("FreeRewardsPopup").GetComponentInChildren<GUIItemViewRewardTarget>().slots).rewardData;
 	}
 
 	[Fact]
-	public void J18_Cases_BuyCaseShowsItsRewardsAndASlotCaseUnlocksForWhatIsLeftOfItsPrice()
+	public void J17_Market_BuysTwoSlotsThroughTheirPricesAndRefreshesForGems()
+	{
+		Menu("{'gems@count': 20, 'coins@count': 300, 'market_1_slot_1@currentSlotIndex': 0, 'market_1_slot_2@currentSlotIndex': 0}");
+		var market = Frame("Market");
+		var slots = market.GetComponentsInChildren<GUIItemViewMarketSlotInfo>();
+		Assert.Equal(new[] { "market_1_slot_1", "market_1_slot_2" }, slots.Select(s => s.slotInfo.name));
+
+		// Each slot's price button buys it: 500 coins for 5 gems, then 5 fuel for 200 coins.
+		var price = slots[0].transform.parent.GetComponentInChildren<GUIItemViewPaymentData>();
+		Assert.Equal(5, price.priceAmount);
+		Answer("buyMarketSlot", "{'profileData': {'market_1_slot_1@bought': true, 'gems@count': 15, 'coins@count': 800}}");
+		price.G_Buy();
+		Assert.Equal("market_1_slot_1", (string)Sent("buyMarketSlot")["item"]);
+		_game.RunUntil(() => slots[0].bought, 5, "slot 1 bought");
+		Idle();
+
+		price = slots[1].transform.parent.GetComponentInChildren<GUIItemViewPaymentData>();
+		Assert.Same(DB.GetItem<GameCurrencyInfo>("coins"), price.currency);
+		Answer("buyMarketSlot", "{'profileData': {'market_1_slot_2@bought': true, 'coins@count': 600}}");
+		price.G_Buy();
+		Assert.Equal("market_1_slot_2", (string)Sent("buyMarketSlot", 2)["item"]);
+		_game.RunUntil(() => slots[1].bought, 5, "slot 2 bought");
+		Idle();
+
+		// A paid refresh: 10 of the 15 gems.
+		var refresh = View<GUIItemViewPaymentData>(market, "Refresh");
+		Assert.Equal(10, refresh.priceAmount);
+		refresh.G_Buy();
+		Assert.Equal("market_1", (string)Sent("refreshMarketSlots")["item"]);
+		Assert.Empty(_game.server.Received("refreshMarketSlotsFree"));
+	}
+
+	[Fact]
+	public void J18_Cases_BuysTheShownCaseOpensOneForAnAdAndUnlocksASlotCase()
 	{
 		// Half of the slot case's hour-long unlock is done.
-		Boot("{'case_slot_1@case': 'game_case_1', 'case_slot_1@unlocking': true, 'case_slot_1@unlockStartedAt': '" + Ago(1800) + "'}");
-		AppModules.GetInstance<GameCases>().OpenLink(DB.GetItem<CaseInfo>("case_1"));
-		var view = Frame<GUIItemViewCaseInfo>("Cases");
-		Assert.True(view.canUseAttempt);
+		Menu("{'coins@count': 600, 'gems@count': 20, 'case_slot_1@case': 'game_case_1', 'case_slot_1@unlocking': true, 'case_slot_1@unlockStartedAt': '" + Ago(1800) + "'}");
+		var cases = Frame("Cases");
+		var view = View<GUIItemViewCaseInfo>(cases, "Case");
+		Assert.Equal("case_1", view.caseInfo.name);
 
 		Answer("buyCase", "{'rewards': [{'item': 'gems', 'count': 2}]}");
-		view.BuyCase();
+		View<GUIItemViewPaymentData>(cases, "Price").G_Buy();
 		var sent = Sent("buyCase");
 		Assert.Equal("case_1", (string)sent["item"]);
 		Assert.False((bool)sent["multiple"]);
-		var reward = Reward(Popup<GUIItemViewRewardTarget>("FreeRewardsPopup"));
-		Assert.Equal("gems", reward.rewardData.item.name);
-		Assert.Equal(2, reward.rewardData.count);
+		Assert.Equal("gems", Reward().item.name);
 		Idle();
 
-		var cases = AppModules.GetInstance<GameCases>();
-		var slot = DB.GetItem<GameCaseSlotInfo>("case_slot_1");
-		Assert.Equal(15, cases.GetSlotEntry(slot).unlockPrice.count);
-		Assert.False(cases.canStartUnlockSlot);
-		cases.PayAndUnlockSlot(slot);
+		// The case's ad, once the network has one.
+		HeyzapAds.testAdsAvailable = true;
+		HZIncentivizedAd.Fetch();
+		Assert.True(View<GUIItemViewAdsTargetInfo>(cases, "Ads").canUse);
+		Answer("claimAdsReward", "{'rewards': [{'item': 'coins', 'count': 100}]}");
+		view.GetAdsCase();
+		Assert.Equal("case_1", (string)Sent("claimAdsReward")["item"]);
+		_game.RunUntil(() => Reward().count == 100, 5, "the ad case's reward shown");
+		Idle();
+
+		// The slot case opens now for what is left of its price.
+		var slot = Assert.Single(cases.GetComponentsInChildren<GUIItemViewGameCaseSlotInfo>());
+		Assert.Equal("game_case_1", cases.GetComponentsInChildren<GUIItemViewGameCaseInfo>()[0].info.name);
+		var unlock = slot.transform.parent.GetComponentInChildren<GUIItemViewPaymentData>();
+		Assert.Equal(15, unlock.priceAmount);
+		unlock.G_Buy();
 		Assert.Equal("case_slot_1", (string)Sent("payUnlockSlot")["item"]);
 	}
 
 	[Fact]
-	public void J19_StorePurchase_UnpaidOrUnvalidatedIsNotReleased()
+	public void J19_Store_ThePacksAndTheBundleAreBoughtThroughTheStoreAndNeverReleasedUnpaid()
 	{
-		Boot();
-		var purchases = AppModules.GetInstance<GamePurchases>();
-		var gems = purchases.purchaseItems.First(p => p.id == "com.example.dirt.gems_pack");
-		_game.RunUntil(() => gems.inited, 10, "store products registered");
+		Menu("{'bundles@currentBundleIndex': 0, 'bundles@currentBundleStartedAt': '" + Ago(0) + "'}");
+		Currency("gems").ShowPurchases();
+		var store = Popup("PurchaseGemsPopup");
+		var state = store.GetComponent<GUIViewPurchases>();
+		_game.RunUntil(() => state.isInited, 10, "the store ready");
+		var products = store.GetComponentsInChildren<GUIItemViewPurchaseItemEntry>();
+		Assert.Equal(new[] { "bundle_1", "gems_pack" }, LinqReplacement.Select(products, p => p.rewardTarget.name));
+		_game.RunUntil(() => products[1].inited, 10, "the products registered");
 
-		PurchaseResult last = null;
-		Action<PurchaseResult> finished = r => last = r;
-		Purchases.purchaseFinished += finished;
-		try
-		{
-			purchases.BuyIAP(gems);
-			_game.RunUntil(() => last != null, 5, "purchase finished");
-			Assert.Equal(PurchaseResultCode.Canceled, last.resultCode);
+		// The store answers unpaid: nothing to release.
+		var result = Purchase(products[1].G_Buy);
+		Assert.Equal(PurchaseResultCode.Canceled, result.resultCode);
+		Assert.Equal("com.example.dirt.gems_pack", result.item.key);
 
-			// Paid, but no store key signed the receipt: not released.
-			last = null;
-			UnityPurchasing.testPurchasesPay = true;
-			purchases.BuyIAP(gems);
-			_game.RunUntil(() => last != null, 5, "purchase finished");
-			Assert.Equal(PurchaseResultCode.Error, last.resultCode);
-			Assert.Same(gems, last.item);
-		}
-		finally
-		{
-			Purchases.purchaseFinished -= finished;
-		}
+		// Paid, but no store key signed the receipt: not released either.
+		UnityPurchasing.testPurchasesPay = true;
+		result = Purchase(products[0].G_Buy);
+		Assert.Equal(PurchaseResultCode.Error, result.resultCode);
+		Assert.Equal("com.example.dirt.bundle_1", result.item.key);
 		_game.Run(1);
+		Assert.False(state.isBusy);
 		Assert.Empty(_game.server.Received("releasePurchase"));
-		Assert.Empty(purchases.iapRewards);
+		Assert.Empty(AppModules.GetInstance<GamePurchases>().iapRewards);
 	}
 
 	[Fact]
-	public void J20_GameCurrency_BuysAnItemThenConvertsMissingGemsForAPack()
+	public void J20_GameCurrency_ConvertsTheMissingGemsForACoinPackThenGemsForCoins()
 	{
-		Boot("{'gems@count': 14, 'coins@count': 1000}");
-		var purchases = AppModules.GetInstance<GamePurchases>();
-		var avatar = DB.GetItem<AvatarInfo>("avatar_2");
-		Assert.False(avatar.IsBought());
-		Answer("buyItem", "{'profileData': {'avatar_2@isBought': true, 'gems@count': 4}}");
-		purchases.BuyBuyableItem(avatar, DB.GetItem<GameCurrencyInfo>("gems"));
-		var bought = Sent("buyItem");
-		Assert.Equal("avatar_2", (string)bought["item"]);
-		Assert.Equal("gems", (string)bought["currency"]);
-		_game.RunUntil(() => avatar.IsBought() && !purchases.itemBuying, 5, "avatar bought");
-		Idle();
+		Menu("{'gems@count': 4, 'coins@count': 1000}");
+		Currency("coins").ShowPurchases();
+		var shop = Popup("PurchaseCoinsPopup");
+		var pack = Assert.Single(shop.GetComponentsInChildren<GUIItemViewGamePurchaseInfo>());
+		Assert.Equal("coins_pack", pack.targetItem.name);
 
-		var pack = DB.GetItem<GamePurchaseGameRewardInfo>("coins_pack_for_gems");
-		Assert.Null(purchases.BuyGamePurchase(pack));
-		Assert.Empty(_game.server.Received("buyGamePurchase"));
-
-		// 6 gems are missing; a gem is worth 100 coins.
-		var convert = Popup<GUIViewPurchaseGetMoreResoures>("ConvertGameResourcePopup");
+		// 10 gems, 4 held: the 6 missing gems are offered for 600 coins, over the shop.
+		pack.G_Buy();
+		var convert = Popup("ConvertGameResourcePopup").GetComponentInChildren<GUIViewPurchaseGetMoreResoures>();
+		Assert.True(Showed("PurchaseCoinsPopup"));
 		Assert.Equal(6, convert.target);
 		Assert.Equal(600, convert.price);
-		Assert.True(convert.enoughForConvert);
+		Assert.Empty(_game.server.Received("buyGamePurchase"));
 
 		Answer("convertResource", "{'profileData': {'gems@count': 10, 'coins@count': 400}}");
 		Answer("buyGamePurchase", "{'rewards': [{'item': 'coins', 'count': 1000}], 'profileData': {'gems@count': 0, 'coins@count': 1400}}");
+		// The shop shows the conversion running until the server answers.
+		_game.server.hold.Add("convertResource");
 		convert.G_Accept();
 		var sent = Sent("convertResource");
+		var converting = shop.GetComponent<GUIViewGamePurchases>();
+		Assert.True(converting.resourceConverting);
+		Assert.False(converting.itemBuying);
+		_game.server.Release("convertResource");
 		Assert.Equal("gems", (string)sent["item"]);
 		Assert.Equal("coins", (string)sent["currency"]);
 		Assert.Equal(600, (int)sent["price"]);
-
-		// Once the gems are there the purchase goes on by itself.
+		// With the gems there the purchase goes on.
 		Assert.Equal("coins_pack_for_gems", (string)Sent("buyGamePurchase")["item"]);
-		Assert.Equal(1000, Reward(Popup<GUIItemViewRewardTarget>("FreeRewardsPopup")).rewardData.count);
-		Assert.Equal(1400, Count("coins"));
+		Assert.Equal(1000, Reward().count);
+		Assert.False(Showed("ConvertGameResourcePopup"));
+		Idle();
+
+		// The gems shop trades coins for gems along its slider: all 1400 coins for 14 gems.
+		Currency("gems").ShowPurchases();
+		var slider = View<GUIViewPurchaseConvertResource>(Popup("PurchaseGemsPopup"), "Convert");
+		slider.GetComponentInChildren<UIProgressBar>().value = 1;
+		slider.G_SliderChanged();
+		Assert.Equal(14, slider.targetCount);
+		slider.G_Buy();
+		sent = Sent("convertResource", 2);
+		Assert.Equal("gems", (string)sent["item"]);
+		Assert.Equal(1400, (int)sent["price"]);
 	}
 
 	[Fact]
-	public void J21_ShopGroups_ListTheirProducts()
+	public void J21_ShopGroups_ListTheirProductsAndBuyOne()
 	{
-		Boot();
-		GUIGame.ShowShopProducts(DB.GetItem<ShopProductGroupInfo>("shop_currencies"));
-		var group = Popup<GUIItemViewShopProductGroupInfo>("ShopProductsPopup");
-		Assert.Equal("coins_pack_for_gems", ((DBItem)Assert.Single(group.products).productData).name);
+		Menu("{'gems@count': 50}");
+		Currency("gems").ShowPurchases();
+		var groups = Popup("PurchaseGemsPopup").GetComponentsInChildren<GUIItemViewShopProductGroupInfo>();
+		Assert.Equal(new[] { "shop_cases", "shop_currencies", "shop_iaps" }, LinqReplacement.Select(groups, g => g.info.name));
 
-		var groups = AppModules.GetInstance<ShopProductGroups>();
-		Assert.Equal("game_case_1_for_gems", ((DBItem)Assert.Single(groups.GetGroup(DB.GetItem<ShopProductGroupInfo>("shop_cases")).products).productData).name);
+		groups[0].ShowProducts();
+		var purchase = Assert.Single(Popup("ShopProductsPopup").GetComponentsInChildren<GUIItemViewGamePurchaseInfo>(), p => p.purchase != null);
+		Assert.Equal("game_case_1", purchase.targetItem.name);
+		Answer("buyGamePurchase", "{'rewards': [{'item': 'coins', 'count': 60}]}");
+		purchase.G_Buy();
+		Assert.Equal("game_case_1_for_gems", (string)Sent("buyGamePurchase")["item"]);
+		Idle();
+		GUIPopups.instance.Hide(DB.GetItem<GUIPopupInfo>("ShopProductsPopup"));
+		_game.RunUntil(() => !Showed("ShopProductsPopup"), 5, "the products closed");
 
-		// Only packs with a store product, once the store has registered them.
-		var iaps = groups.GetGroup(DB.GetItem<ShopProductGroupInfo>("shop_iaps"));
-		_game.RunUntil(() => iaps.products.Count > 0, 10, "store products listed");
-		Assert.Equal("gems_pack", ((DBItem)Assert.Single(iaps.products).productData).name);
+		// The store's packs, once the store has registered them, with their store button.
+		groups[2].ShowProducts();
+		_game.RunUntil(() => LinqReplacement.Any(Popup("ShopProductsPopup").GetComponentsInChildren<GUIItemViewPurchaseItemEntry>(), e => e.entry != null), 10, "the store packs listed");
+		var store = Assert.Single(Popup("ShopProductsPopup").GetComponentsInChildren<GUIItemViewPurchaseItemEntry>(), e => e.entry != null);
+		Assert.Equal("gems_pack", store.rewardTarget.name);
 	}
 
 	[Fact]
-	public void J22_CheckBundles_RefreshesAnEndedContainerAndShowsTheNewBundle()
+	public void J22_Bundles_TheNewBundleIsShownWithItsRewardsAndBoughtThroughTheStore()
 	{
-		Boot("{'bundles@currentBundleStartedAt': '" + Ago(90000) + "'}");
-		var container = AppModules.GetInstance<GamePurchases>().GetBundleContainerEntry(DB.GetItem<BundleContainerInfo>("bundles"));
-		Assert.False(container.hasActiveBundle);
-		Assert.True(container.canRefresh);
-
+		Menu("{'bundles@currentBundleStartedAt': '" + Ago(90000) + "'}");
+		// The tree as the data holds it (the main menu starts it).
 		Answer("refreshBundleContainer", "{'profileData': {'bundles@currentBundleIndex': 0, 'bundles@currentBundleStartedAt': '" + Ago(0) + "', 'bundles@bought': false}}");
 		AppModules.GetInstance<AppActions>().StartAction(DB.GetItem<AppActionInfo>("CheckBundlesAction"));
 		Assert.Equal("bundles", (string)Sent("refreshBundleContainer")["item"]);
 
-		var bundle = Popup<GUIItemViewPurchaseBundleInfo>("BundlePopup");
+		var popup = Popup("BundlePopup");
+		var bundle = View<GUIItemViewPurchaseBundleInfo>(popup, "Bundle");
 		Assert.Equal("bundle_1", bundle.info.name);
-		Assert.True(bundle.isActiveBundle);
 		Assert.False(bundle.bought);
-		Assert.InRange(bundle.timeLeft, 86000, 86400);
-		Assert.False(container.changed);
-	}
+		Assert.InRange(View<GUIItemViewBundleContainerInfo>(popup, "Container").timeLeft, 86000, 86400);
+		Assert.Equal(new[] { "gems", "coins" }, LinqReplacement.Select(popup.GetComponentsInChildren<GUIItemViewCustomRewardData>(), r => r.rewardItem.name));
 
-	[Fact]
-	public void J23_SpecialOffer_ListedFromTheStoreAndBoughtAsItsProduct()
-	{
-		GameOfWhales.testOffers["com.example.dirt.gems_pack"] = new SpecialOffer { finishedAt = DateTime.UtcNow.AddHours(1), countFactor = 2f, payload = "offer" };
-		Boot();
-		var offers = AppModules.GetInstance<SpecialOffersManager>();
-		_game.RunUntil(() => offers.discounts.Count > 0, 10, "offers listed");
-		var offer = Assert.Single(offers.discounts);
-		Assert.Equal("com.example.dirt.gems_pack", offer.originalPurchase.id);
-		Assert.True(offer.isActive);
-		Assert.Equal(2f, offer.bonus);
+		var store = View<GUIItemViewPurchaseItemEntry>(popup, "Store");
+		_game.RunUntil(() => store.inited, 10, "the bundle's product registered");
+		Assert.Equal(PurchaseResultCode.Canceled, Purchase(store.G_Buy).resultCode);
+		GUIPopups.instance.Hide(DB.GetItem<GUIPopupInfo>("BundlePopup"));
+		_game.RunUntil(() => !Showed("BundlePopup"), 5, "the bundle popup closed");
 
-		PurchaseResult last = null;
-		Action<PurchaseResult> finished = r => last = r;
-		Purchases.purchaseFinished += finished;
-		try
-		{
-			offers.BuySpecialOffer(offer);
-			_game.RunUntil(() => last != null, 5, "purchase finished");
-		}
-		finally
-		{
-			Purchases.purchaseFinished -= finished;
-		}
-		Assert.Same(offer, last.item);
-		Assert.Equal(PurchaseResultCode.Canceled, last.resultCode);
+		// The gems shop lists the bundle too, and opens its details.
+		Currency("gems").ShowPurchases();
+		Assert.Single(Popup("PurchaseGemsPopup").GetComponentsInChildren<GUIItemViewPurchaseBundleInfo>()).ShowDetails();
+		Assert.Equal("bundle_1", View<GUIItemViewPurchaseBundleInfo>(Popup("BundlePopup"), "Bundle").info.name);
 		Assert.Empty(_game.server.Received("releasePurchase"));
 	}
 
 	[Fact]
-	public void J24_Refills_FuelGrowsAndRefillsNitroIsOfferedBeforeARide()
+	public void J23_SpecialOffer_ShownOnItsPackAndBoughtAsTheOriginalProduct()
+	{
+		GameOfWhales.testOffers["com.example.dirt.gems_pack"] = new SpecialOffer { finishedAt = DateTime.UtcNow.AddHours(1), countFactor = 2f, payload = "offer" };
+		Menu();
+		Currency("gems").ShowPurchases();
+		var store = Popup("PurchaseGemsPopup");
+		_game.RunUntil(() => store.GetComponent<GUIViewSpecialOffers>().hasActiveOffers, 10, "the offer listed");
+		var offer = Assert.Single(store.GetComponentsInChildren<GUIItemViewSpecialOfferDiscountEntry>(), o => o.entry != null);
+		Assert.Equal("com.example.dirt.gems_pack", offer.originalPurchase.id);
+		Assert.Equal(100, offer.bonusPercent);
+
+		var result = Purchase(offer.G_Buy);
+		Assert.Same(offer.entry, result.item);
+		Assert.Equal(PurchaseResultCode.Canceled, result.resultCode);
+		Assert.Empty(_game.server.Received("releasePurchase"));
+	}
+
+	[Fact]
+	public void J24_Refills_FuelAndNitroFromTheirCounters()
 	{
 		// 3 fuel left 21 min ago: one more every 10 min.
-		Boot("{'gems@count': 50, 'fuel@count': 3, 'fuel@updatedAt': '" + Ago(1260) + "', 'nitro@count': 0, 'nitro@updatedAt': '" + Ago(0) + "'}");
-		Assert.Equal(5, Count("fuel"));
-
-		GUIPopups.instance.Show(DB.GetItem<GUIPopupInfo>("RefillFuelPopup"));
-		var fuel = Popup<GUIViewRefillFuel>("RefillFuelPopup");
+		Menu("{'gems@count': 50, 'fuel@count': 3, 'fuel@updatedAt': '" + Ago(1260) + "', 'nitro@count': 0, 'nitro@updatedAt': '" + Ago(0) + "'}");
+		Currency("fuel").ShowPurchases();
+		var popup = Popup("RefillFuelPopup");
+		var fuel = View<GUIItemViewGameResourceInfoTimed>(popup, "Fuel");
+		Assert.Equal(5, fuel.count);
+		Assert.False(fuel.isFull);
 		Answer("refill", "{'profileData': {'fuel@count': 10, 'fuel@updatedAt': '" + Ago(0) + "', 'gems@count': 45}}");
-		fuel.Refill();
+		View<GUIItemViewPriceable>(popup, "Price").G_Buy();
 		Assert.Equal("refill_fuel", (string)Sent("refill")["item"]);
-		_game.RunUntil(() => Count("fuel") == 10, 5, "fuel refilled");
+		_game.RunUntil(() => fuel.isFull, 5, "fuel refilled");
 		Idle();
 
-		// Without nitro the ride waits for the nitro offer.
-		var level = DB.GetItem<StorylineLevelInfo>("storyline_1");
-		AppModules.GetInstance<Vellatix.Dirt.Ads.AdsBeforeRideStaretd>().BeforePlay(level);
-		Assert.Same(level, Popup<GUIItemViewCheckNitroBeforePlay>("RefillNitroPopup").info);
+		Currency("nitro").ShowPurchases();
+		var price = View<GUIItemViewPriceable>(Popup("RefillNitroPopup"), "Price");
+		Assert.Equal(3, price.price);
 		Answer("refill", "{'profileData': {'nitro@count': 3, 'nitro@updatedAt': '" + Ago(0) + "', 'gems@count': 42}}");
-		Popup<GUIViewRefillNitro>("RefillNitroPopup").Refill();
-		_game.RunUntil(() => _game.server.Received("refill").Length == 2, 5, "second refill sent");
-		Assert.Equal("refill_nitro", (string)_game.server.Received("refill")[1]["item"]);
+		price.G_Buy();
+		Assert.Equal("refill_nitro", (string)Sent("refill", 2)["item"]);
 		_game.RunUntil(() => Count("nitro") == 3, 5, "nitro refilled");
 	}
 
 	[Fact]
-	public void J25_DailyBonus_ClaimedOncePerCooldown()
+	public void J25_DailyBonus_ShowsItsSlotsClaimsTheDayAndTheAdBonusOncePerCooldown()
 	{
-		Boot("{'daily_bonus@lastUse': '" + Ago(90000) + "', 'daily_bonus@currentSlotIndex': 1,"
+		Menu("{'daily_bonus@lastUse': '" + Ago(90000) + "', 'daily_bonus@currentSlotIndex': 1,"
 			+ " 'daily_bonus@slots': [{'item': 'coins', 'count': 100}, {'item': 'gems', 'count': 2}]}");
+		// The tree as the data holds it (the main menu starts it).
 		var action = DB.GetItem<AppActionInfo>("DailyBonusAction");
-		var bonus = DB.GetItem<DailyBonusInfo>("daily_bonus");
-		AppModules.GetInstance<AppActions>().StartAction(action, false, new object[] { bonus });
-		var view = Popup<GUIItemViewDailyBonusInfo>("DailyBonusPopup");
-		Assert.False(view.hasCooldown);
-		Assert.Equal("gems", view.currentSlot.rewardData.item.name);
-		Assert.True(view.currentSlots[0].claimed);
+		AppModules.GetInstance<AppActions>().StartAction(action);
+		var popup = Popup("DailyBonusPopup");
+		var bonus = View<GUIItemViewDailyBonusInfo>(popup, "Bonus");
+		Assert.False(bonus.hasCooldown);
+		Assert.True(bonus.hasBonusCurrency);
+		var slots = popup.GetComponentsInChildren<GUIItemViewDailyBonusSlotEntry>();
+		Assert.Equal(2, slots.Length);
+		Assert.True(slots[0].claimed);
+		Assert.True(slots[1].isCurrent);
+		Assert.Equal(new[] { "coins", "gems" }, LinqReplacement.Select(popup.GetComponentsInChildren<GUIItemViewCustomRewardData>(), r => r.rewardItem.name));
 
 		Answer("claimDailyBonus", "{'rewards': [{'item': 'gems', 'count': 2}], 'profileData': {'daily_bonus@lastUse': '" + Ago(0) + "', 'daily_bonus@currentSlotIndex': 2}}");
-		view.Claim();
+		bonus.Claim();
 		Assert.Equal("daily_bonus", (string)Sent("claimDailyBonus")["item"]);
-		Assert.Equal(2, Reward(Popup<GUIItemViewRewardTarget>("FreeRewardsPopup")).rewardData.count);
-		_game.RunUntil(() => view.hasCooldown, 5, "cooldown started");
+		Assert.Equal(2, Reward().count);
+		_game.RunUntil(() => bonus.hasCooldown, 5, "cooldown started");
+		Idle();
+
+		// The ad bonus, once the network has an ad.
+		HeyzapAds.testAdsAvailable = true;
+		HZIncentivizedAd.Fetch();
+		Assert.True(View<GUIItemViewAdsTargetInfo>(popup, "Ads").canUse);
+		bonus.UseAdsBonus();
+		Assert.Equal("daily_bonus", (string)Sent("claimAdsReward")["item"]);
 
 		// Within the cooldown the bonus is not offered again.
 		GUIPopups.instance.Hide(DB.GetItem<GUIPopupInfo>("DailyBonusPopup"), ShowOptions.HideImmediate);
 		_game.Run(1);
-		AppModules.GetInstance<AppActions>().StartAction(action, false, new object[] { bonus });
+		AppModules.GetInstance<AppActions>().StartAction(action);
 		_game.Run(1);
-		Assert.False(GUIPopups.instance.IsShowed(DB.GetItem<GUIPopupInfo>("DailyBonusPopup")));
+		Assert.False(Showed("DailyBonusPopup"));
+	}
+
+	[Fact]
+	public void PriceButtons_TooFewOfTheCurrency_OfferItAndSendNothing()
+	{
+		Menu("{'gems@count': 7, 'coins@count': 100}");
+		// A paid market refresh: 10 gems, 7 held. Gems are converted from coins.
+		View<GUIItemViewPaymentData>(Frame("Market"), "Refresh").G_Buy();
+		Assert.Equal(3, Popup("ConvertGameResourcePopup").GetComponentInChildren<GUIViewPurchaseGetMoreResoures>().target);
+		GUIPopups.instance.Hide(DB.GetItem<GUIPopupInfo>("ConvertGameResourcePopup"), ShowOptions.HideImmediate);
+
+		// A case: 250 coins, 100 held. Coins are bought.
+		View<GUIItemViewPaymentData>(Frame("Cases"), "Price").G_Buy();
+		Popup("PurchaseCoinsPopup");
+		_game.Run(1);
+		Assert.Empty(_game.server.Received("refreshMarketSlots"));
+		Assert.Empty(_game.server.Received("buyCase"));
+	}
+
+	[Fact]
+	public void Refill_TooFewGems_TheConvertPopupShowsOverTheRefillPopupAndTheRefillFollows()
+	{
+		Menu("{'gems@count': 2, 'coins@count': 1000, 'fuel@count': 0, 'fuel@updatedAt': '" + Ago(0) + "'}");
+		Currency("fuel").ShowPurchases();
+		View<GUIItemViewPriceable>(Popup("RefillFuelPopup"), "Price").G_Buy();
+		var convert = Popup("ConvertGameResourcePopup").GetComponentInChildren<GUIViewPurchaseGetMoreResoures>();
+		Assert.True(Showed("RefillFuelPopup"));
+		Assert.Equal(3, convert.target);
+		Assert.Empty(_game.server.Received("refill"));
+
+		Answer("convertResource", "{'profileData': {'gems@count': 5, 'coins@count': 700}}");
+		convert.G_Accept();
+		Assert.Equal(300, (int)Sent("convertResource")["price"]);
+		Assert.Equal("refill_fuel", (string)Sent("refill")["item"]);
+	}
+
+	[Fact]
+	public void Market_WhenItsHourRunsOutTheSlotsRefreshForFree()
+	{
+		// The market's hour runs out 20 s after login.
+		Menu("{'market_1@startedAt': '" + Ago(3580) + "'}");
+		var market = View<GUIItemViewMarketInfo>(Frame("Market"), "Market");
+		Assert.InRange(market.timeLeft, 1, 20);
+		Assert.Empty(_game.server.Received("refreshMarketSlotsFree"));
+		_game.RunUntil(() => _game.server.Received("refreshMarketSlotsFree").Length > 0, 30, "the free refresh");
+		Assert.Equal("market_1", (string)_game.server.Received("refreshMarketSlotsFree")[0]["item"]);
+		Assert.Empty(_game.server.Received("refreshMarketSlots"));
 	}
 }

@@ -11,7 +11,7 @@ namespace Vellatix.Dirt.Views {
         }
 
         public bool resourceConverting {
-            get { return _module.itemBuying; }
+            get { return _module.resourceConverting; }
         }
 
         protected override void OnShow() {
