@@ -37,9 +37,9 @@ public class RideTests
 			&& !Enumerable.Any(GameServer.instance.executedCommands) && Scenes.instance.state == SceneState.Ready, 30, "logged in");
 	}
 
-	// Opens storyline_1's start popup, picks bike_1 and presses Play; the server then sends the room (with
-	// these bots). Returns once the ride has started.
-	BaseRideNetwork Play(JArray bots = null, JArray users = null, string masterId = "")
+	// Opens storyline_1's start popup, picks bike_1 and presses Play; the stand-in server then sends the room
+	// (the player, its two bots, the track "start|hill|finish"). Returns once the ride has started.
+	BaseRideNetwork Play()
 	{
 		var level = DB.GetItem<StorylineLevelInfo>("storyline_1");
 		((IPlayableInfo)level).GetModule().ShowPlayMenu(level);
@@ -47,8 +47,6 @@ public class RideTests
 		Find<GUIItemViewChooseCurrentLevelBike>().selectedBike = DB.GetItem<BikeInfo>("bike_1");
 		Find<GUIItemViewPlayableInfo>().Play();
 		_game.RunUntil(() => _game.server.Received("storylineStartRide").Length > 0, 10, "storylineStartRide");
-		var track = DB.GetItem<RideSceneInfo>("motocross").GenerateLevel(20);
-		_game.server.Push("startRide", new JObject { { "roomId", "room_1" }, { "masterId", masterId }, { "track", track }, { "users", users ?? new JArray() }, { "bots", bots ?? new JArray() } });
 		_game.RunUntil(() => Ride.instance != null && Ride.instance.isRideStarted && Ride.instance.timeBeforeStart <= 0, 200, "the ride started");
 		return (BaseRideNetwork)Ride.instance;
 	}
@@ -66,8 +64,10 @@ public class RideTests
 		Assert.Equal("motocross", Scenes.instance.currentScene.name);
 		Assert.Equal("storyline_1", ride.levelEntry.info.name);
 		Assert.Equal(new[] { "start", "hill", "finish" }, Enumerable.ToArray(Enumerable.Select(ride.track.generatedItems, i => i.name)));
-		var player = Assert.Single(ride.players);
-		Assert.Same(player, ride.localPlayer);
+		// The stand-in's room: the player (as its command sent it) and two bots.
+		Assert.Equal(3, ride.players.Count);
+		var player = ride.localPlayer;
+		Assert.Equal(AppModules.GetInstance<ServerProfile>().serverId, player.playerId);
 		Assert.Equal("bike_1", player.unit.bike.data.info.name);
 		Assert.NotNull(player.unit.rider);
 		Assert.False(GUIGame.IsPopupShowed(DB.GetItem<GUIPopupInfo>("RideLoadingPopup")));
@@ -159,13 +159,6 @@ public class RideTests
 		Assert.Same(DB.GetItem<GUIFrameInfo>("MainMenu"), GUIFrames.instance.GetCurrentFrameInfo());
 	}
 
-	// A rider the server lists in the room: id, name, bike_2 and the rider suit.
-	static JObject Rider(string id)
-	{
-		return JObject.Parse("{id: '" + id + "', name: 'Rider " + id + "', level: 1, bikeData: {info: 'bike_2', upgrade: 'bike_2_upgrade_1', style: 'bike_2_style_1', parts: [], upgrades: []},"
-			+ " riderData: {info: 'rider_suit_1', style: 'rider_suit_1_style_1', upgrade: 'rider_suit_1_upgrade_1'}}");
-	}
-
 	// Receives the ride's network events of these names (they are keyed by the handler's name).
 	class NetworkEvents
 	{
@@ -186,8 +179,7 @@ public class RideTests
 	public void J07_RideJoinsItsPhotonRoomAndReportsAnotherRider()
 	{
 		Login();
-		var me = AppModules.GetInstance<ServerProfile>().serverId;
-		var ride = Play(new JArray(), new JArray { Rider(me), Rider("other_1") }, me);
+		var ride = Play();
 
 		// The room of the server's id, of the level's room type, closed by its master once the race is set up.
 		Assert.True(PhotonNetwork.inRoom);
@@ -197,10 +189,8 @@ public class RideTests
 		Assert.Same(DB.GetItem<RideRoomInfo>("storyline_room"), BaseRideRoom.instance.info);
 		Assert.True(ride.wasConnected);
 		Assert.True(ride.isMaster);
-		// The other rider never joined: not connected, so ready, and driven here.
-		var other = ride.FindPlayer("other_1");
-		Assert.Equal(2, ride.players.Count);
-		Assert.False(other.connected);
+		// The stand-in's bot: ready, and driven here.
+		var other = ride.FindPlayer("bot_1");
 		Assert.True(other.stateData.ready);
 		Assert.True(other.isLocal);
 
@@ -210,8 +200,8 @@ public class RideTests
 		_game.RunUntil(() => reports.PlayerReported(other), 10, "the report");
 		var data = Assert.Single(_game.server.Received("reportPlayer"));
 		Assert.Equal("too fast", (string)data["comment"]);
-		Assert.Equal("other_1", (string)data["playerId"]);
-		Assert.Equal("OtherPlayer", (string)data["playerType"]);
+		Assert.Equal("bot_1", (string)data["playerId"]);
+		Assert.Equal("Bot", (string)data["playerType"]);
 		Assert.False((bool)data["playerFinished"]);
 		Assert.True((bool)data["wasConnected"]);
 		Assert.True((bool)data["connected"]);
@@ -221,9 +211,7 @@ public class RideTests
 	public void J08_BotDrivenByItsAiCrashesWhenStuckAndFinishesAhead()
 	{
 		Login();
-		var botData = Rider("bot_1");
-		botData["difficult"] = 0.8;
-		var ride = Play(new JArray { botData });
+		var ride = Play();
 		var bot = ride.FindPlayer("bot_1");
 		Assert.Equal(RidePlayerType.Bot, bot.playerType);
 		Assert.Equal(1, bot.stateData.wayIndex);
@@ -234,7 +222,7 @@ public class RideTests
 
 		// Nothing moves the bike here: a bot without progress for 3 s is crashed, then respawned.
 		IRidePlayer crashed = null;
-		Action<IRidePlayer> onDie = p => crashed = p;
+		Action<IRidePlayer> onDie = p => crashed = p == bot ? p : crashed;
 		Ride.playerDie += onDie;
 		_game.RunUntil(() => crashed == bot, 10, "the stuck bot's crash");
 		Ride.playerDie -= onDie;

@@ -1,7 +1,8 @@
 // Stands in for the game's own server (not the game's code): TCP on 127.0.0.1, one JSON object a
 // line each way. Requests {guid, command, data} get {guid, result}. One profile per player id is
-// kept in memory, seeded from profile.json beside the program. It applies no game rules. It keeps
-// the commands it received with their data, for tests.
+// kept in memory, seeded from profile.json beside the program. After a *StartRide command it pushes
+// the room (startRide) to that client, with the track and bots of server.json beside the program.
+// It applies no game rules. It keeps the commands it received with their data, for tests.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -23,7 +24,9 @@ namespace GameServerStandIn
 		readonly List<(string command, JObject data)> _received = new List<(string, JObject)>();
 		readonly List<(string command, Action send)> _held = new List<(string, Action)>();
 		readonly JObject _seed;
+		readonly JObject _data;
 		TcpListener _listener;
+		int _rooms;
 
 		public int port { get; private set; }
 
@@ -46,6 +49,7 @@ namespace GameServerStandIn
 		public Server()
 		{
 			_seed = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "profile.json")));
+			_data = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "server.json")));
 		}
 
 		// Listens on 127.0.0.1 at that port (0: any free port, see port).
@@ -71,14 +75,23 @@ namespace GameServerStandIn
 		// Pushes a message {action, data} to every connected client, as the server does for room events.
 		public void Push(string action, JObject data)
 		{
-			string line = new JObject { { "action", action }, { "data", data } }.ToString(Formatting.None) + "\n";
 			foreach (TcpClient client in _clients.Keys)
 			{
-				lock (client)
-				{
-					var bytes = System.Text.Encoding.UTF8.GetBytes(line);
-					client.GetStream().Write(bytes, 0, bytes.Length);
-				}
+				Send(client, Message(action, data));
+			}
+		}
+
+		static string Message(string action, JObject data)
+		{
+			return new JObject { { "action", action }, { "data", data } }.ToString(Formatting.None);
+		}
+
+		static void Send(TcpClient client, string line)
+		{
+			var bytes = System.Text.Encoding.UTF8.GetBytes(line + "\n");
+			lock (client)
+			{
+				client.GetStream().Write(bytes, 0, bytes.Length);
 			}
 		}
 
@@ -142,7 +155,6 @@ namespace GameServerStandIn
 		{
 			using (client)
 			using (var reader = new StreamReader(client.GetStream()))
-			using (var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\n" })
 			{
 				string playerId = null;
 				try
@@ -162,8 +174,9 @@ namespace GameServerStandIn
 						{
 							_received.Add((command, (JObject)data.DeepClone()));
 						}
-						string answer = new JObject { { "guid", request["guid"] }, { "result", Answer(command, data, ref playerId) } }.ToString(Formatting.None);
-						Action send = () => { lock (client) { writer.WriteLine(answer); } };
+						var pushes = new List<string>();
+						string answer = new JObject { { "guid", request["guid"] }, { "result", Answer(command, data, ref playerId, pushes) } }.ToString(Formatting.None);
+						Action send = () => { lock (client) { Send(client, answer); pushes.ForEach(m => Send(client, m)); } };
 						lock (_held)
 						{
 							if (hold.Contains(command))
@@ -187,7 +200,8 @@ namespace GameServerStandIn
 			_clients.TryRemove(client, out _);
 		}
 
-		JObject Answer(string command, JObject data, ref string playerId)
+		// The answer to a command; what to push to its client after it goes into pushes.
+		JObject Answer(string command, JObject data, ref string playerId, List<string> pushes)
 		{
 			var result = new JObject { { "result", true } };
 			switch (command)
@@ -197,7 +211,7 @@ namespace GameServerStandIn
 					result["id"] = playerId;
 					result["version"] = data["majorVersion"] ?? 1;
 					result["serverDateTime"] = Now();
-					result["profileData"] = _profiles.GetOrAdd(playerId, id => (JObject)_seed.DeepClone());
+					result["profileData"] = Profile(playerId);
 					break;
 				case "getServerTime":
 					result["serverDateTime"] = Now();
@@ -207,7 +221,29 @@ namespace GameServerStandIn
 			{
 				result.Merge(keys.DeepClone());
 			}
+			if (command.EndsWith("StartRide") && (bool)result["result"])
+			{
+				pushes.Add(Message("startRide", Room(data, playerId)));
+			}
 			return result;
+		}
+
+		JObject Profile(string playerId)
+		{
+			return _profiles.GetOrAdd(playerId ?? "player", id => (JObject)_seed.DeepClone());
+		}
+
+		// The room a ride starts in, as RoomData decodes it: the player, from the bike and rider the
+		// command sent (none sent: not listed, the client keeps its own), and the bots and track of server.json.
+		JObject Room(JObject data, string playerId)
+		{
+			var users = new JArray();
+			if (data["bikeData"] != null)
+			{
+				var profile = Profile(playerId);
+				users.Add(new JObject { { "id", playerId }, { "name", profile["userName"] }, { "level", profile["level@count"] }, { "bikeData", data["bikeData"] }, { "riderData", data["riderData"] } });
+			}
+			return new JObject { { "roomId", "room_" + Interlocked.Increment(ref _rooms) }, { "masterId", playerId }, { "users", users }, { "bots", _data["bots"].DeepClone() }, { "track", _data["track"] } };
 		}
 
 		static string Now()
