@@ -188,7 +188,6 @@ public class ModesTests
 		var hint = AppModules.GetInstance<AppActions>().GetAction(DB.GetItem<AppActionInfo>("tutorial_hint"));
 		Assert.True(hint.canStart);
 
-		_game.server.answers["syncTutorialActions"] = JObject.Parse("{\"profileData\": {\"tutorial_action_1@count\": 1}}");
 		hint.StartAction(false, null);
 		var changes = (JArray)Sent("syncTutorialActions")["changes"];
 		Assert.Equal("tutorial_action_1", (string)changes[0]["item"]);

@@ -2,6 +2,7 @@
 // line each way. Requests {guid, command, data} get {guid, result}. One profile per player id is
 // kept in memory, seeded from profile.json beside the program. After a *StartRide command it pushes
 // the room (startRide) to that client, with the track and bots of server.json beside the program.
+// Synced changes are kept in the profile and answered in profileData.
 // It applies no game rules. It keeps the commands it received with their data, for tests.
 using System;
 using System.Collections.Concurrent;
@@ -217,6 +218,10 @@ namespace GameServerStandIn
 					result["serverDateTime"] = Now();
 					break;
 			}
+			if (data["changes"] is JArray changes)
+			{
+				result["profileData"] = Keep(Profile(playerId), changes);
+			}
 			if (answers.TryGetValue(command, out JObject keys))
 			{
 				result.Merge(keys.DeepClone());
@@ -226,6 +231,26 @@ namespace GameServerStandIn
 				pushes.Add(Message("startRide", Room(data, playerId)));
 			}
 			return result;
+		}
+
+		// Stores each synced change {item, field: value...} in the profile under item@field, the key its
+		// loader reads (a counter's progress is read as its count: LocalGameCounter, GameCases.cs), and
+		// returns the keys stored.
+		static JObject Keep(JObject profile, JArray changes)
+		{
+			var kept = new JObject();
+			foreach (JObject change in changes.OfType<JObject>())
+			{
+				foreach (JProperty field in change.Properties().Where(f => f.Name != "item"))
+				{
+					kept[(string)change["item"] + "@" + (field.Name == "progress" ? "count" : field.Name)] = field.Value;
+				}
+			}
+			lock (profile)
+			{
+				profile.Merge(kept);
+			}
+			return kept;
 		}
 
 		JObject Profile(string playerId)
