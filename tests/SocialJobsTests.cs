@@ -128,14 +128,16 @@ public class SocialJobsTests
 		Assert.Equal("q1", (string)Sent("claimQuestReward")["questId"]);
 	}
 
-	static JObject Clan(string id, string name, params JProperty[] more)
+	// Finds the stand-in server's clan of that name (its server.json) and joins it.
+	void JoinClan(string name)
 	{
-		var clan = new JObject { ["_id"] = id, ["clanName"] = name, ["clanLogo"] = "clan_logo_1", ["clanCountry"] = "DE", ["memberCount"] = 1, ["maxMemberCount"] = 30 };
-		foreach (var p in more)
-		{
-			clan.Add(p);
-		}
-		return clan;
+		var search = AppModules.GetInstance<ClansSearcher>();
+		search.clanName = name;
+		search.FindClans();
+		_game.RunUntil(() => search.hasSearchResult, 10, "the search result");
+		var clans = AppModules.GetInstance<Clans>();
+		clans.JoinClan(Assert.Single(search.searchResult));
+		_game.RunUntil(() => clans.hasCurrentClan, 10, "the clan joined");
 	}
 
 	[Fact]
@@ -150,16 +152,14 @@ public class SocialJobsTests
 		create.ResetClanData();
 		create.clanName = "Mud";
 		Assert.False(create.clanDataCorrect);
-		create.clanName = "Mud Riders";
+		create.clanName = "Clay Kings";
 		Assert.True(create.clanDataCorrect);
-		_game.server.answers["createClan"] = new JObject { ["clanData"] = Clan("c1", "Mud Riders") };
 		create.CreateClan();
 		_game.RunUntil(() => clans.hasClan, 10, "the clan created");
 		var created = Sent("createClan");
-		Assert.Equal(new[] { "Mud Riders", "clan_logo_1", "US", "0" }, new[] { "clanName", "clanLogo", "clanCountry", "ratingRestriction" }.Select(k => (string)created[k]));
-		Assert.Equal("Mud Riders", clans.currentClanData.name);
+		Assert.Equal(new[] { "Clay Kings", "clan_logo_1", "US", "0" }, new[] { "clanName", "clanLogo", "clanCountry", "ratingRestriction" }.Select(k => (string)created[k]));
+		Assert.Equal("Clay Kings", clans.currentClanData.name);
 
-		_game.server.answers["findClan"] = new JObject { ["clans"] = new JArray(Clan("c2", "Dust Devils")) };
 		search.clanName = "Dust";
 		search.FindClans();
 		_game.RunUntil(() => search.hasSearchResult, 10, "the search result");
@@ -170,19 +170,14 @@ public class SocialJobsTests
 		clans.LeaveClan();
 		_game.RunUntil(() => !clans.hasClan, 10, "the clan left");
 
-		var member = new JObject { ["_id"] = "m2", ["userName"] = "Ann", ["role"] = (int)ClanMemberRoleCode.Owner };
-		_game.server.answers["joinClan"] = new JObject { ["clanData"] = Clan("c2", "Dust Devils", new JProperty("members", new JArray(member))) };
 		clans.module.JoinClan(found);
 		_game.RunUntil(() => clans.hasClan, 10, "the clan joined");
 		Assert.Equal("c2", (string)Sent("joinClan")["clanId"]);
 		Assert.Equal("Dust Devils", clans.currentClanData.name);
 
-		clans.module.KickClanMember("m2");
-		Assert.Equal("m2", (string)Sent("kickClanMember")["memberId"]);
+		clans.module.KickClanMember("m3");
+		Assert.Equal("m3", (string)Sent("kickClanMember")["memberId"]);
 
-		var me = new JObject { ["_id"] = AppModules.GetInstance<ServerProfile>().serverId, ["userName"] = "Player" };
-		var details = Clan("c2", "Dust Devils", new JProperty("members", new JArray(member, me)));
-		_game.server.answers["loadClanData"] = new JObject { ["items"] = new JArray(details) };
 		var profile = ShowFrame<GUIViewClanProfile>("ClanProfile", "c2");
 		_game.RunUntil(() => profile.hasClanData, 10, "the clan profile");
 		Assert.Equal(new[] { "c2" }, Sent("loadClanData")["ids"].Values<string>());
@@ -196,15 +191,12 @@ public class SocialJobsTests
 	[Fact]
 	public void J30_ClanChat_HistoryPushedMessagesAndSend()
 	{
-		var clan = Clan("c1", "Mud Riders", new JProperty("onlineMembers", new JArray("m2")));
-		var history = new JArray(
-			new JObject { ["messageType"] = ClanChat.UserMessageCode, ["userId"] = "m2", ["clanId"] = "c1", ["createdAt"] = Ago(120), ["text"] = "hi" },
-			new JObject { ["messageType"] = ClanChat.UserJoinedChatCode, ["userId"] = "m3", ["clanId"] = "c1", ["createdAt"] = Ago(110) });
-		var author = new JObject { ["_id"] = "m2", ["userName"] = "Ann" };
-		Login(("login", new JObject { ["clanData"] = clan }), ("loadChatHistory", new JObject { ["chatHistory"] = history }), ("loadUsersData", new JObject { ["items"] = new JArray(author) }));
+		Login();
+		JoinClan("Mud Riders");
 		var chat = AppModules.GetInstance<ClanChat>();
 		_game.RunUntil(() => chat.historyLoaded && chat.messages.Count == 1, 10, "the chat history");
-		Assert.True(chat.IsMemberOnline("m2"));
+		Assert.True(chat.IsMemberOnline(AppModules.GetInstance<ServerProfile>().serverId));
+		Assert.False(chat.IsMemberOnline("m2"));
 		Assert.Equal("hi", ((Vellatix.Dirt.ChatMessages.ChatUserMessage)chat.messages[0]).text);
 		// A message's author comes from the user cache, loaded by id.
 		var users = AppModules.GetInstance<UserDataCache>();
@@ -213,39 +205,36 @@ public class SocialJobsTests
 		Assert.Equal("Ann", users.GetData("m2").name);
 		Assert.Equal(new[] { "m2" }, Sent("loadUsersData")["ids"].Values<string>());
 
-		_game.server.Push("serverChatMessage", new JObject { ["messageType"] = ClanChat.UserMessageCode, ["userId"] = "m2", ["clanId"] = "c1", ["createdAt"] = Ago(1), ["text"] = "ride?" });
-		_game.RunUntil(() => chat.messages.Count == 2, 10, "the pushed message");
-		Assert.Equal("ride?", ((Vellatix.Dirt.ChatMessages.ChatUserMessage)chat.messages[1]).text);
-
-		_game.server.Push("serverChatMessage", new JObject { ["messageType"] = ClanChat.UserJoinedChatCode, ["userId"] = "m4", ["clanId"] = "c1", ["createdAt"] = Ago(0) });
-		_game.RunUntil(() => chat.IsMemberOnline("m4"), 10, "the member online");
-		Assert.Equal(2, chat.messages.Count);
-
-		_game.server.answers["reloadClan"] = new JObject { ["clanData"] = clan };
-		_game.server.Push("serverChatMessage", new JObject { ["messageType"] = ClanChat.UserJoinedClanCode, ["userId"] = "m5", ["clanId"] = "c1", ["createdAt"] = Ago(0), ["clanChanged"] = true });
-		Sent("reloadClan");
-		Assert.Equal(3, chat.messages.Count);
-
+		// A message sent shows once the server pushes it back.
 		var view = ShowFrame<GUIViewClanChat>("Clans");
 		view.messageText = "go";
 		view.SendChatMessage();
 		Assert.Equal("go", (string)Sent("sendChatMessage")["text"]);
 		Assert.Equal(string.Empty, view.messageText);
+		_game.RunUntil(() => chat.messages.Count == 2, 10, "the pushed message");
+		Assert.Equal("go", ((Vellatix.Dirt.ChatMessages.ChatUserMessage)chat.messages[1]).text);
+
+		_game.server.Push("serverChatMessage", new JObject { ["messageType"] = ClanChat.UserJoinedChatCode, ["userId"] = "m4", ["clanId"] = "c1", ["createdAt"] = Ago(0) });
+		_game.RunUntil(() => chat.IsMemberOnline("m4"), 10, "the member online");
+		Assert.Equal(2, chat.messages.Count);
+
+		_game.server.Push("serverChatMessage", new JObject { ["messageType"] = ClanChat.UserJoinedClanCode, ["userId"] = "m5", ["clanId"] = "c1", ["createdAt"] = Ago(0), ["clanChanged"] = true });
+		Sent("reloadClan");
+		Assert.Equal(3, chat.messages.Count);
 	}
 
 	[Fact]
 	public void J31_ClanQuests_FromClanDataAndClaimReward()
 	{
-		var quest = new JObject { ["id"] = "q1", ["createdAt"] = Ago(600), ["startedAt"] = Ago(600), ["finishedAt"] = Ago(-3600), ["questType"] = "quest_distance", ["totalSteps"] = 10, ["currentSteps"] = 4, ["reward"] = "main_quest_case" };
-		var reward = new JObject { ["id"] = "r1", ["createdAt"] = Ago(900), ["questType"] = "quest_distance", ["totalSteps"] = 10, ["reward"] = "main_quest_case" };
-		Login(("login", new JObject { ["clanData"] = Clan("c1", "Mud Riders", new JProperty("quests", new JArray(quest)), new JProperty("questRewards", new JArray(reward))) }));
+		Login();
+		JoinClan("Mud Riders");
 		var view = ShowFrame<GUIViewClanQuests>("Clans");
 		Assert.True(view.hasQuest);
 		Assert.Equal(10, view.currentQuest.totalSteps);
 		Assert.Equal(4, view.currentQuest.currentSteps);
 		Assert.Equal("r1", view.currentQuestReward.id);
 
-		_game.server.answers["claimClanQuestReward"] = new JObject { ["clanData"] = Clan("c1", "Mud Riders", new JProperty("quests", new JArray(quest))), ["reward"] = CoinsReward };
+		_game.server.answers["claimClanQuestReward"] = new JObject { ["reward"] = CoinsReward };
 		view.module.ClaimReward(view.currentQuestReward);
 		_game.RunUntil(() => !view.hasQuestReward && RewardsPopupShown(), 10, "the reward claimed");
 		Assert.Equal("r1", (string)Sent("claimClanQuestReward")["rewardId"]);

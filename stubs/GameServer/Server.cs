@@ -2,7 +2,7 @@
 // line each way. Requests {guid, command, data} get {guid, result}. One profile per player id is
 // kept in memory, seeded from profile.json beside the program. After a *StartRide command it pushes
 // the room (startRide) to that client, with the track and bots of server.json beside the program.
-// Synced changes are kept in the profile and answered in profileData.
+// Synced changes are kept in the profile and answered in profileData. Clans: ServerClans.cs.
 // It applies no game rules. It keeps the commands it received with their data, for tests.
 using System;
 using System.Collections.Concurrent;
@@ -18,10 +18,10 @@ using Newtonsoft.Json.Linq;
 
 namespace GameServerStandIn
 {
-	public class Server
+	public partial class Server
 	{
 		readonly ConcurrentDictionary<string, JObject> _profiles = new ConcurrentDictionary<string, JObject>();
-		readonly ConcurrentDictionary<TcpClient, bool> _clients = new ConcurrentDictionary<TcpClient, bool>();
+		readonly ConcurrentDictionary<TcpClient, string> _clients = new ConcurrentDictionary<TcpClient, string>();
 		readonly List<(string command, JObject data)> _received = new List<(string, JObject)>();
 		readonly List<(string command, Action send)> _held = new List<(string, Action)>();
 		readonly JObject _seed;
@@ -51,6 +51,7 @@ namespace GameServerStandIn
 		{
 			_seed = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "profile.json")));
 			_data = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "server.json")));
+			SeedClans();
 		}
 
 		// Listens on 127.0.0.1 at that port (0: any free port, see port).
@@ -140,7 +141,7 @@ namespace GameServerStandIn
 				while (true)
 				{
 					TcpClient client = listener.AcceptTcpClient();
-					_clients[client] = true;
+					_clients[client] = "";
 					Task.Run(() => Serve(client));
 				}
 			}
@@ -177,6 +178,7 @@ namespace GameServerStandIn
 						}
 						var pushes = new List<string>();
 						string answer = new JObject { { "guid", request["guid"] }, { "result", Answer(command, data, ref playerId, pushes) } }.ToString(Formatting.None);
+						_clients[client] = playerId ?? "";
 						Action send = () => { lock (client) { Send(client, answer); pushes.ForEach(m => Send(client, m)); } };
 						lock (_held)
 						{
@@ -218,6 +220,7 @@ namespace GameServerStandIn
 					result["serverDateTime"] = Now();
 					break;
 			}
+			AnswerClan(command, data, playerId ?? "player", result);
 			if (data["changes"] is JArray changes)
 			{
 				result["profileData"] = Keep(Profile(playerId), changes);
