@@ -2,7 +2,8 @@
 // line each way. Requests {guid, command, data} get {guid, result}. One profile per player id is
 // kept in memory, seeded from profile.json beside the program. After a *StartRide command it pushes
 // the room (startRide) to that client, with the track and bots of server.json beside the program.
-// Synced changes are kept in the profile and answered in profileData. Clans: ServerClans.cs.
+// Synced changes are kept in the profile and answered in profileData. Clans: ServerClans.cs. Login
+// answers the app version of server.json.
 // It applies no game rules. It keeps the commands it received with their data, for tests.
 using System;
 using System.Collections.Concurrent;
@@ -212,7 +213,7 @@ namespace GameServerStandIn
 				case "login":
 					playerId = (string)(data["ids"] as JArray)?.First ?? "player";
 					result["id"] = playerId;
-					result["version"] = data["majorVersion"] ?? 1;
+					result["version"] = _data["version"];
 					result["serverDateTime"] = Now();
 					result["profileData"] = Profile(playerId);
 					break;
