@@ -1,8 +1,9 @@
 // Stands in for the Unity engine: the player loop and the registry of live objects (engine internals, not Unity's API).
 // Messages are found by name on each MonoBehaviour (any access level), as in Unity. A frame runs, in order:
-// scene loads, Start, FixedUpdate steps (each followed by WaitForFixedUpdate coroutines), Start, Update, Invoke,
-// coroutines (null, numbers, WaitForSeconds, nested, CustomYieldInstruction, AsyncOperation), LateUpdate,
-// WaitForEndOfFrame coroutines; objects passed to Destroy go after each of these phases.
+// scene loads, FixedUpdate steps (each Start, FixedUpdate, WaitForFixedUpdate coroutines), Start, Update, Invoke,
+// coroutines (null, numbers, WaitForSeconds, nested, CustomYieldInstruction, AsyncOperation), Start, LateUpdate,
+// WaitForEndOfFrame coroutines; objects passed to Destroy go after each of these phases. As in Unity, a behaviour
+// enabled during the frame gets Start before the first of its updates that the frame still runs.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -657,9 +658,9 @@ namespace UnityEngine
 
 			SceneManager.Update();
 			ProcessDestroys();
-			RunStarts();
 			while (Time.fixedDeltaTime > 0f && Time._fixedTime + Time.fixedDeltaTime <= Time._time + 1e-6)
 			{
+				RunStarts();
 				Time._inFixedTimeStep = true;
 				Time._fixedTime += Time.fixedDeltaTime;
 				Time._fixedUnscaledTime += Time.fixedDeltaTime;
@@ -674,6 +675,7 @@ namespace UnityEngine
 			RunInvokes();
 			ResumeCoroutines(Wait.Frame);
 			ProcessDestroys();
+			RunStarts();
 			CallAll(m => m.LateUpdate);
 			ProcessDestroys();
 			ResumeCoroutines(Wait.EndOfFrame);
