@@ -26,7 +26,7 @@ namespace Vellatix
 		/// </summary>
 		public double timer
 		{
-			get { return (float) (now.Ticks / (double) TimeSpan.TicksPerSecond); }
+			get { return now.Ticks / (double) TimeSpan.TicksPerSecond; }
 		}
 
 		public void Sync(DateTime time)
