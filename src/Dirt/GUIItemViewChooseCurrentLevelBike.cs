@@ -70,9 +70,9 @@ namespace Vellatix.Dirt
 			// Copied before sorting so the source arrays are not reordered.
 			_availableBikes = ArrayUtils.CreateCopy(bikes);
 			ArrayUtils.Sort(_availableBikes, b => b.index);
-			// A bike carried over from another level that is not allowed here is replaced by the
-			// default.
-			if (!_availableBikes.Contains(selectedBike))
+			// No bike chosen yet, or one carried over from another level that is not allowed here,
+			// is replaced by the default.
+			if (!_availableBikes.Contains(CurrentRide.bike))
 			{
 				ResetBike();
 			}
