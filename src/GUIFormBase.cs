@@ -19,13 +19,20 @@ namespace Vellatix
 		public abstract void CloseWithOptions(ShowOptions options);
 
 		/// <summary>
-		/// Null or empty args are not passed on, so views keep their old params.
+		/// Null or empty args are not passed on, so views keep their old params. The views of a
+		/// list's items get their item from the list, not the args.
 		/// </summary>
 		public void SetViewsParams(object[] args)
 		{
 			if (args != null && args.Length > 0)
 			{
-				SendMessageToViews(v => v.OnParams(args));
+				SendMessageToViews(v =>
+				{
+					if (v.GetComponentInParent<GUIListItem>() == null)
+					{
+						v.OnParams(args);
+					}
+				});
 			}
 		}
 

@@ -42,14 +42,16 @@ namespace Vellatix.Dirt {
 				var profileRewards = AppModules.GetInstance<ProfileRewards>();
 
 				// Takes the first reward from the current ride for this level with no slot bought
-				// yet. If there is none, the null is still passed on.
+				// yet; without one there is nothing to show.
 				var currentRideReward = 
 					profileRewards
 						.currentRideRewards
 						.FirstOrDefault(r =>  r.target == levelInfo && r.rewards.All(s => !s.bought));
 
-				var target = new RewardTarget(currentRideReward, true);
-				profileRewards.ShowRewards(target);
+				if (currentRideReward != null) {
+					var target = new RewardTarget(currentRideReward, true);
+					profileRewards.ShowRewards(target);
+				}
 			};
 			c.start();
 		}
