@@ -127,6 +127,14 @@ public class ModesScreensTests
 	public void J33_RankedFrameShowsRanksAndSeasonsAndPlaysARankedLevel()
 	{
 		Boot("{'globalRating': 1200, 'ranked_1@rating': 900, 'ranked_1@points': 2, 'seasonIndex': 2, 'seasonEndsAt': '" + Time(3600) + "', 'hasSeasonReward': true}");
+		// Leaving the app schedules the season's end and its reward (an hour after the next season starts).
+		var scheduled = Prime31.EtceteraAndroid.scheduledNotifications;
+		scheduled.Clear();
+		EngineHost.Pause(true);
+		Assert.InRange(Assert.Single(scheduled, n => n.title == "The season is over").secondsFromNow, 3590, 3600);
+		Assert.InRange(Assert.Single(scheduled, n => n.title == "Your season reward is waiting").secondsFromNow, 7190, 7200);
+		EngineHost.Pause(false);
+
 		var frame = Menu("Ranked");
 		Assert.Equal("rank_2", frame.GetComponent<GUIViewProfileRating>().currentRank.name);
 		var global = frame.GetComponent<GUIViewGlobalRating>();
