@@ -194,8 +194,8 @@ public class ModesScreensTests
 	[Fact]
 	public void J35_GrindPointAttemptsComeBackByAdAndPurchase()
 	{
-		// All three attempts of the first grind point used just now.
-		Boot("{'pack_1@currentLevel': 1, 'grind_point_1@points': 4, 'grind_point_1@currentAttempts': 3, 'grind_point_1@lastUse': '" + Time(0) + "'}");
+		// All three attempts of the first grind point used 500 s ago: the first comes back at 600 s.
+		Boot("{'pack_1@currentLevel': 1, 'grind_point_1@points': 4, 'grind_point_1@currentAttempts': 3, 'grind_point_1@lastUse': '" + Time(-500) + "'}");
 		AppModules.GetInstance<AppActions>().StartAction(DB.GetItem<AppActionInfo>("ShowMapAction"), false, null);
 		var map = Frame("Map");
 		Item<GUIItemViewPlayableInfo>(map, "grind_point_1").ShowPlayMenu();
@@ -203,6 +203,7 @@ public class ModesScreensTests
 		var grind = popup.GetComponentInChildren<GUIItemViewGrindPointInfo>();
 		Assert.Equal(4, grind.currentPoints);
 		Assert.Equal(0, grind.attemptsLeft);
+		Assert.InRange(grind.secondsToNextAttempt, 50, 100);
 		Assert.Equal(new[] { false, false, false }, popup.GetComponentsInChildren<GUIItemViewGrindPointAttemptEntry>().Select(a => a.ready));
 		var level = popup.GetComponentInChildren<GUIItemViewPlayableInfo>();
 		level.Play();
@@ -270,10 +271,11 @@ public class ModesScreensTests
 	[Fact]
 	public void J37_EventsFrameLoadsTheBoardClaimsAndPlays()
 	{
-		// e1 runs now; e2 is over and its rewards are here.
+		// e1 runs now; e2 is over and its rewards are here; e3's rewards are due and not here yet.
 		Boot("{'regularEvents': ["
 			+ "{'id': 'e1', 'name': 'event_1', 'startedAt': '" + Time(-3600) + "', 'finishedAt': '" + Time(3600) + "', 'rewardsAt': '" + Time(7200) + "', 'scene': 'motocross', 'points': 120, 'milestones': [{'index': 0, 'points': 100}, {'index': 1, 'points': 250}]},"
-			+ "{'id': 'e2', 'name': 'event_2', 'startedAt': '" + Time(-7200) + "', 'finishedAt': '" + Time(-3600) + "', 'rewardsAt': '" + Time(-60) + "', 'scene': 'motocross', 'points': 10, 'milestones': [], 'rewards': []}]}");
+			+ "{'id': 'e2', 'name': 'event_2', 'startedAt': '" + Time(-7200) + "', 'finishedAt': '" + Time(-3600) + "', 'rewardsAt': '" + Time(-60) + "', 'scene': 'motocross', 'points': 10, 'milestones': [], 'rewards': []},"
+			+ "{'id': 'e3', 'name': 'event_3', 'startedAt': '" + Time(-7200) + "', 'finishedAt': '" + Time(-3600) + "', 'rewardsAt': '" + Time(-60) + "', 'scene': 'motocross', 'points': 10, 'milestones': []}]}");
 		var frame = Menu("Events");
 		var e1 = Item<GUIItemViewRegularEventItem>(frame, "event_1");
 		Assert.True(e1.started);
@@ -298,6 +300,8 @@ public class ModesScreensTests
 		Item<GUIItemViewRegularEventItem>(frame, "event_2").ClaimReward();
 		Assert.Equal("event_2", (string)Sent("claimEventReward")["item"]);
 		Popup("FreeRewardsPopup");
+		// The events are asked for again once the update's cooldown is over.
+		Sent("updateEvents", 40);
 	}
 
 	[Fact]
@@ -325,6 +329,7 @@ public class ModesScreensTests
 		var changes = (JArray)Sent("syncTutorialActions")["changes"];
 		Assert.Equal("tutorial_action_1", (string)changes[0]["item"]);
 		Assert.Equal(1, (int)changes[0]["count"]);
+		Assert.False(AppModules.GetInstance<AppActions>().GetAction(DB.GetItem<AppActionInfo>("tutorial_hint")).canStart);
 		Assert.Equal("tutorial_ranked_1", (string)Play("TutorialRankedStartLevelPopup", "tutorialRankedStartRide")["item"]);
 	}
 
