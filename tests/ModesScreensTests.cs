@@ -322,7 +322,6 @@ public class ModesScreensTests
 		Assert.False(GUIGame.IsPopupShowed(DB.GetItem<GUIPopupInfo>("TutorialRankedStartLevelPopup")));
 
 		// The tap on the highlighted button ends the hint, which counts once, and opens the level.
-		Answer("syncTutorialActions", "{'profileData': {'tutorial_action_1@count': 1}}");
 		element.gameObject.SendMessage("OnClick");
 		first.ShowPlayMenu();
 		Assert.False(state.hasElements);
