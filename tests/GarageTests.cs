@@ -57,67 +57,142 @@ public class GarageTests
 		_game.RunUntil(() => !GameServer.instance.executedCommands.Any(), 10, "no command running");
 	}
 
-	[Fact]
-	public void J10_BuySelectAndPaintBike_SendsUpgradeItemAndUpdatesProfileBike()
+	// The hangar menu's way to a frame (GUIGame.ShowMenu), then frames until it is shown.
+	GUIFrame Open(string frame)
 	{
-		Login();
-		var pos = BikeCustomizationPositions.instance;
-		var bikes = AppModules.GetInstance<ProfileBikes>();
-		var bike1 = DB.GetItem<BikeInfo>("bike_1");
-		var bike2 = DB.GetItem<BikeInfo>("bike_2");
-		Assert.Same(bike1, bikes.bike);
+		var info = DB.GetItem<GUIFrameInfo>(frame);
+		AppModules.GetInstance<GUIGame>().ShowMenu(info);
+		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo() == info && !GUIFrames.instance.InProcess(), 10, frame + " shown");
+		return GUIFrames.instance.GetCurrentFrame();
+	}
 
-		// An unowned bike is only previewed; bought, it becomes the current bike.
-		pos.SetBike(bike2);
-		Assert.Same(bike1, bikes.bike);
-		Answer("upgradeItem", "{profileData:{'bike_2@isUpgraded':true}}");
-		pos.BuyCurrentBike();
-		Assert.Equal("bike_2", (string)Sent("upgradeItem")["item"]);
-		_game.RunUntil(() => bikes.bike == bike2, 10, "bike_2 current");
+	// The view of the shown frame (or popup) whose item is that one (a list's element).
+	static T Item<T>(Component form, object item) where T : GUIItemView
+	{
+		return form.GetComponentsInChildren<T>().First(v => Equals(v.item, item));
+	}
 
-		// Paint: a bought style is kept as the bike's style.
-		pos.SetBike(bike1);
-		Assert.Same(bike1, bikes.bike);
-		var style2 = DB.GetItem<BikeStyleInfo>("bike_1_style_2");
-		pos.SetBikeStyle(style2);
-		Assert.NotSame(style2, bikes.GetBikeStyle(bike1));
-		Answer("upgradeItem", "{profileData:{'bike_1@stylesMask':3}}");
-		pos.BuyCurrentStyle();
-		_game.RunUntil(() => bikes.GetBikeStyle(bike1) == style2, 10, "style 2 kept");
-		Assert.Equal("bike_1_style_2", (string)Sent("upgradeItem")["item"]);
+	static GUIPopup Popup(string popup)
+	{
+		return (GUIPopup)GUIPopups.instance.GetComponent(DB.GetItem<GUIPopupInfo>(popup));
+	}
+
+	void WaitPopup(string popup)
+	{
+		_game.RunUntil(() => GUIPopups.instance.IsShowed(DB.GetItem<GUIPopupInfo>(popup)), 10, popup + " shown");
 	}
 
 	[Fact]
-	public void J11_InstallMaterialThenUpgradePart_SendsCommandsAndUpdatesSlotAndPart()
+	public void J10_BikesFrame_SelectBuyAndPaint()
 	{
-		Login("{'spark_plug@count':3}");
-		var inventory = AppModules.GetInstance<ProfileInventory>();
+		Login("{'coins@count':3000}");
 		var bikes = AppModules.GetInstance<ProfileBikes>();
+		var bike1 = DB.GetItem<BikeInfo>("bike_1");
+		var bike2 = DB.GetItem<BikeInfo>("bike_2");
+		var frame = Open("Bikes");
+		var view = frame.GetComponent<GUIViewBikeUpgrade>();
+		var price = frame.transform.Find("Price").GetComponent<GUIItemViewPriceable>();
+
+		// Tapped in the list, an unowned bike is only previewed; its price buys it and makes it current.
+		view.SetBike(Item<GUIItemViewBikeInfo>(frame, bike2).bike);
+		Assert.Same(bike1, bikes.bike);
+		Assert.Same(bike2, price.item);
+		Answer("upgradeItem", "{profileData:{'bike_2@isUpgraded':true,'coins@count':1000}}");
+		price.G_Buy();
+		Assert.Equal("bike_2", (string)Sent("upgradeItem")["item"]);
+		_game.RunUntil(() => bikes.bike == bike2, 10, "bike_2 current");
+
+		// Paint: a style tapped is previewed, bought through its price, then kept; an owned one is equipped.
+		view.SetBike(Item<GUIItemViewBikeInfo>(frame, bike1).bike);
+		Assert.Same(bike1, bikes.bike);
+		var style1 = DB.GetItem<BikeStyleInfo>("bike_1_style_1");
+		var style2 = DB.GetItem<BikeStyleInfo>("bike_1_style_2");
+		view.SetStyle(Item<GUIItemViewBikeStyleInfo>(frame, style2).styleInfo);
+		Assert.Same(style1, bikes.GetBikeStyle(bike1));
+		Answer("upgradeItem", "{profileData:{'bike_1@stylesMask':3,'coins@count':500}}");
+		frame.transform.Find("StylePrice").GetComponent<GUIItemViewPriceable>().G_Buy();
+		Assert.Equal("bike_1_style_2", (string)Sent("upgradeItem")["item"]);
+		_game.RunUntil(() => bikes.GetBikeStyle(bike1) == style2, 10, "style 2 kept");
+		Item<GUIItemViewBikeStyleInfo>(frame, style1).G_Equip();
+		Assert.Same(style1, bikes.GetBikeStyle(bike1));
+	}
+
+	[Fact]
+	public void J10_BikeTooDear_OffersCoinsAndSendsNothing()
+	{
+		Login();
+		var frame = Open("Bikes");
+		frame.GetComponent<GUIViewBikeUpgrade>().SetBike(DB.GetItem<BikeInfo>("bike_2"));
+		frame.transform.Find("Price").GetComponent<GUIItemViewPriceable>().G_Buy();
+		WaitPopup("PurchaseCoinsPopup");
+		_game.Run(0.5f);
+		Assert.Empty(_game.server.Received("upgradeItem"));
+		Assert.Same(DB.GetItem<BikeInfo>("bike_1"), AppModules.GetInstance<ProfileBikes>().bike);
+	}
+
+	[Fact]
+	public void J11_BikeUpgradeFrame_InstallMaterialUpgradePartAndBike()
+	{
+		Login("{'spark_plug@count':4}");
 		var plug = DB.GetItem<InventoryItemInfo>("spark_plug");
 		var part = DB.GetItem<BikePartInfo>("bike_1_engine_2");
-		Assert.Equal(3, inventory.inventory.First(e => e.info == plug).count);
-		var slot = bikes.GetBikePartEntry(part).slots[0];
-		Assert.True(slot.canInstall);
-		Assert.False(part.CanUpgrade());
+		var frame = Open("BikeUpgrade");
+		Assert.Equal(4, Item<GUIItemViewInventoryItemInfo>(frame, plug).count);
 
-		int slotEvents = 0;
-		ProfileInventory.someSlotUpgrdaded += () => slotEvents++;
-		Answer("installMaterials", "{profileData:{'bike_1@engine@currentMask':1,'spark_plug@count':1}}");
-		inventory.InstallMaterial(slot);
+		// The engine tapped in the part types: its parts show their material slots.
+		frame.GetComponent<GUIViewBikeUpgrade>().UpgradePart(Item<GUIItemViewBikePartTypeUpgrade>(frame, DB.GetItem<BikePartTypeInfo>("engine")).bikePartType);
+		_game.Run(0.1f);
+		var partView = Item<GUIItemViewUpgradable>(frame, part);
+		var slotView = partView.GetComponentInChildren<GUIItemViewBikePartSlotEntry>();
+		Assert.True(slotView.canUpgradeSlot);
+		Answer("installMaterials", "{profileData:{'bike_1@engine@currentMask':1,'spark_plug@count':2}}");
+		slotView.G_Upgrade();
 		var sent = Sent("installMaterials");
 		Assert.Equal("bike_1_engine_2", (string)sent["item"]);
 		Assert.Equal(0, (int)sent["slotIndex"]);
-		_game.RunUntil(() => slotEvents == 1, 10, "slot installed");
-		Assert.True(slot.installed);
-		Assert.Equal(1, inventory.GetInventoryItemEntry(plug).count);
+		_game.RunUntil(() => slotView.slotIsFull, 10, "slot installed");
+		Assert.Equal(2, Item<GUIItemViewInventoryItemInfo>(frame, plug).count);
 
-		// Every slot installed: the part can be upgraded.
-		Assert.True(part.CanUpgrade());
+		// Every slot installed: the part's upgrade goes to the server.
+		Assert.True(partView.canUseUpgrade);
 		Answer("upgradeItem", "{profileData:{'bike_1@engine@currentLevel':2}}");
-		part.UpgradeItem();
+		partView.G_Upgrade();
 		Assert.Equal("bike_1_engine_2", (string)Sent("upgradeItem")["item"]);
 		_game.RunUntil(() => part.IsUpgraded(), 10, "part upgraded");
-		Assert.Same(part, bikes.GetBikeEntry(part.bike).partTypes.First(t => t.info == part.type).currentPartEntry.info);
+		Idle();
+
+		// The bike's next upgrade, bought through its price.
+		var price = frame.transform.Find("Bike/Price").GetComponent<GUIItemViewPriceable>();
+		Assert.Same(DB.GetItem<BikeUpgradeInfo>("bike_1_upgrade_2"), price.item);
+		Answer("upgradeItem", "{profileData:{'bike_1@currentLevel':2,'coins@count':700}}");
+		price.G_Buy();
+		Assert.Equal("bike_1_upgrade_2", (string)Sent("upgradeItem")["item"]);
+		_game.RunUntil(() => DB.GetItem<BikeUpgradeInfo>("bike_1_upgrade_2").IsUpgraded(), 10, "bike upgraded");
+	}
+
+	[Fact]
+	public void J11_NoMaterials_ShowsWhereToGetThemAndSendsNothing()
+	{
+		Login();
+		var frame = Open("BikeUpgrade");
+		frame.GetComponent<GUIViewBikeUpgrade>().UpgradePart(DB.GetItem<BikePartTypeInfo>("engine"));
+		_game.Run(0.1f);
+		var partView = Item<GUIItemViewUpgradable>(frame, DB.GetItem<BikePartInfo>("bike_1_engine_2"));
+		partView.GetComponentInChildren<GUIItemViewBikePartSlotEntry>().G_Upgrade();
+		WaitPopup("InventoryItemLinksPopup");
+		Popup("InventoryItemLinksPopup").GetComponentInChildren<GUIButtonClosePopup>().Close();
+		_game.RunUntil(() => Popup("InventoryItemLinksPopup") == null, 10, "links popup closed");
+		partView.G_Upgrade();
+		WaitPopup("InventoryItemLinksPopup");
+		Assert.Empty(_game.server.Received("installMaterials"));
+		Assert.Empty(_game.server.Received("upgradeItem"));
+
+		// The popup tells where the material is won: its link opens the storyline level on the map.
+		var link = Popup("InventoryItemLinksPopup").GetComponentInChildren<Vellatix.Dirt.Views.GUIItemViewInventoryItemLink>();
+		Assert.Same(DB.GetItem<StorylineLevelInfo>("storyline_1"), link.targetItem);
+		link.OpenLink();
+		WaitPopup("StartLevelPopup");
+		Assert.False(GUIPopups.instance.IsShowed(DB.GetItem<GUIPopupInfo>("InventoryItemLinksPopup")));
 	}
 
 	const string Parts = "{bikeParts:[" +
