@@ -72,6 +72,12 @@ public class GarageTests
 		return form.GetComponentsInChildren<T>().First(v => Equals(v.item, item));
 	}
 
+	// A job done through its screens logs no error or exception on the way.
+	void NoErrors()
+	{
+		Assert.Empty(_game.problems.Where(p => p.StartsWith("Error") || p.StartsWith("Exception")));
+	}
+
 	static GUIPopup Popup(string popup)
 	{
 		return (GUIPopup)GUIPopups.instance.GetComponent(DB.GetItem<GUIPopupInfo>(popup));
@@ -115,6 +121,7 @@ public class GarageTests
 		_game.RunUntil(() => bikes.GetBikeStyle(bike1) == style2, 10, "style 2 kept");
 		Item<GUIItemViewBikeStyleInfo>(frame, style1).G_Equip();
 		Assert.Same(style1, bikes.GetBikeStyle(bike1));
+		NoErrors();
 	}
 
 	[Fact]
@@ -128,6 +135,7 @@ public class GarageTests
 		_game.Run(0.5f);
 		Assert.Empty(_game.server.Received("upgradeItem"));
 		Assert.Same(DB.GetItem<BikeInfo>("bike_1"), AppModules.GetInstance<ProfileBikes>().bike);
+		NoErrors();
 	}
 
 	[Fact]
@@ -168,6 +176,7 @@ public class GarageTests
 		price.G_Buy();
 		Assert.Equal("bike_1_upgrade_2", (string)Sent("upgradeItem")["item"]);
 		_game.RunUntil(() => DB.GetItem<BikeUpgradeInfo>("bike_1_upgrade_2").IsUpgraded(), 10, "bike upgraded");
+		NoErrors();
 	}
 
 	[Fact]
@@ -193,6 +202,7 @@ public class GarageTests
 		link.OpenLink();
 		WaitPopup("StartLevelPopup");
 		Assert.False(GUIPopups.instance.IsShowed(DB.GetItem<GUIPopupInfo>("InventoryItemLinksPopup")));
+		NoErrors();
 	}
 
 	const string Parts = "{bikeParts:[" +
@@ -201,51 +211,65 @@ public class GarageTests
 		"currentBikeData:{frame:'p1'}}";
 
 	[Fact]
-	public void J12_BikePartsEquipUpgradeDisassemble_SendPartIdsAndReloadParts()
+	public void J12_BikeMenu_EquipUpgradeAndDisassembleParts()
 	{
-		Login(Parts);
+		Login(Parts.Replace("currentBikeData", "'blueprint_frame@count':1,currentBikeData"));
 		var bike = AppModules.GetInstance<ProfileBike>();
-		var frame = DB.GetItem<BikePartType>("frame");
+		Answer("loadBikePartUpgradeData", "{items:[{id:'p1',hasUpgrade:true,level:2,blueprints:[{blueprint:'blueprint_frame',count:2}],stats:[{stat:'power_stat',value:11}]}]}");
+		var frame = Open("BikeMenu");
+		var menu = frame.GetComponent<GUIViewBikeMenu>();
 		// Owned parts are decoded on the first load, best first; the saved choice is equipped.
-		Assert.Equal(new[] { "p2", "p1" }, bike.bikeParts.Select(p => p.id).ToArray());
-		Assert.Equal("p1", bike.currentBikeData.GetPart(frame).id);
-		Assert.Equal(10, bike.currentBikeStats.First().value);
-		Assert.Equal(5, bike.currentBikePerks.First().value);
+		var parts = frame.GetComponentsInChildren<GUIItemViewBikePartDataMenu>();
+		Assert.Equal(new[] { "p2", "p1" }, parts.Select(v => v.partData.id).ToArray());
+		Assert.True(parts[1].isCurrent);
+		Assert.Equal(10, menu.currentBikeStats.First().value);
+		Assert.Equal(5, menu.currentBikePerks.First().value);
 
-		// Equip as the part menu does: only the changed part is sent.
-		var p1 = bike.bikeParts[1];
-		var p2 = bike.bikeParts[0];
-		bike.currentBikeData.SetPart(p2);
-		bike.UpdateCurrentBikeData();
-		bike.SaveCurrentBike();
+		// Tapped, a part is tried on the menu's bike; equipped, only the changed part is sent.
+		parts[0].Select();
+		Assert.True(parts[0].isCurrentInMenu);
+		Assert.False(parts[0].isCurrent);
+		parts[0].Equip();
 		Assert.Equal(new[] { "p2" }, Sent("equipBikePart")["partIds"].ToObject<string[]>());
 		Idle();
-		Assert.Equal(12, bike.currentBikeStats.First().value);
+		Assert.Equal(12, menu.currentBikeStats.First().value);
+
+		// The next level of a part and the blueprints it takes come from the server.
+		var p1Upgrade = parts[1].GetComponent<GUIItemViewBikePartDataUpgrade>();
+		_game.RunUntil(() => p1Upgrade.hasUpgradeData, 10, "p1's upgrade data");
+		_game.Run(0.1f);
+		var upgrade = Item<Vellatix.Dirt.Views.GUIItemViewBikePartUpgradeData>(frame, p1Upgrade.upgradeData);
+		var blueprint = upgrade.GetComponentInChildren<Vellatix.Dirt.Views.GUIItemViewReceiptBlueprintData>();
+		Assert.Equal(1, blueprint.profileCount);
+		Assert.False(blueprint.hasEnough);
 
 		// An upgrade that brings a new part marks it new.
 		Answer("upgradeBikePart", "{profileData:{bikeParts:[" +
 			"{id:'p1',part:'frame_common',division:'division_1',rarity:'rarity_common',level:2,stats:[{stat:'power_stat',value:11}]}," +
 			"{id:'p2',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power_stat',value:12}]}," +
 			"{id:'p3',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power_stat',value:1}]}]}}");
-		bike.UpgradePart(p1);
+		parts[1].Upgrade();
 		Assert.Equal("p1", (string)Sent("upgradeBikePart")["partId"]);
-		_game.RunUntil(() => bike.bikeParts.Count == 3, 10, "parts reloaded");
-		Assert.Equal(2, p1.level);
-		Assert.True(bike.IsNew(bike.bikeParts.First(p => p.id == "p3")));
-		Assert.False(bike.IsNew(p1));
+		_game.RunUntil(() => frame.GetComponentsInChildren<GUIItemViewBikePartDataMenu>().Length == 3, 10, "parts reloaded");
+		parts = frame.GetComponentsInChildren<GUIItemViewBikePartDataMenu>();
+		Assert.Equal(2, parts.First(v => v.partData.id == "p1").GetComponent<GUIItemViewBikePartData>().currentLevel);
+		Assert.True(parts.First(v => v.partData.id == "p3").isNew);
+		Assert.False(parts.First(v => v.partData.id == "p1").isNew);
 		Idle();
 
-		// Disassembling reports the removal and shows the reward.
-		bool removed = false;
-		ProfileBike.partsRemoved += () => removed = true;
-		Answer("disassembleBikePart", "{reward:{rewardItems:[{rewardItemType:'inventory',item:'spark_plug',count:2}]},profileData:{'spark_plug@count':2,bikeParts:[" +
+		// Disassembling removes the part and shows its reward.
+		Answer("disassembleBikePart", "{reward:{rewardItems:[{rewardItemType:'Currency',item:'coins',count:20}]},profileData:{'coins@count':1020,bikeParts:[" +
 			"{id:'p1',part:'frame_common',division:'division_1',rarity:'rarity_common',level:2,stats:[{stat:'power_stat',value:11}]}," +
 			"{id:'p2',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power_stat',value:12}]}]}}");
-		bike.DisassemblePart(bike.bikeParts.First(p => p.id == "p3"));
+		parts.First(v => v.partData.id == "p3").Recycle();
 		Assert.Equal("p3", (string)Sent("disassembleBikePart")["partId"]);
-		_game.RunUntil(() => removed, 10, "part removed");
-		Assert.Equal(2, bike.bikeParts.Count);
-		Assert.Equal(2, AppModules.GetInstance<ProfileInventory>().GetInventoryItemEntry(DB.GetItem<InventoryItemInfo>("spark_plug")).count);
+		WaitPopup("RewardItemsPopup");
+		Assert.Equal(2, frame.GetComponentsInChildren<GUIItemViewBikePartDataMenu>().Length);
+		var reward = Popup("RewardItemsPopup").GetComponentInChildren<Vellatix.Dirt.Views.GUIItemViewRewardItemData>();
+		Assert.Equal(20, reward.count);
+		reward.Open();
+		Assert.True(reward.opened);
+		NoErrors();
 	}
 
 	[Fact]

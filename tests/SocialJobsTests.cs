@@ -59,7 +59,7 @@ public class SocialJobsTests
 
 	bool RewardsPopupShown()
 	{
-		return GUIPopups.instance.IsShowed(DB.GetItem<GUIPopupInfo>("RewardsPopup"));
+		return GUIPopups.instance.IsShowed(DB.GetItem<GUIPopupInfo>("RewardItemsPopup"));
 	}
 
 	[Fact]

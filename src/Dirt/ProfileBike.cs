@@ -79,6 +79,7 @@ namespace Vellatix.Dirt
 			LoadParts(data.data);
 			LoadCurrentBike(reset, data.data);
 			CheckNewBikeParts(reset);
+			CommonUtils.SafeInvoke(partsChanged);
 		}
 
 		public void LoadParts(IDictionary<string, object> data)
