@@ -62,70 +62,91 @@ public class SocialJobsTests
 		return GUIPopups.instance.IsShowed(DB.GetItem<GUIPopupInfo>("RewardsPopup"));
 	}
 
-	[Fact]
-	public void J26_ClaimDailyTask_SendsItemAndMarksRewarded()
+	// Opens the frame as its main-menu entry does; the views of type T in it, in the order they are shown.
+	T[] ShowMenu<T>(string frame) where T : Component
 	{
-		Login(("login", Profile(("dailyTasksTime", Ago(60)), ("rides_today@count", 3))));
-		var tasks = AppModules.GetInstance<DailyTasks>();
-		var info = DB.GetItem<DailyTaskInfo>("daily_task_1");
-		var entry = tasks.GetTaskEntry(info);
-		Assert.True(entry.hasReward);
-		Assert.Same(info, Assert.Single(ShowFrame<GUIViewDailyTasks>("Quests").tasks));
+		var frames = GUIFrames.instance;
+		AppModules.GetInstance<GUIGame>().ShowMenu(DB.GetItem<GUIFrameInfo>(frame));
+		_game.RunUntil(() => !frames.InProcess() && frames.GetCurrentFrameInfo().name == frame, 10, frame + " shown");
+		return Views<T>();
+	}
 
-		DailyTaskInfo claimed = null;
-		Action<DailyTaskInfo> onClaimed = i => claimed = i;
-		DailyTasks.taskRewardClaimed += onClaimed;
-		_game.server.answers["claimDailyTask"] = Profile(("daily_task_1@rewarded", true));
-		try
-		{
-			tasks.ClaimReward(info);
-			_game.RunUntil(() => entry.rewarded, 10, "the task rewarded");
-		}
-		finally
-		{
-			DailyTasks.taskRewardClaimed -= onClaimed;
-		}
-		Assert.Equal("daily_task_1", (string)Sent("claimDailyTask")["item"]);
-		Assert.Same(info, claimed);
-		Assert.False(entry.hasReward);
+	static T[] Views<T>() where T : Component
+	{
+		return GUIFrames.instance.GetCurrentFrame().GetComponentsInChildren<T>();
 	}
 
 	[Fact]
-	public void J27_ClaimMainQuest_SendsItemNameAdvancesAndShowsReward()
+	public void J26_DailyTasks_TheCompletedTaskIsClaimedFromItsView()
+	{
+		Login(("login", Profile(("dailyTasksTime", Ago(60)), ("rides_today@count", 3))));
+		var tasks = ShowMenu<GUIItemViewDailyTaskInfo>("Quests");
+		// The claimable task is listed first, with its notice.
+		Assert.Equal(new[] { "daily_task_1", "daily_task_2" }, tasks.Select(t => t.taskInfo.name));
+		Assert.True(tasks[0].hasReward);
+		Assert.False(tasks[1].completed);
+		var notices = Views<GUIItemViewTargetNotice>();
+		Assert.Equal(new[] { true, false }, notices.Select(n => n.hasNotices));
+
+		_game.server.answers["claimDailyTask"] = Profile(("daily_task_1@rewarded", true));
+		tasks[0].ClaimReward();
+		Assert.Equal("daily_task_1", (string)Sent("claimDailyTask")["item"]);
+		// A claimed task goes after the open ones (the list's views show the tasks in the new order), with no notice.
+		_game.RunUntil(() => tasks[1].taskInfo.name == "daily_task_1", 10, "the claimed task listed last");
+		Assert.True(tasks[1].rewarded);
+		Assert.False(tasks[1].hasReward);
+		Assert.Equal(new[] { false, false }, notices.Select(n => n.hasNotices));
+	}
+
+	[Fact]
+	public void J27_MainQuest_EachClaimShowsTheRewardAndTheNextQuest()
 	{
 		Login(("login", Profile(("currentMainQuestIndex", 0))));
-		var view = ShowFrame<GUIViewMainQuest>("Quests");
-		Assert.True(view.hasQuest);
-		Assert.Equal("main_quest_1", view.currentQuestInfo.name);
+		var quest = Assert.Single(ShowMenu<GUIItemViewMainQuestInfo>("Quests"));
+		Assert.Equal("main_quest_1", quest.info.name);
+		Assert.True(quest.completed);
 
 		var answer = Profile(("currentMainQuestIndex", 1));
 		answer["reward"] = CoinsReward;
 		_game.server.answers["claimMainQuest"] = answer;
-		view.module.ClaimMainQuestReward(view.currentQuestInfo);
-		_game.RunUntil(() => view.allQuestCompleted && RewardsPopupShown(), 10, "the quest done and its reward shown");
+		quest.ClaimReward();
+		_game.RunUntil(() => quest.info?.name == "main_quest_2" && RewardsPopupShown(), 10, "the reward and the next quest shown");
 		Assert.Equal("main_quest_1", (string)Sent("claimMainQuest")["item"]);
-		Assert.False(view.hasQuest);
+
+		answer["profileData"]["currentMainQuestIndex"] = 2;
+		quest.ClaimReward();
+		var view = Assert.Single(Views<GUIViewMainQuest>());
+		_game.RunUntil(() => view.allQuestCompleted, 10, "every quest done");
+		Assert.Null(quest.info);
+		Assert.Equal("main_quest_2", (string)_game.server.Received("claimMainQuest")[1]["item"]);
 	}
 
 	[Fact]
-	public void J28_ProfileQuests_LoadFromProfileAndClaimSendsQuestId()
+	public void J28_Quests_TheCompletedQuestIsClaimedAndTheNextOneAwaited()
 	{
-		var quest = new JObject { ["id"] = "q1", ["questType"] = "quest_distance", ["totalSteps"] = 5, ["currentSteps"] = 5, ["startedAt"] = Ago(60), ["reward"] = "main_quest_case" };
-		Login(("login", Profile(("quests", new JArray(quest)), ("tutorialQuestIndex", 1))));
-		var view = ShowFrame<GUIViewQuests>("Quests");
-		var data = Assert.Single(view.profileQuests);
-		// A quest new to the client gets its data on the first load.
-		Assert.Equal("quest_distance", data.questType.name);
-		Assert.Equal(5, data.totalSteps);
-		Assert.False(view.waitForNextQuest);
+		var done = new JObject { ["id"] = "q1", ["questType"] = "quest_distance", ["totalSteps"] = 5, ["currentSteps"] = 5, ["startedAt"] = Ago(60), ["reward"] = "main_quest_case" };
+		var next = new JObject { ["id"] = "q2", ["questType"] = "quest_distance", ["totalSteps"] = 10, ["startedAt"] = Ago(-600), ["reward"] = "main_quest_case", ["canSkip"] = true };
+		Login(("login", Profile(("quests", new JArray(done, next)), ("tutorialQuestIndex", 1))));
+		var quests = ShowMenu<GUIItemViewQuestData>("Quests");
+		Assert.Equal(new[] { "q1", "q2" }, quests.Select(q => q.questData.id));
+		Assert.True(quests[0].completed && quests[0].started);
+		Assert.Equal(100, quests[0].progressPercent);
+		Assert.False(quests[1].started);
+		Assert.True(quests[1].canSkip);
+		var view = Assert.Single(Views<GUIViewQuests>());
+		Assert.Same(quests[1].questData, view.nextQuest);
+		Assert.InRange(view.secondsBeforeNextQuest, 590, 600);
+		// Only the tutorial group before the profile's tutorial index is done.
 		Assert.True(((ICompletable)DB.GetItem<QuestGroupInfo>("quest_group_tutorial")).GetEntry().completed);
+		Assert.False(((ICompletable)DB.GetItem<QuestGroupInfo>("quest_group_daily")).GetEntry().completed);
 
-		var answer = Profile(("quests", new JArray()));
+		var answer = Profile(("quests", new JArray(next)));
 		answer["reward"] = CoinsReward;
 		_game.server.answers["claimQuestReward"] = answer;
-		view.profileQuestsModule.ClaimReward(data);
-		_game.RunUntil(() => view.profileQuests.Count == 0 && RewardsPopupShown(), 10, "the quest claimed");
+		quests[0].ClaimReward();
 		Assert.Equal("q1", (string)Sent("claimQuestReward")["questId"]);
+		_game.RunUntil(() => Views<GUIItemViewQuestData>().Length == 1 && RewardsPopupShown(), 10, "the quest claimed");
+		Assert.True(view.waitForNextQuest);
 	}
 
 	static JObject Clan(string id, string name, params JProperty[] more)
