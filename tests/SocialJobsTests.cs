@@ -273,29 +273,50 @@ public class SocialJobsTests
 		Assert.True(view.hasQuest);
 	}
 
+	static JObject Rated(string id, string name, string ratingKey, int rating)
+	{
+		return new JObject { ["_id"] = id, ["ids"] = new JArray(id), ["userName"] = name, [ratingKey] = rating };
+	}
+
 	[Fact]
-	public void J32_Leaderboards_TopLoadsSortedPlayersFriendsNeedSignIn()
+	public void J32_Leaderboards_EachBoardListsItsPlayersInOrder()
 	{
 		Login();
 		var me = AppModules.GetInstance<ServerProfile>().serverId;
-		_game.server.answers["getTopPlayers"] = new JObject { ["players"] = new JArray(
-			new JObject { ["_id"] = "p2", ["ids"] = new JArray("p2"), ["userName"] = "Ann", ["globalRating"] = 500 },
-			new JObject { ["_id"] = me, ["ids"] = new JArray(me), ["userName"] = "Player", ["globalRating"] = 700 }) };
-		var frame = ShowFrame<GUIViewLeaderboards>("Leaderboards");
-		var views = frame.GetComponentsInChildren<GUIViewLeaderboardInfo>();
-		var top = Assert.Single(views, v => v.name == "Top");
-		_game.RunUntil(() => top.hasPlayers, 10, "the top players");
-		Assert.Single(_game.server.Received("getTopPlayers"));
-		Assert.Equal(new[] { "Player", "Ann" }, top.players.Select(p => p.userName));
-		Assert.Equal(new[] { 0, 1 }, top.players.Select(p => p.index));
-		Assert.True(top.players[0].isLocalPlayer);
-		Assert.False(top.players[1].isLocalPlayer);
+		var answers = _game.server.answers;
+		answers["getTopPlayers"] = new JObject { ["players"] = new JArray(Rated("p2", "Ann", "globalRating", 500), Rated(me, "Player", "globalRating", 700)) };
+		answers["getNearPlayers"] = new JObject { ["players"] = new JArray(Rated("p3", "Bob", "globalRating", 300)) };
+		answers["getGlobalPlayers"] = new JObject { ["players"] = new JArray(new JObject { ["_id"] = "p4", ["userName"] = "Cid", ["score"] = 900, ["index"] = 0 }) };
+		answers["getLevelPlayers"] = new JObject { ["players"] = new JArray(Rated("p5", "Dee", "ranked_1@rating", 1500), Rated("p6", "Eve", "ranked_1@rating", 1400)) };
+		answers["getLevelPlayerIndex"] = new JObject { ["index"] = 40 };
+		ShowMenu<GUIViewLeaderboardInfo>("Leaderboards");
+		var boards = Views<GUIViewLeaderboardBase>().Where(b => b.canUse).ToArray();
+		GUIItemViewLevelLeaderboardInfo[] levels = null;
+		_game.RunUntil(() => (levels = Views<GUIItemViewLevelLeaderboardInfo>()).Length == 2, 10, "the level boards");
+		_game.RunUntil(() => boards.All(b => b.hasPlayers) && levels.All(l => l.hasPlayers), 10, "the boards loaded");
+		// Rows of a board, as its list shows them: place, name, local or not.
+		Func<Component, string[]> rows = b => b.GetComponentsInChildren<GUIItemViewGameLeaderboardPlayer>().Select(p => p.playerIndex + " " + p.playerName + (p.isLocalPlayer ? " (me)" : "")).ToArray();
 
-		// Nobody is signed in to the friends' platform: the board is not usable and loads nothing.
-		var friends = Assert.Single(views, v => v.name == "Friends");
-		Assert.False(friends.canUse);
-		Assert.Empty(friends.players);
+		Assert.Equal(new[] { "Top", "Near", "Global" }, boards.Select(b => b.name));
+		Assert.Equal(new[] { "1 Player (me)", "2 Ann" }, rows(boards[0]));
+		// Near me: the players of the local player's rank band, the local player added where the server left them out.
+		var near = Sent("getNearPlayers");
+		Assert.Equal(new[] { 0, 1000 }, new[] { (int)near["minRating"], (int)near["maxRating"] });
+		Assert.Equal(new[] { "1 Bob", "2 Player (me)" }, rows(boards[1]));
+		Assert.False((bool)Sent("getGlobalPlayers")["useCountry"]);
+		Assert.Equal(new[] { "1 Cid" }, rows(boards[2]));
+		// Nobody is signed in to the friends' platform: that board loads nothing.
 		Assert.Empty(_game.server.Received("getFriendsPlayers"));
+
+		// The ranked level's boards: the country window around the local player's place, and the world top.
+		Assert.Equal(new[] { "level_country", "level_world" }, levels.Select(l => l.leaderboardType.name));
+		Assert.All(levels, l => Assert.Equal("ranked_1", l.levelInfo.name));
+		Assert.Equal(new[] { "39 Dee", "40 Eve", "41 Player (me)" }, rows(levels[0].transform.parent));
+		Assert.True(levels[0].leaderboardEnabled);
+		Assert.Equal(41, levels[0].myPosition);
+		Assert.Equal(new[] { "1 Dee", "2 Eve", "41 Player (me)" }, rows(levels[1].transform.parent));
+		var countrySent = Assert.Single(_game.server.Received("getLevelPlayers"), d => d["countryCode"] != null);
+		Assert.Equal("US", (string)countrySent["countryCode"]);
 	}
 
 	[Fact]

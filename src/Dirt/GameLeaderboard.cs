@@ -27,7 +27,7 @@ namespace Vellatix.Dirt {
 		public bool hasPlayers => _leaderboardData.hasData;
 		public GameLeaderboardPlayer[] players => new List<GameLeaderboardPlayer>(_leaderboardData.players).ToArray();
 		
-		private void Awake() {
+		protected virtual void Awake() {
 			_leaderboardData = new GameLeaderboardData(this);
 		}
 

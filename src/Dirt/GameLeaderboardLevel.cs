@@ -37,8 +37,9 @@ namespace Vellatix.Dirt
             get; private set;
         }
 
-        private void Awake()
+        protected override void Awake()
         {
+            base.Awake();
             this.levelInfo = DBUtils.GetDBItem<LevelLeaderboardInfo>(this).levelInfo;
         }
 

@@ -18,8 +18,9 @@ namespace Vellatix.Dirt
             get; private set;
         }
 
-        private void Awake()
+        protected override void Awake()
         {
+            base.Awake();
             // Read in Awake so it is set before any load starts.
             rankInfo = DBUtils.GetDBItem<PlayerRankInfo>(this);
         }
