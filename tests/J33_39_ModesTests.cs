@@ -198,20 +198,4 @@ public class ModesTests
 		Assert.Single(_game.server.Received("syncTutorialActions"));
 		Assert.False(hint.canStart);
 	}
-
-	[Fact]
-	public void J39_Achievements_CounterCompletesChallengeAndRewardIsClaimed()
-	{
-		Login(new JObject());
-		var group = DB.GetItem<GameAchievementGroupInfo>("achievement_group_1");
-		var rides = (LocalGameCounter)DB.GetItem<GameCounterInfo>("rides_today").GetCounter();
-		rides.AddCount(1);
-		WaitShown("AchievementUnlockedPopup");
-		var view = UnityEngine.Object.FindObjectOfType<GUIViewAchievementUnlocked>();
-		Assert.Same(group, view.groupInfo);
-		Assert.True(group.GetCompoment<GameAchievementGroupInfo, GameAchievementGroup>().hasReward);
-
-		AchievementModule.instance.GetRewards(DB.GetItem<GameAchievementInfo>("achievement_1_1"));
-		Assert.Equal("achievement_1_1", (string)Sent("getAchievementReward")["item"]);
-	}
 }

@@ -320,21 +320,51 @@ public class SocialJobsTests
 	}
 
 	[Fact]
-	public void J40_Social_NotSignedIn_LoginGivesNoRewardLikeDoes()
+	public void J39_Achievements_EachReachedLevelIsClaimedFromItsPopup()
 	{
 		Login();
-		var social = GameSocial.instance;
-		_game.RunUntil(() => social.isInited && social.friendsInited, 10, "the socials inited");
-		Assert.Equal(2, social.initedSocials.Count());
-		Assert.Empty(social.loggedSocials);
-		Assert.Empty(social.allFriends);
-		var facebook = DB.GetItem<GameSocialPlatformInfo>("facebook");
-		Assert.Equal(new[] { "facebook_login", "facebook_like" }, facebook.GetSocialMenuElements().Select(e => e.name));
+		var group = DB.GetItem<GameAchievementGroupInfo>("achievement_group_1").GetCompoment<GameAchievementGroupInfo, GameAchievementGroup>();
+		var rides = (LocalGameCounter)group.counter;
+		var popup = DB.GetItem<GUIPopupInfo>("AchievementUnlockedPopup");
+		foreach (var (rideCount, achievement) in new[] { (1, "achievement_1_1"), (3, "achievement_1_2") })
+		{
+			// Rides raise the group's counter; the popup shows the group once it reaches the level.
+			while (rides.count < rideCount)
+			{
+				rides.AddCount(1);
+			}
+			_game.RunUntil(() => GUIPopups.instance.IsShowed(popup), 10, "the popup for " + achievement);
+			var view = GUIPopups.instance.GetComponent(popup).GetComponentInChildren<GUIViewAchievementUnlocked>();
+			Assert.Same(group.info, view.groupInfo);
+			Assert.True(group.hasReward);
 
+			_game.server.answers["getAchievementReward"] = Profile((achievement + "@completed", true));
+			view.ClaimReward();
+			_game.RunUntil(() => !group.hasReward, 10, achievement + " claimed");
+			Assert.Equal(achievement, (string)_game.server.Received("getAchievementReward").Last()["item"]);
+			GUIPopups.instance.Hide(popup);
+			_game.RunUntil(() => GUIPopups.instance.IsHided(popup), 10, "the popup closed");
+		}
+		Assert.True(group.fullyComleted);
+	}
+
+	[Fact]
+	public void J40_Social_ConnectFromTheFriendsBoardLoginFailsLikeRewards()
+	{
+		Login();
+		_game.RunUntil(() => GameSocial.instance.isInited && GameSocial.instance.friendsInited, 10, "the socials inited");
+		Assert.Empty(GameSocial.instance.loggedSocials);
+		// Nobody is signed in: the friends board can't be used and offers to connect.
+		ShowMenu<GUIViewLeaderboardInfo>("Leaderboards");
+		var friends = Assert.Single(Views<GUIViewLeaderboardInfo>(), b => b.name == "Friends");
+		Assert.False(friends.canUse);
 		var popups = GUIPopups.instance;
-		popups.Show(DB.GetItem<GUIPopupInfo>("SocialsPopup"));
-		_game.RunUntil(() => !popups.InProcess(), 10, "the socials popup");
-		Assert.Equal(2, popups.GetComponent(DB.GetItem<GUIPopupInfo>("SocialsPopup")).GetComponent<GUIViewSocials>().platforms.Length);
+		var socials = DB.GetItem<GUIPopupInfo>("SocialsPopup");
+		friends.transform.Find("Connect").gameObject.SendMessage("OnClick");
+		_game.RunUntil(() => popups.IsShowed(socials), 10, "the socials popup");
+		var elements = popups.GetComponent(socials).GetComponentsInChildren<GUIItemViewSocialMenuElement>();
+		Assert.Equal(new[] { "facebook_like", "facebook_login", "google_play_games_achievements", "google_play_games_login" }, elements.Select(e => e.info.name));
+		Assert.Equal(new[] { true, true, false, true }, elements.Select(e => e.hasReward));
 
 		var loading = DB.GetItem<GUIPopupInfo>("SocialLoadingPopup");
 		var loadingShown = false;
@@ -342,24 +372,25 @@ public class SocialJobsTests
 		GUIPopups.beforeShow += onShow;
 		try
 		{
-			SocialMenu.InvokeMenuElement(DB.GetItem<SocialMenuElementInfo>("facebook_login"));
+			elements[3].InvokeMenuElement();
 			_game.RunUntil(() => loadingShown && popups.IsHided(loading), 10, "the login over");
 		}
 		finally
 		{
 			GUIPopups.beforeShow -= onShow;
 		}
-		Assert.False(SocialPlatforms.GetSocial(facebook).isLoggedIn);
+		// The login failed: no reward asked for.
+		Assert.False(SocialPlatforms.GetSocial(elements[3].platformInfo).isLoggedIn);
 		Assert.Empty(_game.server.Received("getActionRewards"));
 
-		SocialMenu.InvokeMenuElement(DB.GetItem<SocialMenuElementInfo>("facebook_like"));
+		elements[0].InvokeMenuElement();
 		Assert.Equal("social_like_reward", (string)Sent("getActionRewards")["item"]);
 		_game.RunUntil(() => popups.IsHided(loading), 10, "the like over");
 
 		// Achievements: with nobody signed in the platform's progress is never loaded, and showing them does nothing.
 		var problems = _game.problems.Count;
-		SocialMenu.InvokeMenuElement(DB.GetItem<SocialMenuElementInfo>("google_play_games_achievements"));
-		Assert.False(SocialPlatforms.GetSocialComponent<SocialAchievementable>(DB.GetItem<GameSocialPlatformInfo>("google_play_games")).isInitialized);
+		elements[2].InvokeMenuElement();
+		Assert.False(SocialPlatforms.GetSocialComponent<SocialAchievementable>(elements[2].platformInfo).isInitialized);
 		Assert.Equal(problems, _game.problems.Count);
 	}
 

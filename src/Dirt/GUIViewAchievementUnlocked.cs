@@ -20,5 +20,13 @@ namespace Vellatix.Dirt
 			// Expects the first argument to be a group info; another type throws on the cast.
 			_groupInfo = (GameAchievementGroupInfo)args[0];
 		}
+
+		/// <summary>
+		/// Claims the reward of the group's current achievement, the one its counter has reached.
+		/// </summary>
+		public void ClaimReward()
+		{
+			AchievementModule.instance.GetRewards(_groupInfo.GetCompoment<GameAchievementGroupInfo, GameAchievementGroup>().currentAchievement);
+		}
 	}
 }
