@@ -26,8 +26,8 @@ public class J41_52_MiscJobsTests
 	}
 
 	// Boots (keepData: on the last boot's data, a restart on the same device) with these keys merged into the
-	// login answer, to the main menu.
-	void Login(JObject login = null, bool keepData = false)
+	// login answer, to the main menu, where the terms of use asked at the start are accepted unless told not to.
+	void Login(JObject login = null, bool keepData = false, bool acceptTerms = true)
 	{
 		_game.Boot(keepData);
 		if (login != null)
@@ -36,6 +36,10 @@ public class J41_52_MiscJobsTests
 		}
 		_game.RunUntil(() => AppModules.GetInstance<ServerProfile>()?.isLoggedIn == true && GUIFrames.instance != null
 			&& GUIFrames.instance.GetCurrentFrameInfo()?.name == "MainMenu" && !GUIFrames.instance.InProcess(), 60, "at the main menu");
+		if (acceptTerms && !App.instance.termsOfUseInfo.boolean)
+		{
+			WaitPopup("TermsOfUsePopup").GetComponent<GUIViewTermsOfUse>().AcceptTerms();
+		}
 	}
 
 	static string FromNow(double seconds)
@@ -43,11 +47,21 @@ public class J41_52_MiscJobsTests
 		return DateTime.UtcNow.AddSeconds(seconds).ToString("o");
 	}
 
+	// Back to the main menu, then (for another frame) its entry there.
 	GameObject ShowFrame(string frame)
 	{
 		var frames = GUIFrames.instance;
 		_game.RunUntil(() => !frames.InProcess(), 10, "frames idle");
-		frames.Show(DB.GetItem<GUIFrameInfo>(frame));
+		if (frames.GetCurrentFrameInfo().name != "MainMenu")
+		{
+			UnityEngine.Object.FindObjectOfType<GUIBackFrameButton>().Back();
+			_game.RunUntil(() => !frames.InProcess() && frames.GetCurrentFrameInfo().name == "MainMenu", 10, "back at the main menu");
+		}
+		if (frame != "MainMenu")
+		{
+			var entries = frames.GetCurrentFrame().transform.Find("MenuList").GetComponentsInChildren<GUIItemViewFrameMenuElement>();
+			Enumerable.Single(entries, e => e.frameInfo.name == frame).GetComponent<GUIItemViewLockable>().G_Use();
+		}
 		_game.RunUntil(() => !frames.InProcess() && frames.GetCurrentFrameInfo().name == frame, 10, frame + " shown");
 		return frames.GetCurrentFrame().gameObject;
 	}
@@ -110,7 +124,11 @@ public class J41_52_MiscJobsTests
 		Assert.Empty(scheduled);
 
 		// Turned off in the settings: nothing is scheduled.
-		Item<SettingInfo>("notifications").boolean = false;
+		var notifications = ShowFrame("SettingsMenu").transform.Find("Notifications");
+		var label = notifications.Find("Label").GetComponent<UILabel>();
+		Assert.Equal("On", label.text);
+		notifications.Find("Toggle").GetComponent<GUIItemViewSettingInfo>().G_ChangeBool();
+		Assert.Equal("Off", label.text);
 		EngineHost.Pause(true);
 		Assert.Empty(scheduled);
 		EngineHost.Pause(false);
@@ -131,6 +149,10 @@ public class J41_52_MiscJobsTests
 		view.ShowAds();
 		_game.Run(0.5f);
 		Assert.Empty(_game.server.Received("claimAdsReward"));
+		// Any module with an ad for the target serves it: Unity Ads' zone for it.
+		UnityEngine.Advertisements.Advertisement.testAdReady = true;
+		Assert.True(view.canUse);
+		UnityEngine.Advertisements.Advertisement.testAdReady = false;
 
 		HeyzapAds.testAdsAvailable = true;
 		try
@@ -160,8 +182,8 @@ public class J41_52_MiscJobsTests
 		GameAds.contextAdsShowed += onShowed;
 		try
 		{
-			// Level 2 unlocks the ads.
-			Login(Profile(("exp@count", 150), ("level@count", 2)));
+			// Level 2 unlocks the ads; today's daily bonus is taken (its popup would hide the banner).
+			Login(Profile(("exp@count", 150), ("level@count", 2), ("daily_bonus@lastUse", FromNow(0))));
 			Assert.False(HZBannerAd.shown);
 
 			// Back after more than the focus cooldown.
@@ -195,6 +217,9 @@ public class J41_52_MiscJobsTests
 			login["analyticEvents"] = JArray.Parse("[{'eventType': 'ResourceSink', 'platform': 'game_analytics', 'currency': 'coins', 'count': 10, 'eventName': 'buy', 'contextItem': 'bike_2'},"
 				+ "{'eventType': 'Design', 'platform': 'game_analytics', 'eventName': 'menu:open', 'value': 2}]");
 			login["analyticResourceEvents"] = new JArray("buy");
+			// Level 2 opens the market.
+			login["profileData"]["level@count"] = 2;
+			login["profileData"]["exp@count"] = 150;
 			Login(login);
 
 			// The login command's emitter sends its event to Kochava; the server's events go to GameAnalytics.
@@ -202,6 +227,15 @@ public class J41_52_MiscJobsTests
 			Assert.Contains("GameAnalytics: resource Sink 10 coins buy bike_2", logs.lines);
 			Assert.Contains("GameAnalytics: design menu:open = 2", logs.lines);
 			Assert.Equal(new[] { "buy" }, GameAnalyticsSDK.GameAnalytics.SettingsGA.ResourceItemTypes);
+
+			// The market opened from its menu entry, and a slot bought there (its 500 coins taken off).
+			var slot = ShowFrame("Market").GetComponentInChildren<GUIItemViewMarketSlotInfo>();
+			// On this platform GameAnalytics logs the calls it would make.
+			Assert.Contains(logs.lines, l => l.EndsWith("addDesignEvent(UX:Market)"));
+			Assert.Contains("Facebook: app event UX:Market ", logs.lines);
+			_game.server.answers["buyMarketSlot"] = Profile(("market_1_slot_1@bought", true), ("coins@count", 500));
+			slot.BuySlot();
+			_game.RunUntil(() => logs.lines.Exists(l => l.EndsWith("addResourceEvent(Sink,coins,500,shop,market_1_slot_1)")), 10, "the purchase's event");
 		}
 	}
 
@@ -213,6 +247,11 @@ public class J41_52_MiscJobsTests
 		light.shadows = LightShadows.None;
 		var menu = ShowFrame("SettingsMenu");
 		Func<string, GUIViewSettingInfo> setting = name => menu.transform.Find(name).GetComponent<GUIViewSettingInfo>();
+		var quality = menu.transform.Find("Quality");
+		Assert.Equal("High", quality.Find("Label").GetComponent<UILabel>().text);
+		quality.Find("Slider").GetComponent<UIProgressBar>().value = 0;
+		quality.GetComponent<GUIViewQualitySettingInfo>().G_SliderChanged();
+		Assert.Equal("Low", quality.Find("Label").GetComponent<UILabel>().text);
 
 		setting("Music").G_ChangeBool();
 		Assert.True(Music.mute);
@@ -221,6 +260,8 @@ public class J41_52_MiscJobsTests
 		var languages = menu.transform.Find("Language").GetComponent<GUIViewLocalizationSettings>().languages;
 		setting("Language").itemValue = Assert.Single(languages, l => l.name == "Russian");
 		Assert.Equal("Музыка", setting("Music").title);
+		var modes = menu.transform.Find("RideInputs").GetComponentsInChildren<GUIItemViewInputModeInfo>();
+		Assert.Equal(new[] { false, true }, Enumerable.Select(modes, m => m.autoTorque));
 		var autoTorque = Item<RideInputModeInfo>("AutoTorque");
 		Assert.Contains(autoTorque, menu.transform.Find("RideInput").GetComponent<GUIViewInputSettings>().rideInputs);
 		setting("RideInput").itemValue = autoTorque;
@@ -233,6 +274,21 @@ public class J41_52_MiscJobsTests
 		Assert.True(Item<AppSettingInfo>("shadows").boolean);
 		Assert.Equal("Russian", DBText.currentLanguage.name);
 		Assert.Same(Item<RideInputModeInfo>("AutoTorque"), Item<AppSettingInfo>("ride_input").item);
+		Assert.Equal("low", Item<AppSettingInfo>("quality").GetItem<QualityInfo>().key);
+	}
+
+	[Fact]
+	public void J44_QualityTestTurnsShadowsOffBelowItsFrameRate()
+	{
+		Login();
+		var shadows = Item<AppSettingInfo>("shadows");
+		shadows.boolean = true;
+		// The game runs at 30 frames a second here, under the test's 40.
+		ShowFrame("SettingsMenu").transform.Find("QualityTest").gameObject.SendMessage("OnClick");
+		_game.Run(4);
+		Assert.True(shadows.boolean);
+		_game.RunUntil(() => !shadows.boolean, 3, "shadows off");
+		Assert.True(Item<SettingInfo>("quality_tested").boolean);
 	}
 
 	[Fact]
@@ -262,10 +318,10 @@ public class J41_52_MiscJobsTests
 	[Fact]
 	public void J45_TermsOfUse_ListedReadAndAccepted()
 	{
-		Login();
+		// Asked at the start of the game.
+		Login(acceptTerms: false);
 		var accepted = App.instance.termsOfUseInfo;
 		Assert.False(accepted.boolean);
-		GUIPopups.instance.Show(DB.GetItem<GUIPopupInfo>("TermsOfUsePopup"));
 		var popup = WaitPopup("TermsOfUsePopup");
 		var view = popup.GetComponent<GUIViewTermsOfUse>();
 		Assert.Equal("TermsOfUse", Assert.Single(view.commonTermsOfUse).name);
@@ -280,6 +336,13 @@ public class J41_52_MiscJobsTests
 		}
 		view.AcceptTerms();
 		Assert.True(accepted.boolean);
+		_game.RunUntil(() => GUIPopups.instance.IsHided(DB.GetItem<GUIPopupInfo>("TermsOfUsePopup")), 5, "the terms closed");
+
+		// Not asked again on the same device.
+		EngineHost.Quit();
+		Login(null, keepData: true, acceptTerms: false);
+		_game.Run(0.5f);
+		Assert.True(GUIPopups.instance.IsHided(DB.GetItem<GUIPopupInfo>("TermsOfUsePopup")));
 	}
 
 	[Fact]
