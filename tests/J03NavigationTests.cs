@@ -66,7 +66,7 @@ public class J03NavigationTests
 
 		// The hangar scene holds its points' entries.
 		var points = HangarMenu.instance.transform.Find("MenuPointList");
-		Assert.Equal(new[] { "BikeUpgrade", "Cases", "Market" }, Enumerable.OrderBy(Enumerable.Select(points.GetComponentsInChildren<GUIItemViewHangarMenuPoint>(), p => p.menuPoint.frameInfo.name), n => n));
+		Assert.Equal(new[] { "BikeMenu", "BikeUpgrade", "Cases", "Market", "Suits" }, Enumerable.OrderBy(Enumerable.Select(points.GetComponentsInChildren<GUIItemViewHangarMenuPoint>(), p => p.menuPoint.frameInfo.name), n => n));
 		Entry(points, "Cases").G_Use();
 		WaitFrame(cases);
 		Assert.Same(cases, ((HangarMenuPoint)HangarMenu.instance.camera.currentPoint).frameInfo);
