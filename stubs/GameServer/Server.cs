@@ -1,7 +1,10 @@
 // Stands in for the game's own server (not the game's code): TCP on 127.0.0.1, one JSON object a
 // line each way. Requests {guid, command, data} get {guid, result}. One profile per player id is
-// kept in memory, seeded from profile.json beside the program. It applies no game rules. It keeps
-// the commands it received with their data, for tests.
+// kept in memory, seeded from profile.json beside the program. After a *StartRide command it pushes
+// the room (startRide) to that client, with the track and bots of server.json beside the program.
+// Synced changes are kept in the profile and answered in profileData. Clans: ServerClans.cs. Login
+// answers the app version of server.json.
+// It applies no game rules. It keeps the commands it received with their data, for tests.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -16,14 +19,16 @@ using Newtonsoft.Json.Linq;
 
 namespace GameServerStandIn
 {
-	public class Server
+	public partial class Server
 	{
 		readonly ConcurrentDictionary<string, JObject> _profiles = new ConcurrentDictionary<string, JObject>();
-		readonly ConcurrentDictionary<TcpClient, bool> _clients = new ConcurrentDictionary<TcpClient, bool>();
+		readonly ConcurrentDictionary<TcpClient, string> _clients = new ConcurrentDictionary<TcpClient, string>();
 		readonly List<(string command, JObject data)> _received = new List<(string, JObject)>();
 		readonly List<(string command, Action send)> _held = new List<(string, Action)>();
 		readonly JObject _seed;
+		readonly JObject _data;
 		TcpListener _listener;
+		int _rooms;
 
 		public int port { get; private set; }
 
@@ -46,6 +51,8 @@ namespace GameServerStandIn
 		public Server()
 		{
 			_seed = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "profile.json")));
+			_data = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "server.json")));
+			SeedClans();
 		}
 
 		// Listens on 127.0.0.1 at that port (0: any free port, see port).
@@ -71,14 +78,23 @@ namespace GameServerStandIn
 		// Pushes a message {action, data} to every connected client, as the server does for room events.
 		public void Push(string action, JObject data)
 		{
-			string line = new JObject { { "action", action }, { "data", data } }.ToString(Formatting.None) + "\n";
 			foreach (TcpClient client in _clients.Keys)
 			{
-				lock (client)
-				{
-					var bytes = System.Text.Encoding.UTF8.GetBytes(line);
-					client.GetStream().Write(bytes, 0, bytes.Length);
-				}
+				Send(client, Message(action, data));
+			}
+		}
+
+		static string Message(string action, JObject data)
+		{
+			return new JObject { { "action", action }, { "data", data } }.ToString(Formatting.None);
+		}
+
+		static void Send(TcpClient client, string line)
+		{
+			var bytes = System.Text.Encoding.UTF8.GetBytes(line + "\n");
+			lock (client)
+			{
+				client.GetStream().Write(bytes, 0, bytes.Length);
 			}
 		}
 
@@ -126,7 +142,7 @@ namespace GameServerStandIn
 				while (true)
 				{
 					TcpClient client = listener.AcceptTcpClient();
-					_clients[client] = true;
+					_clients[client] = "";
 					Task.Run(() => Serve(client));
 				}
 			}
@@ -142,7 +158,6 @@ namespace GameServerStandIn
 		{
 			using (client)
 			using (var reader = new StreamReader(client.GetStream()))
-			using (var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\n" })
 			{
 				string playerId = null;
 				try
@@ -162,8 +177,10 @@ namespace GameServerStandIn
 						{
 							_received.Add((command, (JObject)data.DeepClone()));
 						}
-						string answer = new JObject { { "guid", request["guid"] }, { "result", Answer(command, data, ref playerId) } }.ToString(Formatting.None);
-						Action send = () => { lock (client) { writer.WriteLine(answer); } };
+						var pushes = new List<string>();
+						string answer = new JObject { { "guid", request["guid"] }, { "result", Answer(command, data, ref playerId, pushes) } }.ToString(Formatting.None);
+						_clients[client] = playerId ?? "";
+						Action send = () => { lock (client) { Send(client, answer); pushes.ForEach(m => Send(client, m)); } };
 						lock (_held)
 						{
 							if (hold.Contains(command))
@@ -187,7 +204,8 @@ namespace GameServerStandIn
 			_clients.TryRemove(client, out _);
 		}
 
-		JObject Answer(string command, JObject data, ref string playerId)
+		// The answer to a command; what to push to its client after it goes into pushes.
+		JObject Answer(string command, JObject data, ref string playerId, List<string> pushes)
 		{
 			var result = new JObject { { "result", true } };
 			switch (command)
@@ -195,19 +213,66 @@ namespace GameServerStandIn
 				case "login":
 					playerId = (string)(data["ids"] as JArray)?.First ?? "player";
 					result["id"] = playerId;
-					result["version"] = data["majorVersion"] ?? 1;
+					result["version"] = _data["version"];
 					result["serverDateTime"] = Now();
-					result["profileData"] = _profiles.GetOrAdd(playerId, id => (JObject)_seed.DeepClone());
+					result["profileData"] = Profile(playerId);
 					break;
 				case "getServerTime":
 					result["serverDateTime"] = Now();
 					break;
 			}
+			AnswerClan(command, data, playerId ?? "player", result);
+			if (data["changes"] is JArray changes)
+			{
+				result["profileData"] = Keep(Profile(playerId), changes);
+			}
 			if (answers.TryGetValue(command, out JObject keys))
 			{
 				result.Merge(keys.DeepClone());
 			}
+			if (command.EndsWith("StartRide") && (bool)result["result"])
+			{
+				pushes.Add(Message("startRide", Room(data, playerId)));
+			}
 			return result;
+		}
+
+		// Stores each synced change {item, field: value...} in the profile under item@field, the key its
+		// loader reads (a counter's progress is read as its count: LocalGameCounter, GameCases.cs), and
+		// returns the keys stored.
+		static JObject Keep(JObject profile, JArray changes)
+		{
+			var kept = new JObject();
+			foreach (JObject change in changes.OfType<JObject>())
+			{
+				foreach (JProperty field in change.Properties().Where(f => f.Name != "item"))
+				{
+					kept[(string)change["item"] + "@" + (field.Name == "progress" ? "count" : field.Name)] = field.Value;
+				}
+			}
+			lock (profile)
+			{
+				profile.Merge(kept);
+			}
+			return kept;
+		}
+
+		JObject Profile(string playerId)
+		{
+			return _profiles.GetOrAdd(playerId ?? "player", id => (JObject)_seed.DeepClone());
+		}
+
+		// The room a ride starts in, as RoomData decodes it: the player, from the bike and rider the
+		// command sent (none sent: not listed, the client keeps its own), and the bots and track of server.json.
+		JObject Room(JObject data, string playerId)
+		{
+			var users = new JArray();
+			if (data["bikeData"] != null)
+			{
+				var profile = Profile(playerId);
+				users.Add(new JObject { { "id", playerId }, { "name", profile["userName"] }, { "level", profile["level@count"] }, { "bikeData", data["bikeData"] }, { "riderData", data["riderData"] } });
+			}
+			return new JObject { { "roomId", "room_" + Interlocked.Increment(ref _rooms) }, { "masterId", playerId }, { "users", users }, { "bots", _data["bots"].DeepClone() }, { "track", _data["track"] } };
 		}
 
 		static string Now()
