@@ -26,8 +26,8 @@ public class J03NavigationTests
 		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo() == frame && !GUIFrames.instance.InProcess(), 5, frame.name + " shown");
 	}
 
-	// J3: every frame of the data but the clan profile (a clan's, opened from the clans) opens from its main-menu entry,
-	// and back (the device's back key) returns to the start frame.
+	// J3: every frame of the data opens from its main-menu entry, and back (the device's back key) returns to the start
+	// frame; the map (of a scene) from the menu's map button, the clan profile (a clan's) from the clans.
 	[Fact]
 	public void J3_EveryFrameOpensFromItsMainMenuEntry()
 	{
@@ -36,7 +36,7 @@ public class J03NavigationTests
 		var start = frames.GetCurrentFrameInfo();
 		var menu = frames.GetCurrentFrame().gameObject;
 		var back = Object.FindObjectOfType<GUIBackFrameButton>();
-		var expected = Enumerable.OrderBy(Enumerable.Select(Enumerable.Where(DB.GetItems<GUIFrameInfo>(), f => f != start && f.name != "ClanProfile"), f => f.name), n => n);
+		var expected = Enumerable.OrderBy(Enumerable.Select(Enumerable.Where(DB.GetItems<GUIFrameInfo>(), f => f != start && f.name != "ClanProfile" && f.name != "Map"), f => f.name), n => n);
 		var entries = menu.transform.Find("MenuList").GetComponentsInChildren<GUIItemViewFrameMenuElement>();
 		Assert.Equal(expected, Enumerable.OrderBy(Enumerable.Select(entries, e => e.frameInfo.name), n => n));
 
@@ -50,6 +50,10 @@ public class J03NavigationTests
 			back.Back();
 			WaitFrame(start);
 		}
+		frames.GetCurrentFrame().transform.Find("Map").gameObject.SendMessage("OnClick");
+		WaitFrame(DB.GetItem<GUIFrameInfo>("Map"));
+		back.Back();
+		WaitFrame(start);
 	}
 
 	// J3: a hangar point's entry opens its frame and turns the camera to its point; a play mode opens its frame; a popup
