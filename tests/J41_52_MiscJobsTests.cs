@@ -452,6 +452,14 @@ public class J41_52_MiscJobsTests
 		Assert.Equal("Music: True", label.text);
 		menu.transform.Find("Music").GetComponent<GUIViewSettingInfo>().G_ChangeBool();
 		Assert.Equal("Music: False", label.text);
+
+		// The main menu's entries show their items' titles, in the language chosen.
+		Item<AppSettingInfo>("language").item = Item<LanguageInfo>("Russian");
+		var entries = ShowFrame("MainMenu").transform.Find("MenuList").GetComponentsInChildren<GUIItemViewFrameMenuElement>();
+		var quests = Enumerable.Single(entries, e => e.frameInfo.name == "Quests").transform.parent.Find("Title").GetComponent<UILabel>();
+		Assert.Equal("Задания", quests.text);
+		Item<AppSettingInfo>("language").item = Item<LanguageInfo>("English");
+		Assert.Equal("Quests", quests.text);
 	}
 
 	[Fact]
