@@ -30,6 +30,14 @@ namespace Vellatix
 			}
 		}
 
+		/// <summary>
+		/// Disabled while no item is bound, so receivers reading the item's members can assume it is set.
+		/// </summary>
+		public override bool sourceEnabled
+		{
+			get { return _item != null && base.sourceEnabled; }
+		}
+
 		public T GetItem<T>()
 		{
 			return _item is T ? (T)_item : default(T);

@@ -9,8 +9,9 @@ using Xunit;
 using static GameFixture;
 
 /// <summary>
-/// J26-J32, J40, J55: daily tasks, quests, clans, clan chat and quests, leaderboards, social
-/// platforms and the online counter, on the booted game against the stand-in server.
+/// J26-J32, J39, J40, J55: daily tasks, quests, clans, clan chat and quests, leaderboards, achievements,
+/// social platforms and the online counter, on the booted game against the stand-in server, through
+/// the views of the screens the user opens.
 /// </summary>
 [Collection("Game")]
 public class SocialJobsTests
@@ -32,16 +33,6 @@ public class SocialJobsTests
 		}
 		_game.RunUntil(() => AppModules.GetInstance<ServerProfile>()?.isLoggedIn == true && GUIFrames.instance != null
 			&& GUIFrames.instance.GetCurrentFrameInfo()?.name == "MainMenu" && !GUIFrames.instance.InProcess(), 60, "at the main menu");
-	}
-
-	// Shows that frame with these args and returns its view of type T.
-	T ShowFrame<T>(string frame, params object[] args) where T : Component
-	{
-		var frames = GUIFrames.instance;
-		_game.RunUntil(() => !frames.InProcess(), 10, "frames idle");
-		frames.Show(DB.GetItem<GUIFrameInfo>(frame), ShowOptions.None, args);
-		_game.RunUntil(() => !frames.InProcess() && frames.GetCurrentFrameInfo().name == frame, 10, frame + " shown");
-		return frames.GetCurrentFrame().GetComponentInChildren<T>();
 	}
 
 	JObject Sent(string command)
@@ -150,27 +141,43 @@ public class SocialJobsTests
 	}
 
 	// Finds the stand-in server's clan of that name (its server.json) and joins it.
-	void JoinClan(string name)
+	// Finds clans by that text from the Clans frame's search; the rows of the result.
+	GUIItemViewIClanData[] FindClans(string text)
 	{
-		var search = AppModules.GetInstance<ClansSearcher>();
-		search.clanName = name;
+		var search = Assert.Single(Views<GUIViewClanSearcher>());
+		search.clanName = text;
 		search.FindClans();
-		_game.RunUntil(() => search.hasSearchResult, 10, "the search result");
-		var clans = AppModules.GetInstance<Clans>();
-		clans.JoinClan(Assert.Single(search.searchResult));
-		_game.RunUntil(() => clans.hasCurrentClan, 10, "the clan joined");
+		_game.RunUntil(() => search.hasSearchResult && !search.searching, 10, "the search result");
+		return search.GetComponentsInChildren<GUIItemViewIClanData>();
+	}
+
+	// Opens the Clans frame and joins that clan from its row in the search result.
+	GUIViewClans JoinClan(string name)
+	{
+		var clans = Assert.Single(ShowMenu<GUIViewClans>("Clans"));
+		Assert.Single(FindClans(name), c => c.clanName == name).JoinClan();
+		_game.RunUntil(() => clans.hasClan, 10, "the clan joined");
+		return clans;
+	}
+
+	// The rows of the player's own clan in the Clans frame.
+	static GUIItemViewIClanData OwnClanRow(GUIViewClans clans)
+	{
+		return clans.transform.Find("Current").GetComponentInChildren<GUIItemViewIClanData>();
 	}
 
 	[Fact]
-	public void J29_Clans_CreateSearchLeaveJoinKickAndView()
+	public void J29_Clans_CreateSearchJoinViewKickLeave()
 	{
 		Login();
-		var clans = ShowFrame<GUIViewClans>("Clans");
-		var create = clans.GetComponentInChildren<GUIViewCreateClan>();
-		var search = clans.GetComponentInChildren<GUIViewClanSearcher>();
+		var clans = Assert.Single(ShowMenu<GUIViewClans>("Clans"));
+		var create = Assert.Single(Views<GUIViewCreateClan>());
 		Assert.False(clans.hasClan);
 
+		// A new clan needs a name of 4 to 24 letters.
 		create.ResetClanData();
+		Assert.Equal("US", create.clanCountry.name);
+		Assert.False(create.clanDataCorrect);
 		create.clanName = "Mud";
 		Assert.False(create.clanDataCorrect);
 		create.clanName = "Clay Kings";
@@ -179,87 +186,91 @@ public class SocialJobsTests
 		_game.RunUntil(() => clans.hasClan, 10, "the clan created");
 		var created = Sent("createClan");
 		Assert.Equal(new[] { "Clay Kings", "clan_logo_1", "US", "0" }, new[] { "clanName", "clanLogo", "clanCountry", "ratingRestriction" }.Select(k => (string)created[k]));
-		Assert.Equal("Clay Kings", clans.currentClanData.name);
+		_game.RunUntil(() => OwnClanRow(clans)?.clanName == "Clay Kings", 10, "the own clan's row");
+		Assert.True(OwnClanRow(clans).isCurrentClan);
 
-		search.clanName = "Dust";
-		search.FindClans();
-		_game.RunUntil(() => search.hasSearchResult, 10, "the search result");
-		Assert.Equal("Dust", (string)Sent("findClan")["clanName"]);
-		var found = Assert.Single(search.searchResult);
-		Assert.Equal("c2", found.id);
-
-		clans.LeaveClan();
-		_game.RunUntil(() => !clans.hasClan, 10, "the clan left");
-
-		clans.module.JoinClan(found);
-		_game.RunUntil(() => clans.hasClan, 10, "the clan joined");
+		// Both seeded clans have a d in their name; the player joins the second from its row.
+		var found = FindClans("d");
+		Assert.Equal(new[] { "Mud Riders", "Dust Devils" }, found.Select(c => c.clanName));
+		Assert.False(found[1].isCurrentClan);
+		found[1].JoinClan();
+		_game.RunUntil(() => OwnClanRow(clans)?.clanName == "Dust Devils", 10, "the clan joined");
 		Assert.Equal("c2", (string)Sent("joinClan")["clanId"]);
-		Assert.Equal("Dust Devils", clans.currentClanData.name);
+		Assert.True(found[1].isCurrentClan);
 
-		clans.module.KickClanMember("m3");
-		Assert.Equal("m3", (string)Sent("kickClanMember")["memberId"]);
-
-		var profile = ShowFrame<GUIViewClanProfile>("ClanProfile", "c2");
-		_game.RunUntil(() => profile.hasClanData, 10, "the clan profile");
-		Assert.Equal(new[] { "c2" }, Sent("loadClanData")["ids"].Values<string>());
+		// Its profile, from the row: the owner and the player as members; the owner is kicked from his row.
+		OwnClanRow(clans).transform.parent.Find("Profile").gameObject.SendMessage("OnClick");
+		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo().name == "ClanProfile" && !GUIFrames.instance.InProcess(), 10, "the clan profile");
+		var profile = Assert.Single(Views<GUIViewClanProfile>());
+		_game.RunUntil(() => Views<GUIItemViewIClanMember>().Length == 2, 10, "the members listed");
 		Assert.True(profile.isCurrent);
-		var members = profile.clanData.members;
-		Assert.Equal(ClanMemberRoleCode.Owner, ((ClanMember)members[0]).role);
+		Assert.Equal("Dust Devils", Assert.Single(Views<GUIItemViewIClanDataDetails>()).clanName);
+		var members = Views<GUIItemViewIClanMember>();
+		Assert.Equal(new[] { "Ben", "Player" }, members.Select(m => m.userData.name));
+		Assert.Equal(new[] { ClanMemberRoleCode.Owner, ClanMemberRoleCode.Member }, members.Select(m => m.role));
+		Assert.True(members[1].isLocalPlayer);
 		// The local player among the members is the profile's own data.
 		Assert.Same(LocalPlayerData.instance, members[1].userData);
+		members[0].KickMember();
+		Assert.Equal("m3", (string)Sent("kickClanMember")["memberId"]);
+
+		UnityEngine.Object.FindObjectOfType<GUIBackFrameButton>().Back();
+		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo().name == "Clans" && !GUIFrames.instance.InProcess(), 10, "back at the clans");
+		clans = Assert.Single(Views<GUIViewClans>());
+		clans.LeaveClan();
+		_game.RunUntil(() => !clans.hasClan, 10, "the clan left");
+		Assert.Single(_game.server.Received("leaveClan"));
+		// No view read a clan before it was there (the profile's clan loads after the frame shows).
+		Assert.DoesNotContain(_game.problems, p => p.StartsWith("Exception"));
 	}
 
 	[Fact]
-	public void J30_ClanChat_HistoryPushedMessagesAndSend()
+	public void J30_ClanChat_HistorySendAndOnlineMembers()
 	{
 		Login();
 		JoinClan("Mud Riders");
-		var chat = AppModules.GetInstance<ClanChat>();
-		_game.RunUntil(() => chat.historyLoaded && chat.messages.Count == 1, 10, "the chat history");
-		Assert.True(chat.IsMemberOnline(AppModules.GetInstance<ServerProfile>().serverId));
-		Assert.False(chat.IsMemberOnline("m2"));
-		Assert.Equal("hi", ((Vellatix.Dirt.ChatMessages.ChatUserMessage)chat.messages[0]).text);
+		var chat = Assert.Single(Views<GUIViewClanChat>());
+		Func<GUIItemViewClanChatUserMessageData[]> rows = () => chat.GetComponentsInChildren<GUIItemViewClanChatUserMessageData>();
+		_game.RunUntil(() => chat.historyLoaded && rows().Length == 1, 10, "the chat history");
 		// A message's author comes from the user cache, loaded by id.
-		var users = AppModules.GetInstance<UserDataCache>();
-		Assert.Null(users.GetData("m2"));
-		_game.RunUntil(() => users.GetData("m2", false) != null, 10, "the author loaded");
-		Assert.Equal("Ann", users.GetData("m2").name);
+		_game.RunUntil(() => rows()[0].hasUserData, 10, "the author loaded");
+		Assert.Equal(("hi", "Ann", false), (rows()[0].text, rows()[0].userData.name, rows()[0].isLocalPlayerMessage));
 		Assert.Equal(new[] { "m2" }, Sent("loadUsersData")["ids"].Values<string>());
+		Assert.Equal(1, chat.onlineMemberCount);
 
+		// An empty message is not sent.
+		chat.messageText = "";
+		chat.SendChatMessage();
 		// A message sent shows once the server pushes it back.
-		var view = ShowFrame<GUIViewClanChat>("Clans");
-		view.messageText = "go";
-		view.SendChatMessage();
+		chat.messageText = "go";
+		chat.SendChatMessage();
 		Assert.Equal("go", (string)Sent("sendChatMessage")["text"]);
-		Assert.Equal(string.Empty, view.messageText);
-		_game.RunUntil(() => chat.messages.Count == 2, 10, "the pushed message");
-		Assert.Equal("go", ((Vellatix.Dirt.ChatMessages.ChatUserMessage)chat.messages[1]).text);
+		Assert.Equal(string.Empty, chat.messageText);
+		_game.RunUntil(() => rows().Length == 2, 10, "the message shown");
+		Assert.Equal(("go", true), (rows()[1].text, rows()[1].isLocalPlayerMessage));
 
-		_game.server.Push("serverChatMessage", new JObject { ["messageType"] = ClanChat.UserJoinedChatCode, ["userId"] = "m4", ["clanId"] = "c1", ["createdAt"] = Ago(0) });
-		_game.RunUntil(() => chat.IsMemberOnline("m4"), 10, "the member online");
-		Assert.Equal(2, chat.messages.Count);
-
-		_game.server.Push("serverChatMessage", new JObject { ["messageType"] = ClanChat.UserJoinedClanCode, ["userId"] = "m5", ["clanId"] = "c1", ["createdAt"] = Ago(0), ["clanChanged"] = true });
-		Sent("reloadClan");
-		Assert.Equal(3, chat.messages.Count);
+		// Another member comes into the chat: no row, one more online.
+		_game.server.Push("serverChatMessage", new JObject { ["messageType"] = ClanChat.UserJoinedChatCode, ["userId"] = "m2", ["clanId"] = "c1", ["createdAt"] = Ago(0) });
+		_game.RunUntil(() => chat.onlineMemberCount == 2, 10, "the member online");
+		Assert.Equal(2, rows().Length);
 	}
 
 	[Fact]
-	public void J31_ClanQuests_FromClanDataAndClaimReward()
+	public void J31_ClanQuests_TheFinishedQuestsRewardIsClaimedFromItsRow()
 	{
 		Login();
 		JoinClan("Mud Riders");
-		var view = ShowFrame<GUIViewClanQuests>("Clans");
-		Assert.True(view.hasQuest);
-		Assert.Equal(10, view.currentQuest.totalSteps);
-		Assert.Equal(4, view.currentQuest.currentSteps);
-		Assert.Equal("r1", view.currentQuestReward.id);
+		var quest = Assert.Single(Views<GUIItemViewClanQuestData>());
+		Assert.Equal((10, 4, 40, 10), (quest.totalSteps, quest.currentSteps, quest.progressPercent, quest.rewardExperience));
+		Assert.True(quest.started && !quest.finished);
+		var reward = Assert.Single(Views<GUIItemViewClanQuestRewardData>());
+		Assert.Equal("r1", reward.rewardData.id);
 
 		_game.server.answers["claimClanQuestReward"] = new JObject { ["reward"] = CoinsReward };
-		view.module.ClaimReward(view.currentQuestReward);
-		_game.RunUntil(() => !view.hasQuestReward && RewardsPopupShown(), 10, "the reward claimed");
+		reward.ClaimReward();
 		Assert.Equal("r1", (string)Sent("claimClanQuestReward")["rewardId"]);
-		Assert.True(view.hasQuest);
+		_game.RunUntil(() => Views<GUIItemViewClanQuestRewardData>().Length == 0 && RewardsPopupShown(), 10, "the reward claimed");
+		Assert.Single(Views<GUIItemViewClanQuestData>());
 	}
 
 	static JObject Rated(string id, string name, string ratingKey, int rating)

@@ -25,12 +25,14 @@ namespace Vellatix.Dirt {
             Clans.currentClanChanged += OnBehaviourUpdated;
             Clans.currentClanDataChanged += OnBehaviourUpdated;
             ClanChat.onlineChanged += OnBehaviourUpdated;
+            ClanChat.messagesChanged += OnBehaviourUpdated;
         }
 
         void OnDisable() {
             Clans.currentClanChanged -= OnBehaviourUpdated;
             Clans.currentClanDataChanged -= OnBehaviourUpdated;
             ClanChat.onlineChanged -= OnBehaviourUpdated;
+            ClanChat.messagesChanged -= OnBehaviourUpdated;
         }
 
         /// <summary>

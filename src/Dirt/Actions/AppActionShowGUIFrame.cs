@@ -34,7 +34,7 @@ namespace Vellatix.Dirt.Actions
 
             if (!gui.ContainsInStack(frameInfo))
             {
-                yield return gui.Show(frameInfo, ShowOptions.Force);
+                yield return gui.Show(frameInfo, ShowOptions.Force, root.args);
                 yield break;
             }
 

@@ -19,6 +19,10 @@ namespace Vellatix.Dirt.Views {
         public ClanMemberRoleCode role { get { return clanMember.role; } }
         public bool hasUserData { get { return userData != null; } }
 
+        public void KickMember() {
+            AppModules.GetInstance<Clans>().KickClanMember(userId);
+        }
+
         void OnEnable() {
             UserDataCache.dataChanged += OnBehaviourUpdated;
             ClanChat.onlineChanged += OnBehaviourUpdated;
