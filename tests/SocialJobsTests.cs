@@ -394,6 +394,53 @@ public class SocialJobsTests
 		Assert.Equal(problems, _game.problems.Count);
 	}
 
+	// A day's tasks: once the period is over, counts read 0 and claims are forgotten until the server starts the next.
+	[Fact]
+	public void DailyTasks_AfterThePeriodCountsAndClaimsAreOff()
+	{
+		Login(("login", Profile(("dailyTasksTime", Ago(25 * 3600)), ("rides_today@count", 3), ("daily_task_1@rewarded", true))));
+		var tasks = ShowMenu<GUIItemViewDailyTaskInfo>("Quests");
+		Assert.Equal(new[] { "daily_task_2", "daily_task_1" }, tasks.Select(t => t.taskInfo.name));
+		Assert.All(tasks, t => Assert.Equal((0, false, false), (t.currentValue, t.completed, t.rewarded)));
+		Assert.All(Views<GUIItemViewTargetNotice>(), n => Assert.False(n.hasNotices));
+	}
+
+	// The server has no place for the local player on the level's boards: the world top lists the others only,
+	// and the country board, shown only to a placed player, is off.
+	[Fact]
+	public void LevelLeaderboards_AnUnplacedPlayerIsLeftOut()
+	{
+		Login(("getLevelPlayers", new JObject { ["players"] = new JArray(Rated("p5", "Dee", "ranked_1@rating", 1500)) }));
+		ShowMenu<GUIViewLeaderboards>("Leaderboards");
+		GUIItemViewLevelLeaderboardInfo[] levels = null;
+		_game.RunUntil(() => (levels = Views<GUIItemViewLevelLeaderboardInfo>()).Length == 2 && levels.All(l => l.hasPlayers), 10, "the level boards");
+		Assert.Equal(2, _game.server.Received("getLevelPlayerIndex").Length);
+		Assert.All(levels, l => Assert.False(l.hasPosition || l.hasMe));
+		Assert.False(levels[0].leaderboardEnabled);
+		Assert.True(levels[1].leaderboardEnabled);
+		Assert.Equal(new[] { "Dee" }, levels[1].transform.parent.GetComponentsInChildren<GUIItemViewGameLeaderboardPlayer>().Select(p => p.playerName));
+	}
+
+	// A join the server refuses leaves the player where he was; a message over the length limit is not sent.
+	[Fact]
+	public void Clans_ARefusedJoinChangesNothingAnOverlongMessageIsNotSent()
+	{
+		Login();
+		var clans = JoinClan("Mud Riders");
+		_game.server.answers["joinClan"] = new JObject { ["result"] = false };
+		Assert.Single(FindClans("Dust Devils")).JoinClan();
+		_game.RunUntil(() => _game.server.Received("joinClan").Length == 2, 10, "the second join sent");
+		_game.Run(0.5f);
+		Assert.Equal("Mud Riders", OwnClanRow(clans).clanName);
+		Assert.Single(_game.server.Received("loadChatHistory"));
+
+		var chat = Assert.Single(Views<GUIViewClanChat>());
+		chat.messageText = new string('a', AppModules.GetInstance<ClanChat>().maxMessageLength + 1);
+		chat.SendChatMessage();
+		_game.Run(0.5f);
+		Assert.Empty(_game.server.Received("sendChatMessage"));
+	}
+
 	[Fact]
 	public void J55_OnlinePlayers_MainMenuPollsTheCount()
 	{
