@@ -50,7 +50,7 @@ public class SocialJobsTests
 
 	bool RewardsPopupShown()
 	{
-		return GUIPopups.instance.IsShowed(DB.GetItem<GUIPopupInfo>("RewardsPopup"));
+		return GUIPopups.instance.IsShowed(DB.GetItem<GUIPopupInfo>("RewardItemsPopup"));
 	}
 
 	// Opens the frame as its main-menu entry does; the views of type T in it, in the order they are shown.
