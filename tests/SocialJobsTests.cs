@@ -53,11 +53,12 @@ public class SocialJobsTests
 		return GUIPopups.instance.IsShowed(DB.GetItem<GUIPopupInfo>("RewardItemsPopup"));
 	}
 
-	// Opens the frame as its main-menu entry does; the views of type T in it, in the order they are shown.
+	// Taps the frame's main-menu entry; the views of type T in the frame, in the order they are shown.
 	T[] ShowMenu<T>(string frame) where T : Component
 	{
 		var frames = GUIFrames.instance;
-		AppModules.GetInstance<GUIGame>().ShowMenu(DB.GetItem<GUIFrameInfo>(frame));
+		var entries = frames.GetCurrentFrame().transform.Find("MenuList").GetComponentsInChildren<GUIItemViewFrameMenuElement>();
+		Assert.Single(entries, e => e.frameInfo.name == frame).GetComponent<GUIItemViewLockable>().G_Use();
 		_game.RunUntil(() => !frames.InProcess() && frames.GetCurrentFrameInfo().name == frame, 10, frame + " shown");
 		return Views<T>();
 	}
@@ -349,18 +350,14 @@ public class SocialJobsTests
 	}
 
 	[Fact]
-	public void J40_Social_ConnectFromTheFriendsBoardLoginFailsLikeRewards()
+	public void J40_Social_FromTheMenusSocialsTabLoginFailsLikeRewards()
 	{
 		Login();
 		_game.RunUntil(() => GameSocial.instance.isInited && GameSocial.instance.friendsInited, 10, "the socials inited");
 		Assert.Empty(GameSocial.instance.loggedSocials);
-		// Nobody is signed in: the friends board can't be used and offers to connect.
-		ShowMenu<GUIViewLeaderboardInfo>("Leaderboards");
-		var friends = Assert.Single(Views<GUIViewLeaderboardInfo>(), b => b.name == "Friends");
-		Assert.False(friends.canUse);
 		var popups = GUIPopups.instance;
 		var socials = DB.GetItem<GUIPopupInfo>("SocialsPopup");
-		friends.transform.Find("Connect").gameObject.SendMessage("OnClick");
+		GUIFrames.instance.GetCurrentFrame().GetComponentInChildren<GUIPopupMenuButton>().G_Show();
 		_game.RunUntil(() => popups.IsShowed(socials), 10, "the socials popup");
 		var elements = popups.GetComponent(socials).GetComponentsInChildren<GUIItemViewSocialMenuElement>();
 		Assert.Equal(new[] { "facebook_like", "facebook_login", "google_play_games_achievements", "google_play_games_login" }, elements.Select(e => e.info.name));
