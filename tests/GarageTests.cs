@@ -273,63 +273,75 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void J13_BuyAndStyleRiderSuit_SendsUpgradeItemAndEquipsSuit()
+	public void J13_SuitsFrame_SelectBuyAndStyleSuit()
 	{
 		Login();
-		var pos = RiderCustomizationPositions.instance;
 		var riders = AppModules.GetInstance<ProfileRiders>();
 		var suit1 = DB.GetItem<RiderSuitInfo>("rider_suit_1");
 		var suit2 = DB.GetItem<RiderSuitInfo>("rider_suit_2");
 		Assert.Same(suit1, riders.riderSuit);
+		var frame = Open("Suits");
+		var view = frame.GetComponent<GUIViewRiderCustomization>();
 
-		// An unowned suit is previewed on the rider; bought, it is equipped.
-		pos.SetSuit(suit2);
-		Assert.Same(suit2, pos.riderData.info);
+		// Tapped in the list, an unowned suit is tried on the rider; its price buys and equips it.
+		view.G_SelectSuit(Item<GUIItemViewSuitInfo>(frame, suit2).suitInfo);
+		Assert.Same(suit2, RiderCustomizationPositions.instance.riderData.info);
 		Assert.Same(suit1, riders.riderSuit);
-		Answer("upgradeItem", "{profileData:{'rider_suit_2@isUpgraded':true,'rider_suit_2@stylesMask':1}}");
-		pos.BuySuit();
+		Answer("upgradeItem", "{profileData:{'rider_suit_2@isUpgraded':true,'rider_suit_2@stylesMask':1,'coins@count':200}}");
+		frame.transform.Find("Price").GetComponent<GUIItemViewPriceable>().G_Buy();
 		Assert.Equal("rider_suit_2", (string)Sent("upgradeItem")["item"]);
 		_game.RunUntil(() => riders.riderSuit == suit2, 10, "suit 2 equipped");
+		Idle();
 
-		// A bought style is kept as the suit's style.
+		// A style of the suit, tried on, then bought through its price, is kept as the suit's style.
 		var style2 = DB.GetItem<RiderSuitStyleInfo>("rider_suit_2_style_2");
-		pos.SetStyle(style2);
+		view.G_SelectStyle(Item<GUIItemViewRiderSuitStyleInfo>(frame, style2).styleInfo);
 		Assert.NotSame(style2, riders.GetSuitStyle(suit2));
-		Answer("upgradeItem", "{profileData:{'rider_suit_2@stylesMask':3}}");
-		pos.BuyStyle();
+		Answer("upgradeItem", "{profileData:{'rider_suit_2@stylesMask':3,'coins@count':0}}");
+		frame.transform.Find("StylePrice").GetComponent<GUIItemViewPriceable>().G_Buy();
 		Assert.Equal("rider_suit_2_style_2", (string)Sent("upgradeItem")["item"]);
 		_game.RunUntil(() => riders.GetSuitStyle(suit2) == style2, 10, "style 2 kept");
+		NoErrors();
 	}
 
 	[Fact]
-	public void J14_ProfileCard_SendsNameAndOnlyBoughtChangedItems()
+	public void J14_ProfileFrame_NameAndCardSavedOnLeaving()
 	{
-		Login("{'background_2@isBought':true}");
+		Login("{'background_2@isBought':true,'animation_2@isBought':true}");
 		var profile = Profile.instance;
+		var frame = Open("ProfileFrame");
+		Assert.True(ProfileCustomization.instance.root.gameObject.activeSelf);
 
-		// The name typed on the profile frame is sent without the line break that ends it.
-		var frame = DB.GetItem<GUIFrameInfo>("ProfileFrame");
-		GUIFrames.instance.Show(frame);
-		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo() == frame, 10, "profile frame");
-		var stats = Object.FindObjectOfType<GUIViewProfileStats>();
+		// The name typed is sent without the line break that ends it.
+		var stats = frame.GetComponentInChildren<GUIViewProfileStats>();
 		stats.GetComponentInChildren<UILabel>().text = "Rider\n";
 		Answer("changeUserName", "{profileData:{userName:'Rider'}}");
 		stats.G_ApplyUserName();
 		Assert.Equal("Rider", (string)Sent("changeUserName")["userName"]);
-		_game.RunUntil(() => profile.userName == "Rider", 10, "name changed");
+		_game.RunUntil(() => frame.GetComponent<GUIViewProfileUserName>().userName == "Rider", 10, "name changed");
+		Idle();
 
-		// Of the card's changes, only the bought one is saved: an unbought avatar is a preview.
-		var card = ProfileCustomization.instance;
+		// The card's items tapped are previewed; a smile pack shows its smiles.
+		var card = frame.GetComponentInChildren<Vellatix.Dirt.Views.GUIViewProfileCustomization>();
 		var background2 = DB.GetItem<ProfileBackgroundInfo>("background_2");
-		card.InitPlayerData();
-		card.avatarInfo = DB.GetItem<AvatarInfo>("avatar_2");
-		card.backgroundInfo = background2;
+		var animation2 = DB.GetItem<ProfileAnimationInfo>("animation_2");
+		card.currentAvatarInfo = Item<Vellatix.Dirt.Views.GUIItemViewAvatarInfo>(frame, DB.GetItem<AvatarInfo>("avatar_2")).info;
+		card.currentBackgroundInfo = Item<Vellatix.Dirt.Views.GUIItemViewProfileBackgroundInfo>(frame, background2).info;
+		card.currentAnimationInfo = (ProfileAnimationInfo)Item<GUIItemViewBuyable>(frame, animation2).info;
+		card.currentSmilePackInfo = (SmilePackInfo)Item<GUIItemViewBuyable>(frame, DB.GetItem<SmilePackInfo>("smile_pack_2")).info;
+		Assert.Same(DB.GetItem<SmileInfo>("smile_2"), Assert.Single(frame.GetComponentsInChildren<GUIItemViewRideSmileInfo>()).info);
+
+		// Leaving the frame saves the bought changes only: unbought items were a preview.
 		Answer("changeUserBackground", "{profileData:{userBackground:'background_2'}}");
-		card.SaveData();
+		Answer("changeUserAnimation", "{profileData:{userAnimation:'animation_2'}}");
+		Object.FindObjectOfType<GUIBackFrameButton>().Back();
 		Assert.Equal("background_2", (string)Sent("changeUserBackground")["item"]);
-		_game.RunUntil(() => profile.profileBackgroundInfo == background2, 10, "background changed");
+		Assert.Equal("animation_2", (string)Sent("changeUserAnimation")["item"]);
+		_game.RunUntil(() => profile.profileBackgroundInfo == background2 && profile.profileAnimationInfo == animation2, 10, "card saved");
+		Assert.False(ProfileCustomization.instance.root.gameObject.activeSelf);
 		Assert.Empty(_game.server.Received("changeUserAvatar"));
-		Assert.NotSame(card.avatarInfo, profile.userAvatarInfo);
+		Assert.Empty(_game.server.Received("changeUserSmilePack"));
+		NoErrors();
 	}
 
 	[Fact]
@@ -433,19 +445,25 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void J14_NameSentTwiceAtOnce_SecondRefusedWithErrorAndLaterCommandsStillRun()
+	public void J14_EmptyNameSendsDefault_SecondAtOnceRefusedWithError()
 	{
 		Login();
-		var serverProfile = AppModules.GetInstance<ServerProfile>();
+		var frame = Open("ProfileFrame");
+		var stats = frame.GetComponentInChildren<GUIViewProfileStats>();
+		var label = stats.GetComponentInChildren<UILabel>();
 		var error = DB.GetItem<GUIPopupInfo>("ServerErrorPopup");
-		// One foreground command at a time: the second is refused before it is sent.
-		serverProfile.ChangeUserName("One");
-		serverProfile.ChangeUserName("Two");
+		// A blank name becomes the default one; one foreground command at a time: the second is
+		// refused before it is sent.
+		label.text = " \n";
+		stats.G_ApplyUserName();
+		stats.G_ApplyUserName();
+		Assert.Equal(Profile.instance.defaultUserName, label.text);
 		_game.RunUntil(() => GUIPopups.instance.IsShowed(error), 10, "error popup");
 		GUIPopups.instance.Hide(error);
 		Idle();
-		serverProfile.ChangeUserName("Three");
-		Assert.Equal("One", (string)Sent("changeUserName")["userName"]);
+		label.text = "Three";
+		stats.G_ApplyUserName();
+		Assert.Equal(Profile.instance.defaultUserName, (string)Sent("changeUserName")["userName"]);
 		Assert.Equal("Three", (string)Sent("changeUserName")["userName"]);
 	}
 }

@@ -85,6 +85,26 @@ namespace Vellatix.Dirt {
 			_serverProfile = AppModules.GetInstance<ServerProfile>();
 		}
 
+		void OnEnable() {
+			GUIFrameInfo.beforeShow += OnBeforeShow;
+		}
+
+		void OnDisable() {
+			GUIFrameInfo.beforeShow -= OnBeforeShow;
+		}
+
+		/// <summary>
+		/// The card is shown with one of guiFrames and hidden, which saves it, once another frame
+		/// shows.
+		/// </summary>
+		void OnBeforeShow(GUIFrameInfo info) {
+			bool own = guiFrames.Contains(DBUtils.LoadPrefab<GUIFrame>(info));
+			if (own && !root.gameObject.activeSelf)
+				Show();
+			else if (!own && root.gameObject.activeSelf)
+				Hide();
+		}
+
 		public void Show() {
 			root.gameObject.ChangeActive(true);
 
