@@ -62,80 +62,103 @@ public class SocialJobsTests
 		return GUIPopups.instance.IsShowed(DB.GetItem<GUIPopupInfo>("RewardItemsPopup"));
 	}
 
-	[Fact]
-	public void J26_ClaimDailyTask_SendsItemAndMarksRewarded()
+	// Opens the frame as its main-menu entry does; the views of type T in it, in the order they are shown.
+	T[] ShowMenu<T>(string frame) where T : Component
 	{
-		Login(("login", Profile(("dailyTasksTime", Ago(60)), ("rides_today@count", 3))));
-		var tasks = AppModules.GetInstance<DailyTasks>();
-		var info = DB.GetItem<DailyTaskInfo>("daily_task_1");
-		var entry = tasks.GetTaskEntry(info);
-		Assert.True(entry.hasReward);
-		Assert.Same(info, Assert.Single(ShowFrame<GUIViewDailyTasks>("Quests").tasks));
+		var frames = GUIFrames.instance;
+		AppModules.GetInstance<GUIGame>().ShowMenu(DB.GetItem<GUIFrameInfo>(frame));
+		_game.RunUntil(() => !frames.InProcess() && frames.GetCurrentFrameInfo().name == frame, 10, frame + " shown");
+		return Views<T>();
+	}
 
-		DailyTaskInfo claimed = null;
-		Action<DailyTaskInfo> onClaimed = i => claimed = i;
-		DailyTasks.taskRewardClaimed += onClaimed;
-		_game.server.answers["claimDailyTask"] = Profile(("daily_task_1@rewarded", true));
-		try
-		{
-			tasks.ClaimReward(info);
-			_game.RunUntil(() => entry.rewarded, 10, "the task rewarded");
-		}
-		finally
-		{
-			DailyTasks.taskRewardClaimed -= onClaimed;
-		}
-		Assert.Equal("daily_task_1", (string)Sent("claimDailyTask")["item"]);
-		Assert.Same(info, claimed);
-		Assert.False(entry.hasReward);
+	static T[] Views<T>() where T : Component
+	{
+		return GUIFrames.instance.GetCurrentFrame().GetComponentsInChildren<T>();
 	}
 
 	[Fact]
-	public void J27_ClaimMainQuest_SendsItemNameAdvancesAndShowsReward()
+	public void J26_DailyTasks_TheCompletedTaskIsClaimedFromItsView()
+	{
+		Login(("login", Profile(("dailyTasksTime", Ago(60)), ("rides_today@count", 3))));
+		var tasks = ShowMenu<GUIItemViewDailyTaskInfo>("Quests");
+		// The claimable task is listed first, with its notice.
+		Assert.Equal(new[] { "daily_task_1", "daily_task_2" }, tasks.Select(t => t.taskInfo.name));
+		Assert.True(tasks[0].hasReward);
+		Assert.False(tasks[1].completed);
+		var notices = Views<GUIItemViewTargetNotice>();
+		Assert.Equal(new[] { true, false }, notices.Select(n => n.hasNotices));
+
+		_game.server.answers["claimDailyTask"] = Profile(("daily_task_1@rewarded", true));
+		tasks[0].ClaimReward();
+		Assert.Equal("daily_task_1", (string)Sent("claimDailyTask")["item"]);
+		// A claimed task goes after the open ones (the list's views show the tasks in the new order), with no notice.
+		_game.RunUntil(() => tasks[1].taskInfo.name == "daily_task_1", 10, "the claimed task listed last");
+		Assert.True(tasks[1].rewarded);
+		Assert.False(tasks[1].hasReward);
+		Assert.Equal(new[] { false, false }, notices.Select(n => n.hasNotices));
+	}
+
+	[Fact]
+	public void J27_MainQuest_EachClaimShowsTheRewardAndTheNextQuest()
 	{
 		Login(("login", Profile(("currentMainQuestIndex", 0))));
-		var view = ShowFrame<GUIViewMainQuest>("Quests");
-		Assert.True(view.hasQuest);
-		Assert.Equal("main_quest_1", view.currentQuestInfo.name);
+		var quest = Assert.Single(ShowMenu<GUIItemViewMainQuestInfo>("Quests"));
+		Assert.Equal("main_quest_1", quest.info.name);
+		Assert.True(quest.completed);
 
 		var answer = Profile(("currentMainQuestIndex", 1));
 		answer["reward"] = CoinsReward;
 		_game.server.answers["claimMainQuest"] = answer;
-		view.module.ClaimMainQuestReward(view.currentQuestInfo);
-		_game.RunUntil(() => view.allQuestCompleted && RewardsPopupShown(), 10, "the quest done and its reward shown");
+		quest.ClaimReward();
+		_game.RunUntil(() => quest.info?.name == "main_quest_2" && RewardsPopupShown(), 10, "the reward and the next quest shown");
 		Assert.Equal("main_quest_1", (string)Sent("claimMainQuest")["item"]);
-		Assert.False(view.hasQuest);
+
+		answer["profileData"]["currentMainQuestIndex"] = 2;
+		quest.ClaimReward();
+		var view = Assert.Single(Views<GUIViewMainQuest>());
+		_game.RunUntil(() => view.allQuestCompleted, 10, "every quest done");
+		Assert.Null(quest.info);
+		Assert.Equal("main_quest_2", (string)_game.server.Received("claimMainQuest")[1]["item"]);
 	}
 
 	[Fact]
-	public void J28_ProfileQuests_LoadFromProfileAndClaimSendsQuestId()
+	public void J28_Quests_TheCompletedQuestIsClaimedAndTheNextOneAwaited()
 	{
-		var quest = new JObject { ["id"] = "q1", ["questType"] = "quest_distance", ["totalSteps"] = 5, ["currentSteps"] = 5, ["startedAt"] = Ago(60), ["reward"] = "main_quest_case" };
-		Login(("login", Profile(("quests", new JArray(quest)), ("tutorialQuestIndex", 1))));
-		var view = ShowFrame<GUIViewQuests>("Quests");
-		var data = Assert.Single(view.profileQuests);
-		// A quest new to the client gets its data on the first load.
-		Assert.Equal("quest_distance", data.questType.name);
-		Assert.Equal(5, data.totalSteps);
-		Assert.False(view.waitForNextQuest);
+		var done = new JObject { ["id"] = "q1", ["questType"] = "quest_distance", ["totalSteps"] = 5, ["currentSteps"] = 5, ["startedAt"] = Ago(60), ["reward"] = "main_quest_case" };
+		var next = new JObject { ["id"] = "q2", ["questType"] = "quest_distance", ["totalSteps"] = 10, ["startedAt"] = Ago(-600), ["reward"] = "main_quest_case", ["canSkip"] = true };
+		Login(("login", Profile(("quests", new JArray(done, next)), ("tutorialQuestIndex", 1))));
+		var quests = ShowMenu<GUIItemViewQuestData>("Quests");
+		Assert.Equal(new[] { "q1", "q2" }, quests.Select(q => q.questData.id));
+		Assert.True(quests[0].completed && quests[0].started);
+		Assert.Equal(100, quests[0].progressPercent);
+		Assert.False(quests[1].started);
+		Assert.True(quests[1].canSkip);
+		var view = Assert.Single(Views<GUIViewQuests>());
+		Assert.Same(quests[1].questData, view.nextQuest);
+		Assert.InRange(view.secondsBeforeNextQuest, 590, 600);
+		// Only the tutorial group before the profile's tutorial index is done.
 		Assert.True(((ICompletable)DB.GetItem<QuestGroupInfo>("quest_group_tutorial")).GetEntry().completed);
+		Assert.False(((ICompletable)DB.GetItem<QuestGroupInfo>("quest_group_daily")).GetEntry().completed);
 
-		var answer = Profile(("quests", new JArray()));
+		var answer = Profile(("quests", new JArray(next)));
 		answer["reward"] = CoinsReward;
 		_game.server.answers["claimQuestReward"] = answer;
-		view.profileQuestsModule.ClaimReward(data);
-		_game.RunUntil(() => view.profileQuests.Count == 0 && RewardsPopupShown(), 10, "the quest claimed");
+		quests[0].ClaimReward();
 		Assert.Equal("q1", (string)Sent("claimQuestReward")["questId"]);
+		_game.RunUntil(() => Views<GUIItemViewQuestData>().Length == 1 && RewardsPopupShown(), 10, "the quest claimed");
+		Assert.True(view.waitForNextQuest);
 	}
 
-	static JObject Clan(string id, string name, params JProperty[] more)
+	// Finds the stand-in server's clan of that name (its server.json) and joins it.
+	void JoinClan(string name)
 	{
-		var clan = new JObject { ["_id"] = id, ["clanName"] = name, ["clanLogo"] = "clan_logo_1", ["clanCountry"] = "DE", ["memberCount"] = 1, ["maxMemberCount"] = 30 };
-		foreach (var p in more)
-		{
-			clan.Add(p);
-		}
-		return clan;
+		var search = AppModules.GetInstance<ClansSearcher>();
+		search.clanName = name;
+		search.FindClans();
+		_game.RunUntil(() => search.hasSearchResult, 10, "the search result");
+		var clans = AppModules.GetInstance<Clans>();
+		clans.JoinClan(Assert.Single(search.searchResult));
+		_game.RunUntil(() => clans.hasCurrentClan, 10, "the clan joined");
 	}
 
 	[Fact]
@@ -150,16 +173,14 @@ public class SocialJobsTests
 		create.ResetClanData();
 		create.clanName = "Mud";
 		Assert.False(create.clanDataCorrect);
-		create.clanName = "Mud Riders";
+		create.clanName = "Clay Kings";
 		Assert.True(create.clanDataCorrect);
-		_game.server.answers["createClan"] = new JObject { ["clanData"] = Clan("c1", "Mud Riders") };
 		create.CreateClan();
 		_game.RunUntil(() => clans.hasClan, 10, "the clan created");
 		var created = Sent("createClan");
-		Assert.Equal(new[] { "Mud Riders", "clan_logo_1", "US", "0" }, new[] { "clanName", "clanLogo", "clanCountry", "ratingRestriction" }.Select(k => (string)created[k]));
-		Assert.Equal("Mud Riders", clans.currentClanData.name);
+		Assert.Equal(new[] { "Clay Kings", "clan_logo_1", "US", "0" }, new[] { "clanName", "clanLogo", "clanCountry", "ratingRestriction" }.Select(k => (string)created[k]));
+		Assert.Equal("Clay Kings", clans.currentClanData.name);
 
-		_game.server.answers["findClan"] = new JObject { ["clans"] = new JArray(Clan("c2", "Dust Devils")) };
 		search.clanName = "Dust";
 		search.FindClans();
 		_game.RunUntil(() => search.hasSearchResult, 10, "the search result");
@@ -170,19 +191,14 @@ public class SocialJobsTests
 		clans.LeaveClan();
 		_game.RunUntil(() => !clans.hasClan, 10, "the clan left");
 
-		var member = new JObject { ["_id"] = "m2", ["userName"] = "Ann", ["role"] = (int)ClanMemberRoleCode.Owner };
-		_game.server.answers["joinClan"] = new JObject { ["clanData"] = Clan("c2", "Dust Devils", new JProperty("members", new JArray(member))) };
 		clans.module.JoinClan(found);
 		_game.RunUntil(() => clans.hasClan, 10, "the clan joined");
 		Assert.Equal("c2", (string)Sent("joinClan")["clanId"]);
 		Assert.Equal("Dust Devils", clans.currentClanData.name);
 
-		clans.module.KickClanMember("m2");
-		Assert.Equal("m2", (string)Sent("kickClanMember")["memberId"]);
+		clans.module.KickClanMember("m3");
+		Assert.Equal("m3", (string)Sent("kickClanMember")["memberId"]);
 
-		var me = new JObject { ["_id"] = AppModules.GetInstance<ServerProfile>().serverId, ["userName"] = "Player" };
-		var details = Clan("c2", "Dust Devils", new JProperty("members", new JArray(member, me)));
-		_game.server.answers["loadClanData"] = new JObject { ["items"] = new JArray(details) };
 		var profile = ShowFrame<GUIViewClanProfile>("ClanProfile", "c2");
 		_game.RunUntil(() => profile.hasClanData, 10, "the clan profile");
 		Assert.Equal(new[] { "c2" }, Sent("loadClanData")["ids"].Values<string>());
@@ -196,15 +212,12 @@ public class SocialJobsTests
 	[Fact]
 	public void J30_ClanChat_HistoryPushedMessagesAndSend()
 	{
-		var clan = Clan("c1", "Mud Riders", new JProperty("onlineMembers", new JArray("m2")));
-		var history = new JArray(
-			new JObject { ["messageType"] = ClanChat.UserMessageCode, ["userId"] = "m2", ["clanId"] = "c1", ["createdAt"] = Ago(120), ["text"] = "hi" },
-			new JObject { ["messageType"] = ClanChat.UserJoinedChatCode, ["userId"] = "m3", ["clanId"] = "c1", ["createdAt"] = Ago(110) });
-		var author = new JObject { ["_id"] = "m2", ["userName"] = "Ann" };
-		Login(("login", new JObject { ["clanData"] = clan }), ("loadChatHistory", new JObject { ["chatHistory"] = history }), ("loadUsersData", new JObject { ["items"] = new JArray(author) }));
+		Login();
+		JoinClan("Mud Riders");
 		var chat = AppModules.GetInstance<ClanChat>();
 		_game.RunUntil(() => chat.historyLoaded && chat.messages.Count == 1, 10, "the chat history");
-		Assert.True(chat.IsMemberOnline("m2"));
+		Assert.True(chat.IsMemberOnline(AppModules.GetInstance<ServerProfile>().serverId));
+		Assert.False(chat.IsMemberOnline("m2"));
 		Assert.Equal("hi", ((Vellatix.Dirt.ChatMessages.ChatUserMessage)chat.messages[0]).text);
 		// A message's author comes from the user cache, loaded by id.
 		var users = AppModules.GetInstance<UserDataCache>();
@@ -213,86 +226,134 @@ public class SocialJobsTests
 		Assert.Equal("Ann", users.GetData("m2").name);
 		Assert.Equal(new[] { "m2" }, Sent("loadUsersData")["ids"].Values<string>());
 
-		_game.server.Push("serverChatMessage", new JObject { ["messageType"] = ClanChat.UserMessageCode, ["userId"] = "m2", ["clanId"] = "c1", ["createdAt"] = Ago(1), ["text"] = "ride?" });
-		_game.RunUntil(() => chat.messages.Count == 2, 10, "the pushed message");
-		Assert.Equal("ride?", ((Vellatix.Dirt.ChatMessages.ChatUserMessage)chat.messages[1]).text);
-
-		_game.server.Push("serverChatMessage", new JObject { ["messageType"] = ClanChat.UserJoinedChatCode, ["userId"] = "m4", ["clanId"] = "c1", ["createdAt"] = Ago(0) });
-		_game.RunUntil(() => chat.IsMemberOnline("m4"), 10, "the member online");
-		Assert.Equal(2, chat.messages.Count);
-
-		_game.server.answers["reloadClan"] = new JObject { ["clanData"] = clan };
-		_game.server.Push("serverChatMessage", new JObject { ["messageType"] = ClanChat.UserJoinedClanCode, ["userId"] = "m5", ["clanId"] = "c1", ["createdAt"] = Ago(0), ["clanChanged"] = true });
-		Sent("reloadClan");
-		Assert.Equal(3, chat.messages.Count);
-
+		// A message sent shows once the server pushes it back.
 		var view = ShowFrame<GUIViewClanChat>("Clans");
 		view.messageText = "go";
 		view.SendChatMessage();
 		Assert.Equal("go", (string)Sent("sendChatMessage")["text"]);
 		Assert.Equal(string.Empty, view.messageText);
+		_game.RunUntil(() => chat.messages.Count == 2, 10, "the pushed message");
+		Assert.Equal("go", ((Vellatix.Dirt.ChatMessages.ChatUserMessage)chat.messages[1]).text);
+
+		_game.server.Push("serverChatMessage", new JObject { ["messageType"] = ClanChat.UserJoinedChatCode, ["userId"] = "m4", ["clanId"] = "c1", ["createdAt"] = Ago(0) });
+		_game.RunUntil(() => chat.IsMemberOnline("m4"), 10, "the member online");
+		Assert.Equal(2, chat.messages.Count);
+
+		_game.server.Push("serverChatMessage", new JObject { ["messageType"] = ClanChat.UserJoinedClanCode, ["userId"] = "m5", ["clanId"] = "c1", ["createdAt"] = Ago(0), ["clanChanged"] = true });
+		Sent("reloadClan");
+		Assert.Equal(3, chat.messages.Count);
 	}
 
 	[Fact]
 	public void J31_ClanQuests_FromClanDataAndClaimReward()
 	{
-		var quest = new JObject { ["id"] = "q1", ["createdAt"] = Ago(600), ["startedAt"] = Ago(600), ["finishedAt"] = Ago(-3600), ["questType"] = "quest_distance", ["totalSteps"] = 10, ["currentSteps"] = 4, ["reward"] = "main_quest_case" };
-		var reward = new JObject { ["id"] = "r1", ["createdAt"] = Ago(900), ["questType"] = "quest_distance", ["totalSteps"] = 10, ["reward"] = "main_quest_case" };
-		Login(("login", new JObject { ["clanData"] = Clan("c1", "Mud Riders", new JProperty("quests", new JArray(quest)), new JProperty("questRewards", new JArray(reward))) }));
+		Login();
+		JoinClan("Mud Riders");
 		var view = ShowFrame<GUIViewClanQuests>("Clans");
 		Assert.True(view.hasQuest);
 		Assert.Equal(10, view.currentQuest.totalSteps);
 		Assert.Equal(4, view.currentQuest.currentSteps);
 		Assert.Equal("r1", view.currentQuestReward.id);
 
-		_game.server.answers["claimClanQuestReward"] = new JObject { ["clanData"] = Clan("c1", "Mud Riders", new JProperty("quests", new JArray(quest))), ["reward"] = CoinsReward };
+		_game.server.answers["claimClanQuestReward"] = new JObject { ["reward"] = CoinsReward };
 		view.module.ClaimReward(view.currentQuestReward);
 		_game.RunUntil(() => !view.hasQuestReward && RewardsPopupShown(), 10, "the reward claimed");
 		Assert.Equal("r1", (string)Sent("claimClanQuestReward")["rewardId"]);
 		Assert.True(view.hasQuest);
 	}
 
-	[Fact]
-	public void J32_Leaderboards_TopLoadsSortedPlayersFriendsNeedSignIn()
+	static JObject Rated(string id, string name, string ratingKey, int rating)
 	{
-		Login();
-		var me = AppModules.GetInstance<ServerProfile>().serverId;
-		_game.server.answers["getTopPlayers"] = new JObject { ["players"] = new JArray(
-			new JObject { ["_id"] = "p2", ["ids"] = new JArray("p2"), ["userName"] = "Ann", ["globalRating"] = 500 },
-			new JObject { ["_id"] = me, ["ids"] = new JArray(me), ["userName"] = "Player", ["globalRating"] = 700 }) };
-		var frame = ShowFrame<GUIViewLeaderboards>("Leaderboards");
-		var views = frame.GetComponentsInChildren<GUIViewLeaderboardInfo>();
-		var top = Assert.Single(views, v => v.name == "Top");
-		_game.RunUntil(() => top.hasPlayers, 10, "the top players");
-		Assert.Single(_game.server.Received("getTopPlayers"));
-		Assert.Equal(new[] { "Player", "Ann" }, top.players.Select(p => p.userName));
-		Assert.Equal(new[] { 0, 1 }, top.players.Select(p => p.index));
-		Assert.True(top.players[0].isLocalPlayer);
-		Assert.False(top.players[1].isLocalPlayer);
-
-		// Nobody is signed in to the friends' platform: the board is not usable and loads nothing.
-		var friends = Assert.Single(views, v => v.name == "Friends");
-		Assert.False(friends.canUse);
-		Assert.Empty(friends.players);
-		Assert.Empty(_game.server.Received("getFriendsPlayers"));
+		return new JObject { ["_id"] = id, ["ids"] = new JArray(id), ["userName"] = name, [ratingKey] = rating };
 	}
 
 	[Fact]
-	public void J40_Social_NotSignedIn_LoginGivesNoRewardLikeDoes()
+	public void J32_Leaderboards_EachBoardListsItsPlayersInOrder()
 	{
 		Login();
-		var social = GameSocial.instance;
-		_game.RunUntil(() => social.isInited && social.friendsInited, 10, "the socials inited");
-		Assert.Equal(2, social.initedSocials.Count());
-		Assert.Empty(social.loggedSocials);
-		Assert.Empty(social.allFriends);
-		var facebook = DB.GetItem<GameSocialPlatformInfo>("facebook");
-		Assert.Equal(new[] { "facebook_login", "facebook_like" }, facebook.GetSocialMenuElements().Select(e => e.name));
+		var me = AppModules.GetInstance<ServerProfile>().serverId;
+		var answers = _game.server.answers;
+		answers["getTopPlayers"] = new JObject { ["players"] = new JArray(Rated("p2", "Ann", "globalRating", 500), Rated(me, "Player", "globalRating", 700)) };
+		answers["getNearPlayers"] = new JObject { ["players"] = new JArray(Rated("p3", "Bob", "globalRating", 300)) };
+		answers["getGlobalPlayers"] = new JObject { ["players"] = new JArray(new JObject { ["_id"] = "p4", ["userName"] = "Cid", ["score"] = 900, ["index"] = 0 }) };
+		answers["getLevelPlayers"] = new JObject { ["players"] = new JArray(Rated("p5", "Dee", "ranked_1@rating", 1500), Rated("p6", "Eve", "ranked_1@rating", 1400)) };
+		answers["getLevelPlayerIndex"] = new JObject { ["index"] = 40 };
+		ShowMenu<GUIViewLeaderboardInfo>("Leaderboards");
+		var boards = Views<GUIViewLeaderboardBase>().Where(b => b.canUse).ToArray();
+		GUIItemViewLevelLeaderboardInfo[] levels = null;
+		_game.RunUntil(() => (levels = Views<GUIItemViewLevelLeaderboardInfo>()).Length == 2, 10, "the level boards");
+		_game.RunUntil(() => boards.All(b => b.hasPlayers) && levels.All(l => l.hasPlayers), 10, "the boards loaded");
+		// Rows of a board, as its list shows them: place, name, local or not.
+		Func<Component, string[]> rows = b => b.GetComponentsInChildren<GUIItemViewGameLeaderboardPlayer>().Select(p => p.playerIndex + " " + p.playerName + (p.isLocalPlayer ? " (me)" : "")).ToArray();
 
+		Assert.Equal(new[] { "Top", "Near", "Global" }, boards.Select(b => b.name));
+		Assert.Equal(new[] { "1 Player (me)", "2 Ann" }, rows(boards[0]));
+		// Near me: the players of the local player's rank band, the local player added where the server left them out.
+		var near = Sent("getNearPlayers");
+		Assert.Equal(new[] { 0, 1000 }, new[] { (int)near["minRating"], (int)near["maxRating"] });
+		Assert.Equal(new[] { "1 Bob", "2 Player (me)" }, rows(boards[1]));
+		Assert.False((bool)Sent("getGlobalPlayers")["useCountry"]);
+		Assert.Equal(new[] { "1 Cid" }, rows(boards[2]));
+		// Nobody is signed in to the friends' platform: that board loads nothing.
+		Assert.Empty(_game.server.Received("getFriendsPlayers"));
+
+		// The ranked level's boards: the country window around the local player's place, and the world top.
+		Assert.Equal(new[] { "level_country", "level_world" }, levels.Select(l => l.leaderboardType.name));
+		Assert.All(levels, l => Assert.Equal("ranked_1", l.levelInfo.name));
+		Assert.Equal(new[] { "39 Dee", "40 Eve", "41 Player (me)" }, rows(levels[0].transform.parent));
+		Assert.True(levels[0].leaderboardEnabled);
+		Assert.Equal(41, levels[0].myPosition);
+		Assert.Equal(new[] { "1 Dee", "2 Eve", "41 Player (me)" }, rows(levels[1].transform.parent));
+		var countrySent = Assert.Single(_game.server.Received("getLevelPlayers"), d => d["countryCode"] != null);
+		Assert.Equal("US", (string)countrySent["countryCode"]);
+	}
+
+	[Fact]
+	public void J39_Achievements_EachReachedLevelIsClaimedFromItsPopup()
+	{
+		Login();
+		var group = DB.GetItem<GameAchievementGroupInfo>("achievement_group_1").GetCompoment<GameAchievementGroupInfo, GameAchievementGroup>();
+		var rides = (LocalGameCounter)group.counter;
+		var popup = DB.GetItem<GUIPopupInfo>("AchievementUnlockedPopup");
+		foreach (var (rideCount, achievement) in new[] { (1, "achievement_1_1"), (3, "achievement_1_2") })
+		{
+			// Rides raise the group's counter; the popup shows the group once it reaches the level.
+			while (rides.count < rideCount)
+			{
+				rides.AddCount(1);
+			}
+			_game.RunUntil(() => GUIPopups.instance.IsShowed(popup), 10, "the popup for " + achievement);
+			var view = GUIPopups.instance.GetComponent(popup).GetComponentInChildren<GUIViewAchievementUnlocked>();
+			Assert.Same(group.info, view.groupInfo);
+			Assert.True(group.hasReward);
+
+			_game.server.answers["getAchievementReward"] = Profile((achievement + "@completed", true));
+			view.ClaimReward();
+			_game.RunUntil(() => !group.hasReward, 10, achievement + " claimed");
+			Assert.Equal(achievement, (string)_game.server.Received("getAchievementReward").Last()["item"]);
+			GUIPopups.instance.Hide(popup);
+			_game.RunUntil(() => GUIPopups.instance.IsHided(popup), 10, "the popup closed");
+		}
+		Assert.True(group.fullyComleted);
+	}
+
+	[Fact]
+	public void J40_Social_ConnectFromTheFriendsBoardLoginFailsLikeRewards()
+	{
+		Login();
+		_game.RunUntil(() => GameSocial.instance.isInited && GameSocial.instance.friendsInited, 10, "the socials inited");
+		Assert.Empty(GameSocial.instance.loggedSocials);
+		// Nobody is signed in: the friends board can't be used and offers to connect.
+		ShowMenu<GUIViewLeaderboardInfo>("Leaderboards");
+		var friends = Assert.Single(Views<GUIViewLeaderboardInfo>(), b => b.name == "Friends");
+		Assert.False(friends.canUse);
 		var popups = GUIPopups.instance;
-		popups.Show(DB.GetItem<GUIPopupInfo>("SocialsPopup"));
-		_game.RunUntil(() => !popups.InProcess(), 10, "the socials popup");
-		Assert.Equal(2, popups.GetComponent(DB.GetItem<GUIPopupInfo>("SocialsPopup")).GetComponent<GUIViewSocials>().platforms.Length);
+		var socials = DB.GetItem<GUIPopupInfo>("SocialsPopup");
+		friends.transform.Find("Connect").gameObject.SendMessage("OnClick");
+		_game.RunUntil(() => popups.IsShowed(socials), 10, "the socials popup");
+		var elements = popups.GetComponent(socials).GetComponentsInChildren<GUIItemViewSocialMenuElement>();
+		Assert.Equal(new[] { "facebook_like", "facebook_login", "google_play_games_achievements", "google_play_games_login" }, elements.Select(e => e.info.name));
+		Assert.Equal(new[] { true, true, false, true }, elements.Select(e => e.hasReward));
 
 		var loading = DB.GetItem<GUIPopupInfo>("SocialLoadingPopup");
 		var loadingShown = false;
@@ -300,24 +361,25 @@ public class SocialJobsTests
 		GUIPopups.beforeShow += onShow;
 		try
 		{
-			SocialMenu.InvokeMenuElement(DB.GetItem<SocialMenuElementInfo>("facebook_login"));
+			elements[3].InvokeMenuElement();
 			_game.RunUntil(() => loadingShown && popups.IsHided(loading), 10, "the login over");
 		}
 		finally
 		{
 			GUIPopups.beforeShow -= onShow;
 		}
-		Assert.False(SocialPlatforms.GetSocial(facebook).isLoggedIn);
+		// The login failed: no reward asked for.
+		Assert.False(SocialPlatforms.GetSocial(elements[3].platformInfo).isLoggedIn);
 		Assert.Empty(_game.server.Received("getActionRewards"));
 
-		SocialMenu.InvokeMenuElement(DB.GetItem<SocialMenuElementInfo>("facebook_like"));
+		elements[0].InvokeMenuElement();
 		Assert.Equal("social_like_reward", (string)Sent("getActionRewards")["item"]);
 		_game.RunUntil(() => popups.IsHided(loading), 10, "the like over");
 
 		// Achievements: with nobody signed in the platform's progress is never loaded, and showing them does nothing.
 		var problems = _game.problems.Count;
-		SocialMenu.InvokeMenuElement(DB.GetItem<SocialMenuElementInfo>("google_play_games_achievements"));
-		Assert.False(SocialPlatforms.GetSocialComponent<SocialAchievementable>(DB.GetItem<GameSocialPlatformInfo>("google_play_games")).isInitialized);
+		elements[2].InvokeMenuElement();
+		Assert.False(SocialPlatforms.GetSocialComponent<SocialAchievementable>(elements[2].platformInfo).isInitialized);
 		Assert.Equal(problems, _game.problems.Count);
 	}
 
