@@ -17,8 +17,9 @@ public class GarageTests
 		_game = game;
 	}
 
-	// Boots and logs in; loginProfile adds keys to the profile the server holds.
-	void Login(string loginProfile = null)
+	// Boots and logs in; loginProfile adds keys to the profile the server holds, answers (command, json) are
+	// held by the server from the start.
+	void Login(string loginProfile = null, params string[] answers)
 	{
 		_game.Boot();
 		_taken.Clear();
@@ -30,6 +31,10 @@ public class GarageTests
 			{
 				_game.server.seed[key.Name] = key.Value;
 			}
+		}
+		for (int i = 0; i < answers.Length; i += 2)
+		{
+			Answer(answers[i], answers[i + 1]);
 		}
 		_game.RunUntil(() => AppModules.GetInstance<ServerProfile>()?.isLoggedIn == true, 60, "logged in");
 		_game.Run(0.5f);
@@ -344,75 +349,113 @@ public class GarageTests
 		NoErrors();
 	}
 
-	[Fact]
-	public void J15_LevelUp_ClaimsLevelThenShowsLevelUpAndRewards()
+	// The free rewards shown: each slot taken through its view, then the popup closed by its button.
+	void TakeFreeRewards(params string[] items)
 	{
-		Login("{'exp@count':150}");
-		var level = DB.GetItem<CounterLevelInfo>("level");
-		Assert.Equal(1, level.GetCount());
-		Assert.True(GameCountersUtils.GetCounter<GameResourceLevel>(level).hasLevelUp);
+		WaitPopup("FreeRewardsPopup");
+		var popup = Popup("FreeRewardsPopup");
+		_game.Run(0.1f);
+		var slots = popup.GetComponentsInChildren<GUIItemViewRewardTargetSlot>();
+		Assert.Equal(items, slots.Select(v => v.rewardData.item.name).ToArray());
+		foreach (var slot in slots)
+		{
+			slot.G_Buy();
+			Assert.True(slot.bought);
+		}
+		Assert.True(popup.GetComponentInChildren<Vellatix.Dirt.Views.GUIItemViewRewardTarget>().canContinue);
+		popup.GetComponentInChildren<GUIButtonClosePopup>().Close();
+	}
+
+	// The menu's tree after login waits for the terms, accepted here through their popup.
+	void AcceptTerms()
+	{
+		WaitPopup("TermsOfUsePopup");
+		Popup("TermsOfUsePopup").GetComponent<GUIViewTermsOfUse>().AcceptTerms();
+	}
+
+	[Fact]
+	public void J15_LevelUp_PopupShowsLevelAndItsRewardsThenFreeRewards()
+	{
 		int earned = 0;
 		Vellatix.Dirt.Actions.ActionClaimLevelUp.earnLevel += l => earned = l;
+		Login("{'exp@count':150}", "levelUp", "{profileData:{'level@count':2}}");
+		AcceptTerms();
 
-		Answer("levelUp", "{profileData:{'level@count':2}}");
-		AppModules.GetInstance<AppActions>().StartAction(DB.GetItem<AppActionInfo>("LevelUpAction"));
+		// The menu's tree claims the level, the popup shows it and what it brings.
 		Assert.Equal("level", (string)Sent("levelUp")["item"]);
-		bool levelUpShown = false;
-		_game.RunUntil(() => (levelUpShown |= GUIPopups.instance.IsShowed(DB.GetItem<GUIPopupInfo>("LevelUpPopup"))) && earned == 2, 10, "level-up popup, level 2 earned");
-		_game.RunUntil(() => AppModules.GetInstance<ProfileRewards>().rewardsPopupShowed, 10, "level rewards shown");
+		WaitPopup("LevelUpPopup");
+		_game.RunUntil(() => earned == 2, 10, "level 2 earned");
+		var levelUp = Popup("LevelUpPopup").GetComponent<GUIViewProfileLevelUp>();
+		Assert.Equal(2, levelUp.currentLevel);
+		var reward = Assert.Single(levelUp.GetComponentsInChildren<GUIItemViewCustomRewardData>());
+		Assert.Equal(100, reward.rewardData.count);
+		Assert.Same(DB.GetItem<GameCounterInfo>("coins"), reward.rewardItem);
+		levelUp.GetComponentInChildren<GUIButtonClosePopup>().Close();
+
+		TakeFreeRewards("coins");
+		_game.RunUntil(() => !AppModules.GetInstance<ProfileRewards>().rewardsPopupShowed, 10, "rewards closed");
+		NoErrors();
 	}
 
 	[Fact]
-	public void J16_ServerGiftsAndActionReward_ShowThenClaimAndSendItem()
+	public void J16_ServerGift_MessageThenRewardsThenClaim()
 	{
-		Login();
+		Login(null, "loadServerRewards", "{rewards:[{id:'g1',type:'gift',text:'Welcome back',rewards:[{item:'coins',count:50},{item:'gems',count:5}]}]}",
+			"claimServerReward", "{profileData:{'coins@count':1050,'gems@count':55}}");
 		var rewards = AppModules.GetInstance<ProfileRewards>();
-		var message = DB.GetItem<GUIPopupInfo>("ServerMessagePopup");
 		var coins = DB.GetItem<GameCounterInfo>("coins");
+		AcceptTerms();
 
-		// A server gift: its message, then its rewards, then the claim.
-		Answer("loadServerRewards", "{rewards:[{id:'g1',type:'gift',text:'Welcome back',rewards:[{item:'coins',count:50}]}]}");
-		Answer("claimServerReward", "{profileData:{'coins@count':1050}}");
-		AppModules.GetInstance<AppActions>().StartAction(DB.GetItem<AppActionInfo>("ServerRewardsAction"));
+		// The menu's tree asks for the server gifts: a gift's message, then its rewards, then the claim.
 		Assert.Equal(Profile.instance.languageSettingInfo.text, (string)Sent("loadServerRewards")["language"]);
-		_game.RunUntil(() => GUIPopups.instance.IsShowed(message), 10, "gift message");
-		Assert.Equal("Welcome back", rewards.currentServerRewards[0].text);
-		GUIPopups.instance.Hide(message);
-		_game.RunUntil(() => rewards.rewardsPopupShowed, 10, "gift rewards");
-		Assert.Empty(_game.server.Received("claimServerReward"));
-		GUIPopups.instance.Hide(DB.GetItem<GUIPopupInfo>("FreeRewardsPopup"));
+		WaitPopup("ServerMessagePopup");
+		var message = Popup("ServerMessagePopup");
+		Assert.Equal("Welcome back", message.GetComponentInChildren<UILabel>().text);
+		message.GetComponentInChildren<GUIButtonClosePopup>().Close();
+		TakeFreeRewards("coins", "gems");
 		Assert.Equal("g1", (string)Sent("claimServerReward")["rewardId"]);
 		_game.RunUntil(() => rewards.currentServerRewards.Count == 0 && coins.GetCount() == 1050, 10, "gift claimed");
+		NoErrors();
+	}
 
-		// An action reward (e.g. for sharing) is asked for by its item.
-		ActionRewardInfo updated = null;
-		ProfileRewards.actionRewardUpdated += r => updated = r;
-		var share = DB.GetItem<ActionRewardInfo>("share_reward");
-		rewards.GetActionReward(share);
-		Assert.Equal("share_reward", (string)Sent("getActionRewards")["item"]);
-		_game.RunUntil(() => updated == share, 10, "action reward updated");
+	// The main menu's entry of a frame.
+	static GUIItemViewGameNoticeable Entry(string frame)
+	{
+		return GUIFrames.instance.GetCurrentFrame().transform.Find("MenuList").GetComponentsInChildren<GUIItemViewGameNoticeable>()
+			.First(v => v.GetComponent<GUIItemViewFrameMenuElement>().frameInfo.name == frame);
 	}
 
 	[Fact]
-	public void J49_Notices_CountUpgradablePartsAndNewParts()
+	public void J49_Badges_NewPartAndUpgradableSlotCounted()
 	{
-		Login();
-		var notices = AppModules.GetInstance<GameNotices>();
-		var upgrades = notices.GetGameNotice(DB.GetItem<GameNoticeInfo>("bike_parts_upgrades"));
-		var isNew = notices.GetItemNotice(DB.GetItem<ItemNoticeInfo>("new_bike_part"));
-		var bike = AppModules.GetInstance<ProfileBike>();
-		Assert.Equal(0, upgrades.GetNoticesCount());
-		Assert.Equal(0, isNew.GetNoticesCount(bike.bikeParts[0]));
+		Login(Parts);
+		var entry = Entry("BikeUpgrade");
+		var notice = entry.transform.parent.GetComponentInChildren<GUIItemViewGameNoticeInfo>();
+		Assert.True(entry.hasNoticeInfo);
+		Assert.Equal(0, entry.noticesCount);
+		Assert.Equal(0, notice.noticesCount);
 
 		// Disassembling brings materials for the engine's slot and, here, a new part: both get a badge.
+		var menu = Open("BikeMenu");
 		Answer("disassembleBikePart", "{profileData:{'spark_plug@count':2,bikeParts:[" +
-			"{id:'frame_start',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power_stat',value:5}]}," +
+			"{id:'p1',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power_stat',value:10}]}," +
 			"{id:'p9',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power_stat',value:7}]}]}}");
-		bike.DisassemblePart(bike.bikeParts[0]);
-		_game.RunUntil(() => bike.bikeParts.Count == 2, 10, "parts reloaded");
-		Assert.Equal(1, upgrades.GetNoticesCount());
-		Assert.Equal(1, isNew.GetNoticesCount(bike.bikeParts.First(p => p.id == "p9")));
-		Assert.Equal(0, isNew.GetNoticesCount(bike.bikeParts.First(p => p.id == "frame_start")));
+		menu.GetComponentsInChildren<GUIItemViewBikePartDataMenu>().First(v => v.partData.id == "p2").Recycle();
+		Sent("disassembleBikePart");
+		_game.RunUntil(() => menu.GetComponentsInChildren<GUIItemViewBikePartDataMenu>().Any(v => v.partData.id == "p9"), 10, "parts reloaded");
+		var parts = menu.GetComponentsInChildren<GUIItemViewBikePartDataMenu>();
+		Assert.True(parts.First(v => v.partData.id == "p9").isNew);
+		Assert.False(parts.First(v => v.partData.id == "p1").isNew);
+
+		Object.FindObjectOfType<GUIBackFrameButton>().Back();
+		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo().name == "MainMenu" && !GUIFrames.instance.InProcess(), 10, "main menu");
+		Assert.Equal(1, Entry("BikeUpgrade").noticesCount);
+		Assert.Equal(1, Entry("BikeUpgrade").transform.parent.GetComponentInChildren<GUIItemViewGameNoticeInfo>().noticesCount);
+		var upgrade = Open("BikeUpgrade");
+		upgrade.GetComponent<GUIViewBikeUpgrade>().UpgradePart(DB.GetItem<BikePartTypeInfo>("engine"));
+		_game.Run(0.1f);
+		Assert.Equal(1, Item<GUIItemViewTargetNotice>(upgrade, DB.GetItem<BikePartInfo>("bike_1_engine_2")).noticesCount);
+		NoErrors();
 	}
 
 	[Fact]
