@@ -62,11 +62,12 @@ public class GarageTests
 		_game.RunUntil(() => !GameServer.instance.executedCommands.Any(), 10, "no command running");
 	}
 
-	// The hangar menu's way to a frame (GUIGame.ShowMenu), then frames until it is shown.
+	// A frame opened as the user does: its entry tapped on the main menu.
 	GUIFrame Open(string frame)
 	{
 		var info = DB.GetItem<GUIFrameInfo>(frame);
-		AppModules.GetInstance<GUIGame>().ShowMenu(info);
+		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo()?.name == "MainMenu" && !GUIFrames.instance.InProcess(), 10, "main menu");
+		Entry(frame).GetComponent<GUIItemViewLockable>().G_Use();
 		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo() == info && !GUIFrames.instance.InProcess(), 10, frame + " shown");
 		return GUIFrames.instance.GetCurrentFrame();
 	}
@@ -207,6 +208,12 @@ public class GarageTests
 		link.OpenLink();
 		WaitPopup("StartLevelPopup");
 		Assert.False(GUIPopups.instance.IsShowed(DB.GetItem<GUIPopupInfo>("InventoryItemLinksPopup")));
+
+		// A bike of the level's list leads to its upgrade frame.
+		var bike2 = Item<GUIItemViewBikeInfoPlay>(Popup("StartLevelPopup"), DB.GetItem<BikeInfo>("bike_2"));
+		bike2.OpenUpgarde();
+		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo().name == "BikeUpgrade" && !GUIFrames.instance.InProcess(), 10, "upgrade frame");
+		Assert.Same(bike2.bike, GUIFrames.instance.GetCurrentFrame().GetComponent<GUIViewBikeUpgrade>().currentBikeInfo);
 		NoErrors();
 	}
 
@@ -288,7 +295,9 @@ public class GarageTests
 		var frame = Open("Suits");
 		var view = frame.GetComponent<GUIViewRiderCustomization>();
 
-		// Tapped in the list, an unowned suit is tried on the rider; its price buys and equips it.
+		// Tapped in the list, an unowned suit (its badge: affordable) is tried on the rider; its price
+		// buys and equips it.
+		Assert.Equal(1, Item<GUIItemViewTargetNotice>(frame, suit2).noticesCount);
 		view.G_SelectSuit(Item<GUIItemViewSuitInfo>(frame, suit2).suitInfo);
 		Assert.Same(suit2, RiderCustomizationPositions.instance.riderData.info);
 		Assert.Same(suit1, riders.riderSuit);
@@ -298,6 +307,13 @@ public class GarageTests
 		_game.RunUntil(() => riders.riderSuit == suit2, 10, "suit 2 equipped");
 		Idle();
 
+		// The menu's entry counts the affordable styles of the suit worn.
+		Object.FindObjectOfType<GUIBackFrameButton>().Back();
+		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo().name == "MainMenu" && !GUIFrames.instance.InProcess(), 10, "main menu");
+		Assert.Equal(1, Entry("Suits").noticesCount);
+		frame = Open("Suits");
+		view = frame.GetComponent<GUIViewRiderCustomization>();
+
 		// A style of the suit, tried on, then bought through its price, is kept as the suit's style.
 		var style2 = DB.GetItem<RiderSuitStyleInfo>("rider_suit_2_style_2");
 		view.G_SelectStyle(Item<GUIItemViewRiderSuitStyleInfo>(frame, style2).styleInfo);
@@ -306,6 +322,7 @@ public class GarageTests
 		frame.transform.Find("StylePrice").GetComponent<GUIItemViewPriceable>().G_Buy();
 		Assert.Equal("rider_suit_2_style_2", (string)Sent("upgradeItem")["item"]);
 		_game.RunUntil(() => riders.GetSuitStyle(suit2) == style2, 10, "style 2 kept");
+		Assert.Equal(0, Item<GUIItemViewTargetNotice>(frame, suit2).noticesCount);
 		NoErrors();
 	}
 
