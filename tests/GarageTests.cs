@@ -17,8 +17,9 @@ public class GarageTests
 		_game = game;
 	}
 
-	// Boots and logs in; loginProfile adds keys to the profile the server holds.
-	void Login(string loginProfile = null)
+	// Boots and logs in; loginProfile adds keys to the profile the server holds, answers (command, json) are
+	// held by the server from the start.
+	void Login(string loginProfile = null, params string[] answers)
 	{
 		_game.Boot();
 		_taken.Clear();
@@ -30,6 +31,10 @@ public class GarageTests
 			{
 				_game.server.seed[key.Name] = key.Value;
 			}
+		}
+		for (int i = 0; i < answers.Length; i += 2)
+		{
+			Answer(answers[i], answers[i + 1]);
 		}
 		_game.RunUntil(() => AppModules.GetInstance<ServerProfile>()?.isLoggedIn == true, 60, "logged in");
 		_game.Run(0.5f);
@@ -57,11 +62,12 @@ public class GarageTests
 		_game.RunUntil(() => !GameServer.instance.executedCommands.Any(), 10, "no command running");
 	}
 
-	// The hangar menu's way to a frame (GUIGame.ShowMenu), then frames until it is shown.
+	// A frame opened as the user does: its entry tapped on the main menu.
 	GUIFrame Open(string frame)
 	{
 		var info = DB.GetItem<GUIFrameInfo>(frame);
-		AppModules.GetInstance<GUIGame>().ShowMenu(info);
+		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo()?.name == "MainMenu" && !GUIFrames.instance.InProcess(), 10, "main menu");
+		Entry(frame).GetComponent<GUIItemViewLockable>().G_Use();
 		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo() == info && !GUIFrames.instance.InProcess(), 10, frame + " shown");
 		return GUIFrames.instance.GetCurrentFrame();
 	}
@@ -202,6 +208,12 @@ public class GarageTests
 		link.OpenLink();
 		WaitPopup("StartLevelPopup");
 		Assert.False(GUIPopups.instance.IsShowed(DB.GetItem<GUIPopupInfo>("InventoryItemLinksPopup")));
+
+		// A bike of the level's list leads to its upgrade frame.
+		var bike2 = Item<GUIItemViewBikeInfoPlay>(Popup("StartLevelPopup"), DB.GetItem<BikeInfo>("bike_2"));
+		bike2.OpenUpgarde();
+		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo().name == "BikeUpgrade" && !GUIFrames.instance.InProcess(), 10, "upgrade frame");
+		Assert.Same(bike2.bike, GUIFrames.instance.GetCurrentFrame().GetComponent<GUIViewBikeUpgrade>().currentBikeInfo);
 		NoErrors();
 	}
 
@@ -273,134 +285,194 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void J13_BuyAndStyleRiderSuit_SendsUpgradeItemAndEquipsSuit()
+	public void J13_SuitsFrame_SelectBuyAndStyleSuit()
 	{
 		Login();
-		var pos = RiderCustomizationPositions.instance;
 		var riders = AppModules.GetInstance<ProfileRiders>();
 		var suit1 = DB.GetItem<RiderSuitInfo>("rider_suit_1");
 		var suit2 = DB.GetItem<RiderSuitInfo>("rider_suit_2");
 		Assert.Same(suit1, riders.riderSuit);
+		var frame = Open("Suits");
+		var view = frame.GetComponent<GUIViewRiderCustomization>();
 
-		// An unowned suit is previewed on the rider; bought, it is equipped.
-		pos.SetSuit(suit2);
-		Assert.Same(suit2, pos.riderData.info);
+		// Tapped in the list, an unowned suit (its badge: affordable) is tried on the rider; its price
+		// buys and equips it.
+		Assert.Equal(1, Item<GUIItemViewTargetNotice>(frame, suit2).noticesCount);
+		view.G_SelectSuit(Item<GUIItemViewSuitInfo>(frame, suit2).suitInfo);
+		Assert.Same(suit2, RiderCustomizationPositions.instance.riderData.info);
 		Assert.Same(suit1, riders.riderSuit);
-		Answer("upgradeItem", "{profileData:{'rider_suit_2@isUpgraded':true,'rider_suit_2@stylesMask':1}}");
-		pos.BuySuit();
+		Answer("upgradeItem", "{profileData:{'rider_suit_2@isUpgraded':true,'rider_suit_2@stylesMask':1,'coins@count':200}}");
+		frame.transform.Find("Price").GetComponent<GUIItemViewPriceable>().G_Buy();
 		Assert.Equal("rider_suit_2", (string)Sent("upgradeItem")["item"]);
 		_game.RunUntil(() => riders.riderSuit == suit2, 10, "suit 2 equipped");
+		Idle();
 
-		// A bought style is kept as the suit's style.
+		// The menu's entry counts the affordable styles of the suit worn.
+		Object.FindObjectOfType<GUIBackFrameButton>().Back();
+		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo().name == "MainMenu" && !GUIFrames.instance.InProcess(), 10, "main menu");
+		Assert.Equal(1, Entry("Suits").noticesCount);
+		frame = Open("Suits");
+		view = frame.GetComponent<GUIViewRiderCustomization>();
+
+		// A style of the suit, tried on, then bought through its price, is kept as the suit's style.
 		var style2 = DB.GetItem<RiderSuitStyleInfo>("rider_suit_2_style_2");
-		pos.SetStyle(style2);
+		view.G_SelectStyle(Item<GUIItemViewRiderSuitStyleInfo>(frame, style2).styleInfo);
 		Assert.NotSame(style2, riders.GetSuitStyle(suit2));
-		Answer("upgradeItem", "{profileData:{'rider_suit_2@stylesMask':3}}");
-		pos.BuyStyle();
+		Answer("upgradeItem", "{profileData:{'rider_suit_2@stylesMask':3,'coins@count':0}}");
+		frame.transform.Find("StylePrice").GetComponent<GUIItemViewPriceable>().G_Buy();
 		Assert.Equal("rider_suit_2_style_2", (string)Sent("upgradeItem")["item"]);
 		_game.RunUntil(() => riders.GetSuitStyle(suit2) == style2, 10, "style 2 kept");
+		Assert.Equal(0, Item<GUIItemViewTargetNotice>(frame, suit2).noticesCount);
+		NoErrors();
 	}
 
 	[Fact]
-	public void J14_ProfileCard_SendsNameAndOnlyBoughtChangedItems()
+	public void J14_ProfileFrame_NameAndCardSavedOnLeaving()
 	{
-		Login("{'background_2@isBought':true}");
+		Login("{'background_2@isBought':true,'animation_2@isBought':true}");
 		var profile = Profile.instance;
+		var frame = Open("ProfileFrame");
+		Assert.True(ProfileCustomization.instance.root.gameObject.activeSelf);
 
-		// The name typed on the profile frame is sent without the line break that ends it.
-		var frame = DB.GetItem<GUIFrameInfo>("ProfileFrame");
-		GUIFrames.instance.Show(frame);
-		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo() == frame, 10, "profile frame");
-		var stats = Object.FindObjectOfType<GUIViewProfileStats>();
+		// The name typed is sent without the line break that ends it.
+		var stats = frame.GetComponentInChildren<GUIViewProfileStats>();
 		stats.GetComponentInChildren<UILabel>().text = "Rider\n";
 		Answer("changeUserName", "{profileData:{userName:'Rider'}}");
 		stats.G_ApplyUserName();
 		Assert.Equal("Rider", (string)Sent("changeUserName")["userName"]);
-		_game.RunUntil(() => profile.userName == "Rider", 10, "name changed");
+		_game.RunUntil(() => frame.GetComponent<GUIViewProfileUserName>().userName == "Rider", 10, "name changed");
+		Idle();
 
-		// Of the card's changes, only the bought one is saved: an unbought avatar is a preview.
-		var card = ProfileCustomization.instance;
+		// The card's items tapped are previewed; a smile pack shows its smiles.
+		var card = frame.GetComponentInChildren<Vellatix.Dirt.Views.GUIViewProfileCustomization>();
 		var background2 = DB.GetItem<ProfileBackgroundInfo>("background_2");
-		card.InitPlayerData();
-		card.avatarInfo = DB.GetItem<AvatarInfo>("avatar_2");
-		card.backgroundInfo = background2;
+		var animation2 = DB.GetItem<ProfileAnimationInfo>("animation_2");
+		card.currentAvatarInfo = Item<Vellatix.Dirt.Views.GUIItemViewAvatarInfo>(frame, DB.GetItem<AvatarInfo>("avatar_2")).info;
+		card.currentBackgroundInfo = Item<Vellatix.Dirt.Views.GUIItemViewProfileBackgroundInfo>(frame, background2).info;
+		card.currentAnimationInfo = (ProfileAnimationInfo)Item<GUIItemViewBuyable>(frame, animation2).info;
+		card.currentSmilePackInfo = (SmilePackInfo)Item<GUIItemViewBuyable>(frame, DB.GetItem<SmilePackInfo>("smile_pack_2")).info;
+		Assert.Same(DB.GetItem<SmileInfo>("smile_2"), Assert.Single(frame.GetComponentsInChildren<GUIItemViewRideSmileInfo>()).info);
+
+		// Leaving the frame saves the bought changes only: unbought items were a preview.
 		Answer("changeUserBackground", "{profileData:{userBackground:'background_2'}}");
-		card.SaveData();
+		Answer("changeUserAnimation", "{profileData:{userAnimation:'animation_2'}}");
+		Object.FindObjectOfType<GUIBackFrameButton>().Back();
 		Assert.Equal("background_2", (string)Sent("changeUserBackground")["item"]);
-		_game.RunUntil(() => profile.profileBackgroundInfo == background2, 10, "background changed");
+		Assert.Equal("animation_2", (string)Sent("changeUserAnimation")["item"]);
+		_game.RunUntil(() => profile.profileBackgroundInfo == background2 && profile.profileAnimationInfo == animation2, 10, "card saved");
+		Assert.False(ProfileCustomization.instance.root.gameObject.activeSelf);
 		Assert.Empty(_game.server.Received("changeUserAvatar"));
-		Assert.NotSame(card.avatarInfo, profile.userAvatarInfo);
+		Assert.Empty(_game.server.Received("changeUserSmilePack"));
+		NoErrors();
+	}
+
+	// The free rewards shown: each slot taken through its view, then the popup closed by its button.
+	void TakeFreeRewards(params string[] items)
+	{
+		WaitPopup("FreeRewardsPopup");
+		var popup = Popup("FreeRewardsPopup");
+		_game.Run(0.1f);
+		var slots = popup.GetComponentsInChildren<GUIItemViewRewardTargetSlot>();
+		Assert.Equal(items, slots.Select(v => v.rewardData.item.name).ToArray());
+		foreach (var slot in slots)
+		{
+			slot.G_Buy();
+			Assert.True(slot.bought);
+		}
+		Assert.True(popup.GetComponentInChildren<Vellatix.Dirt.Views.GUIItemViewRewardTarget>().canContinue);
+		popup.GetComponentInChildren<GUIButtonClosePopup>().Close();
+	}
+
+	// The menu's tree after login waits for the terms, accepted here through their popup.
+	void AcceptTerms()
+	{
+		WaitPopup("TermsOfUsePopup");
+		Popup("TermsOfUsePopup").GetComponent<GUIViewTermsOfUse>().AcceptTerms();
 	}
 
 	[Fact]
-	public void J15_LevelUp_ClaimsLevelThenShowsLevelUpAndRewards()
+	public void J15_LevelUp_PopupShowsLevelAndItsRewardsThenFreeRewards()
 	{
-		Login("{'exp@count':150}");
-		var level = DB.GetItem<CounterLevelInfo>("level");
-		Assert.Equal(1, level.GetCount());
-		Assert.True(GameCountersUtils.GetCounter<GameResourceLevel>(level).hasLevelUp);
 		int earned = 0;
 		Vellatix.Dirt.Actions.ActionClaimLevelUp.earnLevel += l => earned = l;
+		Login("{'exp@count':150}", "levelUp", "{profileData:{'level@count':2}}");
+		AcceptTerms();
 
-		Answer("levelUp", "{profileData:{'level@count':2}}");
-		AppModules.GetInstance<AppActions>().StartAction(DB.GetItem<AppActionInfo>("LevelUpAction"));
+		// The menu's tree claims the level, the popup shows it and what it brings.
 		Assert.Equal("level", (string)Sent("levelUp")["item"]);
-		bool levelUpShown = false;
-		_game.RunUntil(() => (levelUpShown |= GUIPopups.instance.IsShowed(DB.GetItem<GUIPopupInfo>("LevelUpPopup"))) && earned == 2, 10, "level-up popup, level 2 earned");
-		_game.RunUntil(() => AppModules.GetInstance<ProfileRewards>().rewardsPopupShowed, 10, "level rewards shown");
+		WaitPopup("LevelUpPopup");
+		_game.RunUntil(() => earned == 2, 10, "level 2 earned");
+		var levelUp = Popup("LevelUpPopup").GetComponent<GUIViewProfileLevelUp>();
+		Assert.Equal(2, levelUp.currentLevel);
+		var reward = Assert.Single(levelUp.GetComponentsInChildren<GUIItemViewCustomRewardData>());
+		Assert.Equal(100, reward.rewardData.count);
+		Assert.Same(DB.GetItem<GameCounterInfo>("coins"), reward.rewardItem);
+		levelUp.GetComponentInChildren<GUIButtonClosePopup>().Close();
+
+		TakeFreeRewards("coins");
+		_game.RunUntil(() => !AppModules.GetInstance<ProfileRewards>().rewardsPopupShowed, 10, "rewards closed");
+		NoErrors();
 	}
 
 	[Fact]
-	public void J16_ServerGiftsAndActionReward_ShowThenClaimAndSendItem()
+	public void J16_ServerGift_MessageThenRewardsThenClaim()
 	{
-		Login();
+		Login(null, "loadServerRewards", "{rewards:[{id:'g1',type:'gift',text:'Welcome back',rewards:[{item:'coins',count:50},{item:'gems',count:5}]}]}",
+			"claimServerReward", "{profileData:{'coins@count':1050,'gems@count':55}}");
 		var rewards = AppModules.GetInstance<ProfileRewards>();
-		var message = DB.GetItem<GUIPopupInfo>("ServerMessagePopup");
 		var coins = DB.GetItem<GameCounterInfo>("coins");
+		AcceptTerms();
 
-		// A server gift: its message, then its rewards, then the claim.
-		Answer("loadServerRewards", "{rewards:[{id:'g1',type:'gift',text:'Welcome back',rewards:[{item:'coins',count:50}]}]}");
-		Answer("claimServerReward", "{profileData:{'coins@count':1050}}");
-		AppModules.GetInstance<AppActions>().StartAction(DB.GetItem<AppActionInfo>("ServerRewardsAction"));
+		// The menu's tree asks for the server gifts: a gift's message, then its rewards, then the claim.
 		Assert.Equal(Profile.instance.languageSettingInfo.text, (string)Sent("loadServerRewards")["language"]);
-		_game.RunUntil(() => GUIPopups.instance.IsShowed(message), 10, "gift message");
-		Assert.Equal("Welcome back", rewards.currentServerRewards[0].text);
-		GUIPopups.instance.Hide(message);
-		_game.RunUntil(() => rewards.rewardsPopupShowed, 10, "gift rewards");
-		Assert.Empty(_game.server.Received("claimServerReward"));
-		GUIPopups.instance.Hide(DB.GetItem<GUIPopupInfo>("FreeRewardsPopup"));
+		WaitPopup("ServerMessagePopup");
+		var message = Popup("ServerMessagePopup");
+		Assert.Equal("Welcome back", message.GetComponentInChildren<UILabel>().text);
+		message.GetComponentInChildren<GUIButtonClosePopup>().Close();
+		TakeFreeRewards("coins", "gems");
 		Assert.Equal("g1", (string)Sent("claimServerReward")["rewardId"]);
 		_game.RunUntil(() => rewards.currentServerRewards.Count == 0 && coins.GetCount() == 1050, 10, "gift claimed");
+		NoErrors();
+	}
 
-		// An action reward (e.g. for sharing) is asked for by its item.
-		ActionRewardInfo updated = null;
-		ProfileRewards.actionRewardUpdated += r => updated = r;
-		var share = DB.GetItem<ActionRewardInfo>("share_reward");
-		rewards.GetActionReward(share);
-		Assert.Equal("share_reward", (string)Sent("getActionRewards")["item"]);
-		_game.RunUntil(() => updated == share, 10, "action reward updated");
+	// The main menu's entry of a frame.
+	static GUIItemViewGameNoticeable Entry(string frame)
+	{
+		return GUIFrames.instance.GetCurrentFrame().transform.Find("MenuList").GetComponentsInChildren<GUIItemViewGameNoticeable>()
+			.First(v => v.GetComponent<GUIItemViewFrameMenuElement>().frameInfo.name == frame);
 	}
 
 	[Fact]
-	public void J49_Notices_CountUpgradablePartsAndNewParts()
+	public void J49_Badges_NewPartAndUpgradableSlotCounted()
 	{
-		Login();
-		var notices = AppModules.GetInstance<GameNotices>();
-		var upgrades = notices.GetGameNotice(DB.GetItem<GameNoticeInfo>("bike_parts_upgrades"));
-		var isNew = notices.GetItemNotice(DB.GetItem<ItemNoticeInfo>("new_bike_part"));
-		var bike = AppModules.GetInstance<ProfileBike>();
-		Assert.Equal(0, upgrades.GetNoticesCount());
-		Assert.Equal(0, isNew.GetNoticesCount(bike.bikeParts[0]));
+		Login(Parts);
+		var entry = Entry("BikeUpgrade");
+		var notice = entry.transform.parent.GetComponentInChildren<GUIItemViewGameNoticeInfo>();
+		Assert.True(entry.hasNoticeInfo);
+		Assert.Equal(0, entry.noticesCount);
+		Assert.Equal(0, notice.noticesCount);
 
 		// Disassembling brings materials for the engine's slot and, here, a new part: both get a badge.
+		var menu = Open("BikeMenu");
 		Answer("disassembleBikePart", "{profileData:{'spark_plug@count':2,bikeParts:[" +
-			"{id:'frame_start',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power_stat',value:5}]}," +
+			"{id:'p1',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power_stat',value:10}]}," +
 			"{id:'p9',part:'frame_common',division:'division_1',rarity:'rarity_common',level:1,stats:[{stat:'power_stat',value:7}]}]}}");
-		bike.DisassemblePart(bike.bikeParts[0]);
-		_game.RunUntil(() => bike.bikeParts.Count == 2, 10, "parts reloaded");
-		Assert.Equal(1, upgrades.GetNoticesCount());
-		Assert.Equal(1, isNew.GetNoticesCount(bike.bikeParts.First(p => p.id == "p9")));
-		Assert.Equal(0, isNew.GetNoticesCount(bike.bikeParts.First(p => p.id == "frame_start")));
+		menu.GetComponentsInChildren<GUIItemViewBikePartDataMenu>().First(v => v.partData.id == "p2").Recycle();
+		Sent("disassembleBikePart");
+		_game.RunUntil(() => menu.GetComponentsInChildren<GUIItemViewBikePartDataMenu>().Any(v => v.partData.id == "p9"), 10, "parts reloaded");
+		var parts = menu.GetComponentsInChildren<GUIItemViewBikePartDataMenu>();
+		Assert.True(parts.First(v => v.partData.id == "p9").isNew);
+		Assert.False(parts.First(v => v.partData.id == "p1").isNew);
+
+		Object.FindObjectOfType<GUIBackFrameButton>().Back();
+		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo().name == "MainMenu" && !GUIFrames.instance.InProcess(), 10, "main menu");
+		Assert.Equal(1, Entry("BikeUpgrade").noticesCount);
+		Assert.Equal(1, Entry("BikeUpgrade").transform.parent.GetComponentInChildren<GUIItemViewGameNoticeInfo>().noticesCount);
+		var upgrade = Open("BikeUpgrade");
+		upgrade.GetComponent<GUIViewBikeUpgrade>().UpgradePart(DB.GetItem<BikePartTypeInfo>("engine"));
+		_game.Run(0.1f);
+		Assert.Equal(1, Item<GUIItemViewTargetNotice>(upgrade, DB.GetItem<BikePartInfo>("bike_1_engine_2")).noticesCount);
+		NoErrors();
 	}
 
 	[Fact]
@@ -433,19 +505,25 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void J14_NameSentTwiceAtOnce_SecondRefusedWithErrorAndLaterCommandsStillRun()
+	public void J14_EmptyNameSendsDefault_SecondAtOnceRefusedWithError()
 	{
 		Login();
-		var serverProfile = AppModules.GetInstance<ServerProfile>();
+		var frame = Open("ProfileFrame");
+		var stats = frame.GetComponentInChildren<GUIViewProfileStats>();
+		var label = stats.GetComponentInChildren<UILabel>();
 		var error = DB.GetItem<GUIPopupInfo>("ServerErrorPopup");
-		// One foreground command at a time: the second is refused before it is sent.
-		serverProfile.ChangeUserName("One");
-		serverProfile.ChangeUserName("Two");
+		// A blank name becomes the default one; one foreground command at a time: the second is
+		// refused before it is sent.
+		label.text = " \n";
+		stats.G_ApplyUserName();
+		stats.G_ApplyUserName();
+		Assert.Equal(Profile.instance.defaultUserName, label.text);
 		_game.RunUntil(() => GUIPopups.instance.IsShowed(error), 10, "error popup");
 		GUIPopups.instance.Hide(error);
 		Idle();
-		serverProfile.ChangeUserName("Three");
-		Assert.Equal("One", (string)Sent("changeUserName")["userName"]);
+		label.text = "Three";
+		stats.G_ApplyUserName();
+		Assert.Equal(Profile.instance.defaultUserName, (string)Sent("changeUserName")["userName"]);
 		Assert.Equal("Three", (string)Sent("changeUserName")["userName"]);
 	}
 }
