@@ -177,6 +177,9 @@ public class ModesScreensTests
 		Assert.Equal("pack_1", pack.packInfo.name);
 		Assert.Equal(1, pack.completedLevelsCount);
 		Assert.Equal(2, pack.stagesCount);
+		// The second scene's pack opens once the first is done.
+		Assert.Equal(new[] { "motocross", "enduro" }, map.GetComponentsInChildren<GUIItemViewRideSceneInfo>().Select(v => v.sceneInfo.name));
+		Assert.True(Item<GUIItemViewRideSceneInfo>(map, "enduro").packInfo.IsLocked());
 		var stage = Item<GUIItemViewStorylineStageInfo>(map, "stage_1");
 		Assert.True(stage.stageEntry.hasReward);
 		var next = Item<GUIItemViewStorylineLevelInfo>(map, "storyline_2");
