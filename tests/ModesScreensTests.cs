@@ -160,6 +160,7 @@ public class ModesScreensTests
 		var level = Item<GUIItemViewRankedLevelInfo>(frame, "ranked_1");
 		Assert.Equal("rank_1", level.currentRank.name);
 		Assert.True(level.GetComponentsInChildren<GUIItemViewLevelRankEntry>()[0].isCurrentRank);
+		Assert.Equal("ranked_1_world", Item<GUIItemViewRankedLevelInfoLeaderboard>(frame, "ranked_1").leaderboardInfo.name);
 		Assert.Equal(2, Item<GUIItemViewPlayableScoreInfo>(frame, "ranked_1").currentPoints);
 		Item<GUIItemViewPlayableScoreInfo>(frame, "ranked_2").ShowPlayMenu();
 		_game.Run(0.5f);
