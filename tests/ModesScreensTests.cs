@@ -8,9 +8,9 @@ using Vellatix.Dirt.Views;
 using Xunit;
 
 /// <summary>
-/// The map and the game modes (J4's level choice, J33-J38) through their screens on the booted game: the map
-/// (shown by its action, as the main menu's map button runs it), the mode frames (shown by GUIGame.ShowMenu, as a
-/// menu entry opens them) and the modules' start popups, acted on through the views they hold.
+/// The map and the game modes (J4's level choice, J33-J38) through their screens on the booted game: the map (the
+/// main menu's map button runs its action), the mode frames (shown by GUIGame.ShowMenu, as a menu entry opens them)
+/// and the modules' start popups, acted on through the views they hold.
 /// </summary>
 [Collection("Game")]
 public class ModesScreensTests
@@ -62,6 +62,13 @@ public class ModesScreensTests
 		return Frame(frame);
 	}
 
+	// The main menu's map button.
+	GameObject Map()
+	{
+		GUIFrames.instance.GetCurrentFrame().transform.Find("Map").gameObject.SendMessage("OnClick");
+		return Frame("Map");
+	}
+
 	GameObject Frame(string frame)
 	{
 		var info = DB.GetItem<GUIFrameInfo>(frame);
@@ -99,8 +106,7 @@ public class ModesScreensTests
 	public void J04_LevelChosenOnTheMapOpensItsStartPopup()
 	{
 		Boot();
-		AppModules.GetInstance<AppActions>().StartAction(DB.GetItem<AppActionInfo>("ShowMapAction"), false, null);
-		var map = Frame("Map");
+		var map = Map();
 		var view = map.GetComponent<GUIViewRideSceneMap>();
 		Assert.Equal("motocross", view.sceneInfo.name);
 		Assert.Equal(new[] { "storyline_1", "storyline_2", "stage_1", "stage_2", "grind_point_1", "grind_point_2", "bike_point_slot_1", "bike_point_slot_2" },
@@ -154,6 +160,7 @@ public class ModesScreensTests
 		var level = Item<GUIItemViewRankedLevelInfo>(frame, "ranked_1");
 		Assert.Equal("rank_1", level.currentRank.name);
 		Assert.True(level.GetComponentsInChildren<GUIItemViewLevelRankEntry>()[0].isCurrentRank);
+		Assert.Equal("ranked_1_world", Item<GUIItemViewRankedLevelInfoLeaderboard>(frame, "ranked_1").leaderboardInfo.name);
 		Assert.Equal(2, Item<GUIItemViewPlayableScoreInfo>(frame, "ranked_1").currentPoints);
 		Item<GUIItemViewPlayableScoreInfo>(frame, "ranked_2").ShowPlayMenu();
 		_game.Run(0.5f);
@@ -171,12 +178,14 @@ public class ModesScreensTests
 	{
 		// The first level done, its stage's reward not taken yet.
 		Boot("{'pack_1@currentLevel': 1}");
-		AppModules.GetInstance<AppActions>().StartAction(DB.GetItem<AppActionInfo>("ShowMapAction"), false, null);
-		var map = Frame("Map");
+		var map = Map();
 		var pack = map.GetComponentInChildren<GUIItemViewStorylineLevelPackInfo>();
 		Assert.Equal("pack_1", pack.packInfo.name);
 		Assert.Equal(1, pack.completedLevelsCount);
 		Assert.Equal(2, pack.stagesCount);
+		// The second scene's pack opens once the first is done.
+		Assert.Equal(new[] { "motocross", "enduro" }, map.GetComponentsInChildren<GUIItemViewRideSceneInfo>().Select(v => v.sceneInfo.name));
+		Assert.True(Item<GUIItemViewRideSceneInfo>(map, "enduro").packInfo.IsLocked());
 		var stage = Item<GUIItemViewStorylineStageInfo>(map, "stage_1");
 		Assert.True(stage.stageEntry.hasReward);
 		var next = Item<GUIItemViewStorylineLevelInfo>(map, "storyline_2");
@@ -196,8 +205,7 @@ public class ModesScreensTests
 	{
 		// All three attempts of the first grind point used 500 s ago: the first comes back at 600 s.
 		Boot("{'pack_1@currentLevel': 1, 'grind_point_1@points': 4, 'grind_point_1@currentAttempts': 3, 'grind_point_1@lastUse': '" + Time(-500) + "'}");
-		AppModules.GetInstance<AppActions>().StartAction(DB.GetItem<AppActionInfo>("ShowMapAction"), false, null);
-		var map = Frame("Map");
+		var map = Map();
 		Item<GUIItemViewPlayableInfo>(map, "grind_point_1").ShowPlayMenu();
 		var popup = Popup("GrindPointPopup");
 		var grind = popup.GetComponentInChildren<GUIItemViewGrindPointInfo>();
@@ -237,8 +245,7 @@ public class ModesScreensTests
 	{
 		// Both levels of the first slot done, its first stage's reward taken.
 		Boot("{'bike_2@isUpgraded': true, 'bike_point_slot_1@currentLevel': 2, 'bike_point_slot_1@currentStage': 1}");
-		AppModules.GetInstance<AppActions>().StartAction(DB.GetItem<AppActionInfo>("ShowMapAction"), false, null);
-		var map = Frame("Map");
+		var map = Map();
 
 		// The second slot's level stays locked while the first slot is not done.
 		Item<GUIItemViewBikePointSlotInfo>(map, "bike_point_slot_2").ShowMenu();
