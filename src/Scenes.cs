@@ -64,7 +64,11 @@ namespace Vellatix
 			CommonUtils.SafeInvoke(SceneHide);
 
 			state = SceneState.Loading;
-			prevScene = currentScene;
+			// Loading the shown scene again (a ride restarted) keeps the scene before it to go back to.
+			if (currentScene != sceneInfo)
+			{
+				prevScene = currentScene;
+			}
 			currentScene = sceneInfo;
 			yield return SceneManager.LoadSceneAsync(sceneInfo.GetSceneName());
 
