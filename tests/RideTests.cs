@@ -1,14 +1,17 @@
 using System;
+using System.Threading;
 using Enumerable = System.Linq.Enumerable;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Vellatix;
 using Vellatix.Dirt;
+using Vellatix.Dirt.Views;
 using Vellatix.Server;
 using Xunit;
 
 /// <summary>
-/// A storyline level started from its popup on the booted game, the race on the ride scene, its end.
+/// A storyline level started from its popup on the booted game, the race on the ride scene through the
+/// ride's screens, its end.
 /// </summary>
 [Collection("Game")]
 public class RideTests
@@ -25,6 +28,22 @@ public class RideTests
 		return UnityEngine.Object.FindObjectOfType<T>();
 	}
 
+	// The views of that type on the shown frame or popup of that name.
+	static T[] Views<T>(string form) where T : Component
+	{
+		return Enumerable.ToArray(Enumerable.Where(UnityEngine.Object.FindObjectsOfType<T>(), v => v.GetComponentInParent<GUIFormBase>()?.formInfo.name == form));
+	}
+
+	static T View<T>(string form, Func<T, bool> match = null) where T : Component
+	{
+		return Enumerable.First(Views<T>(form), v => match == null || match(v));
+	}
+
+	static bool Shown(string popup)
+	{
+		return GUIGame.IsPopupShowed(DB.GetItem<GUIPopupInfo>(popup));
+	}
+
 	// Boots (the server adding these fields to its answers) and logs in.
 	void Login(params (string command, JObject fields)[] answers)
 	{
@@ -37,26 +56,41 @@ public class RideTests
 			&& !Enumerable.Any(GameServer.instance.executedCommands) && Scenes.instance.state == SceneState.Ready, 30, "logged in");
 	}
 
-	// Opens storyline_1's start popup, picks bike_1 and presses Play; the stand-in server then sends the room
-	// (the player, its two bots, the track "start|hill|finish"). Returns once the ride has started.
+	// A player past the tutorial (else the exit goes on to its next level).
+	void LoginPastTutorial()
+	{
+		Login(("login", JObject.Parse("{profileData: {'tutorial_1@isCompleted': true}}")));
+	}
+
+	// Opens storyline_1's start popup as the map's level point does and presses its Play with the bike it
+	// offers; the stand-in server then sends the room (the player, its two bots, the track "start|hill|finish").
+	// Returns once the countdown is over.
 	BaseRideNetwork Play()
 	{
 		var level = DB.GetItem<StorylineLevelInfo>("storyline_1");
 		((IPlayableInfo)level).GetModule().ShowPlayMenu(level);
-		_game.RunUntil(() => Find<GUIItemViewPlayableInfo>() != null, 10, "the start popup");
-		Find<GUIItemViewChooseCurrentLevelBike>().selectedBike = DB.GetItem<BikeInfo>("bike_1");
-		Find<GUIItemViewPlayableInfo>().Play();
-		_game.RunUntil(() => _game.server.Received("storylineStartRide").Length > 0, 10, "storylineStartRide");
+		_game.RunUntil(() => Shown("StartLevelPopup"), 10, "the start popup");
+		View<GUIItemViewPlayableInfo>("StartLevelPopup").Play();
 		_game.RunUntil(() => Ride.instance != null && Ride.instance.isRideStarted && Ride.instance.timeBeforeStart <= 0, 200, "the ride started");
 		return (BaseRideNetwork)Ride.instance;
 	}
 
+	// The local bike crosses the finish line; returns once the rewards have come.
+	RideReward Finish(BaseRideNetwork ride)
+	{
+		Find<RideFinishPoint>().gameObject.SendMessage("OnTriggerEnter", ride.localPlayer.unit.bike.GetComponent<Collider>());
+		var reward = Ride.GetModule<RideReward>();
+		_game.RunUntil(() => ride.isRideFinished && reward.rewardLoaded, 10, "the finish and its rewards");
+		return reward;
+	}
+
 	[Fact]
-	public void J04_PlayFromStartPopup_SendsStartRideAndLoadsTheRide()
+	public void J04_PlayWithTheOfferedBikeStartsTheRace()
 	{
 		Login();
 		var ride = Play();
 
+		// The popup offered bike_1 (the player's upgraded bike) though the player chose none.
 		var data = Assert.Single(_game.server.Received("storylineStartRide"));
 		Assert.Equal("storyline_1", (string)data["item"]);
 		Assert.Equal("bike_1", (string)data["bikeData"]["info"]);
@@ -70,19 +104,46 @@ public class RideTests
 		Assert.Equal(AppModules.GetInstance<ServerProfile>().serverId, player.playerId);
 		Assert.Equal("bike_1", player.unit.bike.data.info.name);
 		Assert.NotNull(player.unit.rider);
-		Assert.False(GUIGame.IsPopupShowed(DB.GetItem<GUIPopupInfo>("RideLoadingPopup")));
+		// The loading popup is gone, the ride's frame shows the riders it loaded.
+		Assert.False(Shown("RideLoadingPopup"));
+		Assert.Same(DB.GetItem<GUIFrameInfo>("RideFrame"), GUIFrames.instance.GetCurrentFrameInfo());
+		Assert.Equal(3, Enumerable.Count(Views<GUIItemViewLoadingPlayer>("RideFrame"), p => p.hasRidePlayer));
+		Assert.Equal(3, Views<GUIItemViewRidePlayer>("RideFrame").Length);
 	}
 
 	[Fact]
-	public void J05_RideProgressCrashRespawnAndNitro()
+	public void J05_KeysDriveTheBikeNitroIsUsedACrashRespawnsAndPausePausesTheGame()
 	{
 		Login();
 		var ride = Play();
 		var player = ride.localPlayer;
 		var bike = player.unit.bike;
-		var hill = Enumerable.ElementAt(ride.track.generatedItems, 1);
+
+		// The platform's default mode (buttons): held throttle and tilt keys reach the bike, released they stop.
+		var throttle = View<GUIViewRideInputKey>("RideFrame", k => k.keyInfo.name == "key_torque");
+		var tiltLeft = View<GUIViewRideInputKey>("RideFrame", k => k.keyInfo.name == "key_tilt_left");
+		throttle.SendMessage("OnPress", true);
+		tiltLeft.SendMessage("OnPress", true);
+		_game.Run(0.1f);
+		Assert.Equal(1f, bike.rearWheel.motorInput);
+		Assert.Equal(-1f, bike.GetComponent<BikeDynamic>().tilt);
+		throttle.SendMessage("OnPress", false);
+		tiltLeft.SendMessage("OnPress", false);
+		_game.Run(0.1f);
+		Assert.Equal(0f, bike.rearWheel.motorInput);
+		Assert.Equal(0f, bike.GetComponent<BikeDynamic>().tilt);
+
+		// The nitro key's click uses one charge and tells the server.
+		var nitro = View<GUIItemViewAbilityInfo>("RideFrame");
+		Assert.Equal(2, nitro.count);
+		View<GUIViewRideInputKey>("RideFrame", k => k.keyInfo.name == "key_nitro").Click();
+		_game.RunUntil(() => _game.server.Received("useAbility").Length > 0, 10, "useAbility");
+		Assert.Equal("nitro_boost", (string)Assert.Single(_game.server.Received("useAbility"))["item"]);
+		Assert.Equal(1, nitro.count);
+		Assert.True(nitro.isUsing);
 
 		// Past the hill's start: the checkpoint is the hill, the progress is measured between the start and finish points.
+		var hill = Enumerable.ElementAt(ride.track.generatedItems, 1);
 		bike.transform.position = new Vector3(0, 1, hill.start.z + 1);
 		_game.Run(0.2f);
 		Assert.Equal(1, player.stateData.pointId);
@@ -93,66 +154,69 @@ public class RideTests
 		Assert.True(player.unit.riderRagdoll.gameObject.activeSelf);
 		Assert.Null(player.unit.rider);
 		_game.RunUntil(() => !player.stateData.dead, 100, "the respawn");
-		// A new bike, on the checkpoint, its front wheel on the hill's start.
+		// A new bike, on the checkpoint, its front wheel on the hill's start, driven by the keys again.
 		Assert.NotSame(bike, player.unit.bike);
 		Assert.Equal(hill.start.z - 0.7f, player.unit.bike.transform.position.z, 3);
 		Assert.NotNull(player.unit.rider);
+		throttle.SendMessage("OnPress", true);
+		_game.Run(0.1f);
+		Assert.Equal(1f, player.unit.bike.rearWheel.motorInput);
 
-		var abilities = player.unit.GetComponent<RideUnitAbilities>();
-		var nitro = DB.GetItem<AbilityInfo>("nitro_boost");
-		Assert.Equal(2, abilities.GetAbility(nitro).count);
-		Assert.True(abilities.CanUse(nitro));
-		abilities.Use(nitro);
-		Assert.False(abilities.CanUse(nitro));
-		Assert.Equal(1, abilities.GetAbility(nitro).count);
-		_game.RunUntil(() => _game.server.Received("useAbility").Length > 0, 10, "useAbility");
-		Assert.Equal("nitro_boost", (string)_game.server.Received("useAbility")[0]["item"]);
+		// Pause stops the game's time until its popup's Continue.
+		View<GUIButtonStartAction>("RideFrame", b => b.target.name == "ride_pause").SendMessage("OnClick");
+		_game.RunUntil(() => Shown("RidePausePopup"), 5, "the pause popup");
+		Assert.Equal(0f, Time.timeScale);
+		View<GUIButtonClosePopup>("RidePausePopup").Close();
+		_game.RunUntil(() => Time.timeScale == 1f, 5, "the game going on");
+		Assert.False(Shown("RidePausePopup"));
 	}
 
 	[Fact]
-	public void J06_FinishGetsRewardsAndSlotsThenExitGoesBackToTheHangar()
+	public void J06_FinishShowsTheResultsAndRewardSlotsOneIsBoughtAndExitGoesBackToTheMainMenu()
 	{
-		// A player past the tutorial (else the exit goes on to its next level), with reward slots for the level.
+		// Reward slots for the level.
 		const string rewards = "currentRewards: [{id: 'r1', target: 'storyline_1', rewards: [{item: 'coins', count: 100, bought: BOUGHT}, {item: 'gems', count: 2}]}]";
 		Login(("login", JObject.Parse("{profileData: {'tutorial_1@isCompleted': true, " + rewards.Replace("BOUGHT", "false") + "}}")),
 			("storylineFinishRide", JObject.Parse("{rewardCurrencies: [{gameResource: 'coins', count: 50}], ratingDelta: 12, completed: true}")),
 			("buyRewardSlot", JObject.Parse("{profileData: {" + rewards.Replace("BOUGHT", "true") + "}}")));
 		var ride = Play();
 		var player = ride.localPlayer;
-		var finishPoint = Find<RideFinishPoint>();
-		finishPoint.gameObject.SendMessage("OnTriggerEnter", player.unit.bike.GetComponent<Collider>());
-		_game.RunUntil(() => ride.isRideFinished, 5, "the finish");
+		var reward = Finish(ride);
 		Assert.True(player.stateData.finished);
 		Assert.Equal(1, player.stateData.rideResultPosition);
-		var reward = Ride.GetModule<RideReward>();
-		_game.RunUntil(() => reward.rewardLoaded, 10, "the rewards");
 		var data = Assert.Single(_game.server.Received("storylineFinishRide"));
 		Assert.Equal("storyline_1", (string)data["item"]);
 		Assert.Equal(1, (int)data["position"]);
 		Assert.InRange((float)data["time"], 0f, ride.rideTime);
-		Assert.True(reward.hasReward);
-		Assert.True(reward.levelCompleted);
-		Assert.Equal(12, reward.ratingDelta);
-		var coins = Assert.Single(reward.rewardCurrencies);
+
+		// The results frame: the won race, its rewards, the riders by position.
+		_game.RunUntil(() => Shown("RideRewardsPopup"), 10, "the rewards popup");
+		Assert.Same(DB.GetItem<GUIFrameInfo>("RideFinish"), GUIFrames.instance.GetCurrentFrameInfo());
+		var results = View<GUIViewRideFinish>("RideFinish");
+		Assert.True(results.localPlayerWon);
+		Assert.True(results.hasRewards);
+		Assert.Equal(12, results.ratingDelta);
+		var coins = Assert.Single(View<GUIViewRideRewards>("RideFinish").rewards);
 		Assert.Equal("coins", coins.gameResource.name);
 		Assert.Equal(50, coins.count);
+		Assert.Same(player, Enumerable.First(results.playersByPosition));
 
-		// The level's reward slots: one bought through its view.
-		var target = reward.rideRewardTarget;
-		Assert.Equal("r1", ((RideRewardData)target.source).id);
-		var slotView = new GameObject("Slot").AddComponent<GUIItemViewRewardTargetSlot>();
-		// Slots are shuffled: the first reward's slot is the one the server's answer marks bought.
-		var slot = target.slots.First(s => s.slotId == 0);
-		slotView.item = slot;
-		slotView.G_Buy();
+		// The level's reward slots (shuffled): the first reward's slot, the one the server's answer marks bought, bought through its view.
+		var target = View<GUIItemViewRewardTarget>("RideRewardsPopup");
+		Assert.Equal("r1", ((RideRewardData)target.rewardTarget.source).id);
+		Assert.Equal(2, Views<GUIItemViewRewardTargetSlot>("RideRewardsPopup").Length);
+		var slot = View<GUIItemViewRewardTargetSlot>("RideRewardsPopup", s => s.slotData.slotId == 0);
+		slot.G_Buy();
 		_game.RunUntil(() => slot.bought, 10, "the bought slot");
 		var buy = Assert.Single(_game.server.Received("buyRewardSlot"));
 		Assert.Equal("r1", (string)buy["rewardId"]);
 		Assert.Equal(0, (int)buy["slotId"]);
 		Assert.Equal("storyline_1", (string)buy["item"]);
 		Assert.True(target.canContinue);
+		View<GUIButtonClosePopup>("RideRewardsPopup").Close();
+		_game.RunUntil(() => !Shown("RideRewardsPopup"), 5, "the rewards popup closed");
 
-		new GameObject("Exit").AddComponent<GUIViewRide>().DefaultExit();
+		View<GUIItemViewRideExitTarget>("RideFinish").Exit();
 		_game.RunUntil(() => Scenes.instance.currentScene.name == "Hangar" && Scenes.instance.state == SceneState.Ready, 30, "the hangar");
 		Assert.True(Ride.instance == null);
 		Assert.Null(AppModules.GetInstance<ServerMatchmaking>().currentLevelEntry);
@@ -176,9 +240,9 @@ public class RideTests
 	}
 
 	[Fact]
-	public void J07_RideJoinsItsPhotonRoomAndReportsAnotherRider()
+	public void J07_RideJoinsItsPhotonRoomAndTheResultsReportAnotherRider()
 	{
-		Login();
+		LoginPastTutorial();
 		var ride = Play();
 
 		// The room of the server's id, of the level's room type, closed by its master once the race is set up.
@@ -194,21 +258,25 @@ public class RideTests
 		Assert.True(other.stateData.ready);
 		Assert.True(other.isLocal);
 
-		var reports = Ride.GetModule<RideReportsModule>();
-		reports.SetComment(other, "too fast");
-		reports.ReportPlayer(other);
-		_game.RunUntil(() => reports.PlayerReported(other), 10, "the report");
+		// The results list the riders by name; the bot's row reports it with a comment.
+		Finish(ride);
+		Assert.Contains(Views<GUIItemViewRidePlayerData>("RideFinish"), card => card.userName == "Bot One");
+		var row = View<GUIItemViewRidePlayerReport>("RideFinish", r => r.player == other);
+		row.comment = "too fast";
+		row.Report();
+		_game.RunUntil(() => row.reported, 10, "the report");
 		var data = Assert.Single(_game.server.Received("reportPlayer"));
 		Assert.Equal("too fast", (string)data["comment"]);
 		Assert.Equal("bot_1", (string)data["playerId"]);
 		Assert.Equal("Bot", (string)data["playerType"]);
 		Assert.False((bool)data["playerFinished"]);
+		Assert.Equal(1, (int)data["senderFinishPosition"]);
 		Assert.True((bool)data["wasConnected"]);
 		Assert.True((bool)data["connected"]);
 	}
 
 	[Fact]
-	public void J08_BotDrivenByItsAiCrashesWhenStuckAndFinishesAhead()
+	public void J08_BotRidesCrashesWhenStuckAndFinishesAhead()
 	{
 		Login();
 		var ride = Play();
@@ -219,6 +287,9 @@ public class RideTests
 		Assert.Equal(0.8f, ride.GetBotDifficult(bot));
 		Assert.True(bot.unit.GetComponent<RideBotAI>().enabled);
 		Assert.False(ride.localPlayer.unit.GetComponent<RideBotAI>().enabled);
+		// Its AI gives it full throttle once the race is on.
+		_game.Run(0.1f);
+		Assert.Equal(1f, bot.unit.bike.rearWheel.motorInput);
 
 		// Nothing moves the bike here: a bot without progress for 3 s is crashed, then respawned.
 		IRidePlayer crashed = null;
@@ -227,6 +298,8 @@ public class RideTests
 		_game.RunUntil(() => crashed == bot, 10, "the stuck bot's crash");
 		Ride.playerDie -= onDie;
 		_game.RunUntil(() => !bot.stateData.dead, 100, "the bot's respawn");
+		_game.Run(0.1f);
+		Assert.Equal(1f, bot.unit.bike.rearWheel.motorInput);
 
 		var finishPoint = Find<RideFinishPoint>().gameObject;
 		finishPoint.SendMessage("OnTriggerEnter", bot.unit.bike.GetComponent<Collider>());
@@ -237,6 +310,8 @@ public class RideTests
 		Assert.Equal(1, bot.stateData.rideResultPosition);
 		Assert.Equal(2, ride.localPlayer.stateData.rideResultPosition);
 		Assert.False(ride.isLocalPlayerWin);
+		// The bots' spawns read their bikes after the bikes' Start (each spawn threw before).
+		Assert.DoesNotContain(_game.problems, p => p.StartsWith("Exception"));
 	}
 
 	[Fact]
@@ -328,15 +403,15 @@ public class RideTests
 		var smile = DB.GetItem<SmileInfo>("smile_1");
 		var events = new NetworkEvents();
 		NetworkService.AddEventReceiver(events.OnUseSmileEvent);
-		var button = new GameObject("Smile").AddComponent<GUIItemViewRideSmileInfo>();
-		button.item = smile;
+		// The ride frame's smile buttons: the local player's smile pack.
+		var button = View<GUIItemViewRideSmileInfo>("RideFrame");
+		Assert.Same(smile, button.info);
 		button.Use();
 		NetworkService.RemoveEventReceiver(events.OnUseSmileEvent);
 
-		var view = new GameObject("Smiles").AddComponent<Vellatix.Dirt.Views.GUIItemViewRidePlayerSmiles>();
-		view.item = ride.localPlayer;
+		var view = View<GUIItemViewRidePlayerSmiles>("RideFrame");
+		Assert.Same(ride.localPlayer, view.player);
 		Assert.Same(smile, view.lastUsedSmile);
-		Assert.Equal(new[] { smile }, view.smiles);
 		Assert.Equal("smile_1", events.smile.data["item"]);
 		_game.Run(5.5f);
 		Assert.False(view.hasUsedSmile);
@@ -348,5 +423,73 @@ public class RideTests
 		}
 		Assert.False(view.hasSmilesToUse);
 		Assert.Equal(15, view.unitSmiles.currenUsages);
+	}
+
+	[Fact]
+	public void RideClockMovesWithRealTime()
+	{
+		// The ride's timer (race time, countdown, finish time) follows the network clock, a date in seconds.
+		Login();
+		var ride = Play();
+		var before = ride.timer;
+		Thread.Sleep(1500);
+		Assert.InRange(ride.timer - before, 1.4, 10);
+	}
+
+	[Fact]
+	public void StartRefusedByTheServerLeavesNoLevelSetSoPlayStartsLater()
+	{
+		Login(("storylineStartRide", JObject.Parse("{result: false}")));
+		var level = DB.GetItem<StorylineLevelInfo>("storyline_1");
+		((IPlayableInfo)level).GetModule().ShowPlayMenu(level);
+		_game.RunUntil(() => Shown("StartLevelPopup"), 10, "the start popup");
+		View<GUIItemViewPlayableInfo>("StartLevelPopup").Play();
+		// The player closes the server's error message.
+		_game.RunUntil(() => Shown("ServerErrorPopup"), 10, "the error message");
+		GUIPopups.instance.Hide(DB.GetItem<GUIPopupInfo>("ServerErrorPopup"));
+		_game.RunUntil(() => !AppModules.GetInstance<ServerMatchmaking>().starting, 10, "the refused start");
+		Assert.Null(AppModules.GetInstance<ServerMatchmaking>().currentLevelEntry);
+		Assert.False(Shown("RideLoadingPopup"));
+		Assert.Equal("Hangar", Scenes.instance.currentScene.name);
+
+		_game.server.answers.TryRemove("storylineStartRide", out _);
+		var ride = Play();
+		Assert.Equal("storyline_1", ride.levelEntry.info.name);
+		Assert.Equal(2, _game.server.Received("storylineStartRide").Length);
+	}
+
+	[Fact]
+	public void AutoTorqueModeDrivesTheBikeWithoutKeysAndBrakesItAfterTheFinish()
+	{
+		LoginPastTutorial();
+		DB.GetItem<AppSettingInfo>("ride_input").item = DB.GetItem<RideInputModeInfo>("AutoTorque");
+		var ride = Play();
+		var bike = ride.localPlayer.unit.bike;
+		_game.Run(0.1f);
+		Assert.Equal(1f, bike.rearWheel.motorInput);
+		Assert.Equal(0f, bike.rearWheel.brakeInput);
+
+		Finish(ride);
+		_game.Run(0.1f);
+		Assert.Equal(0f, bike.rearWheel.motorInput);
+		Assert.Equal(1f, bike.rearWheel.brakeInput);
+	}
+
+	[Fact]
+	public void RestartFromTheResultsRacesAgainThenContinueGoesBackToTheMainMenu()
+	{
+		LoginPastTutorial();
+		var first = Play();
+		Finish(first);
+		View<GUIViewRide>("RideFinish").Restart();
+		_game.RunUntil(() => Ride.instance != null && Ride.instance != first && Ride.instance.isRideStarted && Ride.instance.timeBeforeStart <= 0, 200, "the race again");
+		Assert.Equal(2, _game.server.Received("storylineStartRide").Length);
+		Assert.Same(DB.GetItem<GUIFrameInfo>("RideFrame"), GUIFrames.instance.GetCurrentFrameInfo());
+
+		// The results' Continue leaves the race for the scene before it (not the race restarted).
+		Finish((BaseRideNetwork)Ride.instance);
+		View<GUIViewRideFinish>("RideFinish").Continue();
+		_game.RunUntil(() => Scenes.instance.currentScene.name == "Hangar" && Scenes.instance.state == SceneState.Ready, 30, "the hangar");
+		Assert.Same(DB.GetItem<GUIFrameInfo>("MainMenu"), GUIFrames.instance.GetCurrentFrameInfo());
 	}
 }
