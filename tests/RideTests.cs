@@ -112,7 +112,7 @@ public class RideTests
 	}
 
 	[Fact]
-	public void J05_KeysDriveTheBikeNitroIsUsedACrashRespawnsAndPausePausesTheGame()
+	public void J05_KeysDriveTheBikeNitroIsUsedAKnockCrashesItRespawnAndPause()
 	{
 		Login();
 		var ride = Play();
@@ -149,8 +149,14 @@ public class RideTests
 		Assert.Equal(1, player.stateData.pointId);
 		Assert.Equal(Mathf.InverseLerp(ride.startWorldPoint.z, ride.endWorldPoint.z, hill.start.z + 1), player.stateData.rideProgress, 3);
 
-		Assert.True(ride.PlayerDie(bike));
+		// A hard knock on the bike wears out its durability (shown on the frame): the rider crashes.
+		var durability = View<GUIItemViewPlayerDurability>("RideFrame");
+		Assert.Equal(1f, durability.durabilityProgress);
+		var ground = new GameObject("Ground").AddComponent<BoxCollider>();
+		bike.gameObject.SendMessage("OnCollisionStay", new Collision { collider = ground, impulse = new Vector3(0, 500, 0), contacts = new ContactPoint[0] });
+		_game.Run(0.1f);
 		Assert.True(player.stateData.dead);
+		Assert.Equal(0f, durability.durabilityProgress);
 		Assert.True(player.unit.riderRagdoll.gameObject.activeSelf);
 		Assert.Null(player.unit.rider);
 		_game.RunUntil(() => !player.stateData.dead, 100, "the respawn");
@@ -491,5 +497,35 @@ public class RideTests
 		View<GUIViewRideFinish>("RideFinish").Continue();
 		_game.RunUntil(() => Scenes.instance.currentScene.name == "Hangar" && Scenes.instance.state == SceneState.Ready, 30, "the hangar");
 		Assert.Same(DB.GetItem<GUIFrameInfo>("MainMenu"), GUIFrames.instance.GetCurrentFrameInfo());
+	}
+
+	[Fact]
+	public void RewardBonusAdOnTheResultsIsClaimedOnlyAfterAnAdWasWatched()
+	{
+		LoginPastTutorial();
+		var ride = Play();
+		Finish(ride);
+		var rewards = View<GUIViewRideRewards>("RideFinish");
+
+		// No ad from the network: nothing is claimed.
+		rewards.GetBonus();
+		_game.Run(0.5f);
+		Assert.Empty(_game.server.Received("claimRideBonus"));
+		Assert.False(rewards.hasRewardBonus);
+
+		Heyzap.HeyzapAds.testAdsAvailable = true;
+		try
+		{
+			Heyzap.HZIncentivizedAd.Fetch();
+			_game.server.answers["claimRideBonus"] = JObject.Parse("{rewardCurrencies: [{gameResource: 'coins', count: 25}]}");
+			rewards.GetBonus();
+			_game.RunUntil(() => rewards.hasRewardBonus, 10, "the bonus");
+		}
+		finally
+		{
+			Heyzap.HeyzapAds.testAdsAvailable = false;
+		}
+		Assert.Single(_game.server.Received("claimRideBonus"));
+		Assert.Equal(25, Assert.Single(rewards.rideRewardBonus.rewardCurrencies).count);
 	}
 }
