@@ -528,4 +528,18 @@ public class RideTests
 		Assert.Single(_game.server.Received("claimRideBonus"));
 		Assert.Equal(25, Assert.Single(rewards.rideRewardBonus.rewardCurrencies).count);
 	}
+
+	[Fact]
+	public void BackDuringTheRaceLeavesItForTheMainMenuWithoutAFinish()
+	{
+		LoginPastTutorial();
+		Play();
+		// The device's back key on the ride frame: its ride view takes it as the exit.
+		Find<GUIBackFrameButton>().Back();
+		_game.RunUntil(() => Scenes.instance.currentScene.name == "Hangar" && Scenes.instance.state == SceneState.Ready, 30, "the hangar");
+		Assert.True(Ride.instance == null);
+		Assert.Null(AppModules.GetInstance<ServerMatchmaking>().currentLevelEntry);
+		Assert.Same(DB.GetItem<GUIFrameInfo>("MainMenu"), GUIFrames.instance.GetCurrentFrameInfo());
+		Assert.Empty(_game.server.Received("storylineFinishRide"));
+	}
 }
