@@ -206,6 +206,8 @@ public class RideTests
 		Assert.Equal("coins", coins.gameResource.name);
 		Assert.Equal(50, coins.count);
 		Assert.Same(player, Enumerable.First(results.playersByPosition));
+		// Completed: no restart.
+		Assert.False(View<RideDataStates>("RideFinish").canRestart);
 
 		// The level's reward slots (shuffled): the first reward's slot, the one the server's answer marks bought, bought through its view.
 		var target = View<GUIItemViewRewardTarget>("RideRewardsPopup");
@@ -487,6 +489,8 @@ public class RideTests
 		LoginPastTutorial();
 		var first = Play();
 		Finish(first);
+		// Not completed (the server's answer says no): the level can be ridden again.
+		Assert.True(View<RideDataStates>("RideFinish").canRestart);
 		View<GUIViewRide>("RideFinish").Restart();
 		_game.RunUntil(() => Ride.instance != null && Ride.instance != first && Ride.instance.isRideStarted && Ride.instance.timeBeforeStart <= 0, 200, "the race again");
 		Assert.Equal(2, _game.server.Received("storylineStartRide").Length);
