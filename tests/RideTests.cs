@@ -109,6 +109,8 @@ public class RideTests
 		Assert.Same(DB.GetItem<GUIFrameInfo>("RideFrame"), GUIFrames.instance.GetCurrentFrameInfo());
 		Assert.Equal(3, Enumerable.Count(Views<GUIItemViewLoadingPlayer>("RideFrame"), p => p.hasRidePlayer));
 		Assert.Equal(3, Views<GUIItemViewRidePlayer>("RideFrame").Length);
+		// The ride's data joined without a fault (no module, view, binding or action tree of it failed).
+		Assert.DoesNotContain(_game.problems, p => p.StartsWith("Error") || p.StartsWith("Exception"));
 	}
 
 	[Fact]
@@ -229,6 +231,7 @@ public class RideTests
 		Assert.True(Ride.instance == null);
 		Assert.Null(AppModules.GetInstance<ServerMatchmaking>().currentLevelEntry);
 		Assert.Same(DB.GetItem<GUIFrameInfo>("MainMenu"), GUIFrames.instance.GetCurrentFrameInfo());
+		Assert.DoesNotContain(_game.problems, p => p.StartsWith("Error") || p.StartsWith("Exception"));
 	}
 
 	// Receives the ride's network events of these names (they are keyed by the handler's name).
