@@ -27,7 +27,8 @@ public class J03NavigationTests
 	}
 
 	// J3: every frame of the data opens from its main-menu entry, and back (the device's back key) returns to the start
-	// frame; the map (of a scene) from the menu's map button, the clan profile (a clan's) from the clans.
+	// frame; the map (of a scene) from the menu's map button, the clan profile (a clan's) from the clans; the race's
+	// own frames only in a race.
 	[Fact]
 	public void J3_EveryFrameOpensFromItsMainMenuEntry()
 	{
@@ -36,7 +37,7 @@ public class J03NavigationTests
 		var start = frames.GetCurrentFrameInfo();
 		var menu = frames.GetCurrentFrame().gameObject;
 		var back = Object.FindObjectOfType<GUIBackFrameButton>();
-		var expected = Enumerable.OrderBy(Enumerable.Select(Enumerable.Where(DB.GetItems<GUIFrameInfo>(), f => f != start && f.name != "ClanProfile" && f.name != "Map"), f => f.name), n => n);
+		var expected = Enumerable.OrderBy(Enumerable.Select(Enumerable.Where(DB.GetItems<GUIFrameInfo>(), f => f != start && f.name != "ClanProfile" && f.name != "Map" && f.name != "RideFrame" && f.name != "RideFinish"), f => f.name), n => n);
 		var entries = menu.transform.Find("MenuList").GetComponentsInChildren<GUIItemViewFrameMenuElement>();
 		Assert.Equal(expected, Enumerable.OrderBy(Enumerable.Select(entries, e => e.frameInfo.name), n => n));
 
