@@ -4,9 +4,10 @@ using Vellatix.Dirt;
 using UnityEngine;
 using Xunit;
 
-// J10-J16, J49, J50: the garage (bikes, upgrades, parts, suits), the profile card, level-up, rewards,
-// notices and locks, through the booted game and the stand-in server. The server applies no rules, so
-// a test puts into its answer the profile changes the real server would make.
+// J10-J16, J49 (and J50's unlock after a level-up): the garage (bikes, upgrades, parts, suits), the profile
+// card, level-up, rewards and badges, through the booted game, the stand-in server and the frames' and popups'
+// own views, reached from the main menu. The server applies no rules, so a test puts into its answer the
+// profile changes the real server would make.
 [Collection("Game")]
 public class GarageTests
 {
