@@ -10,8 +10,8 @@ using Vellatix.Server;
 using Xunit;
 
 /// <summary>
-/// A storyline level started from its popup on the booted game, the race on the ride scene through the
-/// ride's screens, its end.
+/// A storyline level chosen on the map of the booted game and started from its popup, the race on the ride
+/// scene through the ride's screens, its end.
 /// </summary>
 [Collection("Game")]
 public class RideTests
@@ -62,14 +62,24 @@ public class RideTests
 		Login(("login", JObject.Parse("{profileData: {'tutorial_1@isCompleted': true}}")));
 	}
 
-	// Opens storyline_1's start popup as the map's level point does and presses its Play with the bike it
-	// offers; the stand-in server then sends the room (the player, its two bots, the track "start|hill|finish").
-	// Returns once the countdown is over.
+	// The main menu's map button opens the map (unless it shows); storyline_1's point on it opens the level's start popup.
+	void OpenStartPopup()
+	{
+		var map = DB.GetItem<GUIFrameInfo>("Map");
+		if (GUIFrames.instance.GetCurrentFrameInfo() != map)
+		{
+			GUIFrames.instance.GetCurrentFrame().transform.Find("Map").gameObject.SendMessage("OnClick");
+			_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo() == map && !GUIFrames.instance.InProcess(), 10, "the map");
+		}
+		View<GUIItemViewPlayableInfo>("Map", p => p.info.name == "storyline_1").OpenLink();
+		_game.RunUntil(() => Shown("StartLevelPopup"), 10, "the start popup");
+	}
+
+	// Presses the start popup's Play with the bike it offers; the stand-in server then sends the room (the player,
+	// its two bots, the track "start|hill|finish"). Returns once the countdown is over.
 	BaseRideNetwork Play()
 	{
-		var level = DB.GetItem<StorylineLevelInfo>("storyline_1");
-		((IPlayableInfo)level).GetModule().ShowPlayMenu(level);
-		_game.RunUntil(() => Shown("StartLevelPopup"), 10, "the start popup");
+		OpenStartPopup();
 		View<GUIItemViewPlayableInfo>("StartLevelPopup").Play();
 		_game.RunUntil(() => Ride.instance != null && Ride.instance.isRideStarted && Ride.instance.timeBeforeStart <= 0, 200, "the ride started");
 		return (BaseRideNetwork)Ride.instance;
@@ -85,7 +95,7 @@ public class RideTests
 	}
 
 	[Fact]
-	public void J04_PlayWithTheOfferedBikeStartsTheRace()
+	public void J04_LevelOnTheMapPlayedWithTheOfferedBikeStartsTheRace()
 	{
 		Login();
 		var ride = Play();
@@ -226,7 +236,7 @@ public class RideTests
 		View<GUIButtonClosePopup>("RideRewardsPopup").Close();
 		_game.RunUntil(() => !Shown("RideRewardsPopup"), 5, "the rewards popup closed");
 
-		View<GUIItemViewRideExitTarget>("RideFinish").Exit();
+		View<GUIItemViewRideExitTarget>("RideFinish", e => e.info.name == "exit_menu").Exit();
 		_game.RunUntil(() => Scenes.instance.currentScene.name == "Hangar" && Scenes.instance.state == SceneState.Ready, 30, "the hangar");
 		Assert.True(Ride.instance == null);
 		Assert.Null(AppModules.GetInstance<ServerMatchmaking>().currentLevelEntry);
@@ -451,9 +461,7 @@ public class RideTests
 	public void StartRefusedByTheServerLeavesNoLevelSetSoPlayStartsLater()
 	{
 		Login(("storylineStartRide", JObject.Parse("{result: false}")));
-		var level = DB.GetItem<StorylineLevelInfo>("storyline_1");
-		((IPlayableInfo)level).GetModule().ShowPlayMenu(level);
-		_game.RunUntil(() => Shown("StartLevelPopup"), 10, "the start popup");
+		OpenStartPopup();
 		View<GUIItemViewPlayableInfo>("StartLevelPopup").Play();
 		// The player closes the server's error message.
 		_game.RunUntil(() => Shown("ServerErrorPopup"), 10, "the error message");
@@ -487,7 +495,7 @@ public class RideTests
 	}
 
 	[Fact]
-	public void RestartFromTheResultsRacesAgainThenContinueGoesBackToTheMainMenu()
+	public void RestartFromTheResultsRacesAgainThenContinueGoesBackToTheMap()
 	{
 		LoginPastTutorial();
 		var first = Play();
@@ -499,11 +507,12 @@ public class RideTests
 		Assert.Equal(2, _game.server.Received("storylineStartRide").Length);
 		Assert.Same(DB.GetItem<GUIFrameInfo>("RideFrame"), GUIFrames.instance.GetCurrentFrameInfo());
 
-		// The results' Continue leaves the race for the scene before it (not the race restarted).
+		// The results' Continue leaves the race for the scene before it (not the race restarted), on the level's map.
 		Finish((BaseRideNetwork)Ride.instance);
 		View<GUIViewRideFinish>("RideFinish").Continue();
 		_game.RunUntil(() => Scenes.instance.currentScene.name == "Hangar" && Scenes.instance.state == SceneState.Ready, 30, "the hangar");
-		Assert.Same(DB.GetItem<GUIFrameInfo>("MainMenu"), GUIFrames.instance.GetCurrentFrameInfo());
+		Assert.Same(DB.GetItem<GUIFrameInfo>("Map"), GUIFrames.instance.GetCurrentFrameInfo());
+		Assert.Equal("motocross", View<GUIViewRideSceneMap>("Map").sceneInfo.name);
 	}
 
 	[Fact]
