@@ -558,4 +558,27 @@ public class RideTests
 		Assert.Same(DB.GetItem<GUIFrameInfo>("MainMenu"), GUIFrames.instance.GetCurrentFrameInfo());
 		Assert.Empty(_game.server.Received("storylineFinishRide"));
 	}
+
+	[Fact]
+	public void GlobalRankedFinishCrossingARankShowsTheRankPopup()
+	{
+		Login(("login", JObject.Parse("{profileData: {'tutorial_1@isCompleted': true, globalRating: 950}}")),
+			("globalRankedFinishRide", JObject.Parse("{profileData: {globalRating: 1010}}")));
+		AppModules.GetInstance<GUIGame>().ShowMenu(DB.GetItem<GUIFrameInfo>("Ranked"));
+		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo() == DB.GetItem<GUIFrameInfo>("Ranked") && !GUIFrames.instance.InProcess(), 10, "the ranked frame");
+		View<GUIItemViewPlayableScoreInfo>("Ranked", v => v.info.name == "global_ranked_1").ShowPlayMenu();
+		_game.RunUntil(() => Shown("RankedStartLevelPopup"), 10, "the start popup");
+		View<GUIItemViewPlayableBaseInfo>("RankedStartLevelPopup").Play();
+		_game.RunUntil(() => Ride.instance != null && Ride.instance.isRideStarted && Ride.instance.timeBeforeStart <= 0, 200, "the ride started");
+
+		// The rating went from rank_1 to rank_2: after the results, the rank popup shows the change.
+		Finish((BaseRideNetwork)Ride.instance);
+		_game.RunUntil(() => Shown("RideRankPopup"), 10, "the rank popup");
+		var rank = View<GUIViewRideGlobalRankedLevelModule>("RideRankPopup");
+		Assert.True(rank.earnRank);
+		Assert.Equal("rank_2", rank.rankAtFinish.name);
+		Assert.Equal(60, rank.deltaRating);
+		View<GUIButtonClosePopup>("RideRankPopup").Close();
+		_game.RunUntil(() => !Shown("RideRankPopup"), 5, "the rank popup closed");
+	}
 }
