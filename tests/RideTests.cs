@@ -580,5 +580,7 @@ public class RideTests
 		Assert.Equal(60, rank.deltaRating);
 		View<GUIButtonClosePopup>("RideRankPopup").Close();
 		_game.RunUntil(() => !Shown("RideRankPopup"), 5, "the rank popup closed");
+		// The level's place is read from its own world board at start and finish.
+		Assert.DoesNotContain(_game.problems, p => p.StartsWith("Exception"));
 	}
 }

@@ -279,6 +279,13 @@ public class SocialJobsTests
 		return new JObject { ["_id"] = id, ["ids"] = new JArray(id), ["userName"] = name, [ratingKey] = rating };
 	}
 
+	// The boards the Leaderboards frame's level list shows under ranked_1.
+	static GUIItemViewLevelLeaderboardInfo[] Ranked1Boards()
+	{
+		var level = Views<GUIItemViewRankedLevelInfo>().FirstOrDefault(v => v.levelInfo.name == "ranked_1");
+		return level == null ? new GUIItemViewLevelLeaderboardInfo[0] : level.transform.parent.GetComponentsInChildren<GUIItemViewLevelLeaderboardInfo>();
+	}
+
 	[Fact]
 	public void J32_Leaderboards_EachBoardListsItsPlayersInOrder()
 	{
@@ -293,7 +300,7 @@ public class SocialJobsTests
 		ShowMenu<GUIViewLeaderboardInfo>("Leaderboards");
 		var boards = Views<GUIViewLeaderboardBase>().Where(b => b.canUse).ToArray();
 		GUIItemViewLevelLeaderboardInfo[] levels = null;
-		_game.RunUntil(() => (levels = Views<GUIItemViewLevelLeaderboardInfo>()).Length == 2, 10, "the level boards");
+		_game.RunUntil(() => (levels = Ranked1Boards()).Length == 2, 10, "the level boards");
 		_game.RunUntil(() => boards.All(b => b.hasPlayers) && levels.All(l => l.hasPlayers), 10, "the boards loaded");
 		// Rows of a board, as its list shows them: place, name, local or not.
 		Func<Component, string[]> rows = b => b.GetComponentsInChildren<GUIItemViewGameLeaderboardPlayer>().Select(p => p.playerIndex + " " + p.playerName + (p.isLocalPlayer ? " (me)" : "")).ToArray();
@@ -316,7 +323,7 @@ public class SocialJobsTests
 		Assert.True(levels[0].leaderboardEnabled);
 		Assert.Equal(41, levels[0].myPosition);
 		Assert.Equal(new[] { "1 Dee", "2 Eve", "41 Player (me)" }, rows(levels[1].transform.parent));
-		var countrySent = Assert.Single(_game.server.Received("getLevelPlayers"), d => d["countryCode"] != null);
+		var countrySent = Assert.Single(_game.server.Received("getLevelPlayers"), d => d["countryCode"] != null && (string)d["item"] == "ranked_1");
 		Assert.Equal("US", (string)countrySent["countryCode"]);
 	}
 
@@ -410,8 +417,8 @@ public class SocialJobsTests
 		Login(("getLevelPlayers", new JObject { ["players"] = new JArray(Rated("p5", "Dee", "ranked_1@rating", 1500)) }));
 		ShowMenu<GUIViewLeaderboards>("Leaderboards");
 		GUIItemViewLevelLeaderboardInfo[] levels = null;
-		_game.RunUntil(() => (levels = Views<GUIItemViewLevelLeaderboardInfo>()).Length == 2 && levels.All(l => l.hasPlayers), 10, "the level boards");
-		Assert.Equal(2, _game.server.Received("getLevelPlayerIndex").Length);
+		_game.RunUntil(() => (levels = Ranked1Boards()).Length == 2 && levels.All(l => l.hasPlayers), 10, "the level boards");
+		Assert.Equal(2, _game.server.Received("getLevelPlayerIndex").Count(d => (string)d["item"] == "ranked_1"));
 		Assert.All(levels, l => Assert.False(l.hasPosition || l.hasMe));
 		Assert.False(levels[0].leaderboardEnabled);
 		Assert.True(levels[1].leaderboardEnabled);
