@@ -146,6 +146,9 @@ public class ModesScreensTests
 		var global = frame.GetComponent<GUIViewGlobalRating>();
 		Assert.Equal("rank_2", global.globalRank.name);
 		Assert.Equal("player_division_2", global.globalDivision.name);
+		// The global board the view lists loads its players.
+		Assert.Equal("global_top", Assert.Single(frame.GetComponentsInChildren<GUIItemViewLeaderboardInfo>()).gameLeaderboardInfo.name);
+		Sent("getGlobalPlayers");
 		Assert.Equal(new[] { "rank_1", "rank_2" }, frame.GetComponentInChildren<GUIViewRanks>().GetComponentsInChildren<GUIItemViewPlayerRankInfo>().Select(v => v.info.name));
 		Assert.Equal(new[] { "league_1", "league_2" }, frame.GetComponentsInChildren<GUIItemViewGameLeagueInfo>().Select(v => v.info.name));
 		Assert.True(Item<GUIItemViewGameDivisionInfo>(frame, "division_2").isCurrent);
