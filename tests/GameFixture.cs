@@ -92,6 +92,20 @@ public sealed class GameFixture : IDisposable
 		return new JObject { ["profileData"] = profile };
 	}
 
+	// Frames until no command is running (the game runs one foreground command at a time).
+	public void Idle()
+	{
+		RunUntil(() => !Enumerable.Any(Vellatix.Dirt.GameServer.instance.executedCommands), 10, "no command running");
+	}
+
+	// Frames until that popup is shown; its object.
+	public GameObject WaitPopup(string popup)
+	{
+		var info = DB.GetItem<GUIPopupInfo>(popup);
+		RunUntil(() => GUIPopups.instance.GetState(info) == GUIModuleState.Ready, 10, popup + " shown");
+		return GUIPopups.instance.GetComponent(info).gameObject;
+	}
+
 	// Runs frames for that much game time.
 	public void Run(float seconds)
 	{

@@ -57,12 +57,6 @@ public class GarageTests
 		return _game.server.Received(command)[n];
 	}
 
-	// Frames until no command is running (the game runs one foreground command at a time).
-	void Idle()
-	{
-		_game.RunUntil(() => !GameServer.instance.executedCommands.Any(), 10, "no command running");
-	}
-
 	// A frame opened as the user does: its entry tapped on the main menu.
 	GUIFrame Open(string frame)
 	{
@@ -174,7 +168,7 @@ public class GarageTests
 		partView.G_Upgrade();
 		Assert.Equal("bike_1_engine_2", (string)Sent("upgradeItem")["item"]);
 		_game.RunUntil(() => part.IsUpgraded(), 10, "part upgraded");
-		Idle();
+		_game.Idle();
 
 		// The bike's next upgrade, bought through its price.
 		var price = frame.transform.Find("Bike/Price").GetComponent<GUIItemViewPriceable>();
@@ -244,7 +238,7 @@ public class GarageTests
 		Assert.False(parts[0].isCurrent);
 		parts[0].Equip();
 		Assert.Equal(new[] { "p2" }, Sent("equipBikePart")["partIds"].ToObject<string[]>());
-		Idle();
+		_game.Idle();
 		Assert.Equal(12, menu.currentBikeStats.First().value);
 
 		// The next level of a part and the blueprints it takes come from the server.
@@ -268,7 +262,7 @@ public class GarageTests
 		Assert.Equal(2, parts.First(v => v.partData.id == "p1").GetComponent<GUIItemViewBikePartData>().currentLevel);
 		Assert.True(parts.First(v => v.partData.id == "p3").isNew);
 		Assert.False(parts.First(v => v.partData.id == "p1").isNew);
-		Idle();
+		_game.Idle();
 
 		// Disassembling removes the part and shows its reward.
 		Answer("disassembleBikePart", "{reward:{rewardItems:[{rewardItemType:'Currency',item:'coins',count:20}]},profileData:{'coins@count':1020,bikeParts:[" +
@@ -306,7 +300,7 @@ public class GarageTests
 		frame.transform.Find("Price").GetComponent<GUIItemViewPriceable>().G_Buy();
 		Assert.Equal("rider_suit_2", (string)Sent("upgradeItem")["item"]);
 		_game.RunUntil(() => riders.riderSuit == suit2, 10, "suit 2 equipped");
-		Idle();
+		_game.Idle();
 
 		// The menu's entry counts the affordable styles of the suit worn.
 		Object.FindObjectOfType<GUIBackFrameButton>().Back();
@@ -342,7 +336,7 @@ public class GarageTests
 		stats.G_ApplyUserName();
 		Assert.Equal("Rider", (string)Sent("changeUserName")["userName"]);
 		_game.RunUntil(() => frame.GetComponent<GUIViewProfileUserName>().userName == "Rider", 10, "name changed");
-		Idle();
+		_game.Idle();
 
 		// The card's items tapped are previewed; a smile pack shows its smiles.
 		var card = frame.GetComponentInChildren<Vellatix.Dirt.Views.GUIViewProfileCustomization>();
@@ -521,7 +515,7 @@ public class GarageTests
 		Assert.Equal(Profile.instance.defaultUserName, label.text);
 		_game.RunUntil(() => GUIPopups.instance.IsShowed(error), 10, "error popup");
 		GUIPopups.instance.Hide(error);
-		Idle();
+		_game.Idle();
 		label.text = "Three";
 		stats.G_ApplyUserName();
 		Assert.Equal(Profile.instance.defaultUserName, (string)Sent("changeUserName")["userName"]);

@@ -38,7 +38,7 @@ public class J41_52_MiscJobsTests
 			&& GUIFrames.instance.GetCurrentFrameInfo()?.name == "MainMenu" && !GUIFrames.instance.InProcess(), 60, "at the main menu");
 		if (acceptTerms && !App.instance.termsOfUseInfo.boolean)
 		{
-			WaitPopup("TermsOfUsePopup").GetComponent<GUIViewTermsOfUse>().AcceptTerms();
+			_game.WaitPopup("TermsOfUsePopup").GetComponent<GUIViewTermsOfUse>().AcceptTerms();
 		}
 	}
 
@@ -64,13 +64,6 @@ public class J41_52_MiscJobsTests
 		}
 		_game.RunUntil(() => !frames.InProcess() && frames.GetCurrentFrameInfo().name == frame, 10, frame + " shown");
 		return frames.GetCurrentFrame().gameObject;
-	}
-
-	GameObject WaitPopup(string popup)
-	{
-		var info = DB.GetItem<GUIPopupInfo>(popup);
-		_game.RunUntil(() => GUIPopups.instance.GetState(info) == GUIModuleState.Ready, 10, popup + " shown");
-		return GUIPopups.instance.GetComponent(info).gameObject;
 	}
 
 	JObject Sent(string command)
@@ -140,7 +133,7 @@ public class J41_52_MiscJobsTests
 		Login();
 		var target = Item<AdsTargetInfo>("fuel_ads");
 		GUIPopups.instance.Show(DB.GetItem<GUIPopupInfo>("AdsTargetPopup"), ShowOptions.None, target);
-		var view = WaitPopup("AdsTargetPopup").GetComponent<GUIItemViewAdsTargetInfo>();
+		var view = _game.WaitPopup("AdsTargetPopup").GetComponent<GUIItemViewAdsTargetInfo>();
 		var ads = AppModules.GetInstance<GameAds>();
 
 		// No ad from the network: nothing is claimed.
@@ -333,7 +326,7 @@ public class J41_52_MiscJobsTests
 		Login(acceptTerms: false);
 		var accepted = App.instance.termsOfUseInfo;
 		Assert.False(accepted.boolean);
-		var popup = WaitPopup("TermsOfUsePopup");
+		var popup = _game.WaitPopup("TermsOfUsePopup");
 		var view = popup.GetComponent<GUIViewTermsOfUse>();
 		Assert.Equal("TermsOfUse", Assert.Single(view.commonTermsOfUse).name);
 		Assert.Empty(view.otherTermsOfUse);
@@ -398,7 +391,7 @@ public class J41_52_MiscJobsTests
 		// A failed command shows the error popup, which reports it by mail.
 		_game.server.answers["getToken"] = new JObject { ["result"] = false, ["error"] = "expired", ["errorCode"] = 42 };
 		AppModules.GetInstance<ProfileSync>().GetToken();
-		var report = WaitPopup("ServerErrorPopup").GetComponent<GUIItemViewServerCommand>();
+		var report = _game.WaitPopup("ServerErrorPopup").GetComponent<GUIItemViewServerCommand>();
 		Assert.Equal(42, report.errorCode);
 		using (var logs = new Logs())
 		{

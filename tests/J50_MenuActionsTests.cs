@@ -25,13 +25,6 @@ public class J50_MenuActionsTests
 		return Object.FindObjectOfType<T>();
 	}
 
-	GameObject WaitPopup(string popup)
-	{
-		var info = DB.GetItem<GUIPopupInfo>(popup);
-		_game.RunUntil(() => GUIPopups.instance.GetState(info) == GUIModuleState.Ready, 10, popup + " shown");
-		return GUIPopups.instance.GetComponent(info).gameObject;
-	}
-
 	void WaitFrame(string frame)
 	{
 		_game.RunUntil(() => !GUIFrames.instance.InProcess() && GUIFrames.instance.GetCurrentFrameInfo().name == frame, 10, frame + " shown");
@@ -56,16 +49,16 @@ public class J50_MenuActionsTests
 			&& GUIFrames.instance.GetCurrentFrameInfo()?.name == "MainMenu" && !GUIFrames.instance.InProcess(), 60, "at the main menu");
 		_game.server.answers["storylineFinishRide"] = JObject.Parse("{profileData: {'level@count': 2, 'exp@count': 150}}");
 		Assert.Empty(_game.server.Received("loadServerRewards"));
-		WaitPopup("TermsOfUsePopup").GetComponent<GUIViewTermsOfUse>().AcceptTerms();
+		_game.WaitPopup("TermsOfUsePopup").GetComponent<GUIViewTermsOfUse>().AcceptTerms();
 		_game.RunUntil(() => _game.server.Received("loadServerRewards").Length == 1, 10, "the server gifts asked for");
-		WaitPopup("DailyBonusPopup");
+		_game.WaitPopup("DailyBonusPopup");
 		Find<GUIBackFrameButton>().Back();
 		_game.RunUntil(() => GUIPopups.instance.IsHided(DB.GetItem<GUIPopupInfo>("DailyBonusPopup")), 5, "the daily bonus closed");
 
 		var market = MarketEntry();
 		Assert.True(market.locked);
 		market.G_Use();
-		var lockView = WaitPopup("CommonLockItemsPopup").GetComponentInChildren<GUIItemViewItemLockData>();
+		var lockView = _game.WaitPopup("CommonLockItemsPopup").GetComponentInChildren<GUIItemViewItemLockData>();
 		Assert.Equal("Level 2", lockView.title);
 		Assert.Equal(1, lockView.currentCount);
 		Assert.Equal(2, lockView.targetCount);
@@ -93,7 +86,7 @@ public class J50_MenuActionsTests
 		_game.RunUntil(() => Scenes.instance.currentScene.name == "Hangar" && Scenes.instance.state == SceneState.Ready, 30, "the hangar");
 
 		_game.RunUntil(() => _game.server.Received("loadServerRewards").Length == 2, 10, "the server gifts asked for again");
-		var unlock = WaitPopup("MenuUnlockPopup").GetComponentInChildren<GUIItemViewFrameMenuElement>();
+		var unlock = _game.WaitPopup("MenuUnlockPopup").GetComponentInChildren<GUIItemViewFrameMenuElement>();
 		Assert.Equal("market_menu", unlock.elementInfo.name);
 		unlock.Show();
 		WaitFrame("Market");

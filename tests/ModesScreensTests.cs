@@ -36,7 +36,7 @@ public class ModesScreensTests
 	void Idle()
 	{
 		_game.Run(0.5f);
-		_game.RunUntil(() => !GameServer.instance.executedCommands.Any(), 10, "no command running");
+		_game.Idle();
 	}
 
 	void Answer(string command, string result)
@@ -80,10 +80,9 @@ public class ModesScreensTests
 
 	GameObject Popup(string popup)
 	{
-		var info = DB.GetItem<GUIPopupInfo>(popup);
-		_game.RunUntil(() => GUIPopups.instance.GetState(info) == GUIModuleState.Ready, 10, popup + " shown");
+		var screen = _game.WaitPopup(popup);
 		_game.Run(0.1f);
-		return GUIPopups.instance.GetComponent(info).gameObject;
+		return screen;
 	}
 
 	// The view of that list item (of the item named so) under the screen.

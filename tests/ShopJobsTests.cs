@@ -46,13 +46,7 @@ public class ShopJobsTests : IDisposable
 		_game.server.seed.Merge(JObject.Parse(seed));
 		_game.RunUntil(() => AppModules.GetInstance<ServerProfile>()?.isLoggedIn == true && GUIFrames.instance != null
 			&& GUIFrames.instance.GetCurrentFrameInfo()?.name == "MainMenu" && !GUIFrames.instance.InProcess(), 60, "at the main menu");
-		Idle();
-	}
-
-	// A sync command is refused while another runs (the loading screen keeps the player out).
-	void Idle()
-	{
-		_game.RunUntil(() => !GameServer.instance.executedCommands.Any(), 10, "no command running");
+		_game.Idle();
 	}
 
 	void Answer(string command, string result)
@@ -78,10 +72,9 @@ public class ShopJobsTests : IDisposable
 
 	GameObject Popup(string popup)
 	{
-		var info = DB.GetItem<GUIPopupInfo>(popup);
-		_game.RunUntil(() => GUIPopups.instance.GetState(info) == GUIModuleState.Ready, 10, popup + " shown");
+		var screen = _game.WaitPopup(popup);
 		_game.Run(0.2f);
-		return GUIPopups.instance.GetComponent(info).gameObject;
+		return screen;
 	}
 
 	bool Showed(string popup)
@@ -145,7 +138,7 @@ public class ShopJobsTests : IDisposable
 		price.G_Buy();
 		Assert.Equal("market_1_slot_1", (string)Sent("buyMarketSlot")["item"]);
 		_game.RunUntil(() => slots[0].bought, 5, "slot 1 bought");
-		Idle();
+		_game.Idle();
 
 		price = slots[1].transform.parent.GetComponentInChildren<GUIItemViewPaymentData>();
 		Assert.Same(DB.GetItem<GameCurrencyInfo>("coins"), price.currency);
@@ -153,7 +146,7 @@ public class ShopJobsTests : IDisposable
 		price.G_Buy();
 		Assert.Equal("market_1_slot_2", (string)Sent("buyMarketSlot", 2)["item"]);
 		_game.RunUntil(() => slots[1].bought, 5, "slot 2 bought");
-		Idle();
+		_game.Idle();
 
 		// A paid refresh: 10 of the 15 gems.
 		var refresh = View<GUIItemViewPaymentData>(market, "Refresh");
@@ -178,7 +171,7 @@ public class ShopJobsTests : IDisposable
 		Assert.Equal("case_1", (string)sent["item"]);
 		Assert.False((bool)sent["multiple"]);
 		Assert.Equal("gems", Reward().item.name);
-		Idle();
+		_game.Idle();
 
 		// The case's ad, once the network has one.
 		HeyzapAds.testAdsAvailable = true;
@@ -188,7 +181,7 @@ public class ShopJobsTests : IDisposable
 		view.GetAdsCase();
 		Assert.Equal("case_1", (string)Sent("claimAdsReward")["item"]);
 		_game.RunUntil(() => Reward().count == 100, 5, "the ad case's reward shown");
-		Idle();
+		_game.Idle();
 
 		// The slot case opens now for what is left of its price.
 		var slot = Assert.Single(cases.GetComponentsInChildren<GUIItemViewGameCaseSlotInfo>());
@@ -261,7 +254,7 @@ public class ShopJobsTests : IDisposable
 		Assert.Equal("coins_pack_for_gems", (string)Sent("buyGamePurchase")["item"]);
 		Assert.Equal(1000, Reward().count);
 		Assert.False(Showed("ConvertGameResourcePopup"));
-		Idle();
+		_game.Idle();
 
 		// The gems shop trades coins for gems along its slider: all 1400 coins for 14 gems.
 		Currency("gems").ShowPurchases();
@@ -289,7 +282,7 @@ public class ShopJobsTests : IDisposable
 		Answer("buyGamePurchase", "{'rewards': [{'item': 'coins', 'count': 60}]}");
 		purchase.G_Buy();
 		Assert.Equal("game_case_1_for_gems", (string)Sent("buyGamePurchase")["item"]);
-		Idle();
+		_game.Idle();
 		GUIPopups.instance.Hide(DB.GetItem<GUIPopupInfo>("ShopProductsPopup"));
 		_game.RunUntil(() => !Showed("ShopProductsPopup"), 5, "the products closed");
 
@@ -361,7 +354,7 @@ public class ShopJobsTests : IDisposable
 		View<GUIItemViewPriceable>(popup, "Price").G_Buy();
 		Assert.Equal("refill_fuel", (string)Sent("refill")["item"]);
 		_game.RunUntil(() => fuel.isFull, 5, "fuel refilled");
-		Idle();
+		_game.Idle();
 
 		Currency("nitro").ShowPurchases();
 		var price = View<GUIItemViewPriceable>(Popup("RefillNitroPopup"), "Price");
@@ -395,7 +388,7 @@ public class ShopJobsTests : IDisposable
 		Assert.Equal("daily_bonus", (string)Sent("claimDailyBonus")["item"]);
 		Assert.Equal(2, Reward().count);
 		_game.RunUntil(() => bonus.hasCooldown, 5, "cooldown started");
-		Idle();
+		_game.Idle();
 
 		// The ad bonus, once the network has an ad.
 		HeyzapAds.testAdsAvailable = true;
