@@ -58,7 +58,7 @@ namespace GameServerStandIn
 						_chats[(string)clan["_id"]] = new JArray();
 						break;
 					case "joinClan":
-						var joined = _clans.FirstOrDefault(c => (string)c["_id"] == (string)data["clanId"]);
+						var joined = Clan((string)data["clanId"]);
 						if (joined == null)
 						{
 							result["result"] = false;
@@ -76,7 +76,7 @@ namespace GameServerStandIn
 						result["clans"] = new JArray(_clans.Where(c => ((string)c["clanName"]).IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0).Select(c => ClanData(c, playerId)));
 						return;
 					case "loadClanData":
-						result["items"] = new JArray(Ids(data).Select(id => _clans.FirstOrDefault(c => (string)c["_id"] == id)).Where(c => c != null).Select(c => ClanData(c, playerId)));
+						result["items"] = new JArray(Ids(data).Select(Clan).Where(c => c != null).Select(c => ClanData(c, playerId)));
 						return;
 					case "loadUsersData":
 						result["items"] = new JArray(Ids(data).Select(User).Where(u => u != null));
@@ -111,6 +111,11 @@ namespace GameServerStandIn
 					result["clanData"] = ClanData(clan, playerId);
 				}
 			}
+		}
+
+		JObject Clan(string id)
+		{
+			return _clans.FirstOrDefault(c => (string)c["_id"] == id);
 		}
 
 		static JObject Member(JObject clan, string playerId)
