@@ -346,7 +346,7 @@ public class GarageTests
 		card.currentBackgroundInfo = Item<Vellatix.Dirt.Views.GUIItemViewProfileBackgroundInfo>(frame, background2).info;
 		card.currentAnimationInfo = (ProfileAnimationInfo)Item<GUIItemViewBuyable>(frame, animation2).info;
 		card.currentSmilePackInfo = (SmilePackInfo)Item<GUIItemViewBuyable>(frame, DB.GetItem<SmilePackInfo>("smile_pack_2")).info;
-		Assert.Same(DB.GetItem<SmileInfo>("smile_2"), Assert.Single(frame.GetComponentsInChildren<GUIItemViewRideSmileInfo>()).info);
+		Assert.Equal(new[] { "smile_2", "smile_4" }, frame.GetComponentsInChildren<GUIItemViewRideSmileInfo>().Select(s => s.info.name));
 
 		// Leaving the frame saves the bought changes only: unbought items were a preview.
 		Answer("changeUserBackground", "{profileData:{userBackground:'background_2'}}");

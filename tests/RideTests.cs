@@ -44,10 +44,16 @@ public class RideTests
 		return GUIGame.IsPopupShowed(DB.GetItem<GUIPopupInfo>(popup));
 	}
 
-	// Boots (the server adding these fields to its answers) and logs in.
+	// Boots (the server adding these fields to its answers; its players starting with seed's keys too) and logs in.
 	void Login(params (string command, JObject fields)[] answers)
 	{
+		Login(null, answers);
+	}
+
+	void Login(JObject seed, params (string command, JObject fields)[] answers)
+	{
 		_game.Boot();
+		_game.server.seed.Merge(seed);
 		foreach (var answer in answers)
 		{
 			_game.server.answers[answer.command] = answer.fields;
@@ -417,30 +423,33 @@ public class RideTests
 	}
 
 	[Fact]
-	public void J54_SmileButtonShowsTheSmileOnTheRiderUntilItClears()
+	public void J54_SmileButtonsOfThePlayersPackShowTheSmileOnTheRiderUntilItClears()
 	{
-		Login();
+		Login(JObject.Parse("{userSmiles: 'smile_pack_2', userAvatar: 'avatar_2'}"));
 		var ride = Play();
-		var smile = DB.GetItem<SmileInfo>("smile_1");
+		// The room's entry of the player keeps the card's items.
+		Assert.Same(DB.GetItem<AvatarInfo>("avatar_2"), ride.localPlayer.playerData.userAvatarInfo);
 		var events = new NetworkEvents();
 		NetworkService.AddEventReceiver(events.OnUseSmileEvent);
-		// The ride frame's smile buttons: the local player's smile pack.
-		var button = View<GUIItemViewRideSmileInfo>("RideFrame");
-		Assert.Same(smile, button.info);
-		button.Use();
-		NetworkService.RemoveEventReceiver(events.OnUseSmileEvent);
-
+		// The ride frame's smile buttons: the local player's smile pack; each is sent and shown on the rider.
+		var buttons = Views<GUIItemViewRideSmileInfo>("RideFrame");
+		Assert.Equal(new[] { "smile_2", "smile_4" }, Enumerable.Select(buttons, b => b.info.name));
 		var view = View<GUIItemViewRidePlayerSmiles>("RideFrame");
 		Assert.Same(ride.localPlayer, view.player);
-		Assert.Same(smile, view.lastUsedSmile);
-		Assert.Equal("smile_1", events.smile.data["item"]);
+		foreach (var button in buttons)
+		{
+			button.Use();
+			Assert.Same(button.info, view.lastUsedSmile);
+			Assert.Equal(button.info.name, events.smile.data["item"]);
+		}
+		NetworkService.RemoveEventReceiver(events.OnUseSmileEvent);
 		_game.Run(5.5f);
 		Assert.False(view.hasUsedSmile);
 
 		// Fifteen smiles a ride: the sixteenth is refused.
-		for (int i = 1; i < 16; i++)
+		for (int i = 2; i < 16; i++)
 		{
-			button.Use();
+			buttons[0].Use();
 		}
 		Assert.False(view.hasSmilesToUse);
 		Assert.Equal(15, view.unitSmiles.currenUsages);

@@ -3,7 +3,9 @@
 // kept in memory, seeded from profile.json beside the program. After a *StartRide command it pushes
 // the room (startRide) to that client, with the track and bots of server.json beside the program.
 // Synced changes are kept in the profile and answered in profileData. Clans: ServerClans.cs. Login
-// answers the app version of server.json.
+// answers the app version of server.json. getToken issues a transfer token for the player; syncWithToken
+// with it answers that player's profile, and the device logs in to that player from then on.
+// getOnlineUsers counts the players connected.
 // It applies no game rules. It keeps the commands it received with their data, for tests.
 using System;
 using System.Collections.Concurrent;
@@ -23,6 +25,9 @@ namespace GameServerStandIn
 	{
 		readonly ConcurrentDictionary<string, JObject> _profiles = new ConcurrentDictionary<string, JObject>();
 		readonly ConcurrentDictionary<TcpClient, string> _clients = new ConcurrentDictionary<TcpClient, string>();
+		// Transfer tokens issued, with their player; devices synced with one, with the player they log in to.
+		readonly ConcurrentDictionary<string, string> _tokens = new ConcurrentDictionary<string, string>();
+		readonly ConcurrentDictionary<string, string> _links = new ConcurrentDictionary<string, string>();
 		readonly List<(string command, JObject data)> _received = new List<(string, JObject)>();
 		readonly List<(string command, Action send)> _held = new List<(string, Action)>();
 		readonly JObject _seed;
@@ -212,6 +217,7 @@ namespace GameServerStandIn
 			{
 				case "login":
 					playerId = (string)(data["ids"] as JArray)?.First ?? "player";
+					playerId = _links.TryGetValue(playerId, out string linked) ? linked : playerId;
 					result["id"] = playerId;
 					result["version"] = _data["version"];
 					result["serverDateTime"] = Now();
@@ -219,6 +225,23 @@ namespace GameServerStandIn
 					break;
 				case "getServerTime":
 					result["serverDateTime"] = Now();
+					break;
+				case "getToken":
+					string token = Guid.NewGuid().ToString("N").Substring(0, 6).ToUpperInvariant();
+					_tokens[token] = playerId ?? "player";
+					result["token"] = token;
+					result["finishedAt"] = Now(1);
+					break;
+				case "syncWithToken":
+					if (playerId != null && _tokens.TryGetValue((string)data["token"] ?? "", out string owner))
+					{
+						_links[playerId] = owner;
+						playerId = owner;
+						result["profileData"] = Profile(owner);
+					}
+					break;
+				case "getOnlineUsers":
+					result["onlineUsersCount"] = _clients.Values.Count(id => id.Length > 0);
 					break;
 			}
 			AnswerClan(command, data, playerId ?? "player", result);
@@ -270,14 +293,20 @@ namespace GameServerStandIn
 			if (data["bikeData"] != null)
 			{
 				var profile = Profile(playerId);
-				users.Add(new JObject { { "id", playerId }, { "name", profile["userName"] }, { "level", profile["level@count"] }, { "bikeData", data["bikeData"] }, { "riderData", data["riderData"] } });
+				var user = new JObject { { "id", playerId }, { "name", profile["userName"] }, { "level", profile["level@count"] }, { "bikeData", data["bikeData"] }, { "riderData", data["riderData"] } };
+				foreach (string key in new[] { "userSmiles", "userAvatar", "userBackground", "userAnimation" }.Where(k => profile[k] != null))
+				{
+					user[key] = profile[key];
+				}
+				users.Add(user);
 			}
 			return new JObject { { "roomId", "room_" + Interlocked.Increment(ref _rooms) }, { "masterId", playerId }, { "users", users }, { "bots", _data["bots"].DeepClone() }, { "track", _data["track"] } };
 		}
 
-		static string Now()
+		// The time now, or in that many hours.
+		static string Now(double hours = 0)
 		{
-			return DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss.fff'Z'");
+			return DateTime.UtcNow.AddHours(hours).ToString("yyyy-MM-dd'T'HH:mm:ss.fff'Z'");
 		}
 	}
 }
