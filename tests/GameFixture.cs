@@ -34,16 +34,20 @@ public sealed class GameFixture : IDisposable
 	}
 
 	// A clean engine, a new server and data folder (keepData: the last boot's, as when the program starts
-	// again on the same device), the start prefab instantiated (no frame run yet).
-	public void Boot(bool keepData = false)
+	// again on the same device; keepServer: the last boot's server, still running), the start prefab
+	// instantiated (no frame run yet).
+	public void Boot(bool keepData = false, bool keepServer = false)
 	{
 		EngineHost.Reset();
 		ForgetDestroyed();
 		// Nor does it keep the settings read before (Registry's cache): they are read from PlayerPrefs again.
 		((IDictionary)typeof(Vellatix.Private.Registry).GetField("_entries", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
-		server?.Stop();
-		server = new Server();
-		server.Start(0);
+		if (!keepServer)
+		{
+			server?.Stop();
+			server = new Server();
+			server.Start(0);
+		}
 		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
 		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.port.ToString());
 		if (!keepData)

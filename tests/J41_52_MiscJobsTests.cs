@@ -25,11 +25,12 @@ public class J41_52_MiscJobsTests
 		_game = game;
 	}
 
-	// Boots (keepData: on the last boot's data, a restart on the same device) with these keys merged into the
-	// login answer, to the main menu, where the terms of use asked at the start are accepted unless told not to.
-	void Login(JObject login = null, bool keepData = false, bool acceptTerms = true)
+	// Boots (keepData: on the last boot's data, a restart on the same device; keepServer: against the last boot's
+	// server) with these keys merged into the login answer, to the main menu, where the terms of use asked at the
+	// start are accepted unless told not to.
+	void Login(JObject login = null, bool keepData = false, bool acceptTerms = true, bool keepServer = false)
 	{
-		_game.Boot(keepData);
+		_game.Boot(keepData, keepServer);
 		if (login != null)
 		{
 			_game.server.answers["login"] = login;
@@ -401,39 +402,34 @@ public class J41_52_MiscJobsTests
 	}
 
 	[Fact]
-	public void J48_ProfileTransfer_GetsThisDevicesTokenAndSyncsWithAnother()
+	public void J48_ProfileTransfer_ASecondDeviceEntersTheTokenAndLoadsTheFirstsProfile()
 	{
 		Login();
 		var view = ShowFrame("SettingsMenu").GetComponentInChildren<GUIViewProfileSync>();
 		Assert.False(view.hasMyToken);
-		_game.server.answers["getToken"] = new JObject { ["token"] = "ABC123", ["finishedAt"] = FromNow(3600) };
 		view.RefreshToken();
-		_game.RunUntil(() => view.myToken == "ABC123", 10, "the token");
-		Assert.True(view.hasMyToken);
-		Assert.InRange(view.myTokenTimeLeft, 3000, 3600);
+		// The settings screen shows the token the stand-in issued and its time left.
+		var tokenLabel = view.transform.parent.Find("ProfileSyncToken").GetComponent<UILabel>();
+		_game.RunUntil(() => !string.IsNullOrEmpty(tokenLabel.text), 10, "the token shown");
 		var timeLeft = view.transform.parent.Find("ProfileSyncTimeLeft").GetComponent<UILabel>();
 		_game.RunUntil(() => timeLeft.text == "59 min", 2, "the token's time left");
-		// A token that has not run out is not asked for again.
-		view.RefreshToken();
-		_game.Run(0.5f);
-		Assert.Single(_game.server.Received("getToken"));
+		var token = tokenLabel.text;
 
-		bool synced = false;
-		Action onSynced = () => synced = true;
-		ProfileSync.profileWasSynced += onSynced;
-		try
-		{
-			view.otherToken = "XYZ789";
-			_game.server.answers["syncWithToken"] = Profile(("coins@count", 5));
-			view.SyncWithOtherProfile();
-			_game.RunUntil(() => synced, 10, "the profiles synced");
-		}
-		finally
-		{
-			ProfileSync.profileWasSynced -= onSynced;
-		}
-		Assert.Equal("XYZ789", (string)Sent("syncWithToken")["token"]);
-		Assert.Equal(5, Item<GameCounterInfo>("coins").GetCount());
+		// Another device (its own data) on the same server, whose player starts otherwise, enters that token.
+		_game.server.seed["userName"] = "Other";
+		_game.server.seed["coins@count"] = 5;
+		Login(keepServer: true);
+		Assert.Equal("Other", Vellatix.Dirt.Profile.instance.userName);
+		view = ShowFrame("SettingsMenu").GetComponentInChildren<GUIViewProfileSync>();
+		view.otherToken = token;
+		view.SyncWithOtherProfile();
+		_game.RunUntil(() => Vellatix.Dirt.Profile.instance.userName == "Player", 10, "the first device's profile");
+		Assert.Equal(1000, Item<GameCounterInfo>("coins").GetCount());
+
+		// From then on that device logs in to that profile.
+		Login(keepData: true, keepServer: true);
+		Assert.Equal("Player", Vellatix.Dirt.Profile.instance.userName);
+		Assert.Equal(1000, Item<GameCounterInfo>("coins").GetCount());
 	}
 
 	[Fact]
