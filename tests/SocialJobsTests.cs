@@ -446,11 +446,12 @@ public class SocialJobsTests
 	}
 
 	[Fact]
-	public void J55_OnlinePlayers_MainMenuPollsTheCount()
+	public void J55_OnlinePlayers_MainMenuShowsThePlayersConnected()
 	{
-		Login(("getOnlineUsers", new JObject { ["onlineUsersCount"] = 42 }));
-		var activity = UnityEngine.Object.FindObjectOfType<GameServerActivity>();
-		_game.RunUntil(() => activity.onlineUsersCount == 42, 10, "the count polled");
+		Login();
+		// The stand-in counts the one player connected.
+		var count = GUIFrames.instance.GetCurrentFrame().transform.Find("OnlinePlayers/Count").GetComponent<UILabel>();
+		_game.RunUntil(() => count.text == "Online: 1", 10, "the count shown");
 		Assert.NotEmpty(_game.server.Received("getOnlineUsers"));
 	}
 }
