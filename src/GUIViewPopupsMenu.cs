@@ -7,7 +7,16 @@ namespace Vellatix
 	/// </summary>
 	public class GUIViewPopupsMenu : GUIView
 	{
-		public GUIPopupInfo currentPopup { get; private set; }
+		GUIPopupInfo _currentPopup;
+
+		/// <summary>
+		/// A tab's popup closed by its own button or back is no longer the current one.
+		/// </summary>
+		public GUIPopupInfo currentPopup
+		{
+			get { return _currentPopup != null && GUIPopups.instance.IsShowed(_currentPopup) ? _currentPopup : null; }
+			private set { _currentPopup = value; }
+		}
 
 		public event Action popupUpdated;
 

@@ -312,7 +312,7 @@ public class ShopJobsTests : IDisposable
 		var store = View<GUIItemViewPurchaseItemEntry>(popup, "Store");
 		_game.RunUntil(() => store.inited, 10, "the bundle's product registered");
 		Assert.Equal(PurchaseResultCode.Canceled, Purchase(store.G_Buy).resultCode);
-		GUIPopups.instance.Hide(DB.GetItem<GUIPopupInfo>("BundlePopup"));
+		View<GUIButtonClosePopup>(popup, "Close").Close();
 		_game.RunUntil(() => !Showed("BundlePopup"), 5, "the bundle popup closed");
 
 		// The gems shop lists the bundle too, and opens its details.
@@ -411,8 +411,9 @@ public class ShopJobsTests : IDisposable
 		Menu("{'gems@count': 7, 'coins@count': 100}");
 		// A paid market refresh: 10 gems, 7 held. Gems are converted from coins.
 		View<GUIItemViewPaymentData>(Frame("Market"), "Refresh").G_Buy();
-		Assert.Equal(3, Popup("ConvertGameResourcePopup").GetComponentInChildren<GUIViewPurchaseGetMoreResoures>().target);
-		GUIPopups.instance.Hide(DB.GetItem<GUIPopupInfo>("ConvertGameResourcePopup"), ShowOptions.HideImmediate);
+		var convert = Popup("ConvertGameResourcePopup");
+		Assert.Equal(3, convert.GetComponentInChildren<GUIViewPurchaseGetMoreResoures>().target);
+		View<GUIButtonClosePopup>(convert, "Close").Close();
 
 		// A case: 250 coins, 100 held. Coins are bought.
 		View<GUIItemViewPaymentData>(Frame("Cases"), "Price").G_Buy();
