@@ -91,14 +91,21 @@ public class ModesScreensTests
 		return screen.GetComponentsInChildren<T>().First(v => v.item is DBItem d ? d.name == name : v.item is IUnique u && u.name == name);
 	}
 
-	// Play on a start popup: the level's view, the bike its picker shows.
+	// Play on a start popup: the level's view, the bike its picker shows. The popup is gone once the race starts.
 	JObject Play(string popup, string command)
 	{
 		var screen = Popup(popup);
 		var picker = screen.GetComponentInChildren<GUIItemViewChooseCurrentLevelBike>();
 		picker.selectedBike = picker.selectedBike;
 		screen.GetComponentInChildren<GUIItemViewPlayableBaseInfo>().Play();
-		return Sent(command);
+		var sent = Sent(command);
+		Gone(popup);
+		return sent;
+	}
+
+	void Gone(string popup)
+	{
+		_game.RunUntil(() => !GUIGame.IsPopupShowed(DB.GetItem<GUIPopupInfo>(popup)), 10, popup + " gone");
 	}
 
 	[Fact]
@@ -275,6 +282,7 @@ public class ModesScreensTests
 		level.GetComponent<GUIItemViewChooseCurrentLevelBike>().ResetBike();
 		level.Play();
 		Assert.Equal("bike_point_3", (string)Sent("bikePointStartRide")["item"]);
+		Gone("BikePointSlotPopup");
 	}
 
 	[Fact]

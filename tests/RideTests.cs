@@ -114,8 +114,9 @@ public class RideTests
 		Assert.Equal(AppModules.GetInstance<ServerProfile>().serverId, player.playerId);
 		Assert.Equal("bike_1", player.unit.bike.data.info.name);
 		Assert.NotNull(player.unit.rider);
-		// The loading popup is gone, the ride's frame shows the riders it loaded.
+		// The loading and start popups are gone, the ride's frame shows the riders it loaded.
 		Assert.False(Shown("RideLoadingPopup"));
+		Assert.False(Shown("StartLevelPopup"));
 		Assert.Same(DB.GetItem<GUIFrameInfo>("RideFrame"), GUIFrames.instance.GetCurrentFrameInfo());
 		Assert.Equal(3, Enumerable.Count(Views<GUIItemViewLoadingPlayer>("RideFrame"), p => p.hasRidePlayer));
 		Assert.Equal(3, Views<GUIItemViewRidePlayer>("RideFrame").Length);
