@@ -174,6 +174,7 @@ namespace Vellatix
 
 		/// <summary>
 		/// Hiding the current frame goes back one frame; a frame lower in the stack is only removed.
+		/// The only frame stays, so back never leaves the screen without one.
 		/// </summary>
 		protected override Coroutine StartHide(ShowData data)
 		{
@@ -190,7 +191,7 @@ namespace Vellatix
 			}
 
 			var previous = GetPreviousFrameInfo();
-			return previous != null ? Back(previous, data.options) : Leave(data.options);
+			return previous != null ? Back(previous, data.options) : null;
 		}
 
 		Coroutine Leave(ShowOptions options)
