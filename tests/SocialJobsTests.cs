@@ -174,6 +174,8 @@ public class SocialJobsTests
 		var clans = Assert.Single(ShowMenu<GUIViewClans>("Clans"));
 		var create = Assert.Single(Views<GUIViewCreateClan>());
 		Assert.False(clans.hasClan);
+		_game.Run(0.1f);
+		Assert.Null(OwnClanRow(clans));
 
 		// A new clan needs a name of 4 to 24 letters.
 		create.ResetClanData();

@@ -46,7 +46,7 @@ namespace Vellatix.Binding
 						this._list.Add(item);
 					}
 				}
-				else
+				else if(target != null)
 				{
 					this._list.Add(target);
 				}
