@@ -124,6 +124,21 @@ public class RideTests
 	}
 
 	[Fact]
+	public void J04_OfTwoOwnedBikesTheOneTappedInTheStartPopupIsSent()
+	{
+		Login(("login", JObject.Parse("{profileData: {'bike_2@isUpgraded': true, 'bike_2@currentLevel': 1, 'bike_2@stylesMask': 1}}")));
+		OpenStartPopup();
+		_game.RunUntil(() => Views<GUIItemViewBikeInfoPlay>("StartLevelPopup").Length == 2, 5, "both bikes listed");
+		// The row of the bike not offered is tapped.
+		var picker = View<GUIItemViewChooseCurrentLevelBike>("StartLevelPopup");
+		var row = View<GUIItemViewBikeInfoPlay>("StartLevelPopup", r => r.bike != picker.selectedBike);
+		row.G_Choose();
+		View<GUIItemViewPlayableInfo>("StartLevelPopup").Play();
+		_game.RunUntil(() => _game.server.Received("storylineStartRide").Length > 0, 10, "the start command");
+		Assert.Equal(row.bike.name, (string)_game.server.Received("storylineStartRide")[0]["bikeData"]["info"]);
+	}
+
+	[Fact]
 	public void J05_KeysDriveTheBikeNitroIsUsedAKnockCrashesItRespawnAndPause()
 	{
 		Login();

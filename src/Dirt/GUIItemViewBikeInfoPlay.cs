@@ -50,5 +50,16 @@ namespace Vellatix.Dirt
 		{
 			AppModules.GetInstance<GUIGame>().OpenBikeUpgrade(bike);
 		}
+
+		/// <summary>
+		/// A bike the level allows becomes the bike its form's picker rides with.
+		/// </summary>
+		public void G_Choose()
+		{
+			if (canUseBike)
+			{
+				GetComponentInParent<GUIFormBase>().GetComponentInChildren<GUIItemViewChooseCurrentLevelBike>().selectedBike = bike;
+			}
+		}
 	}
 }
