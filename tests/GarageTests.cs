@@ -361,6 +361,37 @@ public class GarageTests
 		NoErrors();
 	}
 
+	[Fact]
+	public void J14_ProfileCard_ItemsBoughtForGemsThroughTheirPrices_TooFewGemsSendNothing()
+	{
+		Login("{'gems@count':20}");
+		var frame = Open("ProfileFrame");
+		// An avatar's gem price buys it.
+		var avatar = Item<GUIItemViewBuyable>(frame, DB.GetItem<AvatarInfo>("avatar_2"));
+		Answer("buyItem", "{profileData:{'avatar_2@isBought':true,'gems@count':10}}");
+		avatar.GetComponentInChildren<Vellatix.Dirt.Views.GUIItemViewBuyableCurrencyCount>().G_Buy();
+		var sent = Sent("buyItem");
+		Assert.Equal("avatar_2", (string)sent["item"]);
+		Assert.Equal("gems", (string)sent["currency"]);
+		_game.RunUntil(() => avatar.bought, 10, "avatar_2 bought");
+		_game.Idle();
+
+		// A smile pack's price entry buys it.
+		var pack = Item<GUIItemViewBuyable>(frame, DB.GetItem<SmilePackInfo>("smile_pack_2"));
+		Answer("buyItem", "{profileData:{'smile_pack_2@isBought':true,'gems@count':0}}");
+		pack.GetComponentInChildren<Vellatix.Dirt.Views.GUIItemViewBuyablePriceEntry>().Buy();
+		Assert.Equal("smile_pack_2", (string)Sent("buyItem")["item"]);
+		_game.RunUntil(() => pack.bought, 10, "smile_pack_2 bought");
+		_game.Idle();
+
+		// No gems left: a background's price offers gems for coins and sends nothing.
+		Item<GUIItemViewBuyable>(frame, DB.GetItem<ProfileBackgroundInfo>("background_2")).GetComponentInChildren<Vellatix.Dirt.Views.GUIItemViewBuyableCurrencyCount>().G_Buy();
+		WaitPopup("ConvertGameResourcePopup");
+		_game.Run(0.5f);
+		Assert.Equal(2, _game.server.Received("buyItem").Length);
+		NoErrors();
+	}
+
 	// The free rewards shown: each slot taken through its view, then the popup closed by its button.
 	void TakeFreeRewards(params string[] items)
 	{
