@@ -469,6 +469,22 @@ public class GarageTests
 	}
 
 	[Fact]
+	public void J49_Badges_MarketAfterItsRefreshCasesWhileACaseIsReady()
+	{
+		// The market was refreshed at login, unseen since; case_1 has no cooldown: it is ready.
+		Login("{'level@count':2}");
+		Assert.Equal(1, Entry("Market").noticesCount);
+		Assert.Equal(1, Entry("Cases").noticesCount);
+		var market = Open("Market");
+		Assert.True(Item<GUIItemViewTargetNotice>(market, DB.GetItem<MarketInfo>("market_1")).hasNotices);
+		// Coins and fuel are no bike's material: the slots are not badged.
+		Assert.Equal(2, market.GetComponentsInChildren<GUIItemViewTargetNotice>().Count(n => n.item is MarketSlotInfo && !n.hasNotices));
+		Object.FindObjectOfType<GUIBackFrameButton>().Back();
+		Assert.True(Open("Cases").transform.Find("CaseNotice").GetComponent<GUIItemViewTargetNotice>().hasNotices);
+		NoErrors();
+	}
+
+	[Fact]
 	public void J49_Badges_NewPartAndUpgradableSlotCounted()
 	{
 		Login(Parts);
