@@ -424,7 +424,7 @@ public class ShopJobsTests : IDisposable
 	}
 
 	[Fact]
-	public void Refill_TooFewGems_TheConvertPopupShowsOverTheRefillPopupAndTheRefillFollows()
+	public void Refill_TooFewGems_TheConvertPopupShowsOverTheRefillPopupBackClosesItAndTheRefillFollows()
 	{
 		Menu("{'gems@count': 2, 'coins@count': 1000, 'fuel@count': 0, 'fuel@updatedAt': '" + Ago(0) + "'}");
 		Currency("fuel").ShowPurchases();
@@ -433,6 +433,12 @@ public class ShopJobsTests : IDisposable
 		Assert.True(Showed("RefillFuelPopup"));
 		Assert.Equal(3, convert.target);
 		Assert.Empty(_game.server.Received("refill"));
+		// Back closes the popup on top, the conversion, and keeps the refill.
+		UnityEngine.Object.FindObjectOfType<GUIBackFrameButton>().Back();
+		_game.RunUntil(() => !Showed("ConvertGameResourcePopup"), 5, "the conversion closed");
+		Assert.True(Showed("RefillFuelPopup"));
+		View<GUIItemViewPriceable>(Popup("RefillFuelPopup"), "Price").G_Buy();
+		convert = Popup("ConvertGameResourcePopup").GetComponentInChildren<GUIViewPurchaseGetMoreResoures>();
 
 		Answer("convertResource", "{'profileData': {'gems@count': 5, 'coins@count': 700}}");
 		convert.G_Accept();
