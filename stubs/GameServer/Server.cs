@@ -2,8 +2,8 @@
 // line each way. Requests {guid, command, data} get {guid, result}. One profile per player id is
 // kept in memory, seeded from profile.json beside the program. After a *StartRide command it pushes
 // the room (startRide) to that client, with the track and bots of server.json beside the program.
-// Synced changes are kept in the profile and answered in profileData. Clans: ServerClans.cs. Login
-// answers the app version of server.json.
+// Synced changes and a finished tutorial level's completion are kept in the profile and answered in
+// profileData. Clans: ServerClans.cs. Login answers the app version of server.json.
 // It applies no game rules. It keeps the commands it received with their data, for tests.
 using System;
 using System.Collections.Concurrent;
@@ -219,6 +219,10 @@ namespace GameServerStandIn
 					break;
 				case "getServerTime":
 					result["serverDateTime"] = Now();
+					break;
+				case "tutorialFinishRide":
+					// The finished tutorial level is completed for that player (TutorialLevelEntry reads item@isCompleted).
+					result["profileData"] = Keep(Profile(playerId), new JArray(new JObject { { "item", data["item"] }, { "isCompleted", true } }));
 					break;
 			}
 			AnswerClan(command, data, playerId ?? "player", result);
