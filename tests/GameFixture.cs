@@ -33,17 +33,23 @@ public sealed class GameFixture : IDisposable
 		Application.logMessageReceived += OnLog;
 	}
 
-	// A clean engine, a new server and data folder (keepData: the last boot's, as when the program starts
-	// again on the same device), the start prefab instantiated (no frame run yet).
-	public void Boot(bool keepData = false)
+	// A clean engine, a new server and data folder (keepData: the last boot's, and its server, as when the program
+	// starts again on the same device), the start prefab instantiated (no frame run yet). The new server's player
+	// is one who has played before (past the first-launch tutorial ride), or profile.json's new player (newPlayer).
+	public void Boot(bool keepData = false, bool newPlayer = false)
 	{
 		EngineHost.Reset();
 		ForgetDestroyed();
 		// Nor does it keep the settings read before (Registry's cache): they are read from PlayerPrefs again.
 		((IDictionary)typeof(Vellatix.Private.Registry).GetField("_entries", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
-		server?.Stop();
-		server = new Server();
-		server.Start(0);
+		if (!keepData || server == null)
+		{
+			server?.Stop();
+			server = new Server();
+			server.Start(0);
+			if (!newPlayer)
+				server.seed["tutorial_1@isCompleted"] = true;
+		}
 		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
 		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.port.ToString());
 		if (!keepData)
@@ -56,9 +62,9 @@ public sealed class GameFixture : IDisposable
 	}
 
 	// Boot, then frames until the player is logged in and the hangar's start frame is shown.
-	public void BootToMenu(float maxSeconds = 60, bool keepData = false)
+	public void BootToMenu(float maxSeconds = 60, bool keepData = false, bool newPlayer = false)
 	{
-		Boot(keepData);
+		Boot(keepData, newPlayer);
 		RunUntil(() => AppModules.GetInstance<Vellatix.Dirt.ServerProfile>()?.isLoggedIn == true && GUIFrames.instance != null
 			&& GUIFrames.instance.GetCurrentFrameInfo() == UnityEngine.Object.FindObjectOfType<GUIStartFrame>()?.frameInfo
 			&& !GUIFrames.instance.InProcess(), maxSeconds, "at the main menu");

@@ -430,6 +430,21 @@ public class GarageTests
 		NoErrors();
 	}
 
+	// A race's reward left with no slot bought is shown again at the next login: the menu's tree shows its slots.
+	[Fact]
+	public void J16_RaceRewardLeftUnboughtShowsItsSlotsAtLogin()
+	{
+		Login("{currentRewards:[{id:'r1',target:'storyline_1',rewards:[{item:'coins',count:100},{item:'gems',count:2}]}]}");
+		AcceptTerms();
+
+		WaitPopup("RewardsPopup");
+		var target = Popup("RewardsPopup").GetComponentInChildren<Vellatix.Dirt.Views.GUIItemViewRewardTarget>();
+		Assert.Equal("r1", ((RideRewardData)target.rewardTarget.source).id);
+		_game.Run(0.1f);
+		Assert.Equal(2, target.GetComponentsInChildren<GUIItemViewRewardTargetSlot>().Length);
+		NoErrors();
+	}
+
 	// The main menu's entry of a frame.
 	static GUIItemViewGameNoticeable Entry(string frame)
 	{

@@ -8,7 +8,7 @@ using Xunit;
 
 /// <summary>
 /// J50 and the action trees the hangar starts (level-up, server gifts, unlocks, daily bonus, bundles): after login and
-/// after a ride, with no direct call.
+/// after a ride, with no direct call; for a new player, the tutorial ride instead (J38).
 /// </summary>
 [Collection("Game")]
 public class J50_MenuActionsTests
@@ -42,9 +42,7 @@ public class J50_MenuActionsTests
 	[Fact]
 	public void J50_LockedMenuShowsItsLockAndIsAnnouncedByTheTreesAfterTheRide()
 	{
-		// A player past the tutorial (else the ride's exit goes on to its next level).
 		_game.Boot();
-		_game.server.answers["login"] = JObject.Parse("{profileData: {'tutorial_1@isCompleted': true}}");
 		_game.RunUntil(() => AppModules.GetInstance<ServerProfile>()?.isLoggedIn == true && GUIFrames.instance != null
 			&& GUIFrames.instance.GetCurrentFrameInfo()?.name == "MainMenu" && !GUIFrames.instance.InProcess(), 60, "at the main menu");
 		_game.server.answers["storylineFinishRide"] = JObject.Parse("{profileData: {'level@count': 2, 'exp@count': 150}}");
@@ -90,5 +88,39 @@ public class J50_MenuActionsTests
 		Assert.Equal("market_menu", unlock.elementInfo.name);
 		unlock.Show();
 		WaitFrame("Market");
+	}
+
+	// Frames until the menu's tree, in the hangar, has asked for the server gifts more than that many times.
+	void WaitHangarTree(int asked)
+	{
+		_game.RunUntil(() => _game.server.Received("loadServerRewards").Length > asked && Scenes.instance.currentScene.name == "Hangar", 30, "the menu's tree past the tutorial step");
+	}
+
+	// J38: a new player's first start, the terms accepted, goes into the tutorial race; once it is finished, its exit
+	// and the next start lead to the hangar's menu, not into the tutorial again.
+	[Fact]
+	public void J38_FirstStartRidesTheTutorialOnceAndNotAgain()
+	{
+		_game.BootToMenu(newPlayer: true);
+		_game.WaitPopup("TermsOfUsePopup").GetComponent<GUIViewTermsOfUse>().AcceptTerms();
+		_game.RunUntil(() => Ride.instance != null && Ride.instance.isRideStarted && Ride.instance.timeBeforeStart <= 0, 200, "the tutorial race started");
+		Assert.Equal("tutorial_1", (string)Assert.Single(_game.server.Received("tutorialStartRide"))["item"]);
+		var ride = (BaseRideNetwork)Ride.instance;
+		Assert.Equal("tutorial_1", ride.levelEntry.info.name);
+
+		Find<RideFinishPoint>().gameObject.SendMessage("OnTriggerEnter", ride.localPlayer.unit.bike.GetComponent<Collider>());
+		_game.RunUntil(() => ride.isRideFinished && Ride.GetModule<RideReward>().rewardLoaded, 10, "the finish");
+		// The menu's own steps (gifts, bonus, popups) wait for the hangar.
+		Assert.Empty(_game.server.Received("loadServerRewards"));
+		Enumerable.First(Object.FindObjectsOfType<GUIItemViewRideExitTarget>(), e => e.info.name == "exit_menu").Exit();
+		WaitHangarTree(0);
+		Assert.Equal("MainMenu", GUIFrames.instance.GetCurrentFrameInfo().name);
+
+		// The next start on this device.
+		EngineHost.Quit();
+		_game.BootToMenu(keepData: true);
+		WaitHangarTree(1);
+		Assert.Single(_game.server.Received("tutorialStartRide"));
+		Assert.DoesNotContain(_game.problems, p => p.StartsWith("Error") || p.StartsWith("Exception"));
 	}
 }

@@ -56,12 +56,6 @@ public class RideTests
 			&& !Enumerable.Any(GameServer.instance.executedCommands) && Scenes.instance.state == SceneState.Ready, 30, "logged in");
 	}
 
-	// A player past the tutorial (else the exit goes on to its next level).
-	void LoginPastTutorial()
-	{
-		Login(("login", JObject.Parse("{profileData: {'tutorial_1@isCompleted': true}}")));
-	}
-
 	// The main menu's map button opens the map (unless it shows); storyline_1's point on it opens the level's start popup.
 	void OpenStartPopup()
 	{
@@ -194,7 +188,7 @@ public class RideTests
 	{
 		// Reward slots for the level.
 		const string rewards = "currentRewards: [{id: 'r1', target: 'storyline_1', rewards: [{item: 'coins', count: 100, bought: BOUGHT}, {item: 'gems', count: 2}]}]";
-		Login(("login", JObject.Parse("{profileData: {'tutorial_1@isCompleted': true, " + rewards.Replace("BOUGHT", "false") + "}}")),
+		Login(("login", JObject.Parse("{profileData: {" + rewards.Replace("BOUGHT", "false") + "}}")),
 			("storylineFinishRide", JObject.Parse("{rewardCurrencies: [{gameResource: 'coins', count: 50}], ratingDelta: 12, completed: true}")),
 			("buyRewardSlot", JObject.Parse("{profileData: {" + rewards.Replace("BOUGHT", "true") + "}}")));
 		var ride = Play();
@@ -263,7 +257,7 @@ public class RideTests
 	[Fact]
 	public void J07_RideJoinsItsPhotonRoomAndTheResultsReportAnotherRider()
 	{
-		LoginPastTutorial();
+		Login();
 		var ride = Play();
 
 		// The room of the server's id, of the level's room type, closed by its master once the race is set up.
@@ -480,7 +474,7 @@ public class RideTests
 	[Fact]
 	public void AutoTorqueModeDrivesTheBikeWithoutKeysAndBrakesItAfterTheFinish()
 	{
-		LoginPastTutorial();
+		Login();
 		DB.GetItem<AppSettingInfo>("ride_input").item = DB.GetItem<RideInputModeInfo>("AutoTorque");
 		var ride = Play();
 		var bike = ride.localPlayer.unit.bike;
@@ -497,7 +491,7 @@ public class RideTests
 	[Fact]
 	public void RestartFromTheResultsRacesAgainThenContinueGoesBackToTheMap()
 	{
-		LoginPastTutorial();
+		Login();
 		var first = Play();
 		Finish(first);
 		// Not completed (the server's answer says no): the level can be ridden again.
@@ -518,7 +512,7 @@ public class RideTests
 	[Fact]
 	public void RewardBonusAdOnTheResultsIsClaimedOnlyAfterAnAdWasWatched()
 	{
-		LoginPastTutorial();
+		Login();
 		var ride = Play();
 		Finish(ride);
 		var rewards = View<GUIViewRideRewards>("RideFinish");
@@ -548,7 +542,7 @@ public class RideTests
 	[Fact]
 	public void BackDuringTheRaceLeavesItForTheMainMenuWithoutAFinish()
 	{
-		LoginPastTutorial();
+		Login();
 		Play();
 		// The device's back key on the ride frame: its ride view takes it as the exit.
 		Find<GUIBackFrameButton>().Back();
@@ -562,7 +556,7 @@ public class RideTests
 	[Fact]
 	public void GlobalRankedFinishCrossingARankShowsTheRankPopup()
 	{
-		Login(("login", JObject.Parse("{profileData: {'tutorial_1@isCompleted': true, globalRating: 950}}")),
+		Login(("login", JObject.Parse("{profileData: {globalRating: 950}}")),
 			("globalRankedFinishRide", JObject.Parse("{profileData: {globalRating: 1010}}")));
 		AppModules.GetInstance<GUIGame>().ShowMenu(DB.GetItem<GUIFrameInfo>("Ranked"));
 		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo() == DB.GetItem<GUIFrameInfo>("Ranked") && !GUIFrames.instance.InProcess(), 10, "the ranked frame");
