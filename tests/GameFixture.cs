@@ -35,8 +35,9 @@ public sealed class GameFixture : IDisposable
 
 	// A clean engine, a new server and data folder (keepData: the last boot's, as when the program starts
 	// again on the same device; keepServer: the last boot's server, still running), the start prefab
-	// instantiated (no frame run yet).
-	public void Boot(bool keepData = false, bool keepServer = false)
+	// instantiated (no frame run yet). The new server's player is one who has played before (past the
+	// first-launch tutorial ride), or profile.json's new player (newPlayer).
+	public void Boot(bool keepData = false, bool keepServer = false, bool newPlayer = false)
 	{
 		EngineHost.Reset();
 		ForgetDestroyed();
@@ -47,6 +48,8 @@ public sealed class GameFixture : IDisposable
 			server?.Stop();
 			server = new Server();
 			server.Start(0);
+			if (!newPlayer)
+				server.seed["tutorial_1@isCompleted"] = true;
 		}
 		Environment.SetEnvironmentVariable("GAME_SERVER_HOST", "127.0.0.1");
 		Environment.SetEnvironmentVariable("GAME_SERVER_PORT", server.port.ToString());
@@ -60,9 +63,9 @@ public sealed class GameFixture : IDisposable
 	}
 
 	// Boot, then frames until the player is logged in and the hangar's start frame is shown.
-	public void BootToMenu(float maxSeconds = 60, bool keepData = false)
+	public void BootToMenu(float maxSeconds = 60, bool keepData = false, bool keepServer = false, bool newPlayer = false)
 	{
-		Boot(keepData);
+		Boot(keepData, keepServer, newPlayer);
 		RunUntil(() => AppModules.GetInstance<Vellatix.Dirt.ServerProfile>()?.isLoggedIn == true && GUIFrames.instance != null
 			&& GUIFrames.instance.GetCurrentFrameInfo() == UnityEngine.Object.FindObjectOfType<GUIStartFrame>()?.frameInfo
 			&& !GUIFrames.instance.InProcess(), maxSeconds, "at the main menu");
