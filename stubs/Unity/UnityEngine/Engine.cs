@@ -156,13 +156,13 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void CallByName(Object target, string methodName)
+		internal static void CallByName(Object target, string methodName, params object[] args)
 		{
-			var method = Find(target.GetType(), typeof(Object), methodName, 0);
+			var method = Find(target.GetType(), typeof(Object), methodName, args.Length);
 			if (method == null)
 				Debug.LogError("Trying to Invoke method: " + target.GetType().Name + "." + methodName + " couldn't be called.");
 			else
-				Call(target, method);
+				Call(target, method, args);
 		}
 
 		internal static bool SendMessage(GameObject go, string methodName, object value)

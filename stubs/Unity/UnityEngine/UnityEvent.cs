@@ -9,12 +9,40 @@ namespace UnityEngine.Events
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 	public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
-	// A call set in the asset: a method without arguments on the target, found by name.
+	// Which argument a call set in the asset passes: none (Void; EventDefined, the event's own, is none for UnityEvent) or its own of that kind.
+	public enum PersistentListenerMode { EventDefined, Void, Object, Int, Float, String, Bool }
+
+	[Serializable]
+	public class ArgumentCache
+	{
+		public Object objectArgument;
+		public int intArgument;
+		public float floatArgument;
+		public string stringArgument;
+		public bool boolArgument;
+	}
+
+	// A call set in the asset: a method on the target, found by name, given the argument of its mode.
 	[Serializable]
 	public class PersistentCall
 	{
 		public Object target;
 		public string method;
+		public PersistentListenerMode mode = PersistentListenerMode.Void;
+		public ArgumentCache arguments = new ArgumentCache();
+
+		internal object[] Arguments()
+		{
+			switch (mode)
+			{
+				case PersistentListenerMode.Object: return new object[] { arguments.objectArgument };
+				case PersistentListenerMode.Int: return new object[] { arguments.intArgument };
+				case PersistentListenerMode.Float: return new object[] { arguments.floatArgument };
+				case PersistentListenerMode.String: return new object[] { arguments.stringArgument };
+				case PersistentListenerMode.Bool: return new object[] { arguments.boolArgument };
+				default: return new object[0];
+			}
+		}
 	}
 
 	[Serializable]
@@ -33,7 +61,7 @@ namespace UnityEngine.Events
 		{
 			foreach (var call in calls)
 				if (call.target)
-					Engine.CallByName(call.target, call.method);
+					Engine.CallByName(call.target, call.method, call.Arguments());
 			foreach (var listener in _listeners.ToArray())
 				listener();
 		}
