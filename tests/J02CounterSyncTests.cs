@@ -13,19 +13,18 @@ public class J02CounterSyncTests
 		_game = game;
 	}
 
-	// J2: a local counter that matters (rides_today) is pushed at once with its item and progress.
+	// J2: a local counter that matters (rides_today, one more for a finished race) is pushed at once with its item and progress.
 	[Fact]
-	public void J2_LocalCounterChangeIsPushed()
+	public void J2_LocalCounterRaisedByARaceIsPushed()
 	{
-		_game.BootToMenu();
-		var rides = DB.GetItem<GameCounterInfo>("rides_today").GetCounter<LocalGameCounter>();
-
-		rides.AddCount(2);
+		var rides = new RideTests(_game);
+		rides.Login(("login", GameFixture.Profile(("rides_today@count", 2))));
+		rides.Finish(rides.Play());
 
 		_game.RunUntil(() => _game.server.Received("syncCounters").Length > 0, 5, "syncCounters sent");
 		var change = (JObject)Assert.Single((JArray)_game.server.Received("syncCounters")[0]["changes"]);
 		Assert.Equal("rides_today", (string)change["item"]);
-		Assert.Equal(2, (int)change["progress"]);
+		Assert.Equal(3, (int)change["progress"]);
 	}
 
 	// J2: the counters the game keeps by itself: the time played counts on from the profile's, the session's from the

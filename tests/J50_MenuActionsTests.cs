@@ -68,22 +68,11 @@ public class J50_MenuActionsTests
 		Find<GUIButtonClosePopup>().Close();
 		_game.RunUntil(() => GUIPopups.instance.IsHided(DB.GetItem<GUIPopupInfo>("CommonLockItemsPopup")), 5, "the lock closed");
 
-		// A ride: storyline_1 from its start popup, to the finish, and out.
-		var level = DB.GetItem<StorylineLevelInfo>("storyline_1");
-		((IPlayableInfo)level).GetModule().ShowPlayMenu(level);
-		_game.RunUntil(() => Find<GUIItemViewPlayableInfo>() != null, 10, "the start popup");
-		Find<GUIItemViewChooseCurrentLevelBike>().selectedBike = DB.GetItem<BikeInfo>("bike_1");
-		Find<GUIItemViewPlayableInfo>().Play();
-		_game.RunUntil(() => _game.server.Received("storylineStartRide").Length > 0, 10, "storylineStartRide");
-		var track = DB.GetItem<RideSceneInfo>("motocross").GenerateLevel(20);
-		_game.server.Push("startRide", new JObject { { "roomId", "room_1" }, { "masterId", "" }, { "track", track }, { "users", new JArray() }, { "bots", new JArray() } });
-		_game.RunUntil(() => Ride.instance != null && Ride.instance.isRideStarted && Ride.instance.timeBeforeStart <= 0, 200, "the ride started");
-		var ride = (BaseRideNetwork)Ride.instance;
-		Find<RideFinishPoint>().gameObject.SendMessage("OnTriggerEnter", ride.localPlayer.unit.bike.GetComponent<Collider>());
-		_game.RunUntil(() => Ride.GetModule<RideReward>() != null && Ride.GetModule<RideReward>().rewardLoaded, 10, "the rewards");
+		// A ride: storyline_1 from the map to the finish, and out by the results' exit.
+		var rides = new RideTests(_game);
+		rides.Finish(rides.Play());
 		Assert.False(market.locked);
-		new GameObject("Exit").AddComponent<GUIViewRide>().DefaultExit();
-		_game.RunUntil(() => Scenes.instance.currentScene.name == "Hangar" && Scenes.instance.state == SceneState.Ready, 30, "the hangar");
+		rides.ExitToMenu();
 
 		_game.RunUntil(() => _game.server.Received("loadServerRewards").Length == 2, 10, "the server gifts asked for again");
 		var unlock = _game.WaitPopup("MenuUnlockPopup").GetComponentInChildren<GUIItemViewFrameMenuElement>();

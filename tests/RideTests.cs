@@ -45,7 +45,7 @@ public class RideTests
 	}
 
 	// Boots (the server adding these fields to its answers) and logs in.
-	void Login(params (string command, JObject fields)[] answers)
+	internal void Login(params (string command, JObject fields)[] answers)
 	{
 		_game.Boot();
 		foreach (var answer in answers)
@@ -77,7 +77,7 @@ public class RideTests
 
 	// Presses the start popup's Play with the bike it offers; the stand-in server then sends the room (the player,
 	// its two bots, the track "start|hill|finish"). Returns once the countdown is over.
-	BaseRideNetwork Play()
+	internal BaseRideNetwork Play()
 	{
 		OpenStartPopup();
 		View<GUIItemViewPlayableInfo>("StartLevelPopup").Play();
@@ -86,12 +86,19 @@ public class RideTests
 	}
 
 	// The local bike crosses the finish line; returns once the rewards have come.
-	RideReward Finish(BaseRideNetwork ride)
+	internal RideReward Finish(BaseRideNetwork ride)
 	{
 		Find<RideFinishPoint>().gameObject.SendMessage("OnTriggerEnter", ride.localPlayer.unit.bike.GetComponent<Collider>());
 		var reward = Ride.GetModule<RideReward>();
 		_game.RunUntil(() => ride.isRideFinished && reward.rewardLoaded, 10, "the finish and its rewards");
 		return reward;
+	}
+
+	// The results frame's exit to the main menu; returns once the hangar is shown.
+	internal void ExitToMenu()
+	{
+		View<GUIItemViewRideExitTarget>("RideFinish", e => e.info.name == "exit_menu").Exit();
+		_game.RunUntil(() => Scenes.instance.currentScene.name == "Hangar" && Scenes.instance.state == SceneState.Ready, 30, "the hangar");
 	}
 
 	[Fact]
@@ -236,8 +243,7 @@ public class RideTests
 		View<GUIButtonClosePopup>("RideRewardsPopup").Close();
 		_game.RunUntil(() => !Shown("RideRewardsPopup"), 5, "the rewards popup closed");
 
-		View<GUIItemViewRideExitTarget>("RideFinish", e => e.info.name == "exit_menu").Exit();
-		_game.RunUntil(() => Scenes.instance.currentScene.name == "Hangar" && Scenes.instance.state == SceneState.Ready, 30, "the hangar");
+		ExitToMenu();
 		Assert.True(Ride.instance == null);
 		Assert.Null(AppModules.GetInstance<ServerMatchmaking>().currentLevelEntry);
 		Assert.Same(DB.GetItem<GUIFrameInfo>("MainMenu"), GUIFrames.instance.GetCurrentFrameInfo());

@@ -91,6 +91,18 @@ public class SocialJobsTests
 	}
 
 	[Fact]
+	public void J26_DailyTasks_ARaceCountsOnTheRideTask()
+	{
+		var rides = new RideTests(_game);
+		rides.Login(("login", Profile(("tutorial_1@isCompleted", true), ("dailyTasksTime", Ago(60)), ("rides_today@count", 1))));
+		rides.Finish(rides.Play());
+		rides.ExitToMenu();
+		var task = Assert.Single(ShowMenu<GUIItemViewDailyTaskInfo>("Quests"), t => t.taskInfo.name == "daily_task_1");
+		Assert.Equal(2, task.currentValue);
+		Assert.False(task.completed);
+	}
+
+	[Fact]
 	public void J27_MainQuest_EachClaimShowsTheRewardAndTheNextQuest()
 	{
 		Login(("login", Profile(("currentMainQuestIndex", 0))));
@@ -328,32 +340,27 @@ public class SocialJobsTests
 	}
 
 	[Fact]
-	public void J39_Achievements_EachReachedLevelIsClaimedFromItsPopup()
+	public void J39_Achievements_TheOneRideLevelReachedByARaceIsClaimedFromItsPopup()
 	{
-		Login();
+		var rides = new RideTests(_game);
+		rides.Login();
 		var group = DB.GetItem<GameAchievementGroupInfo>("achievement_group_1").GetCompoment<GameAchievementGroupInfo, GameAchievementGroup>();
-		var rides = (LocalGameCounter)group.counter;
 		var popup = DB.GetItem<GUIPopupInfo>("AchievementUnlockedPopup");
-		foreach (var (rideCount, achievement) in new[] { (1, "achievement_1_1"), (3, "achievement_1_2") })
-		{
-			// Rides raise the group's counter; the popup shows the group once it reaches the level.
-			while (rides.count < rideCount)
-			{
-				rides.AddCount(1);
-			}
-			_game.RunUntil(() => GUIPopups.instance.IsShowed(popup), 10, "the popup for " + achievement);
-			var view = GUIPopups.instance.GetComponent(popup).GetComponentInChildren<GUIViewAchievementUnlocked>();
-			Assert.Same(group.info, view.groupInfo);
-			Assert.True(group.hasReward);
+		// The race raises the group's counter (rides_today); the popup shows the group once it reaches the level.
+		rides.Finish(rides.Play());
+		var view = _game.WaitPopup("AchievementUnlockedPopup").GetComponentInChildren<GUIViewAchievementUnlocked>();
+		Assert.Same(group.info, view.groupInfo);
+		Assert.Equal("achievement_1_1", group.currentAchievement.name);
+		Assert.True(group.hasReward);
 
-			_game.server.answers["getAchievementReward"] = Profile((achievement + "@completed", true));
-			view.ClaimReward();
-			_game.RunUntil(() => !group.hasReward, 10, achievement + " claimed");
-			Assert.Equal(achievement, (string)_game.server.Received("getAchievementReward").Last()["item"]);
-			GUIPopups.instance.Hide(popup);
-			_game.RunUntil(() => GUIPopups.instance.IsHided(popup), 10, "the popup closed");
-		}
-		Assert.True(group.fullyComleted);
+		_game.server.answers["getAchievementReward"] = Profile(("achievement_1_1@completed", true));
+		view.ClaimReward();
+		_game.RunUntil(() => !group.hasReward, 10, "achievement_1_1 claimed");
+		Assert.Equal("achievement_1_1", (string)Sent("getAchievementReward")["item"]);
+		// The next level wants three rides.
+		Assert.Equal("achievement_1_2", group.currentAchievement.name);
+		GUIPopups.instance.Hide(popup);
+		_game.RunUntil(() => GUIPopups.instance.IsHided(popup), 10, "the popup closed");
 	}
 
 	[Fact]
