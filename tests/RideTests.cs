@@ -267,6 +267,21 @@ public class RideTests
 	}
 
 	[Fact]
+	public void J28_FinishCarriesTheDistanceRiddenOnTheGroundAsTheQuestSteps()
+	{
+		Login();
+		var ride = Play();
+		var bike = ride.localPlayer.unit.bike;
+		// A wheel on the ground (nothing collides here), then the bike 12.5 forward along the track.
+		bike.rearWheel.gameObject.SendMessage("OnCollisionEnter", new Collision());
+		_game.Run(0.1f);
+		bike.transform.position += new Vector3(0, 0, 12.5f);
+		_game.Run(0.1f);
+		Finish(ride);
+		Assert.Equal(12, (int)Assert.Single(_game.server.Received("storylineFinishRide"))["quest_distance"]);
+	}
+
+	[Fact]
 	public void J07_RideJoinsItsPhotonRoomAndTheResultsReportAnotherRider()
 	{
 		LoginPastTutorial();

@@ -8,7 +8,7 @@ namespace Vellatix.Dirt
     /// also expected on the same object.
     /// </summary>
     [RequireComponent(typeof(Bike))]
-    public class BikeDynamic : MonoBehaviour
+    public class BikeDynamic : MonoBehaviour, IBikeDynamic
     {
         #region Constants
 
@@ -68,6 +68,12 @@ namespace Vellatix.Dirt
         public BikeWheel frontWheel { get { return _bike.frontWheel; } }
 
         public BikeWheel rearWheel { get { return _bike.rearWheel; } }
+
+        IBikeWheel IBikeDynamic.frontWheel { get { return frontWheel; } }
+
+        IBikeWheel IBikeDynamic.rearWheel { get { return rearWheel; } }
+
+        BikeDynamicInput IBikeDynamic.lastInput { get { return new BikeDynamicInput { tilt = _tilt, torque = _torque, brakes = _brakes }; } }
 
         public ConfigurableJoint riderJoint { get { return _riderJoint; } }
 
@@ -275,6 +281,10 @@ namespace Vellatix.Dirt
                 _riderJoint.targetPosition = new Vector3 (0.0f, _riderY.Evaluate (tilt), 0.0f);
             }
         }
+
+        void IBikeDynamic.UpdateInput (BikeDynamicInput input) { UpdateInput (false, input.tilt, input.torque, input.brakes); }
+
+        void IBikeDynamic.CalculateStats (BikeData bikeData) { OnPartsChanged (bikeData); }
 
         public void ForceBrake (float force)
         {

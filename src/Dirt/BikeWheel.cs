@@ -7,7 +7,7 @@ namespace Vellatix.Dirt
     /// collisions.
     /// </summary>
     [RequireComponent(typeof(Rigidbody))]
-    public abstract class BikeWheel : MonoBehaviour
+    public abstract class BikeWheel : MonoBehaviour, IBikeWheel
     {
         public Rigidbody rigidbody { get; private set; }
 
