@@ -97,11 +97,11 @@ public class J50_MenuActionsTests
 		var ride = (BaseRideNetwork)Ride.instance;
 		Assert.Equal("tutorial_1", ride.levelEntry.info.name);
 
-		Find<RideFinishPoint>().gameObject.SendMessage("OnTriggerEnter", ride.localPlayer.unit.bike.GetComponent<Collider>());
-		_game.RunUntil(() => ride.isRideFinished && Ride.GetModule<RideReward>().rewardLoaded, 10, "the finish");
+		var rides = new RideTests(_game);
+		rides.Finish(ride);
 		// The menu's own steps (gifts, bonus, popups) wait for the hangar.
 		Assert.Empty(_game.server.Received("loadServerRewards"));
-		Enumerable.First(Object.FindObjectsOfType<GUIItemViewRideExitTarget>(), e => e.info.name == "exit_menu").Exit();
+		rides.ExitToMenu();
 		WaitHangarTree(0);
 		Assert.Equal("MainMenu", GUIFrames.instance.GetCurrentFrameInfo().name);
 

@@ -361,7 +361,7 @@ public class SocialJobsTests
 		Assert.Equal("achievement_1_1", (string)Sent("getAchievementReward")["item"]);
 		// The next level wants three rides.
 		Assert.Equal("achievement_1_2", group.currentAchievement.name);
-		GUIPopups.instance.Hide(popup);
+		view.GetComponentInParent<GUIPopup>().transform.Find("Close").GetComponent<GUIButtonClosePopup>().Close();
 		_game.RunUntil(() => GUIPopups.instance.IsHided(popup), 10, "the popup closed");
 	}
 
