@@ -421,6 +421,15 @@ public class J41_52_MiscJobsTests
 		Login(keepServer: true);
 		Assert.Equal("Other", Vellatix.Dirt.Profile.instance.userName);
 		view = ShowFrame("SettingsMenu").GetComponentInChildren<GUIViewProfileSync>();
+		// A token the server never issued, or none, is refused: the error is shown and the device keeps its profile.
+		foreach (var wrong in new[] { "WRONG1", "" })
+		{
+			view.otherToken = wrong;
+			view.SyncWithOtherProfile();
+			_game.WaitPopup("ServerErrorPopup").GetComponentInChildren<GUIButtonClosePopup>().Close();
+			_game.Idle();
+			Assert.Equal("Other", Vellatix.Dirt.Profile.instance.userName);
+		}
 		view.otherToken = token;
 		view.SyncWithOtherProfile();
 		_game.RunUntil(() => Vellatix.Dirt.Profile.instance.userName == "Player", 10, "the first device's profile");

@@ -5,7 +5,8 @@
 // Synced changes and a finished tutorial level's completion are kept in the profile and answered in
 // profileData. Clans: ServerClans.cs. Login answers the app version of server.json. getToken issues a
 // transfer token for the player; syncWithToken with it answers that player's profile, and the device logs
-// in to that player from then on. getOnlineUsers counts the players connected.
+// in to that player from then on; any other token is refused with an error. getOnlineUsers counts the
+// players connected.
 // It applies no game rules. It keeps the commands it received with their data, for tests.
 using System;
 using System.Collections.Concurrent;
@@ -238,6 +239,11 @@ namespace GameServerStandIn
 						_links[playerId] = owner;
 						playerId = owner;
 						result["profileData"] = Profile(owner);
+					}
+					else
+					{
+						result["result"] = false;
+						result["error"] = "unknown token";
 					}
 					break;
 				case "getOnlineUsers":
