@@ -102,7 +102,8 @@ public class J41_52_MiscJobsTests
 	[Fact]
 	public void J41_LocalNotifications_ScheduledOnPauseClearedOnResume()
 	{
-		Login(Profile(("fuel@count", 7), ("fuel@updatedAt", FromNow(0))));
+		Login(Profile(("fuel@count", 7), ("fuel@updatedAt", FromNow(0)),
+			("case_slot_1@case", "game_case_1"), ("case_slot_1@unlocking", true), ("case_slot_1@unlockStartedAt", FromNow(-1800))));
 		var scheduled = Prime31.EtceteraAndroid.scheduledNotifications;
 		scheduled.Clear();
 
@@ -112,7 +113,9 @@ public class J41_52_MiscJobsTests
 		// Three fuel units missing at 600 s each.
 		var fuel = Assert.Single(scheduled, n => n.title == "Fuel is full");
 		Assert.InRange(fuel.secondsFromNow, 1700, 1800);
-		Assert.Equal(2, scheduled.Count);
+		// The case slot unlocks 3600 s after its start, half an hour ago.
+		Assert.InRange(Assert.Single(scheduled, n => n.title == "Your case is unlocked").secondsFromNow, 1700, 1800);
+		Assert.Equal(3, scheduled.Count);
 
 		EngineHost.Pause(false);
 		Assert.Empty(scheduled);
