@@ -184,11 +184,11 @@ public class RideTests
 		Assert.Equal(1, player.stateData.pointId);
 		Assert.Equal(Mathf.InverseLerp(ride.startWorldPoint.z, ride.endWorldPoint.z, hill.start.z + 1), player.stateData.rideProgress, 3);
 
-		// A hard knock on the bike wears out its durability (shown on the frame): the rider crashes.
+		// A hard knock against a bot's bike wears out its durability (shown on the frame): the rider crashes.
 		var durability = View<GUIItemViewPlayerDurability>("RideFrame");
 		Assert.Equal(1f, durability.durabilityProgress);
-		var ground = new GameObject("Ground").AddComponent<BoxCollider>();
-		bike.gameObject.SendMessage("OnCollisionStay", new Collision { collider = ground, impulse = new Vector3(0, 500, 0), contacts = new ContactPoint[0] });
+		var botBike = ride.FindPlayer("bot_1").unit.bike.GetComponent<Collider>();
+		bike.gameObject.SendMessage("OnCollisionStay", new Collision { collider = botBike, impulse = new Vector3(0, 500, 0), contacts = new ContactPoint[0] });
 		_game.Run(0.1f);
 		Assert.True(player.stateData.dead);
 		Assert.Equal(0f, durability.durabilityProgress);
