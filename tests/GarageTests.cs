@@ -461,18 +461,34 @@ public class GarageTests
 		NoErrors();
 	}
 
-	// A race's reward left with no slot bought is shown again at the next login: the menu's tree shows its slots.
+	// A race's reward left with no slot bought is shown again at the next login: the menu's tree shows its slots, each
+	// bought through its price (5 gems, then 10): the first is bought, the second, with too few gems, offers gems and
+	// sends nothing.
 	[Fact]
-	public void J16_RaceRewardLeftUnboughtShowsItsSlotsAtLogin()
+	public void J16_RaceRewardLeftUnboughtShowsItsSlotsAtLogin_TooFewGemsSendNothing()
 	{
-		Login("{currentRewards:[{id:'r1',target:'storyline_1',rewards:[{item:'coins',count:100},{item:'gems',count:2}]}]}");
+		const string rewards = "currentRewards:[{id:'r1',target:'storyline_1',rewards:[{item:'coins',count:100,bought:BOUGHT},{item:'gems',count:2}]}]";
+		Login("{'gems@count':9," + rewards.Replace("BOUGHT", "false") + "}", "buyRewardSlot", "{profileData:{'gems@count':4," + rewards.Replace("BOUGHT", "true") + "}}");
 		AcceptTerms();
 
 		WaitPopup("RewardsPopup");
 		var target = Popup("RewardsPopup").GetComponentInChildren<Vellatix.Dirt.Views.GUIItemViewRewardTarget>();
 		Assert.Equal("r1", ((RideRewardData)target.rewardTarget.source).id);
 		_game.Run(0.1f);
-		Assert.Equal(2, target.GetComponentsInChildren<GUIItemViewRewardTargetSlot>().Length);
+		var slots = target.GetComponentsInChildren<GUIItemViewRewardTargetSlot>();
+		Assert.Equal(2, slots.Length);
+		var first = slots.First(v => v.slotData.slotId == 0);
+		var price = first.GetComponentInChildren<GUIItemViewPaymentData>();
+		Assert.Equal(5, price.priceAmount);
+		price.G_Buy();
+		Assert.Equal(0, (int)Sent("buyRewardSlot")["slotId"]);
+		_game.RunUntil(() => first.bought, 10, "the first slot bought");
+		price = slots.First(v => v != first).GetComponentInChildren<GUIItemViewPaymentData>();
+		Assert.Equal(10, price.priceAmount);
+		price.G_Buy();
+		WaitPopup("ConvertGameResourcePopup");
+		_game.Run(0.5f);
+		Assert.Single(_game.server.Received("buyRewardSlot"));
 		NoErrors();
 	}
 
@@ -484,18 +500,32 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void J49_Badges_MarketAfterItsRefreshCasesWhileACaseIsReady()
+	public void J49_Badges_MarketUntilSeenCasesWhileAFreeAttemptIsThere()
 	{
-		// The market was refreshed at login, unseen since; case_1 has no cooldown: it is ready.
+		// The market was refreshed at login, unseen since; case_1's free attempt of the day is there.
 		Login("{'level@count':2}");
 		Assert.Equal(1, Entry("Market").noticesCount);
 		Assert.Equal(1, Entry("Cases").noticesCount);
+		// The Market shown marks its market seen.
 		var market = Open("Market");
-		Assert.True(Item<GUIItemViewTargetNotice>(market, DB.GetItem<MarketInfo>("market_1")).hasNotices);
+		_game.Run(0.1f);
+		Assert.False(Item<GUIItemViewTargetNotice>(market, DB.GetItem<MarketInfo>("market_1")).hasNotices);
 		// Coins and fuel are no bike's material: the slots are not badged.
 		Assert.Equal(2, market.GetComponentsInChildren<GUIItemViewTargetNotice>().Count(n => n.item is MarketSlotInfo && !n.hasNotices));
 		Object.FindObjectOfType<GUIBackFrameButton>().Back();
-		Assert.True(Open("Cases").transform.Find("CaseNotice").GetComponent<GUIItemViewTargetNotice>().hasNotices);
+		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo().name == "MainMenu" && !GUIFrames.instance.InProcess(), 10, "main menu");
+		Assert.Equal(0, Entry("Market").noticesCount);
+		var cases = Open("Cases");
+		var notice = cases.transform.Find("CaseNotice").GetComponent<GUIItemViewTargetNotice>();
+		Assert.True(notice.hasNotices);
+
+		// The free attempt used (the server empties the counter, refreshed in a day): no badge.
+		var now = System.DateTime.UtcNow.ToString("yyyy-MM-dd'T'HH:mm:ss.fff'Z'");
+		Answer("getFreeCase", "{rewards:[{item:'coins',count:100}],profileData:{'case_1_attempts@count':0,'case_1_attempts@refreshTime':'" + now
+			+ "','case_1@currentAttempts':0,'case_1@refreshTime':'" + now + "'}}");
+		cases.GetComponentInChildren<GUIItemViewCaseInfo>().GetFreeCase();
+		Assert.Equal("case_1", (string)Sent("getFreeCase")["item"]);
+		_game.RunUntil(() => !notice.hasNotices, 10, "the case badge gone");
 		NoErrors();
 	}
 

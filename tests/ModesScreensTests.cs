@@ -91,14 +91,19 @@ public class ModesScreensTests
 		return screen.GetComponentsInChildren<T>().First(v => v.item is DBItem d ? d.name == name : v.item is IUnique u && u.name == name);
 	}
 
-	// Play on a start popup: the level's view, the bike its picker shows. The popup is gone once the race starts.
-	JObject Play(string popup, string command)
+	// The second bike owned (the first is every player's).
+	const string Bike2 = "'bike_2@isUpgraded': true, 'bike_2@currentLevel': 1, 'bike_2@stylesMask': 1";
+
+	// Play on a start popup: the popup lists its picker's bikes, the second bike's row is tapped, then the level's
+	// view plays; the race goes with the bike given (bike_2 if owned, else the first). The popup is gone once it starts.
+	JObject Play(string popup, string command, string bike)
 	{
 		var screen = Popup(popup);
-		var picker = screen.GetComponentInChildren<GUIItemViewChooseCurrentLevelBike>();
-		picker.selectedBike = picker.selectedBike;
+		Assert.Equal(new[] { "bike_1", "bike_2" }, screen.GetComponentsInChildren<GUIItemViewBikeInfoPlay>().Select(r => r.bike.name));
+		Item<GUIItemViewBikeInfoPlay>(screen, "bike_2").G_Choose();
 		screen.GetComponentInChildren<GUIItemViewPlayableBaseInfo>().Play();
 		var sent = Sent(command);
+		Assert.Equal(bike, (string)sent["bikeData"]["info"]);
 		Gone(popup);
 		return sent;
 	}
@@ -132,7 +137,7 @@ public class ModesScreensTests
 		Assert.Equal("storyline_1", view.targetItem.name);
 		Item<GUIItemViewPlayableInfo>(map, "storyline_1").OpenLink();
 		Assert.Same(view, GUIFrames.instance.GetCurrentFrame().GetComponent<GUIViewRideSceneMap>());
-		Assert.Equal("storyline_1", (string)Play("StartLevelPopup", "storylineStartRide")["item"]);
+		Assert.Equal("storyline_1", (string)Play("StartLevelPopup", "storylineStartRide", "bike_1")["item"]);
 	}
 
 	[Fact]
@@ -213,7 +218,7 @@ public class ModesScreensTests
 	public void J35_GrindPointAttemptsComeBackByAdAndPurchase()
 	{
 		// All three attempts of the first grind point used 500 s ago: the first comes back at 600 s.
-		Boot("{'pack_1@currentLevel': 1, 'grind_point_1@points': 4, 'grind_point_1@currentAttempts': 3, 'grind_point_1@lastUse': '" + Time(-500) + "'}");
+		Boot("{" + Bike2 + ", 'pack_1@currentLevel': 1, 'grind_point_1@points': 4, 'grind_point_1@currentAttempts': 3, 'grind_point_1@lastUse': '" + Time(-500) + "'}");
 		var map = Map();
 		Item<GUIItemViewPlayableInfo>(map, "grind_point_1").ShowPlayMenu();
 		var popup = Popup("GrindPointPopup");
@@ -246,7 +251,7 @@ public class ModesScreensTests
 		grind.BuyAttempts();
 		Assert.Equal("grind_point_1", (string)Sent("buyGrindPointAttempts")["item"]);
 		_game.RunUntil(() => grind.attemptsLeft == 3, 10, "the attempts bought");
-		Assert.Equal("grind_point_1", (string)Play("GrindPointPopup", "grindPointStartRide")["item"]);
+		Assert.Equal("grind_point_1", (string)Play("GrindPointPopup", "grindPointStartRide", "bike_2")["item"]);
 	}
 
 	[Fact]
@@ -324,7 +329,7 @@ public class ModesScreensTests
 	[Fact]
 	public void J38_TutorialRankedHintLeadsToItsFirstLevel()
 	{
-		Boot();
+		Boot("{" + Bike2 + "}");
 		var frame = Menu("TutorialRanked");
 		Assert.True(frame.GetComponent<GUIViewTutorialRankedLevels>().hasUncompletedTutorialLevels);
 		var state = frame.GetComponent<GUIViewTutorialState>();
@@ -346,20 +351,21 @@ public class ModesScreensTests
 		Assert.Equal("tutorial_action_1", (string)changes[0]["item"]);
 		Assert.Equal(1, (int)changes[0]["count"]);
 		Assert.False(AppModules.GetInstance<AppActions>().GetAction(DB.GetItem<AppActionInfo>("tutorial_hint")).canStart);
-		Assert.Equal("tutorial_ranked_1", (string)Play("TutorialRankedStartLevelPopup", "tutorialRankedStartRide")["item"]);
+		Assert.Equal("tutorial_ranked_1", (string)Play("TutorialRankedStartLevelPopup", "tutorialRankedStartRide", "bike_2")["item"]);
 	}
 
 	// Ranked levels and events have score entries, not full ones: their modules' own start popups hold the score
-	// view, whose Play starts the ride (the full view's attempts check threw InvalidCastException on them).
+	// view, whose Play starts the ride (the full view's attempts check threw InvalidCastException on them), with the
+	// bike whose row was tapped if owned (bike_2 not owned in the second: the level does not allow it).
 	[Theory]
-	[InlineData("Ranked", "ranked_1", "RankedStartLevelPopup", "rankedStartRide")]
-	[InlineData("Ranked", "global_ranked_1", "RankedStartLevelPopup", "globalRankedStartRide")]
-	[InlineData("Events", "event_1", "EventStartLevelPopup", "regularEventStartRide")]
-	public void ScoreLevels_PlayFromTheirModulesStartPopups(string frame, string level, string popup, string command)
+	[InlineData("Ranked", "ranked_1", "RankedStartLevelPopup", "rankedStartRide", "bike_2")]
+	[InlineData("Ranked", "global_ranked_1", "RankedStartLevelPopup", "globalRankedStartRide", "bike_1")]
+	[InlineData("Events", "event_1", "EventStartLevelPopup", "regularEventStartRide", "bike_2")]
+	public void ScoreLevels_PlayFromTheirModulesStartPopups(string frame, string level, string popup, string command, string bike)
 	{
-		Boot("{'regularEvents': [{'id': 'e1', 'name': 'event_1', 'startedAt': '" + Time(-3600) + "', 'finishedAt': '" + Time(3600) + "', 'rewardsAt': '" + Time(7200) + "', 'scene': 'motocross', 'points': 0, 'milestones': [{'index': 0, 'points': 100}]}]}");
+		Boot("{" + (bike == "bike_2" ? Bike2 + ", " : "") + "'regularEvents': [{'id': 'e1', 'name': 'event_1', 'startedAt': '" + Time(-3600) + "', 'finishedAt': '" + Time(3600) + "', 'rewardsAt': '" + Time(7200) + "', 'scene': 'motocross', 'points': 0, 'milestones': [{'index': 0, 'points': 100}]}]}");
 		Item<GUIItemViewPlayableScoreInfo>(Menu(frame), level).ShowPlayMenu();
-		Assert.Equal(level, (string)Play(popup, command)["item"]);
+		Assert.Equal(level, (string)Play(popup, command, bike)["item"]);
 		Assert.DoesNotContain(_game.problems, p => p.StartsWith("Exception"));
 	}
 

@@ -52,13 +52,14 @@ namespace Vellatix.Dirt
 		}
 
 		/// <summary>
-		/// A bike the level allows becomes the bike its form's picker rides with.
+		/// A bike the level allows becomes the bike the picker of its own popup or row (the nearest above it)
+		/// rides with.
 		/// </summary>
 		public void G_Choose()
 		{
 			if (canUseBike)
 			{
-				GetComponentInParent<GUIFormBase>().GetComponentInChildren<GUIItemViewChooseCurrentLevelBike>().selectedBike = bike;
+				transform.parent.GetComponentsInParent<Transform>().Select(t => t.GetComponentInChildren<GUIItemViewChooseCurrentLevelBike>()).First(p => p != null).selectedBike = bike;
 			}
 		}
 	}
