@@ -40,9 +40,24 @@ namespace Vellatix
 			}
 		}
 
+		protected override void OnShow()
+		{
+			GUIPopups.afterHide += OnPopupHided;
+		}
+
 		protected override void OnHide()
 		{
+			GUIPopups.afterHide -= OnPopupHided;
 			HidePopup();
+		}
+
+		// The current tab's popup closed by its own button or back: the tabs hear it.
+		void OnPopupHided(GUIPopupInfo info)
+		{
+			if (info == _currentPopup)
+			{
+				OnPopupUpdated();
+			}
 		}
 
 		void OnPopupUpdated()

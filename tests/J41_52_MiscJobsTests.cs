@@ -132,9 +132,8 @@ public class J41_52_MiscJobsTests
 	public void J42_RewardedAd_ClaimsTheTargetOnlyAfterTheAdWasWatched()
 	{
 		Login();
-		var target = Item<AdsTargetInfo>("fuel_ads");
-		GUIPopups.instance.Show(DB.GetItem<GUIPopupInfo>("AdsTargetPopup"), ShowOptions.None, target);
-		var view = _game.WaitPopup("AdsTargetPopup").GetComponent<GUIItemViewAdsTargetInfo>();
+		// The daily bonus shown at login holds its ad bonus's view.
+		var view = _game.WaitPopup("DailyBonusPopup").GetComponentInChildren<GUIItemViewAdsTargetInfo>();
 		var ads = AppModules.GetInstance<GameAds>();
 
 		// No ad from the network: nothing is claimed.
@@ -153,7 +152,7 @@ public class J41_52_MiscJobsTests
 		{
 			HZIncentivizedAd.Fetch();
 			Assert.True(view.canUse);
-			_game.server.answers["claimAdsReward"] = Profile(("fuel_ads_attempts@count", 2), ("fuel_ads_attempts@lastUsage", FromNow(0)), ("fuel_ads_attempts@refreshTime", FromNow(0)));
+			_game.server.answers["claimAdsReward"] = Profile(("daily_bonus_ads_attempts@count", 0), ("daily_bonus_ads_attempts@lastUsage", FromNow(0)), ("daily_bonus_ads_attempts@refreshTime", FromNow(0)));
 			view.ShowAds();
 			_game.RunUntil(() => ads.rewardedAdsCount == 1, 10, "the rewarded ad counted");
 		}
@@ -161,9 +160,9 @@ public class J41_52_MiscJobsTests
 		{
 			HeyzapAds.testAdsAvailable = false;
 		}
-		Assert.Equal("fuel_ads", (string)Sent("claimAdsReward")["item"]);
-		Assert.Equal(2, view.targetEntry.attempts);
-		// The usage cooldown runs now.
+		Assert.Equal("daily_bonus_ads", (string)Sent("claimAdsReward")["item"]);
+		// The day's one attempt is used.
+		Assert.Equal(0, view.targetEntry.attempts);
 		Assert.False(view.attemptReady);
 	}
 

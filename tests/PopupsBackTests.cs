@@ -1,8 +1,10 @@
 using System;
 using Enumerable = System.Linq.Enumerable;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Vellatix;
 using Vellatix.Dirt;
+using Vellatix.Dirt.Views;
 using Xunit;
 
 /// <summary>
@@ -29,29 +31,44 @@ public class PopupsBackTests
 		_game.RunUntil(() => GUIFrames.instance.GetCurrentFrameInfo()?.name == frame && !GUIFrames.instance.InProcess(), 10, frame + " shown");
 	}
 
-	// Opens the popup over the frame, closes it by its Close child, opens it again and closes it by back.
-	void ClosesByButtonAndBack(string frame, string popup, Action open)
+	// Opens the popup over the frame, closes it by its Close child, opens it again and closes it by back; the tab's
+	// marker (if any) is on while it is shown and off once it is closed.
+	void ClosesByButtonAndBack(string frame, string popup, Action open, GameObject marker = null)
 	{
 		var info = DB.GetItem<GUIPopupInfo>(popup);
 		foreach (var byButton in new[] { true, false })
 		{
 			open();
 			var form = _game.WaitPopup(popup);
+			Assert.True(marker?.activeSelf ?? true);
 			if (byButton)
 				form.transform.Find("Close").GetComponent<GUIButtonClosePopup>().Close();
 			else
 				Back().Back();
 			_game.RunUntil(() => GUIPopups.instance.IsHided(info), 5, popup + " closed");
 			WaitFrame(frame);
+			Assert.False(marker?.activeSelf ?? false);
 		}
 	}
 
 	[Fact]
 	public void PopupsCloseByTheirButtonAndByBackOverTheirScreen()
 	{
-		_game.BootToMenu();
+		// The player starts with the day's bundle, which the gems shop lists.
+		_game.Boot();
+		_game.server.seed.Merge(JObject.Parse("{'bundles@currentBundleIndex': 0, 'bundles@currentBundleStartedAt': '" + DateTime.UtcNow.ToString("o") + "'}"));
+		_game.BootToMenu(keepData: true, keepServer: true);
 		var socials = GUIFrames.instance.GetCurrentFrame().transform.Find("Popups/Socials").GetComponent<GUIPopupMenuButton>();
-		ClosesByButtonAndBack("MainMenu", "SocialsPopup", socials.G_Show);
+		ClosesByButtonAndBack("MainMenu", "SocialsPopup", socials.G_Show, socials.transform.Find("Active").gameObject);
+
+		// A popup over a popup: back closes the top one only (the bundle over the gems shop).
+		var gems = DB.GetItem<GUIPopupInfo>("PurchaseGemsPopup");
+		Enumerable.First(GUIFrames.instance.GetCurrentFrame().GetComponentsInChildren<GUIItemViewGameResourceInfo>(), c => c.counterInfo.name == "gems").ShowPurchases();
+		var bundle = _game.WaitPopup("PurchaseGemsPopup").GetComponentInChildren<GUIItemViewPurchaseBundleInfo>();
+		ClosesByButtonAndBack("MainMenu", "BundlePopup", bundle.ShowDetails);
+		Assert.True(GUIPopups.instance.IsShowed(gems));
+		Back().Back();
+		_game.RunUntil(() => GUIPopups.instance.IsHided(gems), 5, "the gems shop closed");
 
 		GUIFrames.instance.GetCurrentFrame().transform.Find("Map").gameObject.SendMessage("OnClick");
 		WaitFrame("Map");
