@@ -78,6 +78,35 @@ public class PopupsBackTests
 	}
 
 	[Fact]
+	public void BackOverTheConversionOverTheShopProductsClosesTheConversionThenTheCoinShopItOpens()
+	{
+		// A case for 20 gems, 5 held: the 15 missing gems cost 1500 coins, 100 held.
+		_game.Boot();
+		_game.server.seed.Merge(JObject.Parse("{'gems@count': 5, 'coins@count': 100}"));
+		_game.BootToMenu(keepData: true, keepServer: true);
+		Enumerable.First(GUIFrames.instance.GetCurrentFrame().GetComponentsInChildren<GUIItemViewGameResourceInfo>(), c => c.counterInfo.name == "gems").ShowPurchases();
+		Enumerable.First(_game.WaitPopup("PurchaseGemsPopup").GetComponentsInChildren<GUIItemViewShopProductGroupInfo>(), g => g.info.name == "shop_cases").ShowProducts();
+		_game.WaitPopup("ShopProductsPopup");
+		_game.Run(0.2f);
+		var purchase = Enumerable.Single(GUIPopups.instance.GetComponent(DB.GetItem<GUIPopupInfo>("ShopProductsPopup")).GetComponentsInChildren<GUIItemViewGamePurchaseInfo>(), p => p.purchase != null);
+		var shown = new[] { "PurchaseGemsPopup", "ShopProductsPopup" };
+		foreach (var top in new[] { "ConvertGameResourcePopup", "PurchaseCoinsPopup" })
+		{
+			purchase.G_Buy();
+			var convert = _game.WaitPopup("ConvertGameResourcePopup").GetComponentInChildren<GUIViewPurchaseGetMoreResoures>();
+			if (top == "PurchaseCoinsPopup")
+			{
+				convert.G_Accept();
+				_game.WaitPopup(top);
+			}
+			Back().Back();
+			_game.RunUntil(() => GUIPopups.instance.IsHided(DB.GetItem<GUIPopupInfo>(top)), 5, top + " closed");
+			_game.Run(0.5f);
+			Assert.All(shown, p => Assert.True(GUIPopups.instance.IsShowed(DB.GetItem<GUIPopupInfo>(p)), p));
+		}
+	}
+
+	[Fact]
 	public void BackOnTheMainMenuKeepsIt()
 	{
 		_game.BootToMenu();
