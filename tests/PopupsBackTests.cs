@@ -86,9 +86,9 @@ public class PopupsBackTests
 		_game.BootToMenu(keepData: true, keepServer: true);
 		Enumerable.First(GUIFrames.instance.GetCurrentFrame().GetComponentsInChildren<GUIItemViewGameResourceInfo>(), c => c.counterInfo.name == "gems").ShowPurchases();
 		Enumerable.First(_game.WaitPopup("PurchaseGemsPopup").GetComponentsInChildren<GUIItemViewShopProductGroupInfo>(), g => g.info.name == "shop_cases").ShowProducts();
-		_game.WaitPopup("ShopProductsPopup");
+		var products = _game.WaitPopup("ShopProductsPopup");
 		_game.Run(0.2f);
-		var purchase = Enumerable.Single(GUIPopups.instance.GetComponent(DB.GetItem<GUIPopupInfo>("ShopProductsPopup")).GetComponentsInChildren<GUIItemViewGamePurchaseInfo>(), p => p.purchase != null);
+		var purchase = Enumerable.Single(products.GetComponentsInChildren<GUIItemViewGamePurchaseInfo>(), p => p.purchase != null);
 		var shown = new[] { "PurchaseGemsPopup", "ShopProductsPopup" };
 		foreach (var top in new[] { "ConvertGameResourcePopup", "PurchaseCoinsPopup" })
 		{
