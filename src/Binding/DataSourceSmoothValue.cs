@@ -106,6 +106,7 @@ namespace Vellatix.Binding
         public Coroutine ChangeFromTo(float start, float target, float duration)
         {
             _currentValue = start;
+            _targetValue = null;
             return ChangeTo(target, duration);
         }
 
