@@ -32,8 +32,8 @@ namespace Vellatix.Dirt.Analytics
 
             if (eventData.eventValue != null)
             {
-                // Unboxing throws unless the value is boxed as float exactly.
-                value = (float) eventData.eventValue;
+                // Converts any boxed numeric type to float.
+                value = System.Convert.ToSingle(eventData.eventValue);
             }
 
             LogAppEvent(eventData.eventName, value);
