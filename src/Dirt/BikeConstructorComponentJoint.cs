@@ -31,7 +31,7 @@ namespace Vellatix.Dirt
             if (connectedBody != null && jointPoint != null) {
                 // The anchor is converted into the connected body's local space, and auto
                 // configuration is turned off so the joint keeps this value.
-                Vector3 connectedAnchor = connectedBody.InverseTransformPoint(jointPoint.position + joint.anchor);
+                Vector3 connectedAnchor = connectedBody.InverseTransformPoint(jointPoint.TransformPoint(joint.anchor));
                 joint.autoConfigureConnectedAnchor = false;
                 joint.connectedAnchor = connectedAnchor;
             }
