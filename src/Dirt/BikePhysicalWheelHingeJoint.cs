@@ -39,7 +39,7 @@ namespace Vellatix.Dirt {
 
 			JointMotor motor = new JointMotor();
 
-			_brakeTorque = brakeInput * Mathf.Lerp(0, brakeForce, Time.deltaTime);
+			_brakeTorque = brakeInput * brakeForce;
 			_motorTorque = motorInput * motorForce;
 
 			// Brake wins over motor; with neither, the motor is switched off so the wheel coasts.
