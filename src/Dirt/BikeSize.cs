@@ -21,9 +21,9 @@ namespace Vellatix.Dirt
     public Quaternion GetBottomRotation()
     {
       Vector3 frontWheelVector = frontWheelPoint - rearWheelPoint;
-      // Vector3.Angle is unsigned (0 to 180), so the pitch has the same sign whether the front
+      // Signed angle about the right axis, so the pitch sign follows whether the front
       // wheel sits higher or lower.
-      float angle2Y = Vector3.Angle(Vector3.forward, frontWheelVector);
+      float angle2Y = Vector3.SignedAngle(frontWheelVector, Vector3.forward, Vector3.right);
       return Quaternion.Euler(angle2Y, 0f, 0f);
     }
   }
