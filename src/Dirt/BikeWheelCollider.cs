@@ -21,7 +21,7 @@ namespace Vellatix.Dirt
         #endregion
 
         #region Unity cycle
-        void Awake()
+        protected override void Init()
         {
             _wheel = GetComponent<WheelCollider>();
         }
