@@ -122,8 +122,8 @@ namespace Vellatix.Dirt
 
 			var bike = GetComponentInParent<Bike>();
 			// Picks the front or rear prefab set; the comparison is between the bike's frontWheel
-			// and this component.
-			var isFrontWheel = bike.frontWheel == this;
+			// and this component's wheel.
+			var isFrontWheel = bike.frontWheel == _wheel;
 			foreach (var materialData in module.materialsData)
 			{
 				var wheelDirtPrefab = isFrontWheel ?
