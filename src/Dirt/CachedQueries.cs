@@ -28,9 +28,9 @@ namespace Vellatix.Dirt
 
       public static TValue Query<TValue>(Func<TValue> query)
       {
-         // Every parameterless query uses the same key, so the method identity alone tells them
+         // Every parameterless query is keyed by its own method, so the method identity tells them
          // apart.
-         return Query("Static", s => query());
+         return Query(query.Method, m => query());
       }
    }
 }
