@@ -59,6 +59,7 @@ namespace Vellatix.Dirt
 			
 			var rows = data.data.GetArray<IDictionary<string, object>>(GetItemKey("slots"), ArrayUtils.EmptyArray<IDictionary<string, object>>());
 			
+			int filtered = 0;
 			for (int i = 0; i < _slots.Count; i++)
 			{
 				var slot = _slots[i];
@@ -67,10 +68,11 @@ namespace Vellatix.Dirt
 				Decode(rows.ElementAtOrDefault(i), slot);
 				
 				slot.index = i;
-				slot.isCurrent = i == currentSlotIndex;
+				var pos = slot.rewardData.item != null ? filtered++ : -1;
+				slot.isCurrent = pos >= 0 && pos == currentSlotIndex;
 				// Slots before the current index count as claimed, e.g. at index 2, slots 0 and 1
 				// are claimed and slot 2 is current.
-				slot.claimed = i < currentSlotIndex;
+				slot.claimed = pos >= 0 && pos < currentSlotIndex;
 			}
 			
 			// Slots without a reward item are left out, so currentSlotIndex indexes this filtered
