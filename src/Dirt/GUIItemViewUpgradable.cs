@@ -131,8 +131,8 @@ namespace Vellatix.Dirt
 		{
 			get
 			{
-				// Sums what every slot already holds, even beyond its own need.
-				return entry.slots.Sum(e => e.inventoryItemEntry.count);
+				// Sums what every slot already holds, up to its own need.
+				return entry.slots.Sum(e => Mathf.Min(e.inventoryItemEntry.count, e.targetCount));
 			}
 		}
 
