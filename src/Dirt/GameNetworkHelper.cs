@@ -72,7 +72,7 @@ namespace Vellatix.Dirt
             if (_gameNetwork.photonConnectedAndReady)
                 return null;
 
-            if (!_connecting && !_disconnecting)
+            if (!_connecting)
                 MonoBehaviourUtils.StartCoroutine(this, C_Connect);
 
             return MonoBehaviourUtils.WaitWhile(this, h => _connecting);
@@ -151,9 +151,10 @@ namespace Vellatix.Dirt
             if (_disconnecting)
                 return MonoBehaviourUtils.WaitWhile(this, h => h._disconnecting);
 
-            // Stopping C_Connect leaves _connecting set, which is why C_Disconnect clears both
-            // flags when it ends.
+            // Stopping C_Connect leaves _connecting set, so it is cleared here; a connect asked for
+            // while the disconnect runs waits for it in C_Connect.
             MonoBehaviourUtils.StopCoroutine(this, C_Connect);
+            _connecting = false;
             return MonoBehaviourUtils.StartCoroutine(this, C_Disconnect);
         }
 
@@ -166,7 +167,6 @@ namespace Vellatix.Dirt
 
             this.Log("Finish disconnecting");
             _disconnecting = false;
-            _connecting = false;
         }
 
         private IEnumerator C_DisconnectPhotonNetwork()
