@@ -46,6 +46,7 @@ namespace Vellatix.Dirt
             var resultRoot = new GameObject(sourceRoot + "_Optimized").transform;
 
             var meshRenderers = sourceRoot.GetComponentsInChildren<Renderer>()
+                .Where(r => r.sharedMaterial != null)
                 .Where(r => IsObjectSimpleInHierarchyAndSelf(r, sourceRoot, currentSimpleTypes));
             // Renderers sharing one material end up in one combined mesh, which is what cuts the
             // draw calls.
@@ -95,7 +96,7 @@ namespace Vellatix.Dirt
 
             {
                 var notSimpleObjects = sourceRoot.GetComponentsInChildren<Transform>()
-                    .Where(t => IsComplecatedObjectRoot(t, sourceRoot, currentSimpleTypes)).ToArray();
+                    .Where(t => t != sourceRoot && IsComplecatedObjectRoot(t, sourceRoot, currentSimpleTypes)).ToArray();
                 foreach (var obj in notSimpleObjects)
                 {
                     var go = new GameObject("Complicated_" + obj.name).transform;
@@ -123,6 +124,11 @@ namespace Vellatix.Dirt
                 foreach (var col in colliders)
                 {
                     var go = col.gameObject.Clone();
+
+                    for (var i = go.transform.childCount - 1; i >= 0; i--)
+                    {
+                        UnityEngine.Object.DestroyImmediate(go.transform.GetChild(i).gameObject);
+                    }
 
                     // Copies keep only the transform and colliders; everything else is destroyed
                     // immediately so it never runs on the copy.
