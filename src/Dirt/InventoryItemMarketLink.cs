@@ -23,7 +23,7 @@ namespace Vellatix.Dirt
          {
             var gameMarket = AppModules.GetInstance<GameMarket>();
             var entry = gameMarket.GetMarketEntry(marketInfo);
-            return entry.slots.Select(s => s.currentSlotData).Any(i => i.item == info);
+            return entry.slots.Select(s => s.currentSlotData).Any(i => i != null && i.item == info);
          }
       }
 

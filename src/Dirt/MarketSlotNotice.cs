@@ -18,6 +18,10 @@ namespace Vellatix.Dirt
 		{
 			MarketSlotInfo info=(MarketSlotInfo)item;
 			MarketSlotEntry entry=AppModules.GetInstance<GameMarket>().GetSlotEntry(info);
+			if(entry.currentSlotData==null)
+			{
+				return false;
+			}
 			DBItem rewardItem=entry.currentSlotData.item;
 			// Notices only when the slot's current reward links to some sorted bike.
 			return BikeInfoUtils.sortedBikes.Any(b=>ProfileInventory.BikeHasLink(b, rewardItem));
