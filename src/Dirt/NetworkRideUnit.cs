@@ -310,7 +310,7 @@ namespace Vellatix.Dirt {
 			// Predicts where the sender is now by extrapolating the received velocity over packet
 			// age.
 			var predictedPosition = GetPredictedPosition(bodyPosition, state.position, elapsedTime) + state.velocity * elapsedTime;
-			var predictedRotation = GetPredictedRotation(bodyRotation, state.rotation, elapsedTime);
+			var predictedRotation = GetPredictedRotation(state.rotation, bodyRotation, elapsedTime);
 
 			var lerpedPosition = Vector3.Lerp(bodyPosition, predictedPosition, deltaTime);
 			var lerpedRotation = Quaternion.Slerp(bodyRotation, predictedRotation, deltaTime);
