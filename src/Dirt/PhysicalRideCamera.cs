@@ -35,7 +35,7 @@ namespace Vellatix.Dirt
 		protected override void UpdateCamera()
 		{
 			// Once the target is gone, the camera keeps pulling toward the last known position.
-			var targetPosition = target ? (_targetBody.position + _deltaPosition) : _oldPosition;
+			var targetPosition = _targetBody ? (_targetBody.position + _deltaPosition) : target ? (target.position + _deltaPosition) : _oldPosition;
 			_oldPosition = targetPosition;
 
 			var targetVelocity = _targetBody ? _targetBody.velocity : Vector3.zero;

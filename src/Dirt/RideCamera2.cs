@@ -59,7 +59,7 @@ namespace Vellatix.Dirt
 			targetError = Vector3.Lerp(targetError, nextError, Time.deltaTime);
 
 			var targetPosition = target.position;
-			var targetVelocity = _targetBody.velocity;
+			var targetVelocity = _targetBody ? _targetBody.velocity : Vector3.zero;
 			var targetSpeed = targetVelocity.magnitude;
 
 			// Distance grows from minDistance at rest to maxDistance at 20 m/s and stays there
