@@ -143,7 +143,7 @@ public class ModesScreensTests
 	[Fact]
 	public void J33_RankedFrameShowsRanksAndSeasonsAndPlaysARankedLevel()
 	{
-		Boot("{'globalRating': 1200, 'ranked_1@rating': 900, 'ranked_1@points': 2, 'seasonIndex': 2, 'seasonEndsAt': '" + Time(3600) + "', 'hasSeasonReward': true}");
+		Boot("{'globalRating': 1200, 'ranked_1@rating': 900, 'ranked_1@points': 2, 'ranked_2@rating': 1500, 'seasonIndex': 2, 'seasonEndsAt': '" + Time(3600) + "', 'hasSeasonReward': true}");
 		// Leaving the app schedules the season's end and its reward (an hour after the next season starts).
 		var scheduled = Prime31.EtceteraAndroid.scheduledNotifications;
 		scheduled.Clear();
@@ -176,6 +176,8 @@ public class ModesScreensTests
 		Assert.True(level.GetComponentsInChildren<GUIItemViewLevelRankEntry>()[0].isCurrentRank);
 		Assert.Equal("ranked_1_world", Item<GUIItemViewRankedLevelInfoLeaderboard>(frame, "ranked_1").leaderboardInfo.name);
 		Assert.Equal(2, Item<GUIItemViewPlayableScoreInfo>(frame, "ranked_1").currentPoints);
+		// Each of the two ranks fills half the bar: halfway through the last rank is three quarters.
+		Assert.Equal(0.75f, Item<GUIItemViewRankedLevelInfo>(frame, "ranked_2").ratingProgress, 3);
 		Item<GUIItemViewPlayableScoreInfo>(frame, "ranked_2").ShowPlayMenu();
 		_game.Run(0.5f);
 		Assert.False(GUIGame.IsPopupShowed(DB.GetItem<GUIPopupInfo>("RankedStartLevelPopup")));

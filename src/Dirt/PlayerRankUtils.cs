@@ -100,9 +100,9 @@ namespace Vellatix.Dirt
             var rank = GetRank(rating);
             if (rank == null)
                 return 0;
-            // Each rank gets an equal share of the bar. With 5 ranks, index 2 gives 0.5, and being
+            // Each rank gets an equal share of the bar. With 5 ranks, index 2 gives 0.4, and being
             // halfway through the rank adds 0.5 / 5 = 0.1.
-            var rankProgress = Mathf.InverseLerp(0, sortedRanks.Count - 1, rank.index);
+            var rankProgress = Mathf.InverseLerp(0, sortedRanks.Count, rank.index);
             var ratingProgress = Mathf.InverseLerp(rank.startRating, rank.endRating, rating) / sortedRanks.Count;
             // The clamp stops a full last rank from going past 1.
             return Mathf.Clamp01(rankProgress + ratingProgress);
