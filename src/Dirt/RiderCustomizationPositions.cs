@@ -205,7 +205,7 @@ namespace Vellatix.Dirt
 			if (_riderData != null && _riderData.info == item)
 				EquipSuit();
 			
-			if (item is RiderSuitInfo)
+			if (item is RiderSuitInfo && _riderData != null && _riderData.info == item)
 				_profileRiders.riderSuit = _riderData.info;
 				
 			else if (item is RiderSuitStyleInfo)
