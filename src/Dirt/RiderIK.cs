@@ -29,22 +29,24 @@ public class RiderIK: MonoBehaviour {
 
   public void SetBikeIK(BikeIK ik) {
     _bikeIK = ik;
-    _ikGoals[AvatarIKGoal.LeftFoot].target = ik.leftFoot;
-    _ikGoals[AvatarIKGoal.RightFoot].target = ik.rightFoot;
+    _ikGoals[AvatarIKGoal.LeftFoot].target = ik ? ik.leftFoot : null;
+    _ikGoals[AvatarIKGoal.RightFoot].target = ik ? ik.rightFoot : null;
 
-    _ikGoals[AvatarIKGoal.LeftHand].target = ik.leftHand;
-    _ikGoals[AvatarIKGoal.RightHand].target = ik.rightHand;
+    _ikGoals[AvatarIKGoal.LeftHand].target = ik ? ik.leftHand : null;
+    _ikGoals[AvatarIKGoal.RightHand].target = ik ? ik.rightHand : null;
 
-    _ikHints[AvatarIKHint.LeftKnee].target = ik.leftKnee;
-    _ikHints[AvatarIKHint.RightKnee].target = ik.rightKnee;
+    _ikHints[AvatarIKHint.LeftKnee].target = ik ? ik.leftKnee : null;
+    _ikHints[AvatarIKHint.RightKnee].target = ik ? ik.rightKnee : null;
 
-    _ikBody.target = ik.body;
-    _ikHead.target = ik.lookAt;
+    _ikBody.target = ik ? ik.body : null;
+    _ikHead.target = ik ? ik.lookAt : null;
 
     // _bikeIK is reassigned from the rider's bike, and the rider is reset to the bike's animation
     // pivot.
-    _bikeIK = _rider.bike.GetComponent<BikeIK>();
-    _rider.transform.ResetPRS(_rider.bike.animationPivot);
+    if (_rider.bike) {
+      _bikeIK = _rider.bike.GetComponent<BikeIK>();
+      _rider.transform.ResetPRS(_rider.bike.animationPivot);
+    }
   }
 
   void Awake() {
