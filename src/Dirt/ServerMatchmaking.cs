@@ -108,8 +108,10 @@ namespace Vellatix.Dirt
 			yield return command.start();
 
 			// On failure starting is reset inside OnRideStartFail and all ride state is cleared.
-			if (!ServerCommandUtils.GetResultFlag(command)) 
+			if (!ServerCommandUtils.GetResultFlag(command) || _currentLevel == null) 
 			{
+				if (_currentLevelScene == null)
+					GUIPopups.instance.Hide(entry.sceneInfo.loadingPopup);
 				OnRideStartFail();
 
 				CommonUtils.SafeInvoke(callback, false);
@@ -169,7 +171,8 @@ namespace Vellatix.Dirt
         {
 			starting = false;
 			// The popup is hidden before ClearRide nulls the scene info it comes from.
-			GUIPopups.instance.Hide(_currentLevelScene.loadingPopup);
+			if (_currentLevelScene != null)
+				GUIPopups.instance.Hide(_currentLevelScene.loadingPopup);
 
             GameNetworkHelper.instance.CheckDisconnection();
             ClearRide();
