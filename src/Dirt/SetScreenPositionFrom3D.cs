@@ -17,7 +17,7 @@ namespace Vellatix.Dirt
 		void Awake()
 		{
 			// Disabled without a target, so LateUpdate does no work.
-			enabled = _target != null;
+			target = _target;
 		}
 		
 		public Transform target
@@ -31,8 +31,8 @@ namespace Vellatix.Dirt
 			{
 				_target = value;
 				enabled = _target != null;
-				// The camera is looked up only here, so a target assigned in the inspector has no
-				// target camera and is never followed.
+				// The camera is looked up only here; Awake passes a target assigned in the inspector
+				// through this setter as well.
 				_targetCamera = _target == null ? null: NGUITools.FindCameraForLayer(_target.gameObject.layer);
 			}
 		}
