@@ -103,12 +103,18 @@ namespace Vellatix.Dirt
         /// </summary>
         private void OnEnable()
         {
-            _scene.activeChanged += OnActiveChanged;
+            if (_scene != null)
+            {
+                _scene.activeChanged += OnActiveChanged;
+            }
         }
 
         private void OnDisable()
         {
-            _scene.activeChanged -= OnActiveChanged;
+            if (_scene != null)
+            {
+                _scene.activeChanged -= OnActiveChanged;
+            }
         }
 
         private void OnActiveChanged()
@@ -293,7 +299,10 @@ namespace Vellatix.Dirt
         }
         protected override void SetActive(bool active)
         {
-            _camera.enabled = active;
+            if (_camera != null)
+            {
+                _camera.enabled = active;
+            }
         }
     }
 
