@@ -19,9 +19,12 @@ namespace Vellatix.Dirt
 
             // Remove broken lightmaps from scene
             if (lightmaps.Any(d => d.lightmapColor == null))
+            {
                 lightmaps = lightmaps
                     .Where(s => s.lightmapColor != null)
                     .ToArray();
+                LightmapSettings.lightmaps = lightmaps;
+            }
 
             // Find lightmap index and add new if not exists
             var index = lightmaps.FirstIndexOf(d => d.lightmapColor == lightmap);
