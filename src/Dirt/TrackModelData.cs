@@ -245,6 +245,7 @@ namespace Vellatix.Dirt
 				if (lightmaps.Any(d => d.lightmapColor == null))
 				{
 					lightmaps = lightmaps.Where(s => s.lightmapColor != null).ToArray();
+					LightmapSettings.lightmaps = lightmaps;
 				}
 
 				int lightmapIndex = lightmaps.FirstIndexOf(d => d.lightmapColor == lightmap);
