@@ -22,7 +22,7 @@ public class FanController : MonoBehaviour
         {
             // Acceleration mode ignores mass, so light and heavy bodies are pushed equally while
             // inside the trigger.
-            RB.AddRelativeForce(transform.forward * _forceAmount, ForceMode.Acceleration);
+            RB.AddForce(transform.forward * _forceAmount, ForceMode.Acceleration);
         }
     }
 }
