@@ -34,11 +34,15 @@ namespace Vellatix.NGUI {
         }
 
         private void OnListChanged() {
+            _elements.Clear();
+
+            if(!_list.currentListItems.Any()) {
+                return;
+            }
+
             // Bounds and size are captured once per list change and reused every frame.
             _bounds = _scrollView.bounds;
             _listSize = GetListSize();
-            
-            _elements.Clear();
 
             foreach(var t in _list.currentListItems.Select(i => i.transform)) {
                 var localPosition = t.localPosition;
