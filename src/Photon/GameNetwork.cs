@@ -303,7 +303,8 @@ namespace Vellatix.Photon
       if (!CheckError(true, () => CheckJoinRoomError(roomInfo)))
         return false;
       _joinRoomAsync.Start(callback);
-      PhotonNetwork.JoinRoom(roomInfo.name);
+      if (!PhotonNetwork.JoinRoom(roomInfo.name))
+        _joinRoomAsync.Finish(false);
       return true;
     }
 
@@ -405,7 +406,8 @@ namespace Vellatix.Photon
       if (!CheckError(true, CheckJoinOrCreateRoomError))
         return false;
       _joinOrCreateRoomAsync.Start(callback);
-      PhotonNetwork.JoinOrCreateRoom(roomName, roomOptions, TypedLobby.Default);
+      if (!PhotonNetwork.JoinOrCreateRoom(roomName, roomOptions, TypedLobby.Default))
+        _joinOrCreateRoomAsync.Finish(false);
       CommonUtils.SafeInvoke(startCreateOrJoinRoom);
       return true;
     }
@@ -496,7 +498,12 @@ namespace Vellatix.Photon
       if (roomInfo == null)
       {
         Debug.LogError("Unknown GameRoomInfo");
+        if (_joinRoomAsync.executed)
+          _joinRoomAsync.Finish(false);
+        if (_joinOrCreateRoomAsync.executed)
+          _joinOrCreateRoomAsync.Finish(false);
         LeaveRoom(null);
+        return;
       }
       // Only one GameRoom may exist. If one is already present, nothing is spawned, the pending
       // join tasks are left unfinished and joinRoom is not raised.
