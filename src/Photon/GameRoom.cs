@@ -72,12 +72,15 @@ namespace Vellatix.Photon
 			_players.Clear();
 
 			localPlayer = CreatePlayer(PhotonNetwork.player);
-			// Only the local player is marked connected here; players already in the room keep the
-			// default isConnected false.
+			// The local player and players already in the room are marked connected here.
 			localPlayer.isConnected = true;
 			_players.Add(PhotonNetwork.player, localPlayer);
 			foreach (var photonPlayer in PhotonNetwork.otherPlayers)
-				_players.Add(photonPlayer, CreatePlayer(photonPlayer));
+			{
+				var otherPlayer = CreatePlayer(photonPlayer);
+				otherPlayer.isConnected = true;
+				_players.Add(photonPlayer, otherPlayer);
+			}
 
 			// ClearState runs after the player map is rebuilt, so overrides can read players.
 			ClearState();
@@ -223,7 +226,14 @@ namespace Vellatix.Photon
 			JsonBaseUtils.Set(data, "sendedAt", networkTime);
 			// The payload travels as a JSON string; the method name of OnCustomEvent is the RPC
 			// target.
-			photonView.RPC(new Action<string, PhotonMessageInfo>(OnCustomEvent), targets, data.ToString());
+			var hash = data as Hash;
+			if (hash == null)
+			{
+				hash = new Hash();
+				foreach (var pair in data)
+					JsonBaseUtils.Set(hash, pair.Key, pair.Value);
+			}
+			photonView.RPC(new Action<string, PhotonMessageInfo>(OnCustomEvent), targets, hash.ToString());
 		}
 
 		[PunRPC]
