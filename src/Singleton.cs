@@ -15,12 +15,12 @@ namespace Vellatix {
 
             Component component;
             // A destroyed clone compares false with Unity's null check, so a new clone is made in
-            // that case. The stale entry is still in the dictionary, though, and Add would then
-            // throw for the duplicate key.
+            // that case. The stale entry is still in the dictionary, though, so it is overwritten
+            // with the new clone.
             if (!_instances.TryGetValue (prefab, out component) || !component) {
                 component      = prefab.Clone ();
                 component.name = "@Singleton#" + prefab.name;
-                _instances.Add (prefab, component);
+                _instances[prefab] = component;
             }
 
             return (T) component;
@@ -32,7 +32,7 @@ namespace Vellatix {
             if (!_instances.TryGetValue (transform, out component) || !component) {
                 component      = prefab.Clone ().transform;
                 component.name = "@Singleton#" + prefab.name;
-                _instances.Add (transform, component);
+                _instances[transform] = component;
             }
 
             return ((Transform) component).gameObject;
