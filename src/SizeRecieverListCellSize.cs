@@ -21,6 +21,7 @@ namespace Vellatix {
 
         protected override void SetHeight (float height) {
             list.cellHeight = height;
+            list.UpdateElementsPosition();
         }
 
         protected override bool Initialize () {
