@@ -204,6 +204,9 @@ public class ModesScreensTests
 		Assert.True(Item<GUIItemViewRideSceneInfo>(map, "enduro").packInfo.IsLocked());
 		var stage = Item<GUIItemViewStorylineStageInfo>(map, "stage_1");
 		Assert.True(stage.stageEntry.hasReward);
+		// The map's current stage is the one whose reward waits, and none once it is taken.
+		var view = map.GetComponent<GUIViewRideSceneMap>();
+		Assert.Same(stage.item, view.currentStage);
 		var next = Item<GUIItemViewStorylineLevelInfo>(map, "storyline_2");
 		Assert.True(next.isCurrentLevel);
 		Assert.False(next.canShow);
@@ -213,6 +216,7 @@ public class ModesScreensTests
 		Assert.Equal("stage_1", (string)Sent("releaseStorylineStageReward")["item"]);
 		Popup("FreeRewardsPopup");
 		Assert.True(stage.stageEntry.rewarded);
+		Assert.Null(view.currentStage);
 		Assert.True(next.canShow);
 	}
 
