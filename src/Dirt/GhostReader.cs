@@ -30,7 +30,7 @@ public class GhostReader
 
     public bool Get(float time, Bike bike)
     {
-        var isEndReached = false;
+        var isPlaying = false;
         
         // The scan below only moves forward, so asking for an earlier time rewinds the cursor to
         // the start.
@@ -43,19 +43,19 @@ public class GhostReader
         // With fewer than two frames there is no pair to blend, so the bike is left untouched.
         if (_frames.Length < 2)
         {
-            return isEndReached;
+            return isPlaying;
         }
         while (_current < _frames.Length - 1)
         {
             if (_frames[_current].time > time)
             {
-                isEndReached = true;
+                isPlaying = true;
                 break;
             }
             ++_current;
         }
         // The scan stops at the last frame without testing it, so a time inside the last pair counts too.
-        isEndReached = _frames[_current].time > time;
+        isPlaying = _frames[_current].time > time;
         var prevState = _frames[_current - 1];
         var nextState = _frames[_current];
         // InverseLerp clamps to 0..1, so times past the last frame hold the final frame. Frames at
@@ -64,7 +64,7 @@ public class GhostReader
         var frame = GhostFrame.Lerp(prevState, nextState, factor);
         SetState(frame, bike);
 
-        return isEndReached;
+        return isPlaying;
     }
 
     private static void SetState(GhostFrame frame, Bike bike)
