@@ -55,10 +55,10 @@ namespace Vellatix.Dirt
         List<DBItem> _activeItems = new List<DBItem>();
         public List<DBItem> activeItems => _activeItems;
         /// <summary>
-        /// This is the first completed stage whose reward has already been released, not the stage
-        /// in progress.
+        /// This is the first completed stage whose reward waits to be taken, not the stage in
+        /// progress.
         /// </summary>
-        public StorylineStageInfo currentStage => sceneInfo.GetPack().stages.Where(CompletableUtils.IsCompleted).FirstOrDefault(RewardableTargetUtils.HasRewarded);
+        public StorylineStageInfo currentStage => sceneInfo.GetPack().stages.Where(CompletableUtils.IsCompleted).FirstOrDefault(RewardableTargetUtils.HasReward);
         public StorylineLevelInfo currentLevel => sceneInfo.GetPack().levels.FirstOrDefault(CompletableUtils.IsUncompleted);
         public StorylineLevelInfo lastLevel => sceneInfo.GetPack().levels.LastOrDefault();
 

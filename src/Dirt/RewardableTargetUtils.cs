@@ -2,7 +2,7 @@ namespace Vellatix.Dirt
 {
 	public static class RewardableTargetUtils
 	{
-		public static bool HasRewarded(this IRewardableTarget item)
+		public static bool HasReward(this IRewardableTarget item)
 		{
 			// Reads whether the entry still offers a reward, so a true result here means a reward
 			// is available.
@@ -13,7 +13,7 @@ namespace Vellatix.Dirt
 
 		public static bool NoReward(this IRewardableTarget item)
 		{
-			return !item.HasRewarded();
+			return !item.HasReward();
 		}
 	}
 }
