@@ -17,9 +17,9 @@ namespace Vellatix.Dirt.Analytics
         {
             Hash hash = new Hash();
             JsonBaseUtils.Set(hash, "eventPath", this.path);
-            int int32 = JsonValuesUtils.GetInt32(jsonObject, "count", 0);
-            string str = string.Format(this.nameFormat, int32);
-            return new AnalyticsEventData { eventType = "DESIGN_EVENT", eventName = str, options = hash };
+            int count = JsonValuesUtils.GetInt32(jsonObject, "count", 0);
+            string eventName = string.Format(this.nameFormat, count);
+            return new AnalyticsEventData { eventType = "DESIGN_EVENT", eventName = eventName, options = hash };
         }
 
         /// <summary>
@@ -29,14 +29,14 @@ namespace Vellatix.Dirt.Analytics
         public void IncrementEventCount()
         {
             IDictionary<string, object> settings = base.info.settings;
-            int num = JsonValuesUtils.GetInt32(settings, "count", 0) + 1;
-            this.LogFormat("{0} new count: {1}", new object[] { base.info.name, num });
-            JsonBaseUtils.Set(settings, "count", num);
+            int count = JsonValuesUtils.GetInt32(settings, "count", 0) + 1;
+            this.LogFormat("{0} new count: {1}", new object[] { base.info.name, count });
+            JsonBaseUtils.Set(settings, "count", count);
             DBSettingsUtils.UpdateSettings(base.info, true);
-            if (LinqReplacement.Contains<int>(this.eventNumbers, num))
+            if (LinqReplacement.Contains<int>(this.eventNumbers, count))
             {
                 Hash jsonObject = new Hash();
-                JsonBaseUtils.Set(jsonObject, "count", num);
+                JsonBaseUtils.Set(jsonObject, "count", count);
                 base.Send(jsonObject);
             }
         }
