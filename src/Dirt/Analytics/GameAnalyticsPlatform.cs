@@ -38,8 +38,8 @@ namespace Vellatix.Dirt.Analytics
             {
                 eventValue = new float?(Convert.ToSingle(eventData.eventValue));
             }
-            string str2 = JsonValuesUtils.GetString(eventData.options, "eventPath", string.Empty);
-            this.SendDesignEvent(str2 + eventName, eventValue);
+            string eventPath = JsonValuesUtils.GetString(eventData.options, "eventPath", string.Empty);
+            this.SendDesignEvent(eventPath + eventName, eventValue);
         }
 
         /// <summary>
@@ -48,24 +48,24 @@ namespace Vellatix.Dirt.Analytics
         /// </summary>
         protected virtual void SendResourceEvent(string currency, int amount, string itemType, string itemId)
         {
-            string str = (amount > 0) ? "Source" : "Sink";
-            this.LogFormat("addResourceEvent({0},{1},{2},{3},{4})", new object[] { str, currency, Mathf.Abs(amount), itemType, itemId });
+            string flowType = (amount > 0) ? "Source" : "Sink";
+            this.LogFormat("addResourceEvent({0},{1},{2},{3},{4})", new object[] { flowType, currency, Mathf.Abs(amount), itemType, itemId });
         }
 
         protected void SendResourceEvent(AnalyticsEventData eventData)
         {
             // A missing count reads as 0 and is dropped with a warning.
-            int int32 = JsonValuesUtils.GetInt32(eventData.options, "count", 0);
-            if (int32 == 0)
+            int count = JsonValuesUtils.GetInt32(eventData.options, "count", 0);
+            if (count == 0)
             {
                 this.LogWarning("No currency change");
             }
             else
             {
                 string eventName = eventData.eventName;
-                string str2 = JsonValuesUtils.GetString(eventData.options, "itemId", string.Empty);
-                string str3 = JsonValuesUtils.GetString(eventData.options, "currency", string.Empty);
-                this.SendResourceEvent(str3, int32, eventName, str2);
+                string itemId = JsonValuesUtils.GetString(eventData.options, "itemId", string.Empty);
+                string currency = JsonValuesUtils.GetString(eventData.options, "currency", string.Empty);
+                this.SendResourceEvent(currency, count, eventName, itemId);
             }
         }
 
