@@ -32,17 +32,17 @@ namespace Vellatix.Dirt.Analytics
         /// </summary>
         protected void SendResourceEvent(AnalyticsEventData eventData)
         {
-            int int32 = JsonValuesUtils.GetInt32(eventData.options, "count", 0);
-            if (int32 == 0)
+            int count = JsonValuesUtils.GetInt32(eventData.options, "count", 0);
+            if (count == 0)
             {
                 this.LogWarning("No currency change");
             }
             else
             {
                 string eventName = eventData.eventName;
-                string str2 = JsonValuesUtils.GetString(eventData.options, "itemId", string.Empty);
-                string str3 = JsonValuesUtils.GetString(eventData.options, "currency", string.Empty);
-                this.SendResourceEvent(str3, int32, eventName, str2);
+                string itemId = JsonValuesUtils.GetString(eventData.options, "itemId", string.Empty);
+                string currency = JsonValuesUtils.GetString(eventData.options, "currency", string.Empty);
+                this.SendResourceEvent(currency, count, eventName, itemId);
             }
         }
 
