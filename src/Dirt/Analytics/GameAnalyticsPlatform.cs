@@ -36,7 +36,7 @@ namespace Vellatix.Dirt.Analytics
             float? eventValue = null;
             if (eventData.eventValue != null)
             {
-                eventValue = new float?(Convert.ToSingle(eventData.eventValue));
+                eventValue = Convert.ToSingle(eventData.eventValue);
             }
             string eventPath = JsonValuesUtils.GetString(eventData.options, "eventPath", string.Empty);
             this.SendDesignEvent(eventPath + eventName, eventValue);
