@@ -17,12 +17,12 @@ namespace Vellatix.Dirt.Analytics
 
         private void OnDisable()
         {
-            ServerProfile.profileChanged -= new Action(this.OnProfileChanged);
+            ServerProfile.profileChanged -= this.OnProfileChanged;
         }
 
         private void OnEnable()
         {
-            ServerProfile.profileChanged += new Action(this.OnProfileChanged);
+            ServerProfile.profileChanged += this.OnProfileChanged;
         }
 
         /// <summary>
