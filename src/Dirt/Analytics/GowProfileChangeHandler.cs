@@ -31,19 +31,19 @@ namespace Vellatix.Dirt.Analytics
         /// </summary>
         private void OnProfileChanged()
         {
-            bool flag = false;
+            bool changed = false;
             IDictionary<string, object> data = AppModules.GetInstance<ServerProfile>().profileData.data;
-            foreach (string str in this.profileKeys)
+            foreach (string key in this.profileKeys)
             {
-                object y = ArrayUtils.GetValue<string, object>(data, str, null);
-                object obj3 = ArrayUtils.GetValue<string, object>(this._profile, str, null);
-                if (!object.Equals(y, obj3))
+                object value = ArrayUtils.GetValue<string, object>(data, key, null);
+                object sentValue = ArrayUtils.GetValue<string, object>(this._profile, key, null);
+                if (!object.Equals(value, sentValue))
                 {
-                    ArrayUtils.AddOrSet<string, object>(this._profile, str, y);
-                    flag = true;
+                    ArrayUtils.AddOrSet<string, object>(this._profile, key, value);
+                    changed = true;
                 }
             }
-            if (flag)
+            if (changed)
             {
                 this.UpdateProfile();
             }
