@@ -64,20 +64,20 @@ namespace Vellatix.Dirt.Analytics.Hate
 
         private void OnDisable()
         {
-            ServerProfile.profileChanged -= new Action(this.OnProfileChanged);
-            GamePurchases.cantReleasePrice -= new Action<PaymentData>(this.OnCantReleasePrice);
-            RideReward.finishRide -= new Action<IPlayableInfo>(this.OnFinishRide);
-            GameNetworkHelper.bestRegionChecked -= new Action(this.OnBestRegionChecked);
-            ServerProfile.serverTimeSync -= new Action(this.OnServerTimeSync);
+            ServerProfile.profileChanged -= this.OnProfileChanged;
+            GamePurchases.cantReleasePrice -= this.OnCantReleasePrice;
+            RideReward.finishRide -= this.OnFinishRide;
+            GameNetworkHelper.bestRegionChecked -= this.OnBestRegionChecked;
+            ServerProfile.serverTimeSync -= this.OnServerTimeSync;
         }
 
         private void OnEnable()
         {
-            ServerProfile.profileChanged += new Action(this.OnProfileChanged);
-            GamePurchases.cantReleasePrice += new Action<PaymentData>(this.OnCantReleasePrice);
-            RideReward.finishRide += new Action<IPlayableInfo>(this.OnFinishRide);
-            GameNetworkHelper.bestRegionChecked += new Action(this.OnBestRegionChecked);
-            ServerProfile.serverTimeSync += new Action(this.OnServerTimeSync);
+            ServerProfile.profileChanged += this.OnProfileChanged;
+            GamePurchases.cantReleasePrice += this.OnCantReleasePrice;
+            RideReward.finishRide += this.OnFinishRide;
+            GameNetworkHelper.bestRegionChecked += this.OnBestRegionChecked;
+            ServerProfile.serverTimeSync += this.OnServerTimeSync;
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace Vellatix.Dirt.Analytics.Hate
         {
             Ride instance = Ride.instance;
             int rideResultPosition = instance.localPlayer.stateData.rideResultPosition;
-            int num2 = LinqReplacement.Count<IRidePlayer>(instance.players, new Func<IRidePlayer, bool>(RidePlayerUtils.IsBot));
+            int num2 = LinqReplacement.Count<IRidePlayer>(instance.players, RidePlayerUtils.IsBot);
             if (num2 > 0)
             {
                 Hash data = new Hash();
