@@ -43,7 +43,7 @@ namespace Vellatix.Dirt.Analytics.Hate
                             string eventName = string.Format("UX:Ping:{0}:{1}", code, region.Code);
                             if (this.gameAnalyticsEnabled)
                             {
-                                GameAnalytics.NewDesignEvent(eventName, (float) region.Ping);
+                                GameAnalytics.NewDesignEvent(eventName, region.Ping);
                             }
                         }
                     }
@@ -128,7 +128,7 @@ namespace Vellatix.Dirt.Analytics.Hate
                 string eventName = string.Format("UX:Game server ping:{0}:{1}", host, country.name);
                 if (this.gameAnalyticsEnabled)
                 {
-                    GameAnalytics.NewDesignEvent(eventName, (float) serverPing);
+                    GameAnalytics.NewDesignEvent(eventName, serverPing);
                 }
             }
         }
