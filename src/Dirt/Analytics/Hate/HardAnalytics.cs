@@ -86,14 +86,14 @@ namespace Vellatix.Dirt.Analytics.Hate
         /// </summary>
         private void OnFinishRide(IPlayableInfo levelInfo)
         {
-            Ride instance = Ride.instance;
-            int rideResultPosition = instance.localPlayer.stateData.rideResultPosition;
-            int num2 = LinqReplacement.Count<IRidePlayer>(instance.players, RidePlayerUtils.IsBot);
-            if (num2 > 0)
+            Ride ride = Ride.instance;
+            int rideResultPosition = ride.localPlayer.stateData.rideResultPosition;
+            int botsCount = LinqReplacement.Count<IRidePlayer>(ride.players, RidePlayerUtils.IsBot);
+            if (botsCount > 0)
             {
                 Hash data = new Hash();
-                string str = string.Format("{0} Bots:{1} Place", num2, rideResultPosition);
-                JsonBaseUtils.Set(data, "customEventName", str);
+                string eventName = string.Format("{0} Bots:{1} Place", botsCount, rideResultPosition);
+                JsonBaseUtils.Set(data, "customEventName", eventName);
                 AnalyticsManager manager = AppModules.GetInstance<AnalyticsManager>();
                 ArrayUtils.ForEach<AnalyticsEventInfo>(this.botEvents, delegate (AnalyticsEventInfo i) {
                     manager.Send(i, data);
@@ -117,12 +117,12 @@ namespace Vellatix.Dirt.Analytics.Hate
         /// </summary>
         private void OnServerTimeSync()
         {
-            GameServer instance = AppModules.GetInstance<GameServer>();
-            ServerProfile profile = AppModules.GetInstance<ServerProfile>();
-            Profile profile2 = Profile.instance;
-            string host = instance.host;
-            CountryInfo country = profile2.country;
-            int serverPing = profile.serverPing;
+            GameServer server = AppModules.GetInstance<GameServer>();
+            ServerProfile serverProfile = AppModules.GetInstance<ServerProfile>();
+            Profile profile = Profile.instance;
+            string host = server.host;
+            CountryInfo country = profile.country;
+            int serverPing = serverProfile.serverPing;
             if (((serverPing >= 0) && (country != null)) && !string.IsNullOrEmpty(host))
             {
                 string eventName = string.Format("UX:Game server ping:{0}:{1}", host, country.name);
