@@ -40,10 +40,10 @@ namespace Vellatix.Dirt.Analytics
             {
                 return "UnknownItem";
             }
-            DBItem item2 = DB.GetItem(item);
-            if (item2 != null)
+            DBItem dbItem = DB.GetItem(item);
+            if (dbItem != null)
             {
-                return item2.name;
+                return dbItem.name;
             }
             return item;
         }
