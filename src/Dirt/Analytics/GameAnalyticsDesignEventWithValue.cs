@@ -15,7 +15,7 @@ namespace Vellatix.Dirt.Analytics
         /// </summary>
         protected override AnalyticsEventData CreateEventData(IDictionary<string, object> jsonObject)
         {
-            string str = string.Format(this.eventNameFormat, ArrayUtils.SelectArray<object, PropertyDelegate>(this.eventNameProperties, new Func<PropertyDelegate, object>(PropertyDelegateUtils.Get<object>)));
+            string str = string.Format(this.eventNameFormat, ArrayUtils.SelectArray<object, PropertyDelegate>(this.eventNameProperties, PropertyDelegateUtils.Get<object>));
             return new AnalyticsEventData { eventType = "DESIGN_EVENT", eventName = str, eventValue = PropertyDelegateUtils.Get<float>(this.valueProperty) };
         }
     }

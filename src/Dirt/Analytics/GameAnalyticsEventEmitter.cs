@@ -27,12 +27,12 @@ namespace Vellatix.Dirt.Analytics
 
         private void OnDisable()
         {
-            this._eventDelegate.RemoveReceiver<object>(new Action<object>(this.OnEvent));
+            this._eventDelegate.RemoveReceiver<object>(this.OnEvent);
         }
 
         private void OnEnable()
         {
-            this._eventDelegate.AddReceiver<object>(new Action<object>(this.OnEvent));
+            this._eventDelegate.AddReceiver<object>(this.OnEvent);
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace Vellatix.Dirt.Analytics
         {
             Hash jsonObject = new Hash();
             this._eventValue = value;
-            JsonBaseUtils.Set(jsonObject, "customEventName", string.Format(this._customEventNameFormat, ArrayUtils.SelectArray<object, PropertyDelegate>(this._customEventNameArgs, new Func<PropertyDelegate, object>(PropertyDelegateUtils.Get<object>))));
+            JsonBaseUtils.Set(jsonObject, "customEventName", string.Format(this._customEventNameFormat, ArrayUtils.SelectArray<object, PropertyDelegate>(this._customEventNameArgs, PropertyDelegateUtils.Get<object>)));
             // Unlike the setup component, a missing value property gives null instead of failing.
             JsonBaseUtils.Set(jsonObject, "value", PropertyDelegateUtils.GetOrDefault<object>(this._valueProperty, null));
             this._eventValue = null;

@@ -20,7 +20,7 @@ namespace Vellatix.Dirt.Analytics
         public void Send()
         {
             Hash jsonObject = new Hash();
-            JsonBaseUtils.Set(jsonObject, "customEventName", string.Format(this._customEventNameFormat, ArrayUtils.SelectArray<object, PropertyDelegate>(this._customEventNameArgs, new Func<PropertyDelegate, object>(PropertyDelegateUtils.Get<object>))));
+            JsonBaseUtils.Set(jsonObject, "customEventName", string.Format(this._customEventNameFormat, ArrayUtils.SelectArray<object, PropertyDelegate>(this._customEventNameArgs, PropertyDelegateUtils.Get<object>)));
             JsonBaseUtils.Set(jsonObject, "value", PropertyDelegateUtils.Get<object>(this._valueProperty));
             base.Invoke(jsonObject);
         }
