@@ -15,8 +15,8 @@ namespace Vellatix.Dirt.Analytics
         /// </summary>
         protected override AnalyticsEventData CreateEventData(IDictionary<string, object> jsonObject)
         {
-            string str = string.Format(this.eventNameFormat, ArrayUtils.SelectArray<object, PropertyDelegate>(this.eventNameProperties, PropertyDelegateUtils.Get<object>));
-            return new AnalyticsEventData { eventType = "DESIGN_EVENT", eventName = str, eventValue = PropertyDelegateUtils.Get<float>(this.valueProperty) };
+            string eventName = string.Format(this.eventNameFormat, ArrayUtils.SelectArray<object, PropertyDelegate>(this.eventNameProperties, PropertyDelegateUtils.Get<object>));
+            return new AnalyticsEventData { eventType = "DESIGN_EVENT", eventName = eventName, eventValue = PropertyDelegateUtils.Get<float>(this.valueProperty) };
         }
     }
 }
