@@ -29,9 +29,9 @@ namespace Vellatix.Dirt.Analytics
 
 			// Platforms without a supported implementation get no instance, so events sent to them
 			// return false.
-			var pl = DB.GetItems<AnalyticsPlatformInfo>().Where(ImplementationUtils.HasSupportedImplementation);
+			var supportedPlatforms = DB.GetItems<AnalyticsPlatformInfo>().Where(ImplementationUtils.HasSupportedImplementation);
 
-			foreach (var platformInfo in pl)
+			foreach (var platformInfo in supportedPlatforms)
 			{
 				var implInfo = ImplementationUtils.GetSupportedImplementationOrSelf(platformInfo);
 
