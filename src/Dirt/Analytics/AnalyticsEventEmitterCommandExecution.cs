@@ -44,9 +44,9 @@ namespace Vellatix.Dirt.Analytics
 		/// One command can fire several times, for example at both start and finish, if several
 		/// flags are set.
 		/// </summary>
-		void CheckEvent(bool flag, GameServerCommandInfo commandInfo)
+		void CheckEvent(bool stageHandled, GameServerCommandInfo commandInfo)
 		{
-			if (flag && commands.Contains(commandInfo))
+			if (stageHandled && commands.Contains(commandInfo))
 			{
 				Invoke();
 			}
