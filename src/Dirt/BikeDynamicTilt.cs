@@ -40,9 +40,9 @@ namespace Vellatix.Dirt
             _rigidbody = GetComponent<Rigidbody>();
             _bike = GetComponent<IBikeDynamic>();
 
-            foreach(var bodody in GetComponents<Rigidbody>())
+            foreach(var body in GetComponents<Rigidbody>())
             {
-                bodody.drag = .1f;
+                body.drag = .1f;
             }
         }
         #endregion
