@@ -18,12 +18,12 @@ namespace Vellatix.Dirt
       _rigidbody.constraints = 0;
       if (updateRotation)
       {
-        var intertia = _rigidbody.inertiaTensor;
+        var inertia = _rigidbody.inertiaTensor;
         // Infinite inertia on Y and Z blocks rotation about those axes, leaving rotation only
         // about X.
-        intertia.y = float.PositiveInfinity;
-        intertia.z = float.PositiveInfinity;
-        _rigidbody.inertiaTensor = intertia;
+        inertia.y = float.PositiveInfinity;
+        inertia.z = float.PositiveInfinity;
+        _rigidbody.inertiaTensor = inertia;
       }
       _rigidbody.constraints |= RigidbodyConstraints.FreezePositionX;
     }
