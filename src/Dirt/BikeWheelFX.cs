@@ -145,10 +145,10 @@ namespace Vellatix.Dirt
 		/// <summary>
 		/// Manual override: stops per-frame surface checks until ResetActiveDirt is called.
 		/// </summary>
-		public void SetActiveDirt(Material materail)
+		public void SetActiveDirt(Material material)
 		{
-			_contactMaterial = materail;
-			SetActiveDirt(GetCollisionDirt(materail));
+			_contactMaterial = material;
+			SetActiveDirt(GetCollisionDirt(material));
 			_autoCheckDirt = false;
 		}
 
