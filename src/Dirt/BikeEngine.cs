@@ -44,8 +44,8 @@ namespace Vellatix.Dirt
         void Start()
         {
             // Muted bikes drop their engine sound entirely.
-            BikeMute mgr = GetComponentInParent<BikeMute>();
-            if (mgr)
+            BikeMute mute = GetComponentInParent<BikeMute>();
+            if (mute)
             {
                 DestroyImmediate(this);
                 return;

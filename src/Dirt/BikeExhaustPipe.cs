@@ -15,8 +15,8 @@ namespace Vellatix.Dirt
         void Start ()
         {
             // Muted bikes get no exhaust.
-            BikeMute mgr = GetComponentInParent<BikeMute>();
-            if (mgr)
+            BikeMute mute = GetComponentInParent<BikeMute>();
+            if (mute)
                 return;
 
             _bike = GetComponentInParent<Bike>();
