@@ -13,13 +13,13 @@ namespace Vellatix.Dirt
         
         protected override BikePartDisassembleData CreateInstance(IDictionary<string, object> data)
         {
-            var rewardData = base.CreateInstance(data);
+            var disassembleData = base.CreateInstance(data);
 
-            var bikeData = AppModules.GetInstance<ProfileBike>().bikeParts.FirstOrDefault(i => i.id == rewardData.id);
+            var bikePart = AppModules.GetInstance<ProfileBike>().bikeParts.FirstOrDefault(i => i.id == disassembleData.id);
             // Left null when the profile has no part with this id.
-            rewardData.bikePartData = bikeData;
+            disassembleData.bikePartData = bikePart;
 
-            return rewardData;
+            return disassembleData;
         }
 
         #endregion
