@@ -50,10 +50,10 @@ namespace Vellatix.Dirt
         /// </summary>
         public static int GetIconKey(BikePartData partData)
         {
-            var part = partData.partInfo.GetHashCode();
-            var style = partData.styleInfo.GetHashCode();
+            var partHash = partData.partInfo.GetHashCode();
+            var styleHash = partData.styleInfo.GetHashCode();
 
-            var key = CommonUtils.MergeHashcode(part, style);
+            var key = CommonUtils.MergeHashcode(partHash, styleHash);
             return key;
         }
 
