@@ -130,9 +130,9 @@ namespace Vellatix.Dirt
             if (item == null || _bikeData.styleInfo == item || _bikeData.info != item.bike)
                 return;
             _bikeData.styleInfo = item;
-            var info = _profileBikes.GetBikeEntry(_bikeData.info);
+            var entry = _profileBikes.GetBikeEntry(_bikeData.info);
             // Only owned styles are saved to the profile; others are shown as a preview only.
-            if (info.currentStyleInfo != item && item.IsUpgraded())
+            if (entry.currentStyleInfo != item && item.IsUpgraded())
                 _profileBikes.SetBikeStyle(_bikeData.info, item);
             RecreateBike(_bikeData);
             Changed();
