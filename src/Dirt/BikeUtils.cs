@@ -166,10 +166,10 @@ namespace Vellatix.Dirt
             return aValue.CompareTo(bValue);
         }
 
-        public static int CompareBikePartPerks(BikePartData a, BikePartData b, PerkInfo statInfo)
+        public static int CompareBikePartPerks(BikePartData a, BikePartData b, PerkInfo perkInfo)
         {
-            var aValue = GetStatValue(a.perks, statInfo);
-            var bValue = GetStatValue(b.perks, statInfo);
+            var aValue = GetStatValue(a.perks, perkInfo);
+            var bValue = GetStatValue(b.perks, perkInfo);
             return aValue.CompareTo(bValue);
         }
 
