@@ -54,13 +54,13 @@ namespace Vellatix.Dirt
                     // this handler's power is used.
                     var handler = coll.contacts.SelectNotNull(c => c.thisCollider.GetComponent<CrashHandler>())
                         .MaxElementOrDefault(c => c.power);
-                    var p = handler == null ? power : handler.power;
+                    var contactPower = handler == null ? power : handler.power;
                     contact.SafeInvoke(new ContactData
                     {
                         handler = this,
                         player = target,
                         coll = coll,
-                        power = p
+                        power = contactPower
                     });
                 }
             }
