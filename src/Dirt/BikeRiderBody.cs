@@ -17,7 +17,7 @@ namespace Vellatix.Dirt
     void OnCollisionEnter(Collision coll)
     {
       // Any contact with an object outside layer 8 kills the rider.
-      if (coll.gameObject.layer != 8)
+      if (coll.gameObject.layer != Layer.Bike)
         MonoBehaviourUtils.WaitForEndOfFrame(this, OnLocalPlayerDie);
     }
     

@@ -28,7 +28,7 @@ namespace Vellatix.Dirt
         /// </summary>
         private void OnCollisionStay(Collision coll)
         {
-            if (coll.gameObject.layer != 8)
+            if (coll.gameObject.layer != Layer.Bike)
             {
                 _contact = coll.gameObject;
                 _contactColliders = coll.contacts.SelectArray(c => c.thisCollider);
