@@ -14,14 +14,14 @@ namespace Vellatix.Dirt
 		public override int GetNoticesCount()
 		{
 			int result=0;
-			RiderCustomizationPositions posInit=RiderCustomizationPositions.instance;
+			RiderCustomizationPositions customization=RiderCustomizationPositions.instance;
 			// With no customization positions or rider data there is nothing to count, so the
 			// badge shows zero.
-			if(posInit==null || posInit.riderData==null)
+			if(customization==null || customization.riderData==null)
 			{
 				return result;
 			}
-			RiderSuitInfo info=posInit.riderData.info;
+			RiderSuitInfo info=customization.riderData.info;
 			// Non-upgraded suits contribute no style notices here.
 			if(info==null || info.IsNonUpgraded())
 			{
