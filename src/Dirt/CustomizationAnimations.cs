@@ -22,19 +22,19 @@ namespace Vellatix.Dirt
             return this.current;
         }
 
-        public bool IsInState(CustomAnimationStates _state)
+        public bool IsInState(CustomAnimationStates state)
         {
-            return (this.current == _state);
+            return (this.current == state);
         }
 
         /// <summary>
         /// The trigger name is the enum member's name, so renaming a member requires renaming the
         /// Animator trigger.
         /// </summary>
-        public void SetState(CustomAnimationStates _newState)
+        public void SetState(CustomAnimationStates newState)
         {
-            this.current = _newState;
-            this._controller.SetTrigger(_newState.ToString());
+            this.current = newState;
+            this._controller.SetTrigger(newState.ToString());
         }
 
         public enum CustomAnimationStates
