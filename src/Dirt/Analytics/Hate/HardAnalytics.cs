@@ -43,7 +43,7 @@ namespace Vellatix.Dirt.Analytics.Hate
                             string eventName = string.Format("UX:Ping:{0}:{1}", code, region.Code);
                             if (this.gameAnalyticsEnabled)
                             {
-                                GameAnalytics.NewDesignEvent(eventName, (float) region.Ping);
+                                GameAnalytics.NewDesignEvent(eventName, region.Ping);
                             }
                         }
                     }
@@ -64,20 +64,20 @@ namespace Vellatix.Dirt.Analytics.Hate
 
         private void OnDisable()
         {
-            ServerProfile.profileChanged -= new Action(this.OnProfileChanged);
-            GamePurchases.cantReleasePrice -= new Action<PaymentData>(this.OnCantReleasePrice);
-            RideReward.finishRide -= new Action<IPlayableInfo>(this.OnFinishRide);
-            GameNetworkHelper.bestRegionChecked -= new Action(this.OnBestRegionChecked);
-            ServerProfile.serverTimeSync -= new Action(this.OnServerTimeSync);
+            ServerProfile.profileChanged -= this.OnProfileChanged;
+            GamePurchases.cantReleasePrice -= this.OnCantReleasePrice;
+            RideReward.finishRide -= this.OnFinishRide;
+            GameNetworkHelper.bestRegionChecked -= this.OnBestRegionChecked;
+            ServerProfile.serverTimeSync -= this.OnServerTimeSync;
         }
 
         private void OnEnable()
         {
-            ServerProfile.profileChanged += new Action(this.OnProfileChanged);
-            GamePurchases.cantReleasePrice += new Action<PaymentData>(this.OnCantReleasePrice);
-            RideReward.finishRide += new Action<IPlayableInfo>(this.OnFinishRide);
-            GameNetworkHelper.bestRegionChecked += new Action(this.OnBestRegionChecked);
-            ServerProfile.serverTimeSync += new Action(this.OnServerTimeSync);
+            ServerProfile.profileChanged += this.OnProfileChanged;
+            GamePurchases.cantReleasePrice += this.OnCantReleasePrice;
+            RideReward.finishRide += this.OnFinishRide;
+            GameNetworkHelper.bestRegionChecked += this.OnBestRegionChecked;
+            ServerProfile.serverTimeSync += this.OnServerTimeSync;
         }
 
         /// <summary>
@@ -86,14 +86,14 @@ namespace Vellatix.Dirt.Analytics.Hate
         /// </summary>
         private void OnFinishRide(IPlayableInfo levelInfo)
         {
-            Ride instance = Ride.instance;
-            int rideResultPosition = instance.localPlayer.stateData.rideResultPosition;
-            int num2 = LinqReplacement.Count<IRidePlayer>(instance.players, new Func<IRidePlayer, bool>(RidePlayerUtils.IsBot));
-            if (num2 > 0)
+            Ride ride = Ride.instance;
+            int rideResultPosition = ride.localPlayer.stateData.rideResultPosition;
+            int botsCount = LinqReplacement.Count<IRidePlayer>(ride.players, RidePlayerUtils.IsBot);
+            if (botsCount > 0)
             {
                 Hash data = new Hash();
-                string str = string.Format("{0} Bots:{1} Place", num2, rideResultPosition);
-                JsonBaseUtils.Set(data, "customEventName", str);
+                string eventName = string.Format("{0} Bots:{1} Place", botsCount, rideResultPosition);
+                JsonBaseUtils.Set(data, "customEventName", eventName);
                 AnalyticsManager manager = AppModules.GetInstance<AnalyticsManager>();
                 ArrayUtils.ForEach<AnalyticsEventInfo>(this.botEvents, delegate (AnalyticsEventInfo i) {
                     manager.Send(i, data);
@@ -117,18 +117,18 @@ namespace Vellatix.Dirt.Analytics.Hate
         /// </summary>
         private void OnServerTimeSync()
         {
-            GameServer instance = AppModules.GetInstance<GameServer>();
-            ServerProfile profile = AppModules.GetInstance<ServerProfile>();
-            Profile profile2 = Profile.instance;
-            string host = instance.host;
-            CountryInfo country = profile2.country;
-            int serverPing = profile.serverPing;
+            GameServer server = AppModules.GetInstance<GameServer>();
+            ServerProfile serverProfile = AppModules.GetInstance<ServerProfile>();
+            Profile profile = Profile.instance;
+            string host = server.host;
+            CountryInfo country = profile.country;
+            int serverPing = serverProfile.serverPing;
             if (((serverPing >= 0) && (country != null)) && !string.IsNullOrEmpty(host))
             {
                 string eventName = string.Format("UX:Game server ping:{0}:{1}", host, country.name);
                 if (this.gameAnalyticsEnabled)
                 {
-                    GameAnalytics.NewDesignEvent(eventName, (float) serverPing);
+                    GameAnalytics.NewDesignEvent(eventName, serverPing);
                 }
             }
         }
