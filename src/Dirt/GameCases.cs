@@ -29,8 +29,8 @@ namespace Vellatix.Dirt
             // Slot count is the sum of every reward group's count, for example groups of 3 and 2
             // give 5 slots. An empty rewards array gives zero slots, so nothing is decoded on
             // reload.
-            int num = LinqReplacement.Sum<GameCaseSlotsData>(info.rewards, r => r.count);
-            for (int i = 0; i < num; i++)
+            int slotCount = LinqReplacement.Sum<GameCaseSlotsData>(info.rewards, r => r.count);
+            for (int i = 0; i < slotCount; i++)
             {
                 this._slots.Add(new CaseSlotData());
             }
@@ -505,12 +505,12 @@ namespace Vellatix.Dirt
             }
             else
             {
-                float num = this.timer - this._timerOnPause;
+                float pauseLength = this.timer - this._timerOnPause;
                 // Only the pause length above nothing is subtracted: a 25 second pause with
                 // maxPauseTime 10 removes all 25 seconds, and a 9 second pause removes none.
-                if (num > this.maxPauseTime)
+                if (pauseLength > this.maxPauseTime)
                 {
-                    this._totalPauseTime += num;
+                    this._totalPauseTime += pauseLength;
                 }
             }
         }
@@ -561,13 +561,13 @@ namespace Vellatix.Dirt
         {
             get
             {
-                DailyTasks instance = AppModules.GetInstance<DailyTasks>();
+                DailyTasks dailyTasks = AppModules.GetInstance<DailyTasks>();
                 // Counts completed daily tasks whose counter is a ScoreCounterInfo; other task
                 // types are ignored.
                 return LinqReplacement.Count<DailyTaskInfo>(
                     LinqReplacement.Where<DailyTaskInfo>(DB.GetItems<DailyTaskInfo>(), 
                     t => (t.counterInfo is ScoreCounterInfo)), 
-                    t => instance.GetTaskEntry(t).completed);
+                    t => dailyTasks.GetTaskEntry(t).completed);
             }
         }
 
