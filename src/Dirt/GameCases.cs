@@ -103,7 +103,7 @@ namespace Vellatix.Dirt
         {
             get
             {
-                return Mathf.Max((float) 0f, (this.currentAttempts > 0) ? (this.info.attemptCooldown - SyncTime.GetElapsedSeconds(this._lastUseDateTime)) : (this.info.refreshCooldown - SyncTime.GetElapsedSeconds(this._refreshDateTime)));
+                return Mathf.Max(0f, (this.currentAttempts > 0) ? (this.info.attemptCooldown - SyncTime.GetElapsedSeconds(this._lastUseDateTime)) : (this.info.refreshCooldown - SyncTime.GetElapsedSeconds(this._refreshDateTime)));
             }
         }
 
@@ -1073,7 +1073,7 @@ namespace Vellatix.Dirt
             {
                 // When empty, the wait is until refresh; otherwise it is until the next use. It is
                 // clamped at zero.
-                return Mathf.Max((float) 0f, (float) (this.empty ? (this.info.refreshCooldown - this.lastRefreshElapsedSeconds) : (this.info.usageCooldown - this.lastUsageElapsedSeconds)));
+                return Mathf.Max(0f, (this.empty ? (this.info.refreshCooldown - this.lastRefreshElapsedSeconds) : (this.info.usageCooldown - this.lastUsageElapsedSeconds)));
             }
         }
     }
