@@ -29,7 +29,7 @@ namespace Vellatix.Dirt
 
         private void OnDisable()
         {
-            GameAds.checkAdsEnabledFinished -= new Action(this.CheckDimension01);
+            GameAds.checkAdsEnabledFinished -= this.CheckDimension01;
         }
 
         /// <summary>
@@ -38,7 +38,7 @@ namespace Vellatix.Dirt
         /// </summary>
         private void OnEnable()
         {
-            GameAds.checkAdsEnabledFinished += new Action(this.CheckDimension01);
+            GameAds.checkAdsEnabledFinished += this.CheckDimension01;
         }
     }
 }
