@@ -18,8 +18,8 @@ namespace Vellatix.Dirt
             // Defaults to the no-ads value, which is also used when no GameAds module is
             // registered.
             string customDimension01 = noAdsDimension;
-            GameAds instance = AppModules.GetInstance<GameAds>();
-            if ((instance != null) && instance.contextAdsEnabled)
+            GameAds ads = AppModules.GetInstance<GameAds>();
+            if ((ads != null) && ads.contextAdsEnabled)
             {
                 customDimension01 = adsDimension;
             }
