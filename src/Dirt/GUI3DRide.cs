@@ -56,14 +56,14 @@ namespace Vellatix.Dirt
 			{
 				return false;
 			}
-			GameObject gameObject = ObjectUtils.Clone(_playerPrefab);
+			GameObject marker = ObjectUtils.Clone(_playerPrefab);
 			// Parented under this object with position, rotation and scale reset.
-			TransformUtils.ResetPRS(gameObject.transform, base.transform);
-			foreach (GUIItemView guiitemView in gameObject.GetComponents<GUIItemView>())
+			TransformUtils.ResetPRS(marker.transform, base.transform);
+			foreach (GUIItemView itemView in marker.GetComponents<GUIItemView>())
 			{
-				guiitemView.item = ridePlayer;
+				itemView.item = ridePlayer;
 			}
-			_players.Add(ridePlayer, gameObject);
+			_players.Add(ridePlayer, marker);
 			return true;
 		}
 	}
