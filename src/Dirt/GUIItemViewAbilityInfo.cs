@@ -117,14 +117,14 @@ namespace Vellatix.Dirt
 
 		private void InitAbility()
 		{
-			Ride instance = Ride.instance;
+			Ride ride = Ride.instance;
 			// Before the ride or local unit exists the ability stays unset; unitsCreated retries.
-			if (instance == null || instance.localPlayer == null || instance.localPlayer.unit == null)
+			if (ride == null || ride.localPlayer == null || ride.localPlayer.unit == null)
 			{
 				return;
 			}
-			RideUnitAbilities component = instance.localPlayer.unit.GetComponent<RideUnitAbilities>();
-			_ability = component.GetAbility(info);
+			RideUnitAbilities abilities = ride.localPlayer.unit.GetComponent<RideUnitAbilities>();
+			_ability = abilities.GetAbility(info);
 		}
 
 		private void OnEnable()

@@ -33,21 +33,21 @@ namespace Vellatix.Dirt
 
 		public void Use()
 		{
-			Ride instance = Ride.instance;
+			Ride ride = Ride.instance;
 			// Outside a ride or without a local unit it only logs a warning.
-			if (instance == null)
+			if (ride == null)
 			{
 				Debug.LogWarning("No ride");
 				return;
 			}
-			RideUnit unit = instance.localPlayer.unit;
+			RideUnit unit = ride.localPlayer.unit;
 			if (unit == null)
 			{
 				Debug.LogWarning("No local player unit");
 				return;
 			}
-			RideUnitSmiles component = unit.GetComponent<RideUnitSmiles>();
-			component.UseSmile(info);
+			RideUnitSmiles smiles = unit.GetComponent<RideUnitSmiles>();
+			smiles.UseSmile(info);
 		}
 	}
 }
