@@ -52,18 +52,18 @@ namespace Vellatix.Dirt
 		{
 			get
 			{
-				IUpgradable nextUpgrade = null; 
+				IUpgradable upgradeTarget = null; 
 				
 				if(UpgradableUtils.IsUpgraded(bike))
 				{
-					nextUpgrade = (IUpgradable)this.nextUpgrade;
+					upgradeTarget = (IUpgradable)this.nextUpgrade;
 				}
 				else
 				{
-					nextUpgrade = (IUpgradable)bike;
+					upgradeTarget = (IUpgradable)bike;
 				}
 				
-				return nextUpgrade;
+				return upgradeTarget;
 			}
 		}
 		

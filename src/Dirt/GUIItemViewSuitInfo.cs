@@ -41,18 +41,18 @@ namespace Vellatix.Dirt
 		{
 			get
 			{
-				IUpgradable nextUpgrade = null;
+				IUpgradable upgradeTarget = null;
 
 				if(UpgradableUtils.IsUpgraded(suitInfo))
 				{
-					nextUpgrade = this.nextUpgrade;
+					upgradeTarget = this.nextUpgrade;
 				}
 				else
 				{
-					nextUpgrade = suitInfo;
+					upgradeTarget = suitInfo;
 				}
 				
-				return nextUpgrade;
+				return upgradeTarget;
 			}
 		}
 		
