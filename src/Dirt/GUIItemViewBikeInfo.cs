@@ -56,11 +56,11 @@ namespace Vellatix.Dirt
 				
 				if(UpgradableUtils.IsUpgraded(bike))
 				{
-					upgradeTarget = (IUpgradable)this.nextUpgrade;
+					upgradeTarget = this.nextUpgrade;
 				}
 				else
 				{
-					upgradeTarget = (IUpgradable)bike;
+					upgradeTarget = bike;
 				}
 				
 				return upgradeTarget;
