@@ -9,13 +9,13 @@ namespace Vellatix.Dirt
 		private ProfileLockerViewFormat _viewFormat;
 		private List<DBItem> _links = new List<DBItem>();
 		
-		public CounterLevelInfo profileLevelInfo { get { return (CounterLevelInfo)(object)Profile.instance.levelInfo; } }
+		public CounterLevelInfo profileLevelInfo { get { return (CounterLevelInfo)Profile.instance.levelInfo; } }
 		public GameResourceLevel profileLevel { get { return GameCountersUtils.GetCounter<GameResourceLevel>(profileLevelInfo); } }
 		
 		/// <summary>
 		/// First throws unless a lock item refers to the profile level counter.
 		/// </summary>
-		public ItemLockData lockData { get { return lockItems.First(i => (UnityEngine.Object)i.item == profileLevelInfo); } }
+		public ItemLockData lockData { get { return lockItems.First(i => i.item == profileLevelInfo); } }
 		
 		public string title { get { return _viewFormat.GetTitle(lockData); } }
 		
