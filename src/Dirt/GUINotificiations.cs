@@ -68,9 +68,9 @@ namespace Vellatix.Dirt
 
 			while (_notifications.Count > 0)
 			{
-				var notifiication = _notifications.Dequeue();
-				var popupInfo = notifiication.popupInfo;
-				yield return gui.Show(popupInfo, ShowOptions.None, notifiication.args);
+				var notification = _notifications.Dequeue();
+				var popupInfo = notification.popupInfo;
+				yield return gui.Show(popupInfo, ShowOptions.None, notification.args);
 				// Polls every half second until the popup is hidden, so the next one never stacks
 				// on top of it.
 				while (gui.GetState(popupInfo) != PopupState.Hidden)
