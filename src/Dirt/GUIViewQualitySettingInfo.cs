@@ -36,11 +36,11 @@ namespace Vellatix.Dirt
 			info.item = GetQuality(_slider.value);
 		}
 
-		private float GetProgress(QualityInfo quility)
+		private float GetProgress(QualityInfo quality)
 		{
 			// With 4 qualities, index 2 gives 2/3; a quality not in the list gives -1, which
 			// clamps to 0.
-			int index = _qualities.FirstIndexOf(quility);
+			int index = _qualities.FirstIndexOf(quality);
 			return Mathf.InverseLerp(0, _qualities.Length - 1, index);
 		}
 
