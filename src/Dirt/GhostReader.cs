@@ -69,29 +69,29 @@ public class GhostReader
 
     private static void SetState(GhostFrame frame, Bike bike)
     {
-        var b = bike.transform;
+        var bikeTransform = bike.transform;
 
-        var r = bike.rider.transform;
+        var riderTransform = bike.rider.transform;
 
-        var bpos = frame.bikePosition;
+        var bikePosition = frame.bikePosition;
 
         // The bike keeps its own x, so recorded x is never applied.
-        bpos.x = b.position.x;
+        bikePosition.x = bikeTransform.position.x;
 
-        frame.bikePosition = bpos;
+        frame.bikePosition = bikePosition;
 
         // Eases toward the target instead of snapping. At 60 fps this is about 0.067 per call, and
         // Lerp clamps it to 1 on long frames.
-        var dt = Time.deltaTime * 4f;
+        var blend = Time.deltaTime * 4f;
 
-        b.position = Vector3.Lerp(b.position, frame.bikePosition, dt);
-        b.rotation = Quaternion.Slerp(b.rotation, frame.bikeRotation, dt);
+        bikeTransform.position = Vector3.Lerp(bikeTransform.position, frame.bikePosition, blend);
+        bikeTransform.rotation = Quaternion.Slerp(bikeTransform.rotation, frame.bikeRotation, blend);
 
-        r.localPosition = frame.bodyPosition;
-        r.localRotation = frame.bodyRotation;
+        riderTransform.localPosition = frame.bodyPosition;
+        riderTransform.localRotation = frame.bodyRotation;
 
-        bike.GetComponent <Rigidbody>().velocity = Vector3.Lerp(bike.GetComponent<Rigidbody>().velocity, frame.bikeVelocity, dt);
-        bike.GetComponent<Rigidbody>().angularVelocity = Vector3.Lerp(bike.GetComponent<Rigidbody>().angularVelocity, frame.bikeAngularVelocity, dt);
+        bike.GetComponent <Rigidbody>().velocity = Vector3.Lerp(bike.GetComponent<Rigidbody>().velocity, frame.bikeVelocity, blend);
+        bike.GetComponent<Rigidbody>().angularVelocity = Vector3.Lerp(bike.GetComponent<Rigidbody>().angularVelocity, frame.bikeAngularVelocity, blend);
 	}
 }
 

@@ -43,15 +43,15 @@ public class GhostWriter
     // ReSharper disable once SuggestBaseTypeForParameter
 	private static GhostFrame GetState(Bike bike)
 	{
-		var b = bike.transform;
+		var bikeTransform = bike.transform;
 
-		var r = bike.rider.transform;
+		var riderTransform = bike.rider.transform;
 
         return new GhostFrame {
-			bikePosition = b.position,
-			bikeRotation = b.rotation,
-			bodyPosition = r.localPosition,
-			bodyRotation = r.localRotation,
+			bikePosition = bikeTransform.position,
+			bikeRotation = bikeTransform.rotation,
+			bodyPosition = riderTransform.localPosition,
+			bodyRotation = riderTransform.localRotation,
 			bikeVelocity = bike.GetComponent <Rigidbody>().velocity,
 			bikeAngularVelocity = bike.GetComponent<Rigidbody>().angularVelocity
 		};
