@@ -85,11 +85,11 @@ namespace Vellatix.Dirt
                 mesh.CombineMeshes(combines.ToArray(), true, true);
                 mesh.RecalculateNormals();
 
-                var renderer2 = go.AddComponent<MeshRenderer>();
+                var groupRenderer = go.AddComponent<MeshRenderer>();
                 var filter = go.AddComponent<MeshFilter>();
 
                 filter.sharedMesh = mesh;
-                renderer2.sharedMaterial = material;
+                groupRenderer.sharedMaterial = material;
             }
 
             // Batch not simple objects
