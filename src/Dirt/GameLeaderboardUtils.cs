@@ -51,7 +51,7 @@ namespace Vellatix.Dirt {
 					points = UnityEngine.Random.Range(0, 1000),
 					userName = GameUtils.GenerateWord(5, 30),
 					serverId = Guid.NewGuid().ToString(),
-					userAvatar = ArrayUtils.RandomItem((IList<AvatarInfo>)DB.GetItems<AvatarInfo>())
+					userAvatar = ArrayUtils.RandomItem(DB.GetItems<AvatarInfo>())
 				};
 			}
 		}
