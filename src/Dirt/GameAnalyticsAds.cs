@@ -18,8 +18,8 @@ namespace Vellatix.Dirt
             // Defaults to the no-ads value, which is also used when no GameAds module is
             // registered.
             string customDimension01 = noAdsDimension;
-            GameAds instance = AppModules.GetInstance<GameAds>();
-            if ((instance != null) && instance.contextAdsEnabled)
+            GameAds ads = AppModules.GetInstance<GameAds>();
+            if ((ads != null) && ads.contextAdsEnabled)
             {
                 customDimension01 = adsDimension;
             }
@@ -29,7 +29,7 @@ namespace Vellatix.Dirt
 
         private void OnDisable()
         {
-            GameAds.checkAdsEnabledFinished -= new Action(this.CheckDimension01);
+            GameAds.checkAdsEnabledFinished -= this.CheckDimension01;
         }
 
         /// <summary>
@@ -38,7 +38,7 @@ namespace Vellatix.Dirt
         /// </summary>
         private void OnEnable()
         {
-            GameAds.checkAdsEnabledFinished += new Action(this.CheckDimension01);
+            GameAds.checkAdsEnabledFinished += this.CheckDimension01;
         }
     }
 }
