@@ -80,11 +80,11 @@ namespace Vellatix.Dirt
 			foreach( CaseInfo itemInfo in DB.GetItems<CaseInfo>() )
 			{
 				// Every case prefab is made up front and hidden; only the current one is shown.
-				GameObject obj = itemInfo.InstantiatePrefab( casePosition );
-				obj.ChangeActive( false );
+				GameObject caseObject = itemInfo.InstantiatePrefab( casePosition );
+				caseObject.ChangeActive( false );
 
 				// Добавляем объект в хэш-таблицу.
-				_cases.Add( itemInfo, obj );
+				_cases.Add( itemInfo, caseObject );
 			}
 
 			// Goes through the setter so the default case is shown and listeners are told.
