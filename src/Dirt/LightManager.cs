@@ -50,7 +50,7 @@ namespace Vellatix.Dirt
         /// Scene lights are collected again and applied with force, because the depth may be
         /// unchanged while the set of lights is new.
         /// </summary>
-        void OnActiveSceneChanged(Scene arg0, Scene arg1)
+        void OnActiveSceneChanged(Scene previousScene, Scene nextScene)
         {
             LoadCurrentSceneLights();
             UpdateCurrentSceneLightData(true);
@@ -86,8 +86,8 @@ namespace Vellatix.Dirt
         /// </summary>
         static void UseLightData(int depth)
         {
-            foreach (var layer in _lights)
-                layer.light.enabled = layer.depth == depth;
+            foreach (var lightData in _lights)
+                lightData.light.enabled = lightData.depth == depth;
         }
 
         #endregion
