@@ -24,10 +24,10 @@ namespace Vellatix.Dirt
 			{
 				// Each clone is placed under this object and named after its info, so it can be
 				// found by name.
-				ProfileLocker prefab = lockerInfo.LoadPrefab<ProfileLocker>().Clone();
-				prefab.transform.ResetPRS(this.transform);
-				prefab.name = lockerInfo.name;
-				this._lockers.Add(lockerInfo, prefab);
+				ProfileLocker locker = lockerInfo.LoadPrefab<ProfileLocker>().Clone();
+				locker.transform.ResetPRS(this.transform);
+				locker.name = lockerInfo.name;
+				this._lockers.Add(lockerInfo, locker);
 			}
 			this._items.SetItems(
 				DB.GetItems<DBItem>().
