@@ -8,8 +8,8 @@ namespace Vellatix.Dirt {
 		public bool inverse;
 
 		public override int GetCurrentProgress(DBItem item) {
-			var e = ((ICompletable)item).GetEntry();
-			var completed = e.completed;
+			var entry = ((ICompletable)item).GetEntry();
+			var completed = entry.completed;
 			
 			return completed ? 1 : 0;
 		}

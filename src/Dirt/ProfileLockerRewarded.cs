@@ -12,14 +12,14 @@ namespace Vellatix.Dirt {
 		/// An uncompleted item gives 0; otherwise 1 once its reward is claimed.
 		/// </summary>
 		public override int GetCurrentProgress(DBItem item) {
-			var e = ((IRewardableTarget)item).GetEntry();
-			var c = item as ICompletable;
+			var entry = ((IRewardableTarget)item).GetEntry();
+			var completable = item as ICompletable;
 			
-			if (c != null && c.IsUncompleted()) {
+			if (completable != null && completable.IsUncompleted()) {
 				return 0;
 			}
 			
-			var rewarded = !e.hasReward;
+			var rewarded = !entry.hasReward;
 			
 			return rewarded ? 1 : 0;
 		}

@@ -7,8 +7,8 @@ namespace Vellatix.Dirt {
 	/// </summary>
 	public class ProfileLockerTimer : ProfileLocker {
 		public override int GetCurrentProgress(DBItem item) {
-			var e = AppModules.GetInstance<ProfileTimers>().GetEntry((LockedTimerInfo)item);
-			var result = Mathf.FloorToInt(e.secondsElapsed);
+			var entry = AppModules.GetInstance<ProfileTimers>().GetEntry((LockedTimerInfo)item);
+			var result = Mathf.FloorToInt(entry.secondsElapsed);
 			return result;
 		}
 
