@@ -155,8 +155,8 @@ namespace Vellatix.Dirt
       {
          // A bike that is not upgraded yet never needs materials for its parts.
          if (bike.IsNonUpgraded()) return false;
-         var profile = AppModules.GetInstance<ProfileBikes>();
-         var entry = profile.GetBikeEntry(bike);
+         var profileBikes = AppModules.GetInstance<ProfileBikes>();
+         var entry = profileBikes.GetBikeEntry(bike);
          foreach (var bikePartTypeEntry in entry.partTypes)
          {
             // Only the next part of each type is checked, and its uninstalled slots that want this
