@@ -138,15 +138,15 @@ namespace Vellatix.Dirt
             // Bounds are in the source parent's space, so the point is taken to world space and
             // then into the widget's parent space.
             Transform tr = anchorSource != null ? anchorSource : _transform;
-            Transform p1 = tr.parent;
-            if (p1 != null)
+            Transform sourceParent = tr.parent;
+            if (sourceParent != null)
             {
-                v = p1.TransformPoint(v);
+                v = sourceParent.TransformPoint(v);
             }
-            Transform p2 = anchorRelative != null ? anchorRelative.parent : _transform.parent;
-            if (p2 != null)
+            Transform targetParent = anchorRelative != null ? anchorRelative.parent : _transform.parent;
+            if (targetParent != null)
             {
-                v = p2.InverseTransformPoint(v);
+                v = targetParent.InverseTransformPoint(v);
             }
             // Only x and y are placed; the current depth along z is kept.
             v.z = _transform.localPosition.z;
