@@ -152,13 +152,13 @@ namespace Vellatix.Dirt
             var max = new Vector3(float.MinValue, float.MinValue, float.MinValue);
             for (int i = 0; i < worldCorners.Length; i++)
             {
-                var vector3 = toLocal.MultiplyPoint3x4(worldCorners[i]);
-                if (vector3.x > max.x) max.x = vector3.x;
-                if (vector3.y > max.y) max.y = vector3.y;
-                if (vector3.z > max.z) max.z = vector3.z;
-                if (vector3.x < min.x) min.x = vector3.x;
-                if (vector3.y < min.y) min.y = vector3.y;
-                if (vector3.z < min.z) min.z = vector3.z;
+                var localCorner = toLocal.MultiplyPoint3x4(worldCorners[i]);
+                if (localCorner.x > max.x) max.x = localCorner.x;
+                if (localCorner.y > max.y) max.y = localCorner.y;
+                if (localCorner.z > max.z) max.z = localCorner.z;
+                if (localCorner.x < min.x) min.x = localCorner.x;
+                if (localCorner.y < min.y) min.y = localCorner.y;
+                if (localCorner.z < min.z) min.z = localCorner.z;
             }
             var bounds = new Bounds(min, Vector3.zero);
             bounds.Encapsulate(max);
