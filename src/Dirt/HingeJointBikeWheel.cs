@@ -90,8 +90,8 @@ namespace Vellatix.Dirt
 		
 		private void FixPosition ()
 		{	
-			Vector3 wp = _connectedBody.TransformPoint (_joint.connectedAnchor);
-			_rigidbody.MovePosition (wp);
+			Vector3 anchor = _connectedBody.TransformPoint (_joint.connectedAnchor);
+			_rigidbody.MovePosition (anchor);
 			
 		}
 	}
