@@ -11,18 +11,18 @@ namespace Vellatix.Dirt {
 		public LanguageInfo currentLanguage { get { return info.GetItem<LanguageInfo>() ?? GetDefaultLanguage(); } }
 
 		protected override void OnUpdateSetting () {
-			var item = currentLanguage;
+			var language = currentLanguage;
 			// A null language is only logged; the assignments below still run with it.
-			if(item == null) Debug.LogError("Current language is null");
+			if(language == null) Debug.LogError("Current language is null");
 			
-			DBText.currentLanguage = item;
-			info.item = item;
+			DBText.currentLanguage = language;
+			info.item = language;
 		}
     
 		protected virtual LanguageInfo GetDefaultLanguage() {
-			var item = DB.GetItem<LanguageInfo>(systemLanguage.ToString());
+			var language = DB.GetItem<LanguageInfo>(systemLanguage.ToString());
 			// Languages are looked up by the SystemLanguage enum name.
-			return item == null ? DB.GetItem<LanguageInfo>(defaultLanguage.ToString()) : item;
+			return language == null ? DB.GetItem<LanguageInfo>(defaultLanguage.ToString()) : language;
 		} 
 	}
 }
