@@ -26,7 +26,7 @@ namespace Vellatix.Dirt
 
         void IProfileLoader.Reload(bool reset, ServerProfileData data)
         {
-            this._lockedTimers.Values.ForEach((LockedTimerEntry e) => e.Reload(data));
+            this._lockedTimers.Values.ForEach(e => e.Reload(data));
         }
 
         string IProfileLoader.name
