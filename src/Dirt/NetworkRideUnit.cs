@@ -138,7 +138,6 @@ namespace Vellatix.Dirt {
 		private IEnumerator C_SyncLocalPlayer() {
 			var delay = 1.0f / PhotonNetwork.sendRate;
 			var lastSendTime = networkTime;
-			var ride = Ride.instance;
 			var state = _writeState;
 
 			while (ridePlayer.isLocal) {
@@ -386,7 +385,6 @@ namespace Vellatix.Dirt {
 		public static Vector3 GetPredictedPosition(Vector3 current, Vector3 received, float t) {
 			var result = received;
 
-			var passed = Vector3.Distance(current, received);
 			var delta = received - current;
 			var distance = delta.magnitude;
 
