@@ -64,8 +64,6 @@ namespace Vellatix.Dirt
 		
 		void Start()
 		{
-			HangarMenu menu = GetComponentInParent<HangarMenu>();
-
 			// Track length along x; scroll 0.5 is the center.
 			width = Mathf.Abs( rightPoint.position.x - leftPoint.position.x );
 		}
