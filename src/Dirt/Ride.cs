@@ -379,10 +379,10 @@ namespace Vellatix.Dirt
             rider.transform.position = MathUtils.X(rider.transform.position, point.x);
 
             // Puts the ragdoll and bike on layer 12 while the rider is down.
-            GameObjectUtils.SetChildrenLayer(riderRagdoll.gameObject, 12, false);
+            GameObjectUtils.SetChildrenLayer(riderRagdoll.gameObject, Layer.IgnorePlayer, false);
             if (player.unit.bike != null)
             {
-                GameObjectUtils.SetChildrenLayer(player.unit.bike.gameObject, 12, false);
+                GameObjectUtils.SetChildrenLayer(player.unit.bike.gameObject, Layer.IgnorePlayer, false);
             }
         }
 

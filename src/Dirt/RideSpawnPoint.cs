@@ -7,7 +7,7 @@ namespace Vellatix.Dirt {
 		/// take part in collisions.
 		/// </summary>
 		private void Awake() {
-			gameObject.SetChildrenLayer(16, false);
+			gameObject.SetChildrenLayer(Layer.Detector, false);
 
 			if (GetComponent<Collider>() != null) {
 				Destroy(GetComponent<Collider>());

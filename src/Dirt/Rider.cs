@@ -121,7 +121,7 @@ public class Rider: MonoBehaviour {
     iClone.rootBone = _bones[iSuitModel.rootBone.gameObject.name];
     iClone.useLightProbes = true;
 
-    iClone.gameObject.layer = 10;
+    iClone.gameObject.layer = Layer.Rider;
 
     _skins.Add(iClone);
 

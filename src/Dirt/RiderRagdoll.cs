@@ -88,7 +88,7 @@ namespace Vellatix.Dirt
 		/// </summary>
 		public void OnBoneCollision(Collision coll)
 		{
-			if (coll.gameObject.layer != 10)
+			if (coll.gameObject.layer != Layer.Rider)
 			{
 				if (coll.relativeVelocity.sqrMagnitude > 4)
 				{

@@ -264,7 +264,7 @@ namespace Vellatix.Dirt
 			modelTransform.localEulerAngles = model.angles;
 			modelTransform.localScale = model.scale;
 
-            modelTransform.gameObject.layer = 8;
+            modelTransform.gameObject.layer = Layer.Bike;
 
             if (model.materials.Length > 0)
                 model.modelRenderer.sharedMaterial = model.LoadMaterial(materialLod);
