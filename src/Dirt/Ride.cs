@@ -411,8 +411,8 @@ namespace Vellatix.Dirt
 				{
 					var p = players[i];
 					//Обновление ride-процеса
-					var percent = GetRideProgress(p);
-					p.stateData.rideProgress = percent;
+					var progress = GetRideProgress(p);
+					p.stateData.rideProgress = progress;
 					if (p.stateData.dead)
 					{
 						continue;
@@ -885,8 +885,8 @@ namespace Vellatix.Dirt
 		{
 			if (exitTargetInfo != null)
 			{
-				var exiTarget = DBPrefabs.Get<RideExitTarget>(exitTargetInfo);
-				return exiTarget.Invoke();
+				var exitTarget = DBPrefabs.Get<RideExitTarget>(exitTargetInfo);
+				return exitTarget.Invoke();
 			}
 			return null;
 		}
@@ -905,18 +905,18 @@ namespace Vellatix.Dirt
 
 		public static T GetModule<T>() where T : Component
 		{
-			var i = instance;
-			if (i == null)
+			var ride = instance;
+			if (ride == null)
 			{
 				Debug.LogWarning("No ride");
 				return null;
 			}
 			Component c;
 			// Results are cached per type, including null when no such module is found.
-			if (!i._modulesCache.TryGetValue(typeof(T), out c))
+			if (!ride._modulesCache.TryGetValue(typeof(T), out c))
 			{
-				c = i.GetComponentInChildren<T>();
-				i._modulesCache.Add(typeof(T), c);
+				c = ride.GetComponentInChildren<T>();
+				ride._modulesCache.Add(typeof(T), c);
 			}
 			return (T) c;
 		}
