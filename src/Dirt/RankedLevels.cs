@@ -35,10 +35,10 @@ namespace Vellatix.Dirt {
 		}
 
 		public void ClaimLevelReward(RankedLevelInfo levelInfo) {
-			var c = GameServer.instance.CreateCommand(claimLevelRewardCommand);
+			var command = GameServer.instance.CreateCommand(claimLevelRewardCommand);
 			// The server identifies the level by its DB item name.
-			c.data.Set("item", levelInfo.name);
-			c.callback = () => {
+			command.data.Set("item", levelInfo.name);
+			command.callback = () => {
 				var profileRewards = AppModules.GetInstance<ProfileRewards>();
 
 				// Takes the first reward from the current ride for this level with no slot bought
@@ -53,7 +53,7 @@ namespace Vellatix.Dirt {
 					profileRewards.ShowRewards(target);
 				}
 			};
-			c.start();
+			command.start();
 		}
 	}
 }
