@@ -21,14 +21,14 @@ namespace Vellatix.Dirt {
 		}
 			
 		protected override void OnStartAction() {
-			var reating = Ride.instance.GetComponentInChildren<RideGlobalRankedLevelModule>();
-			var oldRank = reating.myRatingAtStart.GetRank();
-			var newRank = reating.myRatingAtFinish.GetRank();
+			var rankedLevelModule = Ride.instance.GetComponentInChildren<RideGlobalRankedLevelModule>();
+			var oldRank = rankedLevelModule.myRatingAtStart.GetRank();
+			var newRank = rankedLevelModule.myRatingAtFinish.GetRank();
 
 			// Ranks are compared by index: a higher index at finish earns a rank, a lower one
 			// loses it. Equal indices show no popup.
-			if(oldRank.index < newRank.index) GUIPopups.instance.Show(earnRankPopupInfo, ShowOptions.Force, reating.levelEntry.info);
-			else if(oldRank.index > newRank.index) GUIPopups.instance.Show(loseRankPopupInfo, ShowOptions.Force, reating.levelEntry.info);
+			if(oldRank.index < newRank.index) GUIPopups.instance.Show(earnRankPopupInfo, ShowOptions.Force, rankedLevelModule.levelEntry.info);
+			else if(oldRank.index > newRank.index) GUIPopups.instance.Show(loseRankPopupInfo, ShowOptions.Force, rankedLevelModule.levelEntry.info);
 		}
 	}
 }
