@@ -106,7 +106,7 @@ namespace Vellatix.Dirt
 			Debug.Log(usedColCount + "/" + rowCount);
 			// With exactly 2 players the row and column are swapped, so the screens are stacked
 			// one above the other instead of side by side.
-			var hack = players.Count == 2;
+			var twoPlayers = players.Count == 2;
 			for (int i = 0; i < players.Count; ++i)
 			{
 				int col = i % colCount;
@@ -115,7 +115,7 @@ namespace Vellatix.Dirt
 				IRidePlayer player = players[i];
 				RideCamera rideCam = _playerCameras.GetValue(player);
 				
-				if (hack)
+				if (twoPlayers)
 				{
 					SetCameraRect(rideCam, row, col, rowCount, usedColCount);
 				}
