@@ -72,8 +72,8 @@ namespace Vellatix.Dirt
 		private void ResetY()
 		{
 			var currentPosition = myTransform.position;
-			var currentFlatPosition = target.position;
-			currentPosition.y = currentFlatPosition.y + _moveAtDelta.y;
+			var targetPosition = target.position;
+			currentPosition.y = targetPosition.y + _moveAtDelta.y;
 			_targetPosition.y = currentPosition.y;
 
 			RaycastHit hitInfo;
