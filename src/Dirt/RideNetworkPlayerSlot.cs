@@ -60,13 +60,13 @@ namespace Vellatix.Dirt
                 if (_isMe)
                     return true;
 
-                bool isClientOrHasNoRoom =
+                bool isMasterOrHasNoRoom =
                     GameRoom.instance == null || GameRoom.instance.isMaster;
 
                 if (_isBot)
-                    return isClientOrHasNoRoom;
+                    return isMasterOrHasNoRoom;
 
-                return connected ? false : isClientOrHasNoRoom;
+                return connected ? false : isMasterOrHasNoRoom;
             }
         }
 
