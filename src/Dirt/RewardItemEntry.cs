@@ -12,9 +12,9 @@ namespace Vellatix.Dirt
 		/// </summary>
 		public string GetTitle(int count)
 		{
-			var actionRewardInfo = info as RewardActivityInfo;
+			var activityInfo = info as RewardActivityInfo;
 
-			return actionRewardInfo != null ? actionRewardInfo.GetTitle() : count.ToString("n0");
+			return activityInfo != null ? activityInfo.GetTitle() : count.ToString("n0");
 		}
 	}
 }
