@@ -248,9 +248,9 @@ namespace Vellatix.Dirt
 
         private void OnNitroUsed(BikeDynamicNitro nitro)
         {
-            var ride = nitro.GetComponentInParent<RideUnit>();
+            var unit = nitro.GetComponentInParent<RideUnit>();
             // Only nitro used by the local player counts.
-            if(ride != null && ride.ridePlayer.IsLocalPlayer())
+            if(unit != null && unit.ridePlayer.IsLocalPlayer())
             {
                 _counter++;
             }
