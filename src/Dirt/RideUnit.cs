@@ -247,9 +247,9 @@ namespace Vellatix.Dirt {
 
             if (dynamic != null) {
                 if (dynamic.riderJoint != null && dynamic.riderJoint.connectedBody != null) {
-                    Rigidbody joint = dynamic.riderJoint.connectedBody;
-                    position = joint.transform.position;
-                    rotation = joint.transform.rotation;
+                    Rigidbody connectedBody = dynamic.riderJoint.connectedBody;
+                    position = connectedBody.transform.position;
+                    rotation = connectedBody.transform.rotation;
                 } else {
                     position = _bike.transform.position;
 
