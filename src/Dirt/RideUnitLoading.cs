@@ -72,8 +72,8 @@ namespace Vellatix.Dirt
 
 			var animator = unit.rider.GetComponent<Animator>();
 			// Needs player data; callers only call this for slots with a ride player.
-			var animation = _playerData.profileAnimationInfo.animationIndex;
-			animator.SetInteger("ProfileAnimationIndex", animation);
+			var animationIndex = _playerData.profileAnimationInfo.animationIndex;
+			animator.SetInteger("ProfileAnimationIndex", animationIndex);
 			animator.SetTrigger("PlayProfileAnimation");
 		}
 	}
