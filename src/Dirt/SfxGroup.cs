@@ -52,15 +52,15 @@ namespace Vellatix.Dirt
 				}
 				else
 				{
-					GameObject obj = new GameObject("AudioSource");
+					GameObject sourceObject = new GameObject("AudioSource");
 
-					obj.transform.parent = transform;
+					sourceObject.transform.parent = transform;
 
-					source = obj.AddComponent<AudioSource>();
+					source = sourceObject.AddComponent<AudioSource>();
 					source.maxDistance = 1500;
 					source.spatialBlend = 0.8f;
 
-					obj.AddComponent<SfxMute>();
+					sourceObject.AddComponent<SfxMute>();
 				}
 
 				source.playOnAwake = false;
