@@ -128,11 +128,11 @@ namespace Vellatix.Dirt
         /// </summary>
         protected IEnumerable<T> GetGlobalObjectComponents<T>() where T : Component
         {
-            foreach (var obj in SubSceneObject.sceneObjectst)
+            foreach (var sceneObject in SubSceneObject.sceneObjectst)
             {
-                if (obj.GetComponentInParent<SubScene>() == null)
+                if (sceneObject.GetComponentInParent<SubScene>() == null)
                 {
-                    foreach (var c in obj.GetObjectComponents<T>())
+                    foreach (var c in sceneObject.GetObjectComponents<T>())
                     {
                         yield return c;
                     }
@@ -146,11 +146,11 @@ namespace Vellatix.Dirt
         /// </summary>
         protected IEnumerable<T> GetObjectComponents<T>() where T : Component
         {
-            foreach (var obj in SubSceneObject.sceneObjectst)
+            foreach (var sceneObject in SubSceneObject.sceneObjectst)
             {
-                if (obj.GetComponentInParent<SubScene>() == scene)
+                if (sceneObject.GetComponentInParent<SubScene>() == scene)
                 {
-                    foreach (var c in obj.GetObjectComponents<T>())
+                    foreach (var c in sceneObject.GetObjectComponents<T>())
                     {
                         yield return c;
                     }
