@@ -125,17 +125,17 @@ namespace Vellatix.Dirt
 				
 				foreach (var kvp in componetsByItems)
 				{
-					var item = kvp.Value;
+					var component = kvp.Value;
 					var itemInfo = kvp.Key;
 					
-					if (item.HasChanges())
+					if (component.HasChanges())
 					{
 						var changes = command.data.CreateEmpty();
 						// Each change record is tagged with its item so the server can tell
 						// records apart.
 						changes.Set("item", itemInfo);
 						
-						item.SaveChanges(changes);
+						component.SaveChanges(changes);
 						
 						allChanges.Add(changes);
 					}
