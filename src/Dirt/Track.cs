@@ -69,7 +69,7 @@ namespace Vellatix.Dirt
             return _names.GetValue(name);
         }
 
-        public void GenerateFromString(string str)
+        public void GenerateFromString(string trackString)
         {
             _isReady = false;
 
@@ -78,23 +78,23 @@ namespace Vellatix.Dirt
             _generatedItems.Clear();
 
             TrackItemBase last = null;
-            var arr = str.Split('|');
-            foreach (var itemName in arr)
+            var itemNames = trackString.Split('|');
+            foreach (var itemName in itemNames)
             {
-                var pfb = _names.GetValue(itemName);
+                var template = _names.GetValue(itemName);
                 // Unknown names are logged and skipped, so the pieces around them join directly.
-                if (pfb == null)
+                if (template == null)
                 {
                     Debug.LogWarning("Unknown item " + itemName);
                     continue;
                 }
 
-                var item = pfb.Clone();
-                item.name = pfb.name;
+                var item = template.Clone();
+                item.name = template.name;
                 item.transform.parent = transform;
                 item.gameObject.ChangeActive(true);
 
-                item.transform.rotation = pfb.transform.rotation;
+                item.transform.rotation = template.transform.rotation;
 
                 _generatedItems.Add(item);
 
