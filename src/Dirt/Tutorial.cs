@@ -62,8 +62,8 @@ namespace Vellatix.Dirt
 			{
 				// Picks the first uncompleted storyline level to focus the map on; it is null when
 				// all are done.
-				var sl = levels.FirstOrDefault(l => CompletableUtils.IsUncompleted(l));
-				return AppModules.GetInstance<GUIGame>().ShowMap(sceneInfo, sl);
+				var uncompletedLevel = levels.FirstOrDefault(l => CompletableUtils.IsUncompleted(l));
+				return AppModules.GetInstance<GUIGame>().ShowMap(sceneInfo, uncompletedLevel);
 			}
 
 			// Null means the caller gets no coroutine to wait on.
@@ -112,10 +112,10 @@ namespace Vellatix.Dirt
 					continue;
 				}
 
-				var item = command.data.CreateEmpty();
-				item.Set("item", action.info.name);
-				item.Set("count", action.currentUsageCount);
-				data.Add(item);
+				var change = command.data.CreateEmpty();
+				change.Set("item", action.info.name);
+				change.Set("count", action.currentUsageCount);
+				data.Add(change);
 			}
 
 			// Sends a command only when at least one non-local entry has changed.
