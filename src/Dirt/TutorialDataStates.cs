@@ -55,7 +55,7 @@ namespace Vellatix.Dirt
 
 		public int GetBikeUpgradesCount(BikeInfo bike)
 		{
-			var profile = AppModules.GetInstance<ProfileBikes>();
+			var profileBikes = AppModules.GetInstance<ProfileBikes>();
 			var result = 0;
 			foreach (var part in bike.GetParts())
 			{
@@ -64,7 +64,7 @@ namespace Vellatix.Dirt
 					continue;
 				}
 
-				var entry = profile.GetBikePartEntry(part);
+				var entry = profileBikes.GetBikePartEntry(part);
 				// Each slot marked as upgraded in the part's slot mask adds one; e.g. two of three
 				// slots give 2.
 				result += entry.slots.Count(s => entry.IsSlotUpgraded(s, entry.slotsMask));
