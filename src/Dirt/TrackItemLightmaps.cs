@@ -128,8 +128,8 @@ namespace Vellatix.Dirt
             // A negative index means the renderer has no baked lightmap, and it is left as it is.
             if (data.lightmapIndex < 0)
                 return;
-            var tempTexture = LoadLightmap(data.lightmapIndex);
-            LightmapUtils.AddLightmap(target, tempTexture, data.lightmapOffsetScale);
+            var lightmap = LoadLightmap(data.lightmapIndex);
+            LightmapUtils.AddLightmap(target, lightmap, data.lightmapOffsetScale);
         }
     }
 }
