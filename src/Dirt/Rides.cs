@@ -67,12 +67,12 @@ namespace Vellatix.Dirt
         }
 
         /// <summary>
-        /// forse lets a ride start even while another level is still set.
+        /// force lets a ride start even while another level is still set.
         /// </summary>
-        public virtual void Play(TItem item, bool forse) 
+        public virtual void Play(TItem item, bool force) 
         {
             Debug.Log("Play level: " + item);
-            AppModules.GetInstance<ServerMatchmaking>().StartRide(GetItemEntry(item), forse, OnPlayResult);
+            AppModules.GetInstance<ServerMatchmaking>().StartRide(GetItemEntry(item), force, OnPlayResult);
         }
 
         #region IPlayableModule

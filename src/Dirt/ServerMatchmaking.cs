@@ -47,11 +47,11 @@ namespace Vellatix.Dirt
         }
 
         /// <summary>
-        /// A second call while a level is set fails at once with false unless forse is true.
+        /// A second call while a level is set fails at once with false unless force is true.
         /// </summary>
-        public void StartRide(IPlayableBaseEntry entry, bool forse, Action<bool> callback) 
+        public void StartRide(IPlayableBaseEntry entry, bool force, Action<bool> callback) 
         {
-            if (_currentLevel != null && !forse) 
+            if (_currentLevel != null && !force) 
             {
                 CommonUtils.SafeInvoke(callback, false);
                 return;
