@@ -203,16 +203,16 @@ namespace Vellatix.Dirt
 			while (true)
 			{
 				_crazyTilt = 0f;
-				var independetRandom = Random.Range(-1f, 1f);
+				var independentRandom = Random.Range(-1f, 1f);
 				var difficultRandom = Random.Range(-_difficult, _difficult);
 				// A larger combined random means a shorter calm spell, from 0 to 5 seconds.
-				var nextActionDelay = (1f - Mathf.Abs(difficultRandom + independetRandom)) * 5f;
+				var nextActionDelay = (1f - Mathf.Abs(difficultRandom + independentRandom)) * 5f;
 				yield return new WaitForSeconds(nextActionDelay);
 
 				// Random lean is added to the steering input; at difficulty 0 it is always zero,
 				// so only harder bots wobble.
-				_crazyTilt = (difficultRandom + independetRandom * _difficult) * 2f;
-				var actionLength = Mathf.Abs(difficultRandom * independetRandom) * 3f;
+				_crazyTilt = (difficultRandom + independentRandom * _difficult) * 2f;
+				var actionLength = Mathf.Abs(difficultRandom * independentRandom) * 3f;
 				yield return new WaitForSeconds(actionLength);
 			}
 		}
@@ -258,8 +258,8 @@ namespace Vellatix.Dirt
 					torque = 1f;
 				}
 
-				var fWeelGround = _bike.frontWheelIsGrounded;
-				var rWeelGround = _bike.rearWheelIsGrounded;
+				var fWheelGround = _bike.frontWheelIsGrounded;
+				var rWheelGround = _bike.rearWheelIsGrounded;
 				var bikeUp = bikeTransform.up;
 				_floorUp = Vector3.up;
 
@@ -276,7 +276,7 @@ namespace Vellatix.Dirt
 					_hasHorizontalObstacle = Physics.Raycast(rWheelPosition, Vector3.forward, 6f);
 				}
 
-				var inAir = !fWeelGround && !rWeelGround;
+				var inAir = !fWheelGround && !rWheelGround;
 				if (inAir)
 				{
 					// Airtime counts up only over consecutive airborne steps and resets to 0 on
@@ -287,21 +287,21 @@ namespace Vellatix.Dirt
 				wasInAir = inAir;
 
 				var deltaDiff = MathUtils.GetAngleBetween(_floorUp, bikeUp, Vector3.right);
-				var independetRandom = Random.Range(-1f, 1f);
+				var independentRandom = Random.Range(-1f, 1f);
 				var difficultRandom = Random.Range(-_difficult, _difficult);
 				// The sensitivity and tilt modifiers add per-step noise around 1; at difficulty 1
 				// they range over about 0.7 to 1.3 and 0.4 to 1.6.
-				var senceModifier = 1f - difficultRandom * 0.2f - independetRandom * 0.1f;
-				var tiltModifier = 1f - difficultRandom * 0.4f - independetRandom * 0.2f;
+				var senseModifier = 1f - difficultRandom * 0.2f - independentRandom * 0.1f;
+				var tiltModifier = 1f - difficultRandom * 0.4f - independentRandom * 0.2f;
 
 				if (started && _hasForwardObstacle)
 				{
 					tilt = -1f * tiltModifier;
 				}
 
-				var criticalAirDif = -35f * senceModifier;
-				var criticalForwardGroundDif = -15f * senceModifier;
-				var criticalRearGroundDif = 30f * senceModifier;
+				var criticalAirDif = -35f * senseModifier;
+				var criticalForwardGroundDif = -15f * senseModifier;
+				var criticalRearGroundDif = 30f * senseModifier;
 
 				if (inAir)
 				{
@@ -315,12 +315,12 @@ namespace Vellatix.Dirt
 						tilt = normalInAirDif * tiltModifier;
 					}
 				}
-				else if (!fWeelGround && deltaDiff < criticalForwardGroundDif)
+				else if (!fWheelGround && deltaDiff < criticalForwardGroundDif)
 				{
 					var normalInAirDif = Mathf.Abs((deltaDiff - criticalForwardGroundDif) / 90f) * 4f;
 					tilt = normalInAirDif * tiltModifier;
 				}
-				else if (!rWeelGround && deltaDiff > criticalRearGroundDif)
+				else if (!rWheelGround && deltaDiff > criticalRearGroundDif)
 				{
 					tilt = -1f * tiltModifier;
 				}
