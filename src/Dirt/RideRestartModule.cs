@@ -11,7 +11,7 @@ namespace Vellatix.Dirt {
         /// <summary>
         /// False until rewards are granted, so a restart is never offered mid-race.
         /// </summary>
-        public bool canRestart { get { return _canResrart; } }
+        public bool canRestart { get { return _canRestart; } }
 
 		// Module implementation -----
 
@@ -28,7 +28,7 @@ namespace Vellatix.Dirt {
             var playerReward = Ride.GetModule<RideReward>();
 
             if (playerReward.levelCompleted) {
-                _canResrart = false;
+                _canRestart = false;
                 return;
             }
 
@@ -39,12 +39,12 @@ namespace Vellatix.Dirt {
                 var type = ReflectionUtils.DeserializeType(t);
                 return levelEntry.GetType().CanConvert(type);
             })) {
-                _canResrart = false;
+                _canRestart = false;
                 return;
             }
 
             // Otherwise a restart depends on whether the entry can still be played.
-            _canResrart = levelEntry.canPlay;
+            _canRestart = levelEntry.canPlay;
         }
 
         // Fields -------------------
@@ -52,6 +52,6 @@ namespace Vellatix.Dirt {
         [SerializedType(typeof(IPlayableInfo))]
         public string[] restartTypeNames;
 
-        bool _canResrart;
+        bool _canRestart;
 	}
 }
