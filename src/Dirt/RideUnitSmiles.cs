@@ -25,7 +25,7 @@ public class RideUnitSmiles : MonoBehaviour
 
     public int currenUsages
     {
-        get { return this._currenUsages; }
+        get { return this._currentUsages; }
     }
 
     /// <summary>
@@ -40,7 +40,7 @@ public class RideUnitSmiles : MonoBehaviour
 
     private SmileInfo _lastSmile;
 
-    private int _currenUsages;
+    private int _currentUsages;
 
     private RideUnit _unit;
 
@@ -52,13 +52,13 @@ public class RideUnitSmiles : MonoBehaviour
     public void UseSmile(SmileInfo item)
     {
         // Over the cap, nothing changes and no event fires.
-        if (this._currenUsages >= this.maxUsages)
+        if (this._currentUsages >= this.maxUsages)
         {
             Debug.LogWarning("Not enough smiles");
             return;
         }
 
-        this._currenUsages += 1;
+        this._currentUsages += 1;
         this._lastSmile = item;
         this._lastSmileUsageTime = Time.time;
 
