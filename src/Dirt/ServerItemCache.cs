@@ -96,12 +96,12 @@ namespace Vellatix.Dirt
             while (true)
             {
                 ServerProfile profile = AppModules.GetInstance<ServerProfile>();
-                bool isReqired = true;
+                bool isRequired = true;
                 // Requests wait until the profile is logged in.
                 while (!profile.isLoggedIn)
                     yield return 0;
-                isReqired = _requestIds.Any();
-                if (isReqired)
+                isRequired = _requestIds.Any();
+                if (isRequired)
                 {
                     // A snapshot is taken so ids added during the request stay queued for the next
                     // pass.
@@ -128,7 +128,7 @@ namespace Vellatix.Dirt
                         yield return new WaitForSeconds(1);
                     }
                 }
-                if (!isReqired)
+                if (!isRequired)
                     break;
             }
             _dataLoading = false;
