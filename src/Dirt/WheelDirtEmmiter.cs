@@ -4,7 +4,7 @@ namespace Vellatix.Dirt
 {
 	public class WheelDirtEmmiter : WheelDirt
 	{
-		private ParticleEmitter _emmiter;
+		private ParticleEmitter _emitter;
 		
 		public float worldVelocityEnergy = 0.5f;
 		public float maxEmissionEnergy = 40;
@@ -12,20 +12,20 @@ namespace Vellatix.Dirt
 		
 		protected override void Init ()
 		{
-			_emmiter = GetComponent<ParticleEmitter> ();
+			_emitter = GetComponent<ParticleEmitter> ();
 		}
 		
 		protected override void UpdateDirt ()
 		{
 			// Emission keeps going while the dirt level fades, not only while the wheel is
 			// touching ground.
-			_emmiter.emit = dirtEnablePercent > 0;
+			_emitter.emit = dirtEnablePercent > 0;
 			
 			// Harder impacts and a higher dirt level throw particles faster and emit more of them.
 			float energy = this.contactPower * dirtEnablePercent;
-			_emmiter.worldVelocity = contactDirection * energy * worldVelocityEnergy;
-			_emmiter.maxEmission = energy * maxEmissionEnergy;
-			_emmiter.minEmission = energy * minEmissionEnergy;
+			_emitter.worldVelocity = contactDirection * energy * worldVelocityEnergy;
+			_emitter.maxEmission = energy * maxEmissionEnergy;
+			_emitter.minEmission = energy * minEmissionEnergy;
 		}
 	}
 }
