@@ -46,7 +46,7 @@ namespace Vellatix.Dirt
 				oldTime = ride.rideTime;
 				// False once the recording ends: the bike is finished, then frozen half a second
 				// later.
-				if (!reader.Get((float)ghostTime, player.unit.bike))
+				if (!reader.Get(ghostTime, player.unit.bike))
 				{
 					yield return new WaitForSeconds(0.5f);
 					ride.Finish(player.unit.bike);
