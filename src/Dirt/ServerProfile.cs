@@ -258,9 +258,8 @@ namespace Vellatix.Dirt
             GameServerConnectSteps.AddStep();
 
             var result = command.result;
-            var flag = command.GetResultFlag();
 
-            if (flag)
+            if (command.GetResultFlag())
             {
                 // Coarse sync from the login reply first, then a dedicated time query that
                 // corrects for half the round trip.
@@ -377,9 +376,7 @@ namespace Vellatix.Dirt
 
             command.callback = () =>
             {
-                var flag = command.GetResultFlag();
-
-                if (flag)
+                if (command.GetResultFlag())
                 {
                     var time = command.result.GetDateTime("serverDateTime", DateTime.Now);
 
