@@ -789,8 +789,7 @@ namespace Vellatix.Dirt
 			// Adds ±0.3 random spread to the suit choice.
 			var sp = suitProgress + UnityEngine.Random.Range(-0.3f, 0.3f);
 			var suitInfo = RiderSuitInfoUtils.sortedSuits.ToArray().GetElement(sp);
-			var riderData = new RiderData(suitInfo);
-            return riderData;
+			return new RiderData(suitInfo);
 		}
 
         #endregion

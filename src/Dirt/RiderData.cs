@@ -87,8 +87,7 @@ namespace Vellatix.Dirt {
     /// The copy keeps only the suit; its upgrade and style reset to the suit's defaults.
     /// </summary>
     public RiderData Clone() {
-      var iData = new RiderData(_suit);
-      return iData;
+      return new RiderData(_suit);
     }
 
     public bool HasChanges(RiderData other) {
