@@ -67,9 +67,7 @@ namespace Vellatix.Dirt
 
 			// playing remains true until the rider coroutine finishes, and currentTrick is cleared
 			// only when it ends normally.
-			Coroutine riderPlaying = StartCoroutine(C_PlayRider(item));
-
-			yield return riderPlaying;
+			yield return StartCoroutine(C_PlayRider(item));
 
 			playing = false;
 			currentTrick = null;
