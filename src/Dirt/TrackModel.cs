@@ -57,8 +57,7 @@ namespace Vellatix.Dirt
 		{
 			get
 			{
-				Vector3 v = deltaEnd;
-				return Math.Abs(v.z - deltaStart.z);
+				return Math.Abs(deltaEnd.z - deltaStart.z);
 			}
 		}
 	}
