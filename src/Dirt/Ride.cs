@@ -379,10 +379,10 @@ namespace Vellatix.Dirt
             rider.transform.position = MathUtils.X(rider.transform.position, point.x);
 
             // Puts the ragdoll and bike on layer 12 while the rider is down.
-            GameObjectUtils.SetChildrenLayer(riderRagdoll.gameObject, 12, false);
+            GameObjectUtils.SetChildrenLayer(riderRagdoll.gameObject, Layer.IgnorePlayer, false);
             if (player.unit.bike != null)
             {
-                GameObjectUtils.SetChildrenLayer(player.unit.bike.gameObject, 12, false);
+                GameObjectUtils.SetChildrenLayer(player.unit.bike.gameObject, Layer.IgnorePlayer, false);
             }
         }
 
@@ -411,8 +411,8 @@ namespace Vellatix.Dirt
 				{
 					var p = players[i];
 					//Обновление ride-процеса
-					var percent = GetRideProgress(p);
-					p.stateData.rideProgress = percent;
+					var progress = GetRideProgress(p);
+					p.stateData.rideProgress = progress;
 					if (p.stateData.dead)
 					{
 						continue;
@@ -789,8 +789,7 @@ namespace Vellatix.Dirt
 			// Adds ±0.3 random spread to the suit choice.
 			var sp = suitProgress + UnityEngine.Random.Range(-0.3f, 0.3f);
 			var suitInfo = RiderSuitInfoUtils.sortedSuits.ToArray().GetElement(sp);
-			var riderData = new RiderData(suitInfo);
-            return riderData;
+			return new RiderData(suitInfo);
 		}
 
         #endregion
@@ -885,8 +884,8 @@ namespace Vellatix.Dirt
 		{
 			if (exitTargetInfo != null)
 			{
-				var exiTarget = DBPrefabs.Get<RideExitTarget>(exitTargetInfo);
-				return exiTarget.Invoke();
+				var exitTarget = DBPrefabs.Get<RideExitTarget>(exitTargetInfo);
+				return exitTarget.Invoke();
 			}
 			return null;
 		}
@@ -905,18 +904,18 @@ namespace Vellatix.Dirt
 
 		public static T GetModule<T>() where T : Component
 		{
-			var i = instance;
-			if (i == null)
+			var ride = instance;
+			if (ride == null)
 			{
 				Debug.LogWarning("No ride");
 				return null;
 			}
 			Component c;
 			// Results are cached per type, including null when no such module is found.
-			if (!i._modulesCache.TryGetValue(typeof(T), out c))
+			if (!ride._modulesCache.TryGetValue(typeof(T), out c))
 			{
-				c = i.GetComponentInChildren<T>();
-				i._modulesCache.Add(typeof(T), c);
+				c = ride.GetComponentInChildren<T>();
+				ride._modulesCache.Add(typeof(T), c);
 			}
 			return (T) c;
 		}
