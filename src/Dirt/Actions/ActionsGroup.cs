@@ -18,9 +18,9 @@ namespace Vellatix.Dirt.Actions
             {
                 action.StartAction();
             }
-            foreach (AppAction action2 in this._actions)
+            foreach (AppAction action in this._actions)
             {
-                while (action2.executed)
+                while (action.executed)
                 {
                     yield return 0;
                 }

@@ -32,10 +32,10 @@ namespace Vellatix.Dirt.Actions
         {
             Transform child = bikeTransform.Find(model.path);
             Vector3 position = child.TransformPoint(model.position);
-            Vector3 vector3 = bikeTransform.position;
+            Vector3 bikeOrigin = bikeTransform.position;
             // Each part moves outward along the line from the bike origin through its rest
             // position, for example a distance of 4 units while shrinking to zero scale.
-            Vector3 normalized = (position - vector3).normalized;
+            Vector3 normalized = (position - bikeOrigin).normalized;
             Vector3 to = position + ((Vector3) (normalized * this.distance));
             if (this.inverse)
             {

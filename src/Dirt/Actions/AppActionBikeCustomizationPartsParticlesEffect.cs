@@ -23,8 +23,8 @@ namespace Vellatix.Dirt.Actions
             {
                 // One particle instance per matching part, each aimed at that part's object as the
                 // emitter source. The instances are not tracked here.
-                Transform transform1 = ObjectUtils.Clone<GameObject>(this.prefab).transform;
-                transform1.GetComponent<ParticlePlayground.PlaygroundParticlesC>().worldObject.gameObject = model.gameObject;
+                Transform effectTransform = ObjectUtils.Clone<GameObject>(this.prefab).transform;
+                effectTransform.GetComponent<ParticlePlayground.PlaygroundParticlesC>().worldObject.gameObject = model.gameObject;
             }
         }
 

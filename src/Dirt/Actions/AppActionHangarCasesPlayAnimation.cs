@@ -19,10 +19,10 @@ namespace Vellatix.Dirt.Actions
 				return;
 			}
 
-			GameObject case2 = activeCases.GetCase( activeCases.currentCase );
+			GameObject caseObject = activeCases.GetCase( activeCases.currentCase );
 
 			// Uses the first Animator found under the case object.
-			Animator selector = case2.GetComponentInChildren<Animator>();
+			Animator selector = caseObject.GetComponentInChildren<Animator>();
 
 			selector.SetTrigger( trigger );
 		}
