@@ -9,9 +9,9 @@ namespace Vellatix.Dirt.Notifications
 
 		public override void CreateNotification() 
 		{
-			var case0 = AppModules.GetInstance<GameCases>().GetCaseEntry(target);
+			var caseEntry = AppModules.GetInstance<GameCases>().GetCaseEntry(target);
 			// The fraction of a second is dropped, so below one second nothing is scheduled.
-			Create((int) case0.secondsToNextAttempt);
+			Create((int) caseEntry.secondsToNextAttempt);
 		}
 	}
 }
