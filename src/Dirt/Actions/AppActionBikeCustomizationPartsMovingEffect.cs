@@ -36,7 +36,7 @@ namespace Vellatix.Dirt.Actions
             // Each part moves outward along the line from the bike origin through its rest
             // position, for example a distance of 4 units while shrinking to zero scale.
             Vector3 normalized = (position - bikeOrigin).normalized;
-            Vector3 to = position + ((Vector3) (normalized * this.distance));
+            Vector3 to = position + (normalized * this.distance);
             if (this.inverse)
             {
                 // Inverse plays the effect backwards: parts fly in from outside and grow back to
