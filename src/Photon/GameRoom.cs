@@ -233,7 +233,7 @@ namespace Vellatix.Photon
 				foreach (var pair in data)
 					JsonBaseUtils.Set(hash, pair.Key, pair.Value);
 			}
-			photonView.RPC(new Action<string, PhotonMessageInfo>(OnCustomEvent), targets, hash.ToString());
+			photonView.RPC(OnCustomEvent, targets, hash.ToString());
 		}
 
 		[PunRPC]
