@@ -32,16 +32,16 @@ namespace Vellatix.Dirt.Ads.Appnext
 
         public override bool IsAdsTargetReady(AdsTargetInfo target)
         {
-            var vungleTarget = _adsTargets.GetValue(target);
-            return vungleTarget != null && vungleTarget.ready;
+            var adsTarget = _adsTargets.GetValue(target);
+            return adsTarget != null && adsTarget.ready;
         }
 
         protected override void PlatformShowAds(AdsTargetInfo target)
         {
-            var vungleTarget = _adsTargets.GetValue(target);
+            var adsTarget = _adsTargets.GetValue(target);
             // The callback gets true only when the video ended. A close or an error gives false
             // and is reported as canceled.
-            vungleTarget.ShowAds((result) =>
+            adsTarget.ShowAds((result) =>
             {
                 OnAdsShowed(new AdsResult { target = target, success = result, canceled = !result });
             });
