@@ -208,12 +208,12 @@ namespace Vellatix.Dirt.Ads
 
 			HZIncentivizedAd.Fetch();
 
-			AdsResult ar = new AdsResult();
-			ar.target = currentTarget;
-			ar.success = result;
-			ar.canceled = canceled;
+			AdsResult adsResult = new AdsResult();
+			adsResult.target = currentTarget;
+			adsResult.success = result;
+			adsResult.canceled = canceled;
 
-			OnAdsShowed(ar);
+			OnAdsShowed(adsResult);
 		}
 
 
@@ -352,9 +352,9 @@ namespace Vellatix.Dirt.Ads
 			// Records the intent first, so a banner that loads later knows whether to show or to
 			// hide.
 			_bannerShowed = true;
-			HZBannerShowOptions o = new HZBannerShowOptions ();
-			o.Position = bannerPosition;
-			HZBannerAd.ShowWithOptions (o);
+			HZBannerShowOptions options = new HZBannerShowOptions ();
+			options.Position = bannerPosition;
+			HZBannerAd.ShowWithOptions (options);
 		}
 
 		protected override void PlatformHideBanner()
@@ -379,9 +379,9 @@ namespace Vellatix.Dirt.Ads
 			// request was made.
 			if(_bannerShowed)
 			{
-				HZBannerShowOptions o = new HZBannerShowOptions ();
-				o.Position = bannerPosition;
-				HZBannerAd.ShowWithOptions (o);
+				HZBannerShowOptions options = new HZBannerShowOptions ();
+				options.Position = bannerPosition;
+				HZBannerAd.ShowWithOptions (options);
 			}
 			else
 			{
