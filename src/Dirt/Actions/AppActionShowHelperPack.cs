@@ -8,11 +8,11 @@ namespace Vellatix.Dirt.Actions
 		{
 			get
 			{
-				var dbLevel = Ride.instance as BaseRideNetwork;
+				var networkRide = Ride.instance as BaseRideNetwork;
 
 				// Returns null outside a network ride; otherwise the level title is placed into
 				// the text's {0}.
-				return dbLevel == null ? null : string.Format(DBText.GetText(info, textKey), DBUtils.GetTitle(dbLevel.levelEntry.sceneInfo));
+				return networkRide == null ? null : string.Format(DBText.GetText(info, textKey), DBUtils.GetTitle(networkRide.levelEntry.sceneInfo));
 			}
 		}
 	}
