@@ -15,9 +15,9 @@ namespace Vellatix.Dirt.Notifications
 			if (rankedSeasons.hasSeasonData) 
 			{
 				// Example: daysAfter 2 adds 172800 seconds after the season ends.
-				var days = TimeSpan.FromDays(daysAfter).TotalSeconds;
+				var seconds = TimeSpan.FromDays(daysAfter).TotalSeconds;
 
-				Create((int)(rankedSeasons.secondsToEnd + days));
+				Create((int)(rankedSeasons.secondsToEnd + seconds));
 			}
 		}
 	}
