@@ -83,10 +83,10 @@ public class GameAchievementGroup : SyncComponent, IDebuggable
 
         // The previous state is kept so Complete fires only on a change from not reached to
         // reached. Every other change reports progress.
-        var w = _completed;
+        var wasCompleted = _completed;
         _completed = completed;
 
-        if (!w && _completed)
+        if (!wasCompleted && _completed)
         {
             AchievementModule.instance.Complete(info);
         }
