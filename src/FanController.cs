@@ -16,13 +16,13 @@ public class FanController : MonoBehaviour
 
     void OnTriggerStay(Collider col)
     {
-        Rigidbody RB = col.gameObject.GetComponent<Rigidbody>();
+        Rigidbody body = col.gameObject.GetComponent<Rigidbody>();
 
-        if (RB != null)
+        if (body != null)
         {
             // Acceleration mode ignores mass, so light and heavy bodies are pushed equally while
             // inside the trigger.
-            RB.AddForce(transform.forward * _forceAmount, ForceMode.Acceleration);
+            body.AddForce(transform.forward * _forceAmount, ForceMode.Acceleration);
         }
     }
 }
