@@ -50,8 +50,8 @@ namespace Vellatix.Dirt.FX
 
             effect.position = pos;
 
-            var pcs = effect.GetComponent<PlaygroundParticlesC>();
-            if (pcs == null)
+            var particles = effect.GetComponent<PlaygroundParticlesC>();
+            if (particles == null)
             {
                 Debug.LogError("Prefab doesnt have PlaygroundParticlesC", effect);
                 return;
@@ -59,29 +59,29 @@ namespace Vellatix.Dirt.FX
 
             // Manipulators are moved onto the counter point so particles fly toward the on-screen
             // counter.
-            pcs.manipulators.ForEach(m=>m.transform.SetFromTransform(point));
+            particles.manipulators.ForEach(m=>m.transform.SetFromTransform(point));
         }
 
         Transform GetCounterPoint(GameCounterInfo counterInfo)
         {
-            Transform tr;
+            Transform point;
 
             // The cached point is rebuilt if its object was destroyed.
-            if (!_counterPoints.TryGetValue(counterInfo, out tr) || tr == null)
+            if (!_counterPoints.TryGetValue(counterInfo, out point) || point == null)
             {
-                tr = new GameObject(counterInfo.name).transform;
-                tr.ResetPRS(transform);
-                _counterPoints.AddOrSet(counterInfo, tr);
+                point = new GameObject(counterInfo.name).transform;
+                point.ResetPRS(transform);
+                _counterPoints.AddOrSet(counterInfo, point);
             }
 
             // The target is refreshed every call because the GUI counter may have moved.
             var uiPoint = GUIViewGameResourcePoint.GetPoint(counterInfo);
             if (uiPoint != null)
             {
-                tr.position = ConvertPoint(uiPoint.point.position);
+                point.position = ConvertPoint(uiPoint.point.position);
             }
 
-            return tr;
+            return point;
         }
 
         Vector3 ConvertPoint(Vector3 guiPoint)
