@@ -104,35 +104,35 @@ namespace Vellatix.MotoPhysics
 
             _contactCount = _collisions.Count;
 
-            Dictionary<float, Vector3> list = new Dictionary<float, Vector3>();
-            foreach (Collision coll in _collisions)
+            Dictionary<float, Vector3> weightedNormals = new Dictionary<float, Vector3>();
+            foreach (Collision collision in _collisions)
             {
-                foreach (ContactPoint cp in coll.contacts)
+                foreach (ContactPoint contact in collision.contacts)
                 {
                     // Normal from contact to wheel centre, flattened to the y-z plane the bike
                     // moves in.
-                    Vector3 normal = new Vector3(0, transform.position.y - cp.point.y, transform.position.z - cp.point.z).normalized;
+                    Vector3 normal = new Vector3(0, transform.position.y - contact.point.y, transform.position.z - contact.point.z).normalized;
 
-                    Debug.DrawRay(cp.point, normal, Color.yellow);
+                    Debug.DrawRay(contact.point, normal, Color.yellow);
 
-                    var vecBike = _bikeDirectionTo.position - _bikeDirectionFrom.position;
+                    var bikeForward = _bikeDirectionTo.position - _bikeDirectionFrom.position;
                     // Angle between bike forward and the normal, made signed through the cross
                     // product and shifted by 90 degrees into 0..360.
-                    var angle = (((Vector3.Angle(Vector3.Cross(vecBike, normal), Vector3.right) < 0.01f)
-                        ? 360f - Vector3.Angle(vecBike, normal)
-                        : Vector3.Angle(vecBike, normal)) + 90) % 360;
+                    var angle = (((Vector3.Angle(Vector3.Cross(bikeForward, normal), Vector3.right) < 0.01f)
+                        ? 360f - Vector3.Angle(bikeForward, normal)
+                        : Vector3.Angle(bikeForward, normal)) + 90) % 360;
 
                     // Weight is ((360-angle)/360)^2; for example angle 90 gives 0.5625. Equal
                     // weights collide as keys, and only the last normal is kept.
-                    list.AddOrSet((360 - angle) /360f * (360 - angle )/360f, normal);
+                    weightedNormals.AddOrSet((360 - angle) /360f * (360 - angle )/360f, normal);
                 }
             }
 
             // Normalized weighted average of contact normals, used as the drive direction.
-            float total = list.Keys.Sum();
+            float total = weightedNormals.Keys.Sum();
             _throttleVector = Vector3.zero;
 
-            foreach (var kvp in list)
+            foreach (var kvp in weightedNormals)
             {
                 _throttleVector += kvp.Value * kvp.Key / total;
             }
@@ -195,9 +195,9 @@ namespace Vellatix.MotoPhysics
             }
         }
 
-        void OnCollisionStay(Collision coll)
+        void OnCollisionStay(Collision collision)
         {
-            _collisions.Add(coll);        
+            _collisions.Add(collision);        
         }
 
         void Update()
@@ -206,11 +206,11 @@ namespace Vellatix.MotoPhysics
                 _graphics.position = transform.position;
 
             var delta = transform.position - _lastPos;
-            var mag = delta.magnitude;
+            var distance = delta.magnitude;
 
             // 57.295776 converts radians to degrees. On the ground the spin comes from distance
             // over radius; in the air it is at least the throttle value.
-            var angleVelocity = (_inContact ? 57.295776f * mag / colliderRadius : Mathf.Max(57.295776f * mag, _throttle));
+            var angleVelocity = (_inContact ? 57.295776f * distance / colliderRadius : Mathf.Max(57.295776f * distance, _throttle));
             // With no throttle the air spin decays as _damper grows, reaching 0 once _damper*0.2
             // is 1 or more, about 5 s.
             var angleAcceleration = (_throttle > 0 ? angleVelocity : angleVelocity * Mathf.Clamp01(1 - Mathf.Pow(_damper * .2f, .4f)));
@@ -271,12 +271,12 @@ namespace Vellatix.MotoPhysics
 
         void OnDrawGizmos()
         {
-            foreach (Collision coll in _collisions)
+            foreach (Collision collision in _collisions)
             {
                 Gizmos.color = Color.cyan;
-                foreach (ContactPoint cp in coll.contacts)
+                foreach (ContactPoint contact in collision.contacts)
                 {
-                    Gizmos.DrawLine(cp.point, cp.point + Vector3.up);
+                    Gizmos.DrawLine(contact.point, contact.point + Vector3.up);
                 }
             }
 
