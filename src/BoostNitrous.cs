@@ -57,8 +57,8 @@ public class BoostNitrous : Ability
         var unit = module.unit;
         var data = unit.bikeData;
         var info = data.info;
-        var bt = info.bikeType;
-        _effectData = bt.Load<NitroEffectData>("NitroEffectData");
+        var bikeType = info.bikeType;
+        _effectData = bikeType.Load<NitroEffectData>("NitroEffectData");
 
         _level = unit.ridePlayer.playerData.level;
 
@@ -94,14 +94,14 @@ public class BoostNitrous : Ability
 
             var rb = bike.GetComponent<Rigidbody>();
 
-        var f = bike.transform.forward * force;
+        var velocityChange = bike.transform.forward * force;
 
         // VelocityChange ignores mass, and it is applied to every rigidbody, including the bike's
         // own, so all parts gain the same speed together.
-        var rbs = bike.GetComponentsInChildren<Rigidbody>();
-        foreach (var r in rbs)
+        var rigidbodies = bike.GetComponentsInChildren<Rigidbody>();
+        foreach (var body in rigidbodies)
         {
-            r.AddForce(f, ForceMode.VelocityChange);
+            body.AddForce(velocityChange, ForceMode.VelocityChange);
         }
     }
 
@@ -123,13 +123,13 @@ public class BoostNitrous : Ability
         {
             // One effect per exhaust pipe, parented to the bike so it follows it, and removed
             // after 1.5 s.
-            var p = particlePrefab.Clone().transform;
+            var effect = particlePrefab.Clone().transform;
 
-            p.parent = bike.transform;
-            p.position = pipe.position;
-            p.rotation = bike.transform.rotation;
+            effect.parent = bike.transform;
+            effect.position = pipe.position;
+            effect.rotation = bike.transform.rotation;
 
-            Destroy(p.gameObject, 1.5f);
+            Destroy(effect.gameObject, 1.5f);
         }
 
 
