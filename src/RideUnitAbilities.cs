@@ -95,13 +95,13 @@ public class RideUnitAbilities : MonoBehaviour
     /// </summary>
     public void Use(AbilityInfo item)
     {
-        var b = GetAbility(item);
+        var ability = GetAbility(item);
 
-        b.Use();
+        ability.Use();
 
         if (!canUseForFree)
         {
-            b.SendUseToServer();
+            ability.SendUseToServer();
         }
 
         useAbility.SafeInvoke(item);
@@ -109,17 +109,17 @@ public class RideUnitAbilities : MonoBehaviour
 
     public void ShowEffect(AbilityInfo item)
     {
-        var b = GetAbility(item);
+        var ability = GetAbility(item);
 
-        b.ShowEffect();
+        ability.ShowEffect();
     }
 
     public bool CanUse(AbilityInfo item)
     {
-        var b = GetAbility(item);
+        var ability = GetAbility(item);
 
         // Needs a remaining charge, unless use is free, and the ability must be neither cooling
         // down nor disabled.
-        return (canUseForFree || b.count > 0) && b.canUse;
+        return (canUseForFree || ability.count > 0) && ability.canUse;
     }
 }
