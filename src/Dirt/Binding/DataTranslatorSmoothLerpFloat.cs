@@ -24,9 +24,9 @@ namespace Vellatix.Dirt.Binding
 			get { return _progress; }
 			// Notifies listeners only when the interpolated value actually moves.
 			set {
-				var c = current;
+				var previous = current;
 				_progress = value;
-				if (c != current) {
+				if (previous != current) {
 					OnDataChanged ();
 				}
 			}

@@ -23,11 +23,11 @@ namespace Vellatix.Dirt.Binding
 		public float progress {
 			get { return _progress; }
 			set {
-				var c = current;
+				var previous = current;
 				_progress = value;
 				// Compares the truncated ints, so small progress steps inside one integer send no
 				// notification.
-				if (c != current) {
+				if (previous != current) {
 					OnDataChanged ();
 				}
 			}
