@@ -51,12 +51,12 @@ namespace Vellatix.Binding
 
 		protected override void PrepareData (ref bool changed)
 		{
-			var c = GetCurrentValue ();
+			var current = GetCurrentValue ();
 			// object.Equals handles null strings and boxes value types, and changed is set only on
 			// a real difference.
-			if (!object.Equals (_value, c)) {
+			if (!object.Equals (_value, current)) {
 				changed = true;
-				_value = c;
+				_value = current;
 			}
 		}
 
