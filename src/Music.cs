@@ -54,9 +54,9 @@ namespace Vellatix
 		{
 			if (_source == null)
 			{
-				var obj = new GameObject("Music");
-				Object.DontDestroyOnLoad(obj);
-				_source = obj.AddComponent<AudioSource>();
+				var musicObject = new GameObject("Music");
+				Object.DontDestroyOnLoad(musicObject);
+				_source = musicObject.AddComponent<AudioSource>();
 				_source.loop = true;
 				_source.playOnAwake = false;
 				Refresh();

@@ -49,11 +49,11 @@ namespace Vellatix
 			{
 				return _sources.Dequeue();
 			}
-			var obj = new GameObject("AudioSource");
-			obj.transform.parent = _root.transform;
-			var source = obj.AddComponent<AudioSource>();
+			var sourceObject = new GameObject("AudioSource");
+			sourceObject.transform.parent = _root.transform;
+			var source = sourceObject.AddComponent<AudioSource>();
 			source.playOnAwake = false;
-			obj.AddComponent<SfxMute>();
+			sourceObject.AddComponent<SfxMute>();
 			return source;
 		}
 	}
