@@ -61,11 +61,11 @@ namespace Vellatix.Notifications.EtceteraAndroid
 
 		protected override void PlatformScheduleNotification(LocalNotificationData notificationData)
 		{
-			var nid = CreateNotification(notificationData);
-			Debug.Log("Notification created: " + nid + "; seconds: " + notificationData.seconds);
+			var notificationId = CreateNotification(notificationData);
+			Debug.Log("Notification created: " + notificationId + "; seconds: " + notificationData.seconds);
 			// Each new id is saved at once, so it stays cancellable even if the app stops before
 			// the next schedule.
-			_localNotifications.Add(nid);
+			_localNotifications.Add(notificationId);
 
 			Save();
 			Debug.Log("Current notifications: " + _localNotifications.PrintAll());
