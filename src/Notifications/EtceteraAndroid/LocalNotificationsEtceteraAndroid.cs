@@ -74,7 +74,7 @@ namespace Vellatix.Notifications.EtceteraAndroid
 		private int CreateNotification(LocalNotificationData notificationData)
 		{
 			var config = new Prime31.AndroidNotificationConfiguration(
-				(long) notificationData.seconds,
+				notificationData.seconds,
 				notificationData.title,
 				notificationData.subtitle,
 				notificationData.tickerText)
