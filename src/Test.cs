@@ -12,7 +12,7 @@ public class Test : MonoBehaviour
 	void Start ()
 	{
 		string appID = "YOUR_FYBER_APP_ID";
-        Settings setttings = Fyber.With(appID).WithSecurityToken("YOUR_FYBER_SECURITY_TOKEN").Start();
+        Settings settings = Fyber.With(appID).WithSecurityToken("YOUR_FYBER_SECURITY_TOKEN").Start();
 	}
 
 	/// <summary>
