@@ -78,14 +78,14 @@ namespace Vellatix.Social.GooglePlayGames
 
 		void Load()
 		{
-			Hash s = info.settings;
-			_wasLoggedIn = s.GetBool("wasLoggedIn", false);
+			Hash settings = info.settings;
+			_wasLoggedIn = settings.GetBool("wasLoggedIn", false);
 		}
 
 		void Save()
 		{
-			Hash s = info.settings;
-			s.Set("wasLoggedIn", _wasLoggedIn);
+			Hash settings = info.settings;
+			settings.Set("wasLoggedIn", _wasLoggedIn);
 			DBSettingsUtils.UpdateSettings(info);
 		}
 	}
