@@ -48,7 +48,7 @@ namespace Vellatix
         /// The new scene's settings are copied into the same instance, so the reference does not
         /// change and force is needed to apply them again.
         /// </summary>
-        void OnActiveSceneChanged(Scene arg0, Scene arg1)
+        void OnActiveSceneChanged(Scene previousScene, Scene activeScene)
         {
             LoadCurrentSceneSettings();
             UpdateCurrentSceneSettings(true);
