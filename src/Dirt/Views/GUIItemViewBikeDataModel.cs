@@ -39,8 +39,8 @@ namespace Vellatix.Dirt.Views
                 // point.
                 model.transform.parent = transform;
 
-                var ctor = model.GetComponent<BikeConstructor>();
-                ctor.Reconstruct(bikeData);
+                var constructor = model.GetComponent<BikeConstructor>();
+                constructor.Reconstruct(bikeData);
 
                 model.transform.parent = point;
                 BikeUtils.ResetBikeLocalPosition(model.transform);
