@@ -20,7 +20,7 @@ namespace Vellatix.NGUI {
 
             var rectSize = Vector2.zero;
 
-            var rows = list
+            var elements = list
                 .SelectArray(t => CreateElementBounds(t));
 
             bool isHorizontal = arrangement == Arrangement.Horizontal;
@@ -28,38 +28,38 @@ namespace Vellatix.NGUI {
             if(isHorizontal) {
                 // Horizontal: tallest item sets height, summed widths set length; vertical swaps
                 // axes.
-                rectSize.y = rows.Max(e => e.bounds.size.y);
-                rectSize.x = rows.Sum(e => e.bounds.size.x);
+                rectSize.y = elements.Max(e => e.bounds.size.y);
+                rectSize.x = elements.Sum(e => e.bounds.size.x);
             }
             else {
-                rectSize.x = rows.Max(e => e.bounds.size.x);
-                rectSize.y = rows.Sum(e => e.bounds.size.y);
+                rectSize.x = elements.Max(e => e.bounds.size.x);
+                rectSize.y = elements.Sum(e => e.bounds.size.y);
             }
 
             var pivotOffset = Pivot2DUtils.GetPivotOffset(gridPivot);
-            var r = Vector3.zero;
+            var origin = Vector3.zero;
             // Pivot offset 0 keeps the origin, 1 shifts it back by the full size.
-            r.x = Mathf.Lerp(0, -rectSize.x, pivotOffset.x);
-            r.y = Mathf.Lerp(0, -rectSize.y, pivotOffset.y);
+            origin.x = Mathf.Lerp(0, -rectSize.x, pivotOffset.x);
+            origin.y = Mathf.Lerp(0, -rectSize.y, pivotOffset.y);
 
             var position = Vector3.zero;
 
-            foreach(var row in rows) {
+            foreach(var element in elements) {
                 // Corrects for items whose bounds centre is not at their transform origin.
-                var centerOffset = row.transform.localPosition - row.bounds.center;
+                var centerOffset = element.transform.localPosition - element.bounds.center;
 
-                var localPosition = r + centerOffset + row.bounds.size * 0.5f;
+                var localPosition = origin + centerOffset + element.bounds.size * 0.5f;
 
                 // Position holds the running sum of previous sizes along the arrangement axis.
                 localPosition += position;
                 if(isHorizontal) {
-                    position.x += row.bounds.size.x;
+                    position.x += element.bounds.size.x;
                 }
                 else {
-                    position.y += row.bounds.size.y;
+                    position.y += element.bounds.size.y;
                 }
 
-                row.transform.localPosition = localPosition;
+                element.transform.localPosition = localPosition;
             }
         }
 
