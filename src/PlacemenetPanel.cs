@@ -75,8 +75,8 @@ namespace Vellatix
 
 		public bool IsParent(GameObject go)
 		{
-			var comp = go.GetComponentInParent<PlacemenetPanel>(true);
-			return comp == this;
+			var panel = go.GetComponentInParent<PlacemenetPanel>(true);
+			return panel == this;
 		}
 	}
 }

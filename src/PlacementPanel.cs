@@ -83,8 +83,8 @@ namespace Vellatix
 
         public bool IsParent(GameObject go)
         {
-            var p = go.GetComponentInParent<PlacementPanel>(true);
-            return p == this;
+            var panel = go.GetComponentInParent<PlacementPanel>(true);
+            return panel == this;
         }
 
         /// <summary>
