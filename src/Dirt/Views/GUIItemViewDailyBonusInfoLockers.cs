@@ -12,7 +12,7 @@ namespace Vellatix.Dirt.Views
 		/// Only valid after OnUpdateItem has picked a timer lock item; before that _itemLockData is
 		/// default.
 		/// </summary>
-		public LockedTimerInfo timerInfo { get { return (LockedTimerInfo)(object)_itemLockData.item; } }
+		public LockedTimerInfo timerInfo { get { return (LockedTimerInfo)_itemLockData.item; } }
 		public LockedTimerEntry timer { get { return AppModules.GetInstance<ProfileTimers>().GetEntry(timerInfo); } }
 		public bool timerStarted { get { return timer.started; } }
 		/// <summary>
