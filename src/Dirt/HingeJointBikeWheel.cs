@@ -55,7 +55,7 @@ namespace Vellatix.Dirt
 			JointMotor motor = new JointMotor ();
 			
 			
-			_brakeTorque = brakeInput * Mathf.Lerp (0, brakeForce, Time.deltaTime);
+			_brakeTorque = brakeInput * brakeForce;
 			_motorTorque = motorInput * motorForce;
 			
 			// Braking is checked first, so it wins over throttle when both inputs are held.
