@@ -66,13 +66,7 @@ namespace Vellatix.Dirt
             if (data == null)
                 data = new Hash();
 
-            if (!(data is Hash))
-            {
-                var hash = new Hash();
-                foreach (var pair in data)
-                    hash[pair.Key] = pair.Value;
-                data = hash;
-            }
+            data = data as Hash ?? new Hash(data);
 
             // These three keys are reserved; GotCustomEvent reads them back on both sides.
             data.Set("eventName", eventName);

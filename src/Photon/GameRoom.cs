@@ -226,13 +226,7 @@ namespace Vellatix.Photon
 			JsonBaseUtils.Set(data, "sendedAt", networkTime);
 			// The payload travels as a JSON string; the method name of OnCustomEvent is the RPC
 			// target.
-			var hash = data as Hash;
-			if (hash == null)
-			{
-				hash = new Hash();
-				foreach (var pair in data)
-					JsonBaseUtils.Set(hash, pair.Key, pair.Value);
-			}
+			var hash = data as Hash ?? new Hash(data);
 			photonView.RPC(OnCustomEvent, targets, hash.ToString());
 		}
 
