@@ -218,8 +218,10 @@ public class RideTests
 		// Reward slots for the level.
 		const string rewards = "currentRewards: [{id: 'r1', target: 'storyline_1', rewards: [{item: 'coins', count: 100, bought: BOUGHT}, {item: 'gems', count: 2}]}]";
 		Login(("login", JObject.Parse("{profileData: {" + rewards.Replace("BOUGHT", "false") + "}}")),
-			("storylineFinishRide", JObject.Parse("{rewardCurrencies: [{gameResource: 'coins', count: 50}], ratingDelta: 12, completed: true}")),
+			("storylineFinishRide", JObject.Parse("{rewardCurrencies: [{gameResource: 'coins', count: 50}], ratingDelta: 12, completed: true, profileData: {'pack_1@currentLevel': 1}}")),
 			("buyRewardSlot", JObject.Parse("{profileData: {" + rewards.Replace("BOUGHT", "true") + "}}")));
+		var completed = new System.Collections.Generic.List<ICompletable>();
+		ProfileCompletedItems.itemCompleted += completed.Add;
 		var ride = Play();
 		var player = ride.localPlayer;
 		var reward = Finish(ride);
@@ -241,8 +243,10 @@ public class RideTests
 		Assert.Equal("coins", coins.gameResource.name);
 		Assert.Equal(50, coins.count);
 		Assert.Same(player, Enumerable.First(results.playersByPosition));
-		// Completed: no restart.
+		// Completed: no restart, and the level that the finish answer completes is told.
 		Assert.False(View<RideDataStates>("RideFinish").canRestart);
+		ProfileCompletedItems.itemCompleted -= completed.Add;
+		Assert.Contains(DB.GetItem<StorylineLevelInfo>("storyline_1"), completed);
 
 		// The level's reward slots (shuffled): the first reward's slot, the one the server's answer marks bought, bought through its view.
 		var target = View<GUIItemViewRewardTarget>("RideRewardsPopup");

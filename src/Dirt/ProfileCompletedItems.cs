@@ -43,27 +43,24 @@ namespace Vellatix.Dirt
         }
 
         /// <summary>
-        /// Snapshots the entries not yet completed, then raises the event for any of them now
-        /// completed. On reset the snapshot stays empty, so nothing fires.
+        /// Raises the event for any entry of the last snapshot now completed, then snapshots the
+        /// entries not yet completed. On reset nothing fires.
         /// </summary>
         public void Reload(bool reset, ServerProfileData data)
         {
-            this._uncompletedCache.Clear();
-            if (!reset)
-            {
-                this._uncompletedCache.AddRange(
-                    this._completableItems.Values.
-                    Where(i => !i.completed)
-                );
-            }
             foreach (ICompletableEntry entry in this._uncompletedCache)
             {
-                if (entry.completed)
+                if (!reset && entry.completed)
                 {
                     Debug.Log("Item completed: " + entry.info);
                     itemCompleted.SafeInvoke(entry.info);
                 }
             }
+            this._uncompletedCache.Clear();
+            this._uncompletedCache.AddRange(
+                this._completableItems.Values.
+                Where(i => !i.completed)
+            );
         }
 
         string IProfileLoader.name
