@@ -34,10 +34,10 @@ namespace Vellatix.Dirt {
 
             var levelEntry = ride.levelEntry;
 
-            // Entries whose type matches any listed type are never restartable.
+            // Entries whose info type matches any listed type are never restartable.
             if (restartTypeNames.Any(t => {
                 var type = ReflectionUtils.DeserializeType(t);
-                return levelEntry.GetType().CanConvert(type);
+                return levelEntry.info.GetType().CanConvert(type);
             })) {
                 _canRestart = false;
                 return;
