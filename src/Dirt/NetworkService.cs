@@ -51,13 +51,13 @@ namespace Vellatix.Dirt
 
         public void SendCustomEvent(Action<NetworkEventData> action, int senderId)
         {
-            SendCustomEvent(GetActionKey(action), senderId, new Hash());
+            SendCustomEvent(GetActionKey(action, _useFullEventName), senderId, new Hash());
         }
 
         public void SendCustomEvent(Action<NetworkEventData> action, int senderId,
             IDictionary<string, object> data)
         {
-            SendCustomEvent(GetActionKey(action), senderId, data);
+            SendCustomEvent(GetActionKey(action, _useFullEventName), senderId, data);
         }
 
         private void SendCustomEvent(string eventName, int senderId,
@@ -255,23 +255,29 @@ namespace Vellatix.Dirt
         /// By default the key is only the method name, so same-named handlers in different classes
         /// share one event. The full name adds the declaring type.
         /// </summary>
-        private static string GetActionKey(Action<NetworkEventData> action)
+        private static string GetActionKey(Action<NetworkEventData> action, bool useFullEventName)
         {
             MethodInfo method = action.Method;
             return
-                _useFullEventName
+                useFullEventName
                     ? method.DeclaringType.Name + "@" + method.Name
                     : method.Name;
         }
 
+        /// <summary>
+        /// A receiver is kept under both names, as an instance's Awake may change the name form
+        /// after it is added.
+        /// </summary>
         public static void AddEventReceiver(Action<NetworkEventData> action)
         {
-            _customEvents.AddReceiver(GetActionKey(action), action);
+            _customEvents.AddReceiver(GetActionKey(action, false), action);
+            _customEvents.AddReceiver(GetActionKey(action, true), action);
         }
 
         public static void RemoveEventReceiver(Action<NetworkEventData> action)
         {
-            _customEvents.RemoveReceiver(GetActionKey(action), action);
+            _customEvents.RemoveReceiver(GetActionKey(action, false), action);
+            _customEvents.RemoveReceiver(GetActionKey(action, true), action);
         }
 
         #endregion
