@@ -12,14 +12,14 @@ namespace Vellatix{
 		public AppPlatformInfo[] editorPlatforms; // works in editor
 		public AppPlatformInfo[] buildPlatforms;  // works in build
 		/// <summary>
-		/// Editor list counts only when both lists are empty; otherwise any build entry reporting
-		/// support enables this.
+		/// Both lists empty means supported everywhere; otherwise any entry of the editor list (in
+		/// the editor) or of the build list (in a build) reporting support enables this.
 		/// </summary>
 		public bool Supported(){
 			// all empty = all supported
 			if(editorPlatforms.Length == 0 && buildPlatforms.Length == 0) return true;
-			// all build = works
-			return LinqReplacement.Any<AppPlatformInfo>(buildPlatforms, p => p.BuildSupported());
+			// editor list in editor, build list in build
+			return LinqReplacement.Any<AppPlatformInfo>(Application.isEditor ? editorPlatforms : buildPlatforms, p => p.BuildSupported());
 		}	
 	}
 }
